@@ -261,11 +261,11 @@ namespace SysaVo.ChartFX.Statistical.WinForms
 				// DualData is switched off again so the raw data are used once the box plot is
 				// left.
 				iData.DualData = false;
-				m_chartX.Gallery.Galleries	= Galleries.Gallery.None;
+				m_chartX.Gallery.c_current	= Galleries.Gallery.None;
 			}
 			else
 			{
-				m_chartX.Gallery.Galleries	= Galleries.Gallery.BoxPlot;
+				m_chartX.Gallery.c_current	= Galleries.Gallery.BoxPlot;
 				m_chart	= iData;
 				iData.GetSerLegList(false);
 				iData.DualData	= true;

@@ -13,7 +13,7 @@ namespace SysaVo.ChartFX.Statistical.WinForms
 	/// 
 	/// </summary>
 	[TypeConverterAttribute (typeof (ExpandableObjectConverter))]
-	public abstract class IntervalChart : IGalleryTypeEx, IGalleryType
+	public abstract partial class IntervalChart : IGalleryTypeEx, IGalleryType
 	{
 		#region CFX Variables
 
@@ -123,7 +123,7 @@ namespace SysaVo.ChartFX.Statistical.WinForms
 
 			if (!bEnable)
 			{
-				m_chartX.Gallery.Galleries	= Galleries.Gallery.None;
+				m_chartX.Gallery.c_current	= Galleries.Gallery.None;
 				m_chart				= null;
 				iData.DualData		= false;
 
@@ -149,7 +149,7 @@ namespace SysaVo.ChartFX.Statistical.WinForms
 			}
 			else
 			{
-				this.m_chartX.Gallery.Galleries	= m_gallery;
+				this.m_chartX.Gallery.c_current	= m_gallery;
 
 				((ChartCore)(Chart)iData).RecalcScale();
 
@@ -300,8 +300,8 @@ namespace SysaVo.ChartFX.Statistical.WinForms
 					// the value is past this interval, so save the count and move to the next interval
 					else
 					{
-						// In design mode acum is not reset, so each bin holds the running total
-						// instead of its own count.
+						// In a cumulative chart (the ogive) acum is not reset, so each bin holds the
+						// running total instead of its own count.
 						n.Values[i, k] = acum;
 						if (!m_bDesigning) acum = 0;
 						min = max;

@@ -132,7 +132,7 @@ namespace SysaVo.ChartFX.Statistical.WinForms
 		void IGalleryTypeEx.Activate(int nSeries, bool bActivate, int nFlag, IChartData iChartData)
 		{
 			if (bActivate)
-				_statistics.Gallery.Gallery = Galleries.Gallery.Regression;
+				_statistics.Gallery.c_current = Galleries.Gallery.Regression;
 		}
 		bool IGalleryTypeEx.CanActivate(int nSeries, int nFlag)
 		{

@@ -119,7 +119,7 @@ namespace SysaVo.ChartFX.Statistical.WinForms
 			// Deactivation restores the axis settings saved on activation and removes the limit
 			// lines.
 			if (!bActivate){
-				_statistics.Gallery.Gallery = Galleries.Gallery.None;
+				_statistics.Gallery.c_current = Galleries.Gallery.None;
 				_iChartData = null;
 				iChartData.DualData = false;
 				IAxisBase	iAxisBase = iChartData.GetAxis(0);
@@ -140,7 +140,7 @@ namespace SysaVo.ChartFX.Statistical.WinForms
 
 				_statistics.Refresh_Reactive();
 			}else{
-				_statistics.Gallery.Gallery = _gallery;
+				_statistics.Gallery.c_current = _gallery;
 
 				_iChartData = iChartData;
 				IAxisBase	iAxisBase = iChartData.GetAxis(0);

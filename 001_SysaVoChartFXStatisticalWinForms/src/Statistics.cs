@@ -25,7 +25,7 @@ namespace SysaVo.ChartFX.Statistical.WinForms
 	DefaultProperty("Chart"), 
 	Designer(typeof(VerbDesigner))
 	]
-	public class Statistics : Component, IExtensionX, IDataX, IMouseX, IPaintX, IPersistable, IRequiresDisplayInfo, IDisposable
+	public partial class Statistics : Component, IExtensionX, IDataX, IMouseX, IPaintX, IPersistable, IRequiresDisplayInfo, IDisposable
 	{
 		internal IContainerX           c_cont;        // this is our container (i.e. the Chart)
 		internal Chart                 c_chart;       // the chart
@@ -1008,11 +1008,11 @@ namespace SysaVo.ChartFX.Statistical.WinForms
 
 		internal void Attach(Statistics stat)
 		{
-			c_regression.SetStat(stat);
+			c_regression.Attach(stat);
 			c_histogram.Attach(stat);
 			c_freqPolygon.Attach(stat);
 			c_ogive.Attach(stat);
-			c_boxPlot.SetStat(stat);
+			c_boxPlot.Attach(stat);
 			c_Xchart.Attach(stat);
 			c_Rchart.Attach(stat);
 			c_Pchart.Attach(stat);

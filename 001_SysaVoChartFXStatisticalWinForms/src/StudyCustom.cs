@@ -59,6 +59,13 @@ public sealed class StudyCustom: StudyInteractive, IStudy {
 		iText = text;
 	}
 
+	public StudyCustom (StudyLocation location, String text): base (StudyType.Custom, location) {
+		iSet = true;
+		iIsSerie = false;
+		iInteractive = false;
+		iText = text;
+	}
+
 	[
 	EditorBrowsable (EditorBrowsableState.Never)
 	]
