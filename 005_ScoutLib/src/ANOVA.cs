@@ -1,8 +1,4 @@
 using System;
-using NMathStats;
-using MVNMath;
-using NMath;
-using NMathFunctions;
 
 namespace ScoutLib
 {
@@ -684,7 +680,7 @@ namespace ScoutLib
         }
         private static double calc_Chi_Square_CDF(double df, double H_Stat)
         { 
-            return NMathFunctions.GAM.calc_Incomplete_Gamma_P((df / 2.0), (H_Stat / 2.0));
+            return GAM.calc_Incomplete_Gamma_P((df / 2.0), (H_Stat / 2.0));
         }
         /// <summary>
         /// Weight per group is h(h-1) / ((n-1) * winsorized variance), where h is the trimmed size.

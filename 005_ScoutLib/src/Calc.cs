@@ -2556,6 +2556,47 @@ namespace ScoutLib
             return count;
         }
 
+        /// <summary>
+        /// Sizes of the groups of tied values, in ascending order of value; each size is at least
+        /// 2. Null when nothing is tied, n &lt; 2, or a value is NaN. For example {1, 2, 2, 3, 3, 3}
+        /// gives {2, 3}.
+        /// </summary>
+        public static int[] get_Ties_Vector(int n, double[] data)
+        {
+            int i, run, groups = 0;
+
+            if (n < 2 || data == null) return (null);
+
+            double[] sorted = new double[n];
+            for (i = 0; i < n; i++)
+            {
+                if (double.IsNaN(data[i])) return (null);
+                sorted[i] = data[i];
+            }
+            Sort.bobsort(sorted, 0, n - 1);
+
+            int[] sizes = new int[n / 2];
+            run = 1;
+            for (i = 1; i <= n; i++)
+            {
+                if (i < n && sorted[i] == sorted[i - 1])
+                {
+                    run++;
+                }
+                else
+                {
+                    if (run > 1) sizes[groups++] = run;
+                    run = 1;
+                }
+            }
+
+            if (groups == 0) return (null);
+
+            int[] ties = new int[groups];
+            Array.Copy(sizes, ties, groups);
+            return ties;
+        }
+
 
         /// <summary>
         /// Skewness-adjusted cutoff z + k3(1 + 2z^2) / (6 sqrt(n) s^3), where k3 comes from

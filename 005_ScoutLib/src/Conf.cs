@@ -1,8 +1,5 @@
 using System.Drawing;
 using System;
-using NMathCore;
-using NMathMatrix;
-using NMathStats;
 
 namespace ScoutLib
 {

@@ -1,6 +1,3 @@
-using NMathCore;
-using NMathMatrix;
-using NMathStats;
 using System;
 using System.Linq;
 
@@ -81,7 +78,7 @@ namespace ScoutLib
             }
 
             //Sort the data from smallest to largest, indexes sorted too
-            ScoutNMath.Sort.dualsort(0, n - 1, data, dets);
+            Sort.dualsort(0, n - 1, data, dets);
 
             //Set array values for censored data
             for (i = 0; i < n; i++)
@@ -331,7 +328,7 @@ namespace ScoutLib
             }
 
             //Sort the data from smallest to largest, indexes sorted too
-            ScoutNMath.Sort.dualsort(0, n - 1, data, detected);
+            Sort.dualsort(0, n - 1, data, detected);
 
             j = n_det = n_is_det = 0;
 

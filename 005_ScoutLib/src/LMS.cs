@@ -908,6 +908,41 @@ namespace ScoutLib
 
 
           /************************************************************
+          * Steps through every set of 'p+1' index positions from 0 to
+          * n-1 in lexicographic order. A null previous set gives the
+          * first one {0, 1, ..., p}; after the last one {n-p-1, ..., n-1}
+          * the result is null.
+          ************************************************************/
+          public static int[] get_Next_All_Combinations(int n, int p, int[] previous)
+          {
+               int ii, jj;
+               int[] indexVec = new int[p+1];
+
+               if (previous == null) {
+                    for (ii = 0; ii <= p; ii++) {
+                         indexVec[ii] = ii;
+                    }
+                    return indexVec;
+               }
+               for (ii = 0; ii <= p; ii++) {
+                    indexVec[ii] = previous[ii];
+               }
+               // The rightmost position that can still move up is advanced, and the positions
+               // after it restart just above it.
+               for (ii = p; ii >= 0; ii--) {
+                    if (indexVec[ii] < n-p-1+ii) {
+                         indexVec[ii]++;
+                         for (jj = ii+1; jj <= p; jj++) {
+                              indexVec[jj] = indexVec[jj-1]+1;
+                         }
+                         return indexVec;
+                    }
+               }
+               return null;
+          }
+
+
+          /************************************************************
           * This method will return the next available combination of
           * IndexNumbers used to select 'p+1' index positions from between
           * 0 and n-1.  Count is zero on the first call to this routine,

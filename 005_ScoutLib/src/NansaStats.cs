@@ -1,7 +1,4 @@
 using System;
-using NMathCore;
-using NMathMatrix;
-using NMathStats;
 
 
 namespace ScoutLib

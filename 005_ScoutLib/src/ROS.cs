@@ -169,8 +169,7 @@ namespace ScoutLib
 
         /// <summary>
         /// Gamma quantiles obtained through the chi-square relation: a chi-square quantile with 2k
-        /// degrees of freedom, scaled by theta/2, is a gamma(k, theta) quantile. Each percentile is
-        /// divided by n before lookup.
+        /// degrees of freedom, scaled by theta/2, is a gamma(k, theta) quantile.
         /// </summary>
         public static double[] get_Gamma_Quantiles(int n, double kstar, double tstar, double[] percentile)
         {
@@ -182,7 +181,7 @@ namespace ScoutLib
 
             for (i = 0; i < n; i++)
             {
-                quantile[i] = Calc.Ppchi2(percentile[i] / n, 2.0 * kstar) * tstar / 2.0;
+                quantile[i] = Calc.Ppchi2(percentile[i], 2.0 * kstar) * tstar / 2.0;
             }
 
             return quantile;

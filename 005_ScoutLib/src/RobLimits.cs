@@ -4,16 +4,6 @@
 
 using System;
 //
-using NMath=NMathFunctions;
-using GStat=GenericStatistics.GenericStats;
-using Calc=GenericStatistics.Calculations;
-using UCL=GenericStatistics.UCL;
-using UPL=GenericStatistics.UPL;
-using USL=GenericStatistics.USL;
-using UTL=GenericStatistics.UTL;
-using UIL=GenericStatistics.UIL;
-using Mah=GenericStatistics.Mahlanobis;
-using Tol = GenericStatistics.Tolerance;
 
 namespace ScoutLib
 {

@@ -1099,6 +1099,103 @@ namespace ScoutLib
         }
 
         /// <summary>
+        /// Plotting positions for data with nondetects at one or more detection limits (Helsel D.R.
+        /// and Cohn T.A. (1988), Estimation of descriptive statistics for multiply censored water
+        /// quality data, Water Resources Research 24, 1997-2004). For the distinct limits
+        /// DL_1 &lt; ... &lt; DL_m, A_j counts the detects in [DL_j, DL_j+1), B_j the values known to
+        /// lie below DL_j (detects below it and nondetects at or below it), and the probability of
+        /// exceeding DL_j is pe_j = pe_j+1 + A_j / (A_j + B_j) (1 - pe_j+1), with pe_m+1 = 0 and
+        /// pe = 1 below DL_1. The r-th detect of interval j gets (1 - pe_j) + (pe_j - pe_j+1) r /
+        /// (A_j + 1); the r-th of the C_j nondetects at DL_j gets (1 - pe_j) r / (C_j + 1). Ranks
+        /// follow value, then input order, and the result keeps the input order. Null when a value
+        /// is NaN.
+        /// </summary>
+        public static double[] get_Percentiles_With_Non_Detects(int n, double[] raw_data, double[] detect)
+        {
+            int i, j, k;
+
+            if (n < 1 || raw_data == null || detect == null)
+                return null;
+            for (i = 0; i < n; i++)
+            {
+                if (Double.IsNaN(raw_data[i]) || Double.IsNaN(detect[i]))
+                    return null;
+            }
+
+            // Distinct nondetect values in ascending order: the detection limits.
+            double[] sorted_limits = new double[n];
+            int m = 0;
+            for (i = 0; i < n; i++)
+            {
+                if (detect[i] == 0.0)
+                    sorted_limits[m++] = raw_data[i];
+            }
+            if (m > 0)
+                Sort.bobsort(sorted_limits, 0, m - 1);
+            int no_limits = 0;
+            for (i = 0; i < m; i++)
+            {
+                if (no_limits == 0 || sorted_limits[i] != sorted_limits[no_limits - 1])
+                    sorted_limits[no_limits++] = sorted_limits[i];
+            }
+
+            // Group j = 0 holds the detects below the lowest limit; group j >= 1 holds the detects
+            // in [DL_j, DL_j+1) and the nondetects at DL_j.
+            int[] group = new int[n];
+            for (i = 0; i < n; i++)
+            {
+                j = 0;
+                while (j < no_limits && sorted_limits[j] <= raw_data[i])
+                    j++;
+                group[i] = j;
+            }
+
+            int[] A = new int[no_limits + 1];
+            int[] C = new int[no_limits + 1];
+            for (i = 0; i < n; i++)
+            {
+                if (detect[i] == 0.0)
+                    C[group[i]]++;
+                else
+                    A[group[i]]++;
+            }
+
+            double[] pe = new double[no_limits + 2];
+            pe[no_limits + 1] = 0.0;
+            for (j = no_limits; j >= 1; j--)
+            {
+                int B = 0;
+                for (i = 0; i < n; i++)
+                {
+                    if ((detect[i] == 0.0 && raw_data[i] <= sorted_limits[j - 1]) ||
+                        (detect[i] != 0.0 && raw_data[i] < sorted_limits[j - 1]))
+                        B++;
+                }
+                pe[j] = pe[j + 1] + ((double)A[j] / (A[j] + B)) * (1.0 - pe[j + 1]);
+            }
+            pe[0] = 1.0;
+
+            double[] percentiles = new double[n];
+            for (i = 0; i < n; i++)
+            {
+                bool is_nd = (detect[i] == 0.0);
+                int r = 1;
+                for (k = 0; k < n; k++)
+                {
+                    if (k != i && group[k] == group[i] && (detect[k] == 0.0) == is_nd &&
+                        (raw_data[k] < raw_data[i] || (raw_data[k] == raw_data[i] && k < i)))
+                        r++;
+                }
+                j = group[i];
+                if (is_nd)
+                    percentiles[i] = (1.0 - pe[j]) * r / (C[j] + 1.0);
+                else
+                    percentiles[i] = (1.0 - pe[j]) + (pe[j] - pe[j + 1]) * r / (A[j] + 1.0);
+            }
+            return percentiles;
+        }
+
+        /// <summary>
         /// Returns the distinct non-detect values in ascending order, or null when a reading or
         /// flag is NaN.
         /// </summary>
@@ -1219,10 +1316,9 @@ namespace ScoutLib
             double[] qgam = new double[n];
             for (i = 0; i < n; i++)
             {
-                // The percentile is divided by n before use. The 2*kstar and tstar/2 follow the
-                // identity that a gamma with shape k and scale t equals t/2 times a chi-square
-                // with 2k degrees of freedom.
-                qgam[i] = Calc.Ppchi2(percentile[i] / n, 2.0 * kstar) * tstar / 2.0;
+                // The 2*kstar and tstar/2 follow the identity that a gamma with shape k and scale
+                // t equals t/2 times a chi-square with 2k degrees of freedom.
+                qgam[i] = Calc.Ppchi2(percentile[i], 2.0 * kstar) * tstar / 2.0;
             }
 
             return qgam;

@@ -483,6 +483,11 @@ namespace ScoutLib
             index[i] = index[j];
             index[j] = itemp;
         }
+        /// <summary>
+        /// The same sorts as SelnovelSort: data ascending, the other arrays carried along.
+        /// </summary>
+        public static void JennieSort(int left, int right, double[] data, int[] index) { SelnovelSort(left, right, data, index); }
+        public static void JennieSort(int left, int right, double[] data, double[] detects, int[] index) { SelnovelSort(left, right, data, detects, index); }
         public static void SelnovelSort(int left, int right, double[] data, double[] detects, int[] index)
         {
             if (left >= right)

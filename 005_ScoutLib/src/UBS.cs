@@ -321,6 +321,64 @@ public static double calc_Percentile_Bootstrap_UTL(int n, int nboot, double Conf
     return boot[i];
 } 
 
+//******************************
+
+public static double calc_BCA_Bootstrap_UTL(int n, int nboot, double ConfCoef, double Coverage, double[] data)
+{
+    //-- Purpose: Calculate an approximate upper tolerance limit (UTL), the upper ConfCoef
+    //--          bias-corrected and accelerated (BCA) bootstrap limit of the Coverage percentile,
+    //--          as UCL.calc_BCA_Bootstrap_UCL does for the mean.
+    int i, j, k, nlow = 0;
+    double[] resample = new double[n];
+    double[] jdata;
+    double[] jarray = new double[n];
+    double[] boot = new double[nboot];
+    double theta, jknife_mean = 0.0, sum_cube = 0.0, sqr_sum = 0.0, skewness, z0, tmp, alpha_prime;
+    Random rnd = Utility.Rand();
+
+    if (nboot < 100 || ConfCoef <= 0 || ConfCoef >= 1) return double.NaN;
+    if (n < 5) return double.NaN;
+    if (Calc.Distinct_Count(n, data) < 4) return double.NaN;
+
+    theta = calc_Percentile(n, Coverage, Transform.get_Ordered_Array(n, data));
+    if (double.IsNaN(theta)) return double.NaN;
+    jdata = new double[n - 1];
+
+    // Leave-one-out percentiles give the jackknife estimate of the acceleration.
+    for (i = 0; i < n; i++)
+    {
+        for (j = 0, k = 0; j < n; j++) if (j != i) jdata[k++] = data[j];
+        jarray[i] = calc_Percentile(n - 1, Coverage, Transform.get_Ordered_Array(n - 1, jdata));
+        jknife_mean += jarray[i] / n;
+    }
+    for (i = 0; i < n; i++)
+    {
+        sum_cube += Math.Pow(jknife_mean - jarray[i], 3.0);
+        sqr_sum += Math.Pow(jknife_mean - jarray[i], 2.0);
+    }
+    skewness = sum_cube / (6.0 * Math.Pow(sqr_sum, 1.5));
+
+    k = 0;
+    do {
+        for (j = 0; j < n; j++) resample[j] = data[rnd.Next(0, n)];
+        if ( Test.is_Difference( n , resample ) )  // Make sure resampled values differ 
+        {
+            boot[k] = calc_Percentile(n, Coverage, Transform.get_Ordered_Array(n, resample));
+            if (boot[k] < theta) nlow++;
+            k++;
+        }
+    } while (k<nboot);
+
+    z0 = Calc.Normal_Quantile(1.0 - (nlow / (double)nboot));
+    tmp = z0 + Calc.Normal_Quantile(1.0 - ConfCoef);
+    alpha_prime = Calc.Normal_CDF(z0 + tmp / (1.0 - skewness * tmp));
+
+    Sort.bobsort( boot , 0  , nboot-1);
+    i = (int)(nboot * alpha_prime - 1);
+    if (i < 0) return double.NaN;
+    return boot[i];
+} 
+
 
 
 	
