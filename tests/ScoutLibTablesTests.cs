@@ -1,0 +1,109 @@
+using System;
+using ScoutLib;
+using Xunit;
+
+namespace CyriRel.Tests
+{
+    // Critical-value tables against their exact null distributions, and the trend classes.
+    public class ScoutLibTablesTests
+    {
+        [Fact]
+        public void Sign_test_cutoffs_come_from_the_binomial_tails()
+        {
+            // n = 10: P(B >= 9) = 11/1024 <= 0.025 < P(B >= 8) = 56/1024.
+            Assert.Equal(9.0, TBL.get_Sign_Upper(10, 0.05));
+            Assert.Equal(2.0, TBL.get_Sign_Lower(10, 0.05));
+            // n = 5: even P(B = 5) = 1/32 passes 0.025, so no count rejects.
+            Assert.Equal(6.0, TBL.get_Sign_Upper(5, 0.05));
+            Assert.Equal(0.0, TBL.get_Sign_Lower(5, 0.05));
+        }
+
+        [Fact]
+        public void Signed_rank_cdf_and_cutoffs_come_from_its_exact_distribution()
+        {
+            // n = 3: T takes 0..6 with counts 1,1,1,2,1,1,1 of 8.
+            Assert.Equal(5.0 / 8, TBL.WSR(3, 3), 12);
+            // n = 10: P(T <= 10) = 43/1024 and P(T <= 11) = 53/1024.
+            Assert.Equal(43.0 / 1024, TBL.WSR(10, 10), 12);
+            Assert.Equal(10.0, TBL.Wilcoxon_Signed_Rank_W_Stat(10, 0.05));
+            Assert.Equal(-1.0, TBL.Wilcoxon_Signed_Rank_W_Stat(5, 0.025));
+            // Ties of |x - 2.5| share ranks: T+ = 1.5 + 3.5 + 5 with each rank kept with its sign.
+            Assert.Equal(10.0, HT.calc_Wilcoxon_Signed_Rank_Tplus_Value(5, 2.5, new double[] { 1, 2, 3, 4, 5 }));
+        }
+
+        [Fact]
+        public void Rank_sum_cutoffs_come_from_the_exact_U_distribution()
+        {
+            // n = m = 5: P(U <= 4) = 12/252 <= 0.05 < P(U <= 5) = 19/252, so U below 5 rejects.
+            Assert.Equal(5.0, TBL.get_WMW_05_One_Sided_Critical_Value(5, 5));
+            // n = m = 3: P(U = 0) = 1/20 is exactly 0.05.
+            Assert.Equal(1.0, TBL.get_WMW_05_One_Sided_Critical_Value(3, 3));
+            Assert.Equal(24.0, HT.calc_Wilcoxon_Mann_Whitney_Table_Critical_Value(10, 10, 0.025));
+            // Past the table (more than 20 values) and a level not tabled.
+            Assert.True(double.IsNaN(TBL.get_WMW_05_One_Sided_Critical_Value(21, 5)));
+            Assert.True(double.IsNaN(HT.calc_Wilcoxon_Mann_Whitney_Table_Critical_Value(5, 5, 0.2)));
+        }
+
+        [Fact]
+        public void Rank_sum_test_value_with_a_substantial_difference_shifts_the_background()
+        {
+            double[] site = { 1, 2, 3 }, back = { 0.5, 1.5, 2.5 };
+            // Against 1.5, 2.5, 3.5 the site ranks are 1, 3, 5: W = 9, U = 3.
+            Assert.Equal(3.0, HT.calc_Wilcoxon_Mann_Whitney_Table_Test_Value(3, site, 3, back, 1.0));
+            Assert.Equal(9.0, HT.calc_Wilcoxon_Mann_Whitney_Table_Wstat(3, site, 3, back, 1.0));
+        }
+
+        [Fact]
+        public void Quantile_test_r_and_k_reach_the_level_by_the_hypergeometric_tail()
+        {
+            // n = m = 10 at 0.05: all 4 largest from the site, alpha = C(10,4)/C(20,4) = 210/4845.
+            Assert.Equal(4, HT.calc_Quantile_R_Value(10, 10, 0.95));
+            Assert.Equal(4, HT.calc_Quantile_K_Value(10, 10, 0.95));
+            Assert.Equal(210.0 / 4845, HT.calc_Quantile_Alpha_Value(10, 10, 0.95), 12);
+            Assert.Equal(HT.calc_Quantile_Alpha_Value(10, 10, 0.95), HT.calc_Quantile_P_Value(4, 4, 10, 10), 12);
+            // n = m = 3: all 3 largest from the site has probability 1/20, exactly the level.
+            Assert.Equal(3, HT.calc_Quantile_K_Value(3, 3, 0.95));
+            // One value each: no r and k reach 0.05.
+            Assert.Equal(0.0, TBL.get_Quantile_R_05(1, 1));
+            Assert.Equal(1.0, TBL.get_Quantile_K_05(1, 1));
+        }
+
+        [Fact]
+        public void Mann_Kendall_S_and_its_standard_deviation_with_a_tie()
+        {
+            int[] ranks;
+            // Pairs of {1, 3, 2, 2, 5}: 7 up, 2 down, 1 tied, so S = 5.
+            int s = MannKendall.calc_S_Value(5, new double[] { 1, 3, 2, 2, 5 }, out ranks);
+            Assert.Equal(5, s);
+            // One tie of 2: sqrt((5*4*15 - 2*1*9) / 18).
+            double sd = MannKendall.calc_SD_of_S(5, ranks);
+            Assert.Equal(Math.Sqrt(282.0 / 18), sd, 12);
+            Assert.Equal(4 / sd, MannKendall.calc_Standardized_S_Value(s, sd), 12);
+            Assert.Equal(-4 / sd, MannKendall.calc_Standardized_S_Value(-s, sd), 12);
+            // n = 4: 1, 3, 5, 6, 5, 3, 1 of 24 permutations have S = 6, 4, ..., -6.
+            Assert.Equal(4.0 / 24, MannKendall.Mann_Kendall_Value(4, 4), 12);
+            Assert.Equal(4.0 / 24, MannKendall.Mann_Kendall_Value(4, -4), 12);
+            Assert.Equal(1.6449, MannKendall.MK_Large_Sample_Critical_Value(0.95), 4);
+        }
+
+        [Fact]
+        public void Least_squares_fit_gives_intercept_a_and_slope_b()
+        {
+            double a, b;
+            NR.bobfit(3, new double[] { 0, 1, 2 }, new double[] { 1, 3, 5 }, out a, out b);
+            Assert.Equal(1.0, a, 12);
+            Assert.Equal(2.0, b, 12);
+        }
+
+        [Fact]
+        public void BCA_bootstrap_UTL_bounds_the_upper_percentile()
+        {
+            double[] data = new double[30];
+            for (int i = 0; i < 30; i++) data[i] = i + 1;
+            // The sample 90th percentile is 27.1; its upper 95% limit lies above it, within the data.
+            double utl = UBS.calc_BCA_Bootstrap_UTL(30, 1000, 0.95, 0.90, data);
+            Assert.InRange(utl, 27.1, 30.0);
+            Assert.True(double.IsNaN(UBS.calc_BCA_Bootstrap_UTL(4, 1000, 0.95, 0.90, data)));
+        }
+    }
+}
