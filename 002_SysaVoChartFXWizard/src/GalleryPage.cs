@@ -40,7 +40,7 @@ namespace SysaVo.ChartFX.Wizard
         private ImageBorder	m_border;
 
 	   private System.ComponentModel.Container components = null;
-	   private GalleryControl m_control = null;
+	   private ThumbnailGallery m_control = null;
 	   private PageCodeBuilder m_codeBuilder = null;
 	   private ResourceSet m_resources = null;
 	   private XmlElement m_types = null; 	
@@ -66,17 +66,17 @@ namespace SysaVo.ChartFX.Wizard
 
 		  InitializeComponent();			
 
-            m_control = new GalleryControl();
-		  m_control.ActiveImageChanged += new EventHandler(OnActiveImageChanged);
+            m_control = new ThumbnailGallery();
+		  m_control.ItemClicked += new EventHandler(OnActiveImageChanged);
 		  m_control.DoubleClick += new EventHandler(OnControlClicked);
 		  m_panelImages.Controls.Add( m_control );
 		  m_control.Dock = DockStyle.Fill;
 
 		  // Load default image
 		  Image defaultControlImage = new Bitmap(GetType(), "Res.GalleryStep.Slide.png");
-		  m_control.DefaultImage = new Bitmap(defaultControlImage, 150, 110);
-		  m_control.DefaultConColor = new Point(23, 17);
-		  m_control.SetConnectionPoints(new Point(5, 0), new Point(5, 0));
+		  m_control.Image = new Bitmap(defaultControlImage, 150, 110);
+		  m_control.ImageShift = new Point(23, 17);
+		  m_control.SetHighlight(new Point(5, 0), new Point(5, 0));
 		  m_control.BackColor = Color.FromArgb(240, 240, 243);
 
 		  m_ImageList_ChartTypes = new ImageList();
@@ -363,14 +363,14 @@ namespace SysaVo.ChartFX.Wizard
             
             if (select.Length != 0)
             {   
-                // i must match the image's position in m_control.Images, because ActiveImage is an
+                // i must match the image's position in m_control.Items, because SelectedIndex is an
                 // index.
                 int i = 0;
-                foreach (GalleryEntry imageItem in m_control.Images)
+                foreach (ThumbnailItem imageItem in m_control.Items)
                 {
-                    if (imageItem.FunctName == select)
+                    if (imageItem.Name == select)
                     {
-                        m_control.ActiveImage  = i;
+                        m_control.SelectedIndex  = i;
                         break;
                     }
                     i ++;
@@ -380,15 +380,15 @@ namespace SysaVo.ChartFX.Wizard
 
         int IWizardPage.Apply(Wizard wizard, int index)
         {
-            ChartTypeItem gallery = (ChartTypeItem)m_cmbChartTypes.SelectedItem;
-            GalleryEntry image = m_control.ActiveImageClass;
-            wizard.CurrentState = String.Format("{0}.{1}", gallery.ToString(), image.FunctName);
+            XmlTypeItem gallery = (XmlTypeItem)m_cmbChartTypes.SelectedItem;
+            ThumbnailItem image = m_control.SelectedItem;
+            wizard.CurrentState = String.Format("{0}.{1}", gallery.ToString(), image.Name);
             
             // The page restores the entry chart instead of building a new one when "Current Chart"
             // is chosen. In graphical view that is index 0 of the "Any" gallery, which only exists
             // when an entry chart exists. In detailed view it is matched by name.
-            if (m_cmbChartTypes.SelectedIndex == 0 && m_wizard.CurrentEntryChart != null && m_galleryState == ViewMode.Graphical && m_control.ActiveImage == 0 ||
-                m_galleryState == ViewMode.Detailed && image.Name == noThubnail)
+            if (m_cmbChartTypes.SelectedIndex == 0 && m_wizard.CurrentEntryChart != null && m_galleryState == ViewMode.Graphical && m_control.SelectedIndex == 0 ||
+                m_galleryState == ViewMode.Detailed && image.ToolTip == noThubnail)
                 wizard.RestoreChart();
             else
             {   
@@ -397,7 +397,7 @@ namespace SysaVo.ChartFX.Wizard
 
                 // RunMethod takes the chart by ref, so the field may end up pointing at a
                 // different chart than the one CreateChart returned.
-                m_codeBuilder.RunMethod(ref m_ChartSlide, ref message, image.FunctName);
+                m_codeBuilder.RunMethod(ref m_ChartSlide, ref message, image.Name);
             }
              
             // Moves on to the next page. The wizard uses the returned index to navigate.
@@ -449,26 +449,26 @@ namespace SysaVo.ChartFX.Wizard
         /// </summary>
         private void _initControlData()
         {
-            ChartTypeItem gallery = (ChartTypeItem)m_cmbChartTypes.SelectedItem;
+            XmlTypeItem gallery = (XmlTypeItem)m_cmbChartTypes.SelectedItem;
             m_control.SuspendLayout();
 
             int activeIndex = -1;
 
             string functN = null;
             // Read the active entry before ClearImages, because clearing loses it.
-            GalleryEntry image = m_control.ActiveImageClass;
+            ThumbnailItem image = m_control.SelectedItem;
             if (image != null)
-                functN = image.Name;
+                functN = image.ToolTip;
 
-            m_control.ClearImages();
-            m_control.ActiveImage  = 0;
+            m_control.ClearItems();
+            m_control.SelectedIndex  = 0;
 
             // The "Current Chart" entry is shown only under the "Any" gallery. When 2D-only is
             // checked, it is kept only if the entry chart is 2D. It always sits at index 0.
             if (m_cmbChartTypes.SelectedIndex == 0 && m_wizard.CurrentEntryChart != null)
                 if (!m_check2DOnly.Checked || m_check2DOnly.Checked && m_wizard.CurrentEntryChart2D)
                 {
-                   m_control.AddImage(new GalleryEntry(noThubnail, m_wizard.CurrentEntryChart, noThubnail, m_wizard.CurrentEntryChartGallery, false));                
+                   m_control.AddItem(new ThumbnailItem(noThubnail, m_wizard.CurrentEntryChart, noThubnail, m_wizard.CurrentEntryChartGallery, false));                
                 }
 
             // Each node is a chart variation whose parent element carries the category TEXT and an
@@ -490,35 +490,35 @@ namespace SysaVo.ChartFX.Wizard
 		         if ( specificTitle == functN )
 		         {
 		             // ImagesCount before the add is the index this entry will get.
-		             activeIndex = m_control.ImagesCount;
+		             activeIndex = m_control.ItemCount;
 		         }
 
                    object res = GetResource( funcName + @".bmp" );
-                   Metafile newbmp;
-                   // Resources can hold either a ready Metafile or a stream with metafile data.
-                   if (res.GetType() == typeof(Metafile))
+                   Image newbmp;
+                   // Resources can hold either a ready picture (Metafile or Bitmap) or a stream with metafile data.
+                   if (res is Image)
                    {
-                      newbmp = (Metafile)res;
+                      newbmp = (Image)res;
                    }
                    else
                    {
                       newbmp = new Metafile((System.IO.Stream)res);
                    }
                    if (newbmp != null)
-                      m_control.AddImage(new GalleryEntry(funcName, newbmp, specificTitle, mainTitle, labelAlso));
+                      m_control.AddItem(new ThumbnailItem(funcName, newbmp, specificTitle, mainTitle, labelAlso));
                 }
             }
 
             // An empty gallery, for example a category with no 2D types under 2D-only, disables
             // Next. Apply needs an active image.
-            m_wizard.NextButtonEnabled = !(m_control.ImagesCount == 0);
+            m_wizard.NextButtonEnabled = !(m_control.ItemCount == 0);
 
             m_control.ResumeLayout(true);
 
             // Set after ResumeLayout so the control lays out with the full list first. Labels are
             // refreshed explicitly, because the event may not fire when the index is unchanged.
             if (activeIndex >= 0)
-                m_control.ActiveImage = activeIndex;
+                m_control.SelectedIndex = activeIndex;
             OnActiveImageChanged(null, EventArgs.Empty);
         }
 
@@ -528,12 +528,12 @@ namespace SysaVo.ChartFX.Wizard
         /// </summary>
         private void _initTreeView_ListView()
         {
-            ChartTypeItem gallery = (ChartTypeItem)m_cmbChartTypes.SelectedItem;
+            XmlTypeItem gallery = (XmlTypeItem)m_cmbChartTypes.SelectedItem;
 
             string functN = null;
-            GalleryEntry image = m_control.ActiveImageClass;
+            ThumbnailItem image = m_control.SelectedItem;
             if (image != null)
-                functN = image.Name;
+                functN = image.ToolTip;
             
             if (m_cmbChartTypes.SelectedIndex == 0) //ANY CHART TYPE
             {
@@ -621,7 +621,7 @@ namespace SysaVo.ChartFX.Wizard
                 if (tvea.Node.Parent != null || (tvea.Node.FirstNode == null && tvea.Node.Index == 0 && m_wizard.CurrentEntryChart != null))
                 {
                     string text = tvea.Node.Text;
-                    m_control.SetActiveImage( text );
+                    m_control.SelectItem( text );
                 }
                 else if (tvea.Node.FirstNode != null)
                 {
@@ -637,7 +637,7 @@ namespace SysaVo.ChartFX.Wizard
             if (m_ListView_ChartTypes.SelectedItems.Count == 0)
                 return;
             string text = m_ListView_ChartTypes.SelectedItems[0].Text;
-            m_control.SetActiveImage( text );
+            m_control.SelectItem( text );
 
             m_wizardPanSlide.Invalidate();
         }
@@ -665,8 +665,8 @@ namespace SysaVo.ChartFX.Wizard
 		  m_resources = null;
 		  
 		  //Add type "Any"
-            ChartTypeItem gItem = new ChartTypeItem(m_types);
-		  //Add this ChartTypeItem
+            XmlTypeItem gItem = new XmlTypeItem(m_types);
+		  //Add this XmlTypeItem
             m_cmbChartTypes.Items.Add( gItem );
 
 		  if ( m_types != null && m_types.HasChildNodes )
@@ -692,7 +692,7 @@ namespace SysaVo.ChartFX.Wizard
 					if (selAtt != null && selAtt.Value.Equals("True"))
 					   comboSel = galleryC+1;
 
-					gItem = new ChartTypeItem(t);
+					gItem = new XmlTypeItem(t);
 					m_cmbChartTypes.Items.Add( gItem );
 					galleryC++;
 				}
@@ -707,10 +707,10 @@ namespace SysaVo.ChartFX.Wizard
 		{
 			// Combo index doubles as the image strip index, so strip images must follow the same
 			// order as the combo items, starting with "Any".
-			ChartTypeItem gItem = (ChartTypeItem)m_cmbChartTypes.Items[e.Index];
+			XmlTypeItem gItem = (XmlTypeItem)m_cmbChartTypes.Items[e.Index];
 			e.DrawBackground();
 
-			if (gItem.HasImage && e.Index < m_ImageList_ChartTypes.Images.Count)
+			if (gItem.ShowIcon && e.Index < m_ImageList_ChartTypes.Images.Count)
 		   	e.Graphics.DrawImageUnscaled(m_ImageList_ChartTypes.Images[e.Index], e.Bounds.X+2, e.Bounds.Y);
 
 			int x = this.m_ImageList_ChartTypes.ImageSize.Width+4;
@@ -737,11 +737,11 @@ namespace SysaVo.ChartFX.Wizard
 
 	   private void OnActiveImageChanged(object sender, EventArgs ea )
 	   {
-	       GalleryEntry image = m_control.ActiveImageClass;
+	       ThumbnailItem image = m_control.SelectedItem;
 		  if (image != null)
 		  {
-		      label7.Text = image.MainTitle;
-		      label6.Text = image.Name;            
+		      label7.Text = image.ItemType;
+		      label6.Text = image.ToolTip;            
 		  }
 	   }
 
@@ -814,10 +814,10 @@ namespace SysaVo.ChartFX.Wizard
 		m_border.Draw(pea.Graphics, rect, m_wizardPanSlide.BackColor);
 
 		int border = 22;
-		GalleryEntry cti = m_control.ActiveImageClass;
+		ThumbnailItem cti = m_control.SelectedItem;
 		if (cti != null)
 		{
-		    Image img = cti.Image;
+		    Image img = cti.Picture;
 		    
 		    pea.Graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;			    
 		    // The image sits 22px inside the border frame on every side, with small pixel

@@ -9,6 +9,8 @@ namespace SysaVo.ChartFX.Wizard {
   /// </summary>
   [Flags]
   public enum WizardPageFlags {
+    None=0,
+    Default=None,
     DynamicPath=1,
     Last=2,
     PostProcess=4

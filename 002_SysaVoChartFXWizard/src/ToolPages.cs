@@ -137,8 +137,8 @@ namespace SysaVo.ChartFX.Wizard
 			// wizardPanel4
 			// 
 			this.wizardPanel4.BackColor = System.Drawing.Color.FromArgb(248, 248, 250);
-			this.wizardPanel4.BorderType = SysaVo.ChartFX.Borders.BorderTypes.Right | SysaVo.ChartFX.Borders.BorderTypes.Bottom | SysaVo.ChartFX.Borders.BorderTypes.Auto;
-			this.wizardPanel4.ColorStyle = SysaVo.ChartFX.ColorStyle.Light75;
+			this.wizardPanel4.BorderType = SysaVo.ChartFX.Wizard.BorderTypes.Right | SysaVo.ChartFX.Wizard.BorderTypes.Bottom | SysaVo.ChartFX.Wizard.BorderTypes.Auto;
+			this.wizardPanel4.ColorStyle = SysaVo.ChartFX.Wizard.ColorStyle.Light75;
 			this.wizardPanel4.Controls.AddRange(new System.Windows.Forms.Control[] {
 																																							 this.m_radioExternal,
 																																							 this.m_radioInternal,
@@ -187,8 +187,8 @@ namespace SysaVo.ChartFX.Wizard
 			// wizardPanel2
 			// 
 			this.wizardPanel2.BackColor = System.Drawing.Color.FromArgb(248, 248, 250);
-			this.wizardPanel2.BorderType = SysaVo.ChartFX.Borders.BorderTypes.Right | SysaVo.ChartFX.Borders.BorderTypes.Bottom | SysaVo.ChartFX.Borders.BorderTypes.Auto;
-			this.wizardPanel2.ColorStyle = SysaVo.ChartFX.ColorStyle.Light75;
+			this.wizardPanel2.BorderType = SysaVo.ChartFX.Wizard.BorderTypes.Right | SysaVo.ChartFX.Wizard.BorderTypes.Bottom | SysaVo.ChartFX.Wizard.BorderTypes.Auto;
+			this.wizardPanel2.ColorStyle = SysaVo.ChartFX.Wizard.ColorStyle.Light75;
 			this.wizardPanel2.Controls.AddRange(new System.Windows.Forms.Control[] {
 																																							 this.m_dockedSelector});
 			this.wizardPanel2.Location = new System.Drawing.Point(8, 59);
@@ -213,8 +213,8 @@ namespace SysaVo.ChartFX.Wizard
 			// wizardPanel1
 			// 
 			this.wizardPanel1.BackColor = System.Drawing.Color.FromArgb(215, 215, 225);
-			this.wizardPanel1.BorderType = SysaVo.ChartFX.Borders.BorderTypes.Right | SysaVo.ChartFX.Borders.BorderTypes.Bottom | SysaVo.ChartFX.Borders.BorderTypes.Auto;
-			this.wizardPanel1.ColorStyle = SysaVo.ChartFX.ColorStyle.Light50;
+			this.wizardPanel1.BorderType = SysaVo.ChartFX.Wizard.BorderTypes.Right | SysaVo.ChartFX.Wizard.BorderTypes.Bottom | SysaVo.ChartFX.Wizard.BorderTypes.Auto;
+			this.wizardPanel1.ColorStyle = SysaVo.ChartFX.Wizard.ColorStyle.Light50;
 			this.wizardPanel1.Controls.AddRange(new System.Windows.Forms.Control[] {
 																																							 this.m_linkShowLegendTool});
 			this.wizardPanel1.Location = new System.Drawing.Point(8, 8);
@@ -244,8 +244,8 @@ namespace SysaVo.ChartFX.Wizard
 			// wizardPanel3
 			// 
 			this.wizardPanel3.BackColor = System.Drawing.Color.FromArgb(248, 248, 250);
-			this.wizardPanel3.BorderType = SysaVo.ChartFX.Borders.BorderTypes.Right | SysaVo.ChartFX.Borders.BorderTypes.Bottom | SysaVo.ChartFX.Borders.BorderTypes.Auto;
-			this.wizardPanel3.ColorStyle = SysaVo.ChartFX.ColorStyle.Light75;
+			this.wizardPanel3.BorderType = SysaVo.ChartFX.Wizard.BorderTypes.Right | SysaVo.ChartFX.Wizard.BorderTypes.Bottom | SysaVo.ChartFX.Wizard.BorderTypes.Auto;
+			this.wizardPanel3.ColorStyle = SysaVo.ChartFX.Wizard.ColorStyle.Light75;
 			this.wizardPanel3.Controls.AddRange(new System.Windows.Forms.Control[] {
 																																							 this.m_radioSpread,
 																																							 this.m_radioCenter,
@@ -305,7 +305,7 @@ namespace SysaVo.ChartFX.Wizard
 				| System.Windows.Forms.AnchorStyles.Left) 
 				| System.Windows.Forms.AnchorStyles.Right));
 			this.wizardPanel5.BackColor = System.Drawing.Color.FromArgb(248, 248, 250);
-			this.wizardPanel5.BorderType = SysaVo.ChartFX.Borders.BorderTypes.Right | SysaVo.ChartFX.Borders.BorderTypes.Bottom | SysaVo.ChartFX.Borders.BorderTypes.Auto;
+			this.wizardPanel5.BorderType = SysaVo.ChartFX.Wizard.BorderTypes.Right | SysaVo.ChartFX.Wizard.BorderTypes.Bottom | SysaVo.ChartFX.Wizard.BorderTypes.Auto;
 			this.wizardPanel5.Controls.AddRange(new System.Windows.Forms.Control[] {
 																																							 this.m_panelWork,
 																																							 this.wizardPanel6,
@@ -323,7 +323,7 @@ namespace SysaVo.ChartFX.Wizard
 				| System.Windows.Forms.AnchorStyles.Left) 
 				| System.Windows.Forms.AnchorStyles.Right));
 			this.m_panelWork.BackColor = System.Drawing.Color.FromArgb(215, 215, 225);
-			this.m_panelWork.ColorStyle = SysaVo.ChartFX.ColorStyle.Light50;
+			this.m_panelWork.ColorStyle = SysaVo.ChartFX.Wizard.ColorStyle.Light50;
 			this.m_panelWork.Location = new System.Drawing.Point(151, 31);
 			this.m_panelWork.Name = "m_panelWork";
 			this.m_panelWork.Size = new System.Drawing.Size(329, 289);
@@ -337,7 +337,7 @@ namespace SysaVo.ChartFX.Wizard
 			this.wizardPanel6.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
 				| System.Windows.Forms.AnchorStyles.Left));
 			this.wizardPanel6.BackColor = System.Drawing.Color.FromArgb(180, 180, 200);
-			this.wizardPanel6.BorderType = SysaVo.ChartFX.Borders.BorderTypes.Right | SysaVo.ChartFX.Borders.BorderTypes.Bottom | SysaVo.ChartFX.Borders.BorderTypes.Auto;
+			this.wizardPanel6.BorderType = SysaVo.ChartFX.Wizard.BorderTypes.Right | SysaVo.ChartFX.Wizard.BorderTypes.Bottom | SysaVo.ChartFX.Wizard.BorderTypes.Auto;
 			this.wizardPanel6.Controls.AddRange(new System.Windows.Forms.Control[] {
 																																							 this.wizardPanel3,
 																																							 this.wizardPanel4,

@@ -371,10 +371,10 @@ namespace SysaVo.ChartFX.Wizard {
               ch.Palette = "Default.Windows";
               string strFn = strCode + ".bmp";
               MemoryStream result = new MemoryStream();
-              // Each preview is stored as a metafile under the method name plus ".bmp".
+              // Each preview is stored as a picture (see Wizard.ChartPicture) under the method name plus ".bmp".
               ch.Export(FileFormat.Metafile,result);
               result.Seek(0,SeekOrigin.Begin);
-              Metafile m = new Metafile(result);
+              Image m = Wizard.ChartPicture(ch,result);
               rsw.AddResource(strFn,m);
               wiz.ClearPageState();
             }

@@ -46,7 +46,7 @@ namespace SysaVo.ChartFX.Wizard
 		private MemoryStream	m_streamChart = null;
 		private MemoryStream	m_streamChartData = null;
 		private string			m_strDesignTimeData = null;
-		private Metafile			m_imageChart = null;
+		private Image			m_imageChart = null;
 		private bool				m_bChart2D = true;
 		private string			m_strChartGallery = "Bar";
 		private bool				m_bShowNumbers = false;
@@ -312,7 +312,7 @@ namespace SysaVo.ChartFX.Wizard
 		public string CurrentEntryChartGallery
 		{ get { return m_strChartGallery; } }
 
-		public Metafile CurrentEntryChart
+		public Image CurrentEntryChart
 		{ get { return m_imageChart; } }
 
 		public WizardFlags Flags
@@ -360,11 +360,11 @@ namespace SysaVo.ChartFX.Wizard
 				m_strDesignTimeData = strInitData;
 
 				// The metafile export serves only as the preview image. The temporary stream is
-				// closed after the Metafile has been built from it.
+				// closed after the picture has been built from it.
 				m_Chart.Export(SysaVo.ChartFX.FileFormat.MetaFile, m_streamChart);
 				m_streamChart.Seek(0, SeekOrigin.Begin);
 
-				m_imageChart = new Metafile(m_streamChart);
+				m_imageChart = ChartPicture(m_Chart, m_streamChart);
 				m_streamChart.Close();
 
 				m_streamChart = new MemoryStream();
@@ -410,6 +410,20 @@ namespace SysaVo.ChartFX.Wizard
 				return null;
 			m_Chart = constructor.Invoke(new Object[0]) as Chart;
 			return m_Chart;
+		}
+
+		/// <summary>
+		/// The picture of a chart from its metafile export. Where GDI+ records no metafile (Mono)
+		/// the export is empty, and the chart is drawn into a bitmap instead.
+		/// </summary>
+		internal static Image ChartPicture(Chart chart, MemoryStream export)
+		{
+			if (export.Length != 0)
+				return new Metafile(export);
+			Bitmap bitmap = new Bitmap(Math.Max(chart.Width, 1), Math.Max(chart.Height, 1));
+			using (Graphics g = Graphics.FromImage(bitmap))
+				chart.Paint(g, new Rectangle(Point.Empty, bitmap.Size), PanePaintFlags);
+			return bitmap;
 		}
 
 		internal void RestoreChart()

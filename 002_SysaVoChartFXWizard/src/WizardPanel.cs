@@ -103,7 +103,9 @@ namespace SysaVo.ChartFX.Wizard {
     [NotifyParentProperty(true)]
     public override string Text {
       get {
-        return m_text;
+        // Mono's window creation reads Text and fails on null; OnPaint reads m_text, where null
+        // means no caption.
+        return m_text ?? "";
       }
       set {
         m_text = value;
@@ -186,7 +188,7 @@ namespace SysaVo.ChartFX.Wizard {
             color2 = GetColor(ColorStyle.Dark50);
             color3 = Color.White;
           }
-          text = Text;
+          text = m_text;
           xmargin = 6;
           ymargin = 4;
           if (m_style == PanelStyle.Title) {
