@@ -8,7 +8,6 @@ using FarPoint.Win.Spread.CellType;
 using FarPoint.Win.Spread.Model;
 using SysaVo.ChartFX;
 using SysaVo.ChartFX.Statistical.WinForms;
-using Log;
 using ScoutLib;
 
 namespace CyriRel

@@ -3,8 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using SysaVo.ChartFX;
 using Microsoft.Win32;
-using ClientLog;
-using CyriRel.Exceptions;
 using BlockC;
 
 namespace CyriRel

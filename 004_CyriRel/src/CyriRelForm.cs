@@ -10,8 +10,6 @@ using FarPoint.Win.Spread;
 
 
 using BlockA;
-using GUIGenerators;
-using SupportClasses;
 
 
 namespace CyriRel
@@ -161,6 +159,11 @@ public class CyriRelForm : System.Windows.Forms.Form
 
               splashScreen = new Splash();
               splashScreen.Show();
+
+              // LoadDlls runs on a worker thread and reaches UpdateUI through Invoke.
+              Thread loadThread = new Thread(new ThreadStart(LoadDlls));
+              loadThread.IsBackground = true;
+              loadThread.Start();
 
     }
 
@@ -892,9 +895,9 @@ public class CyriRelForm : System.Windows.Forms.Form
                         ws.Show();
                         ListViewItem li = new ListViewItem(ws.ToString());
                         li.Tag = ws;
-                        li.Selected = true;
                         li.ImageIndex = (int)ICONS.WORKSHEET;
                         listView1.Items.Add(li);
+                        li.Selected = true;
                         listView1.Select();
                     }
               }
@@ -912,9 +915,9 @@ public class CyriRelForm : System.Windows.Forms.Form
                         os.Show();
                         ListViewItem li = new ListViewItem(os.ToString());
                         li.Tag = os;
-                        li.Selected = true;
                         li.ImageIndex = (int)ICONS.OUTPUT;
                         listView1.Items.Add(li);
+                        li.Selected = true;
                         listView1.Select();
                     }
               }
@@ -931,9 +934,9 @@ public class CyriRelForm : System.Windows.Forms.Form
                         gs.Show();
                         ListViewItem li = new ListViewItem(gs.ToString());
                         li.Tag = gs;
-                        li.Selected = true;
                         li.ImageIndex = (int)ICONS.GRAPH;
                         listView1.Items.Add(li);
+                        li.Selected = true;
                         listView1.Select();
                     }
               }
@@ -1380,10 +1383,10 @@ public class CyriRelForm : System.Windows.Forms.Form
 
       private void menuStatHelp_Click(object sender, System.EventArgs e)
       {
-        // The help file is looked for beside the executable by swapping the file name in its path.
+        // The help file is looked for in the executable's folder.
         // If that file is absent, an error is logged instead of starting a process.
         string s = System.Windows.Forms.Application.ExecutablePath;
-        string f = s.Replace("ProUCL.exe", "ProUCL_Help.chm");
+        string f = Path.Combine(Path.GetDirectoryName(s), "ProUCL_Help.chm");
         if (File.Exists(f))
         {
           // Opens the .chm with whatever program the shell associates with that type.

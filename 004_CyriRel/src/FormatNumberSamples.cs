@@ -54,7 +54,7 @@ namespace CyriRel
 			seg = "  Based on Specified Values of Decision Parameters/DQOs (Data Quality Objectives)";
 			outF.PrintHeaderTitle(3, 9, seg);
 
-			outF.PrintHeaderLine("Date/Time of Computation", "  " + SForm.Date_Time_String);
+			outF.PrintHeaderLine("Date/Time of Computation", "  " + SForm.get_Date_Time_String());
 			outF.PrintHeaderLine("User Selected Options", "");
 			// Here the confidence coefficient is formatted by SForm and printed with a percent
 			// sign. The acceptance sampling header prints its value raw instead.
@@ -123,7 +123,7 @@ namespace CyriRel
 			seg = "  Based on Specified Values of Decision Parameters/DQOs (Data Quality Objectives)";
 			outF.PrintHeaderTitle(4, 8, seg);
 
-			outF.PrintHeaderLine(4, 8, "Date/Time of Computation", "  " + SForm.Date_Time_String);
+			outF.PrintHeaderLine(4, 8, "Date/Time of Computation", "  " + SForm.get_Date_Time_String());
 			outF.PrintHeaderLine(4, 8, "User Selected Options", "");
 			outF.PrintHeaderLine(4, 8, "False Rejection Rate [Alpha]", "  " + ((double)Alpha).ToString());
 			outF.PrintHeaderLine(4, 8, "False Acceptance Rate [Beta]", "  " + ((double)Beta).ToString());
@@ -147,7 +147,7 @@ namespace CyriRel
 			seg = "  Based on Specified Values of Decision Parameters/DQOs (Data Quality Objectives)";
 			outF.PrintHeaderTitle(4, 8, seg);
 
-			outF.PrintHeaderLine(4, 8, "Date/Time of Computation", "  " + SForm.Date_Time_String);
+			outF.PrintHeaderLine(4, 8, "Date/Time of Computation", "  " + SForm.get_Date_Time_String());
 			outF.PrintHeaderLine(4, 8, "User Selected Options", "");
 			outF.PrintHeaderLine(4, 8, "False Rejection Rate [Alpha]", "  " + ((double)Alpha).ToString());
 			outF.PrintHeaderLine(4, 8, "False Acceptance Rate [Beta]", "  " + ((double)Beta).ToString());
@@ -478,7 +478,7 @@ namespace CyriRel
 			seg = "  Based on Specified Values of Decision Parameters/DQOs";
 			outF.PrintHeaderTitle(5, 7, seg);
 
-			outF.PrintHeaderLine(5, 7, "Date/Time of Computation", "  " + SForm.Date_Time_String);
+			outF.PrintHeaderLine(5, 7, "Date/Time of Computation", "  " + SForm.get_Date_Time_String());
 			outF.PrintHeaderLine(5, 7, "User Selected Options", "");
 			// Printed exactly as stored, with no percent formatting, unlike the estimate-of-mean
 			// report.

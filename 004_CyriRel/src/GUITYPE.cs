@@ -93,5 +93,12 @@ namespace CyriRel
         UCL_WND_Lognormal,
         UCL_WND_NonParametric,
         UCL_WND_All,
+        /// <summary>
+        /// The selection forms hide their Options button for these: the job they open has no options dialog.
+        /// </summary>
+        STANDALONE,
+        AUTO,
+        TRUMPTYPE1,
+        LOADDATAANDDESIGNCORR,
     }
 }

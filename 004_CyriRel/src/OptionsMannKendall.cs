@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Globalization;
 using System.Resources;
-using ChartFX.WinForms;
 namespace CyriRel
 {
 	/// <summary>

@@ -1,5 +1,4 @@
 using System;
-using Globals;
 
 namespace CyriRel
 {

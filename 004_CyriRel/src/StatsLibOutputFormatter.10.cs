@@ -367,12 +367,12 @@ namespace CyriRel
                 outputF.PrintLine(sArray, widthArray2, fontArray, colorArray2, justArray2);
             }
 
-            // Evaluation output for the no-non-detect data, including the normal-distribution
-            // part, is printed between the summary statistics and the UCL tables.
-            validate.Data_With_No_NDs(evalNormDistFlag: true,
-                                      count: count,
-                                      dataArray: dataScoutFixArray,
-                                      p: outputF);
+            // Evaluation output for the no-non-detect data, including the bootstrap
+            // checks, is printed between the summary statistics and the UCL tables.
+            validate.Data_With_No_NDs(BS_Flag: true,
+                                      n: count,
+                                      raw_data: dataScoutFixArray,
+                                      outputF: outputF);
 
             // This repeats the same four-flag test that produced recommFlag, so the message
             // appears exactly when a recommendation code was computed.

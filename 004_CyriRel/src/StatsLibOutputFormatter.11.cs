@@ -226,7 +226,7 @@ namespace CyriRel
 			// recommendation table and the wording of str1.
 			if (Normal)
 			{
-				Table_of_UCL = this.calc_Recommendation_Code_Normal_Distribution(n_Observations, Data);
+				Table_of_UCL = calc_Recommendation_Code_Normal_Distribution(n_Observations, Data);
 				str1 = "Data appear Normal at 5% Significance Level";
 				str2 = "";
 			}
@@ -234,7 +234,7 @@ namespace CyriRel
 			{
 				if (Gamma_OR_Appr_Gamma)
 				{
-					Table_of_UCL = this.calc_Recommendation_Code_Gamma_Distribution(n_Observations, Data);
+					Table_of_UCL = calc_Recommendation_Code_Gamma_Distribution(n_Observations, Data);
 					str1 = "Data appear Gamma Distributed at 5% Significance Level";
 					str2 = "";
 				}
@@ -242,7 +242,7 @@ namespace CyriRel
 				{
 					if (Appr_Gamma_OR_Gamma)
 					{
-						Table_of_UCL = this.calc_Recommendation_Code_Gamma_Distribution(n_Observations, Data);
+						Table_of_UCL = calc_Recommendation_Code_Gamma_Distribution(n_Observations, Data);
 						str1 = "Data Follow Appr. Gamma Distribution at 5% Significance Level";
 						str2 = "";
 					}
@@ -250,13 +250,13 @@ namespace CyriRel
 					{
 						if (LogNormal)
 						{
-							Table_of_UCL = this.calc_Recommendation_Code_Lognormal_Distribution(n_Observations, Data);
+							Table_of_UCL = calc_Recommendation_Code_Lognormal_Distribution(n_Observations, Data);
 							str1 = "Data appear Lognormal at 5% Significance Level";
 							str2 = "";
 						}
 						else
 						{
-							Table_of_UCL = this.calc_Recommendation_Code_NonParametric_Distribution(n_Observations, Data);
+							Table_of_UCL = calc_Recommendation_Code_NonParametric_Distribution(n_Observations, Data);
 							str1 = "Data do not follow a Discernable Distribution (0.05)";
 							str2 = "";
 						}

@@ -3,7 +3,6 @@ namespace CyriRel {
   using System.IO;
   using System.Drawing;
 
-  using ProUCL;
   using ScoutLib;
 
   public partial class StatsLibOutputFormatter

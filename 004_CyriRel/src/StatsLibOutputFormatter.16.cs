@@ -62,10 +62,10 @@ namespace CyriRel
 			distinctCount = Calc.Distinct_Count(
 				n_No_ND, data);
 
-			// Indexing assumes at least one value; an empty data set would throw here, before
-			// validate.Failed_No_NDs gets a chance to return.
-			double	dataMin   = data_ordered[0];
-			double	dataMax   = data_ordered[n_No_ND - 1];
+			// An empty data set (e.g. a column of text) has no ordered array; NaN lets the report
+			// reach validate.Failed_No_NDs, which stops it.
+			double	dataMin   = (n_No_ND > 0) ? data_ordered[0] : System.Double.NaN;
+			double	dataMax   = (n_No_ND > 0) ? data_ordered[n_No_ND - 1] : System.Double.NaN;
 			double	nextMax;
 			// With a single value there is no second largest, so NaN is passed on to the
 			// formatter.

@@ -1,6 +1,5 @@
 using System;
 using ScoutLib;
-using Log.Output;
 using System.Drawing;
 
 namespace CyriRel
@@ -46,10 +45,10 @@ namespace CyriRel
 			// p counts distinct values among the valid observations.
 			p = Calc.Distinct_Count(n, da_fixed);
 		
-			// Assumes at least one valid observation, because da is sorted ascending and da[0] is
-			// read without a length check.
-			double Y_Min = da[0];
-			double Y_Max = da[n-1];
+			// da is sorted ascending; with no valid observation (e.g. a column of text) it is null,
+			// and NaN lets the report reach validate.Failed_No_NDs, which stops it.
+			double Y_Min = (n > 0) ? da[0] : Double.NaN;
+			double Y_Max = (n > 0) ? da[n-1] : Double.NaN;
 			double Y_Max_2;
 
 			// Second largest exists only when n > 1; a single value gets NaN so the report shows
@@ -99,7 +98,7 @@ namespace CyriRel
 
 			double Y_HW_NEXT_K_UPL;
 
-			double[] A;
+			double A;
 
 			// K_Flag decides whether the gamma fit is attempted at all. Every gamma value is
 			// assigned in both branches so the printing code below can read them without a

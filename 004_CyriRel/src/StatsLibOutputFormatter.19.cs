@@ -37,10 +37,10 @@ namespace CyriRel
 
             valid_No_Observations = ScoutLib.PStat.calc_Number_Observations(temp_dataArray);
             distinctCount = ScoutLib.Calc.Distinct_Count(total_No_Observations, temp_dataArray);
-            double Min = ordered_Array[0];
-            // Indexing the last element assumes at least one observation after fixing; an empty
-            // column would throw here before any output is written.
-            double Max = ordered_Array[total_No_Observations - 1];
+            // An empty column (e.g. text) has no ordered array; NaN lets the report reach
+            // validate.Failed_No_NDs, which stops it.
+            double Min = (total_No_Observations > 0) ? ordered_Array[0] : double.NaN;
+            double Max = (total_No_Observations > 0) ? ordered_Array[total_No_Observations - 1] : double.NaN;
             double secondMax;
             // With a single observation there is no second largest value, so NaN is stored and
             // later passed to the formatter like any other value.

@@ -7,7 +7,7 @@ using BlockA;
 
 namespace CyriRel
 {
-    public class StatsLibOutputFormatter
+    public partial class StatsLibOutputFormatter
     {
         /// <summary>
         /// Writes the file title, the table title and the column headings for the raw summary

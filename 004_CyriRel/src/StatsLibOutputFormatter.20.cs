@@ -9,7 +9,7 @@ using FarPoint.Win.Spread.Model;
 
 namespace CyriRel
 {
-	public class StatsLibOutputFormatter
+	public partial class StatsLibOutputFormatter
 	{
 		/// <summary>
 		/// Builds the full background report for one column. The general block is always printed,

@@ -3,7 +3,6 @@ using System.Drawing;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
 using BlockA;
-using ProUCLGlobals;
 
 namespace CyriRel
 {

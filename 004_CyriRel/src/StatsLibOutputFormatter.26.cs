@@ -2,7 +2,7 @@ using System;
 using ScoutLib;
 namespace CyriRel
 {
-public class StatsLibOutputFormatter {
+public partial class StatsLibOutputFormatter {
 
     public void menuGOF_FULL_Normal(double[] dataArray, VarValTable varValTable,
     out double[] xArray, out double[] yArray, out string[] legendArray) {

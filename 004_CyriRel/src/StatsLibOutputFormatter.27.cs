@@ -8,7 +8,7 @@ namespace CyriRel
 	/// Builds Q-Q plot arrays and legend text for goodness-of-fit checks on data that may contain
 	/// non-detects. Each method returns null arrays when the data cannot be plotted.
 	/// </summary>
-	public class StatsLibOutputFormatter
+	public partial class StatsLibOutputFormatter
 	{
 
 		// ---------------------------------------------------------------------------------------

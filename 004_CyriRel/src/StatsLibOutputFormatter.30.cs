@@ -1,9 +1,7 @@
 using System;
 using System.Windows.Forms;
-using ChartFX.WinForms;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
-using ProUCLReports;
 using ScoutLib;
 
 namespace CyriRel
@@ -30,7 +28,7 @@ namespace CyriRel
             // Lilliefors. Every branch below sets it, so -1 only marks "not chosen yet".
             int kFit = -1;
             double[] xFixArray, yFixArray, yTestArray;
-            double m, sd, sw_Test, sw_Critical_Value;
+            double m, sd, sw_Test = double.NaN, sw_Critical_Value;
             // NaN start value, so a legend entry formats as missing rather than zero if no test
             // writes it.
             double median = double.NaN;
@@ -583,7 +581,7 @@ namespace CyriRel
             int i_Data_Size, i_Non_Detect_Size;
             int kFit = -1;
             double[] xFixArray, y;
-            double m, sd, slope, intercept, corrCo, sw_Critical_Value, sw_Test, anderson_Test_Result_a_squared;
+            double m, sd, slope, intercept, corrCo, sw_Critical_Value, sw_Test, anderson_Test_Result_a_squared = double.NaN;
             double median = double.NaN;
 
             d_CC_Value = ( double )varValTable[VAR.d_GOF_WND_DL2_NORMAL_CC];

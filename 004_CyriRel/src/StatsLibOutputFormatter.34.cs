@@ -9,9 +9,8 @@ namespace CyriRel
   /// parallel arrays: cell values, column spans, font styles, colours and alignment characters. All
   /// arrays in a row must have the same length.
   /// </summary>
-  public class StatsLibOutputFormatter
+  public partial class StatsLibOutputFormatter
   {
-    private Validation validate;
     /// <summary>
     /// Computes every statistic for one column first, then prints them as blocks: raw statistics,
     /// then normal, then gamma, then lognormal. Gamma and lognormal are computed and printed only

@@ -8,7 +8,7 @@ namespace CyriRel
 	// This class contains methods to produce output to be displayed in
 	// output window.  The output is provided to an instance of an IOutputFormatter
 	// (the fmt parameter) which takes care of appropriate formatting.
-	public class StatsLibOutputFormatter
+	public partial class StatsLibOutputFormatter
 	{
 		//************************************************************************
 		//                     menuHT_TS_FULL_Slippage
@@ -211,7 +211,7 @@ namespace CyriRel
 			Double pValue;
 
 			Double[] combinedLargestArray;
-			String[] groupLargestArray;
+			int[] groupLargestArray;
 
 			Int32  adjustedR;
 			Int32  adjustedK;

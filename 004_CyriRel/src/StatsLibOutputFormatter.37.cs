@@ -4,7 +4,6 @@ using System.IO;
 using System.Windows.Forms;
 
 using ScoutLib;
-using PreLib;
 
 
 namespace CyriRel

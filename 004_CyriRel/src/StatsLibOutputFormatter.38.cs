@@ -1,12 +1,11 @@
 using System;
 using System.Drawing;
-using ScoutOutputFormatter;
 using ScoutLib;
 using System.IO;
 
 namespace CyriRel
 {
-    public class StatsLibOutputFormatter
+    public partial class StatsLibOutputFormatter
     {
 
         public void menuHT_SS_FULL_t_Test_Body(double[] dataArray,

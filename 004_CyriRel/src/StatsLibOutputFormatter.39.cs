@@ -7,24 +7,12 @@ using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
 
 using POINT = System.Drawing.Point;
-using ScoutMath;
-using ELMENEX.Properties;
-using VARIABLES;
-using Univariate_One_Sample_Screen;
 using ScoutLib;
-using Scout;
-using SD_Library;
-using Data_Library;
-using MainUCL;
-using Draw_Forms;
-using ChartFX.WinForms;
-using ChartFX.Statistical.WinForms;
-using ChartFX.Data;
 
 
 namespace CyriRel
 {
-	public class StatsLibOutputFormatter
+	public partial class StatsLibOutputFormatter
 	{
 	
 		/// <summary>

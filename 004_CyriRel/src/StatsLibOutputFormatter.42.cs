@@ -8,7 +8,7 @@ using CyriRel;
 
   namespace CyriRel
   {
-     public class StatsLibOutputFormatter
+     public partial class StatsLibOutputFormatter
 	  {
      #region PROPORTION
 

@@ -7,7 +7,7 @@ using FarPoint.Win.Spread.Model;
 
 namespace CyriRel
 {
-	public class StatsLibOutputFormatter
+	public partial class StatsLibOutputFormatter
 	{
 	    //*--------------------------------*
 	    //*--------------------------------*

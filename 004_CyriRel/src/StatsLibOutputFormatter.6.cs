@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Drawing;
-using Scout;
-using CommonObjects.DataObjects;
 
 namespace CyriRel
 {

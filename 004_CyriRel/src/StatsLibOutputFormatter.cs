@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using FarPoint.Win.Spread.CellType;
 using FarPoint.Win.Spread;
 using System.Drawing;
-using DataObjects;
 using ScoutLib;
 
 namespace CyriRel
@@ -12,7 +11,7 @@ namespace CyriRel
 	/// and log-transformed. Each table row has 12 cells. The first cell spans 2 columns and the
 	/// rest span 1, so a row covers 13 columns.
 	/// </summary>
-	public class StatsLibOutputFormatter
+	public partial class StatsLibOutputFormatter
 	{
         private Validation validate = new Validation();
         #region Constructor - - - - - - - - - - - - - - - - - - - - - - - - -

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using System.Collections;
-using ProUCL;
 
 namespace CyriRel
 {

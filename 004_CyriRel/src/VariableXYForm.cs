@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System;
 using ScoutLib;
-using Log;
 
 #endregion
 

@@ -2,7 +2,6 @@ namespace CyriRel
 {	
 	using System;
 	using System.Windows.Forms;
-	using ChartFX;
 	using FarPoint.Win.Spread;
 	using FarPoint.Win.Spread.Sorting;
 
@@ -89,10 +88,10 @@ namespace CyriRel
 			item.Text = window.ToString();
 			item.Tag = window;
 
-			// Marked selected before it is added, so it becomes the selected entry once it is
-			// listed.
-			item.Selected = true;
+			// Selected once it is listed (Mono's list view fails when a selected item is added),
+			// so it becomes the selected entry.
 			mainForm.listView1.Items.Add(item);
+			item.Selected = true;
 
 			mainForm.listView1.Select();
 

@@ -6,7 +6,6 @@ using FarPoint.Win.Spread.CellType;
 using FarPoint.Win.Spread.Model;
 using SysaVo.ChartFX;
 using BlockA;
-using BlockB;
 using BlockC;
 using ScoutLib;
 
@@ -96,6 +95,9 @@ namespace CyriRel
 				{
 					Var[j] = varName[j+1];
 				}
+				// A refused chart licence is logged; the printed output above stays complete.
+				try
+				{
 				Graph win = (Graph)WindowGenerator.GetInstance().CreateWindow(WINDOW_TYPE.GRAPH, "REG XY Plot");
 				
 				AnalysisStudy[] stData = { new AnalysisStudy() };
@@ -171,6 +173,11 @@ namespace CyriRel
 				}
 
 				win.Show();
+				}
+				catch (System.ComponentModel.LicenseException ex)
+				{
+					LogMessage.LogError(ex.Message);
+				}
 			}
 		}
 	#endregion	
@@ -554,7 +561,7 @@ namespace CyriRel
 		{
 		    outF.PrintHeaderTitle( 3, 9, "Mann-Kendall Trend Test Analysis");
 		    outF.PrintHeaderLine( "User Selected Options", "");
- 		    outF.PrintHeaderLine( "Date/Time of Computation", ScoutLib.SForm.Date_Time_String);
+ 		    outF.PrintHeaderLine( "Date/Time of Computation", ScoutLib.SForm.get_Date_Time_String());
  		    outF.PrintHeaderLine( "From File", fileName);
 		    // This line reads the stored full-precision setting directly, while the numbers below
 		    // are formatted with the Fp_Flag passed in.

@@ -170,6 +170,8 @@ namespace CyriRel
                         
                         //----------------------------------------------------
                         //  Create Graphics Window
+                    try
+                    {
                         Graph   w = (Graph) WindowGenerator.GetInstance().CreateWindow(WINDOW_TYPE.GRAPH, "Trend Test");
 
                         CTrendPlot  TrendPlot   = new CTrendPlot(w.Chart1, TitleStr,
@@ -196,6 +198,11 @@ namespace CyriRel
 
                     w.Show();
                     BlockA.LogMessage.LogInformation("Mann-Kendall trend test graph was produced!");
+                    }
+                    catch (System.ComponentModel.LicenseException ex)
+                    {
+                        BlockA.LogMessage.LogError(ex.Message);
+                    }
                 } else if(m > 0) {
                     BlockA.LogMessage.LogError("Number of events does not match number of values - No Mann-Kendall trend test graphics produced!");
                 } else{
@@ -370,7 +377,7 @@ namespace CyriRel
         {
             outF.PrintHeaderTitle(3, 9, "Theil-Sen Trend Test Analysis");
             outF.PrintHeaderLine("User Selected Options", "");
-            outF.PrintHeaderLine("Date/Time of Computation", ScoutLib.SForm.Date_Time_String);
+            outF.PrintHeaderLine("Date/Time of Computation", ScoutLib.SForm.get_Date_Time_String());
             outF.PrintHeaderLine("From File", fileName);
      
             //  Analysis Options
@@ -560,6 +567,8 @@ namespace CyriRel
             object[]    event_object    = new object[] { Events };
             object[]    value_object    = new object[] { Values };
 
+            try
+            {
             Graph graphWindow = (Graph)WindowGenerator.GetInstance().CreateWindow(WINDOW_TYPE.GRAPH, "Trend Test");
             CTrendPlot TrendPlot = new CTrendPlot(graphWindow.Chart1, TitleStr,
                                         EventName, ValueName, obsNumber,
@@ -583,6 +592,11 @@ namespace CyriRel
             }   //  End of if(TS_Line == true)
 
                     graphWindow.Show();
+            }
+            catch (System.ComponentModel.LicenseException ex)
+            {
+                BlockA.LogMessage.LogError(ex.Message);
+            }
         }
 
         /// <summary>

@@ -13,7 +13,7 @@ namespace CyriRel {
         // -------------------------------------------------------------------------
         {
             // Settings come from the data-only option table, separate from the event-data
-            // procedure's Theil-Sen settings, so the two plots can be configured independently.
+            // procedure's own settings, so the two plots can be configured independently.
             bool Theil_Sen_Line_Option = (bool)varValTable[VAR.b_TREND_TESTS_TIME_SERIES_DATA_ONLY_TS_LINE];
             bool OLS_Line_Option = (bool)varValTable[VAR.b_TREND_TESTS_TIME_SERIES_DATA_ONLY_OLS_LINE];
             double Step_Value = (double)varValTable[VAR.d_TREND_TESTS_TIME_SERIES_DATA_ONLY_STEP_VALUE];
@@ -119,6 +119,7 @@ namespace CyriRel {
             object[] valArray = new object[1];  valArray[0] = dataValues;
             // Each array wraps a single series, as the CTimeSeries constructor expects.
             object[] timeArray = new object[1]; timeArray[0] = time;
+            try {
             Graph g1 = (Graph)WindowGenerator.GetInstance().
 			  CreateWindow(WINDOW_TYPE.GRAPH, "Time Series");
 
@@ -155,6 +156,9 @@ namespace CyriRel {
                 }  // i
             }
             g1.Show();
+            } catch (System.ComponentModel.LicenseException ex) {
+                LogMessage.LogError(ex.Message);
+            }
         }  // Time_Series_Plots_Data_Only_Body
 
         // -------------------------------------------------------------------------

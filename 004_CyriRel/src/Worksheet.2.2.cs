@@ -72,10 +72,10 @@ namespace CyriRel {
 		      string[] obsNumber, string[] GroupVector)
         // -------------------------------------------------------------
         {
-            bool Theil_Sen_Line_Option = (bool)varValTable[VAR.b_TREND_TESTS_THEIL_SEN_TS_LINE];
-            bool OLS_Line_Option = (bool)varValTable[VAR.b_TREND_TESTS_THEIL_SEN_OLS_LINE];
-            double Confidence_Coeff = (double)varValTable[VAR.d_TREND_TESTS_THEIL_SEN_CONFCOEF];
-            string title_string = (string)varValTable[VAR.s_TREND_TESTS_THEIL_SEN_TITLE_STRING];
+            bool Theil_Sen_Line_Option = (bool)varValTable[VAR.b_TREND_TESTS_TIME_SERIES_EVENT_DATA_TS_LINE];
+            bool OLS_Line_Option = (bool)varValTable[VAR.b_TREND_TESTS_TIME_SERIES_EVENT_DATA_OLS_LINE];
+            double Confidence_Coeff = (double)varValTable[VAR.d_TREND_TESTS_TIME_SERIES_EVENT_DATA_CONFCOEF];
+            string title_string = (string)varValTable[VAR.s_TREND_TESTS_TIME_SERIES_EVENT_DATA_TITLE_STRING];
             // -------------------------------------------------------------
             if (n != m) {
                 LogMessage.LogError("Number of events does not match number of values - No Time Series Plot graphics produced!");
@@ -166,6 +166,7 @@ namespace CyriRel {
             // -------------------------------------------------------------
             object[] valArray = new object[1];  valArray[0] = Values;
             object[] timeArray = new object[1]; timeArray[0] = Events;
+            try {
             Graph g1 = (Graph)WindowGenerator.GetInstance().
 			  CreateWindow(WINDOW_TYPE.GRAPH, "Time Series");
 
@@ -202,6 +203,9 @@ namespace CyriRel {
                 }  // i
             }
             g1.Show();
+            } catch (System.ComponentModel.LicenseException ex) {
+                LogMessage.LogError(ex.Message);
+            }
         }  // Time_Series_Plots_Event_Data_Body
     }  // Worksheet class
 }  // CyriRel

@@ -4,7 +4,6 @@ using System.Drawing.Imaging;
 using System.Drawing.Printing;
 using System.IO;
 using System.Windows.Forms;
-using ChartFX.WinForms;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.Model;
 

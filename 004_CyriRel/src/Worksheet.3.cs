@@ -3,16 +3,11 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
-using ChartFX.WinForms;
 
 using FarPoint.Win.Spread;
 
 using BlockA;
 using BlockC;
-using DataAccess;
-using StatsLib;
-using FileOperationsHandler;
-using Output_Handler;
 
 
 namespace CyriRel

@@ -4,14 +4,11 @@ using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Tcp;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Activation;
-using Remoting;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
 using FarPoint.Win.Spread.Model;
 using FarPoint.Win;
-using ChartFX.WinForms;
 using BlockA;
-using BlockB;
 using BlockC;
 namespace CyriRel
 {

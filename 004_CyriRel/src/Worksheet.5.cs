@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Util;
 using FarPoint.Win.Spread;
 using BlockA;
 using BlockC;

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 
 using BlockA;
 using ScoutLib;
-using ScoutLib.DefaultExceptions;
 
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
@@ -786,12 +785,19 @@ namespace CyriRel
             // The group flag from the options table chooses the layout: one chart with every
             // series, or one window per series. The cast throws if the entry is missing or is not
             // a bool.
+            try
+            {
             if ((bool)varValTable[VAR.b_HISTO_GRP_FLAG])
             {
                 menuHistogram_Group(selectedData);
             }
             else{
                 menuHistogram_Individual(selectedData);
+            }
+            }
+            catch (System.ComponentModel.LicenseException ex)
+            {
+                LogMessage.LogError(ex.Message);
             }
         }
 

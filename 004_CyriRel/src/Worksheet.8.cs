@@ -3,13 +3,8 @@ namespace CyriRel
 	using System;
 	using System.Windows.Forms;
 	using Microsoft.Win32;
-	using ChartFX.WinForms;
 	using BlockA;
-	using BlockB;
 	using BlockC;
-	using BlockD;
-	using BlockE;
-	using BlockF;
 	using ScoutLib;
 	using FarPoint.Win.Spread;
 	using FarPoint.Win.Spread.CellType;

@@ -9,10 +9,8 @@ using FarPoint.CalcEngine;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
 
-using ChartFX.Borders;
 
 using BlockA;
-using BlockB;
 using ScoutLib;
 
 
@@ -403,7 +401,7 @@ namespace CyriRel
 		private void OneWay_Classical_Header(string fileName, IOutputFormatter outF)
 		{
 			outF.PrintHeaderTitle(3, 9, "Classical One-Way ANOVA");
-			outF.PrintHeaderLine("Date/Time of Computation", SForm.Date_Time_String);
+			outF.PrintHeaderLine("Date/Time of Computation", SForm.get_Date_Time_String());
 			outF.PrintHeaderLine("From File", fileName);
 			
 			string s_Dummy= ( (bool)varValTable[VAR.b_FULL_PRECISION] == true ) ? "ON" : "OFF";
@@ -622,7 +620,7 @@ namespace CyriRel
 			outF.PrintHeaderTitle(3, 9, "Nonparametric One Way ANOVA (Kruskal-Wallis Test)");
 			
 			outF.PrintHeaderLine("User Selected Options", "");
-			outF.PrintHeaderLine("Date/Time of Computation", SForm.Date_Time_String);
+			outF.PrintHeaderLine("Date/Time of Computation", SForm.get_Date_Time_String());
 			outF.PrintHeaderLine("From File", fileName);
 			
 			string s_Dummy= ( (bool)varValTable[VAR.b_FULL_PRECISION] == true ) ? "ON" : "OFF";
@@ -810,7 +808,7 @@ namespace CyriRel
 			outF.PrintHeaderTitle(3, 9, " Ordinary Least Squares Linear Regression Output Sheet");
 			
 			outF.PrintHeaderLine("User Selected Options", "");
-			outF.PrintHeaderLine("Date/Time of Computation", SForm.Date_Time_String);
+			outF.PrintHeaderLine("Date/Time of Computation", SForm.get_Date_Time_String());
 			outF.PrintHeaderLine("From File", fileName);
 			
 			string s_Dummy= ( (bool)varValTable[VAR.b_FULL_PRECISION] == true ) ? "ON" : "OFF";

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.Model;
 using BlockA;
-using Log;
 
 namespace CyriRel
 {

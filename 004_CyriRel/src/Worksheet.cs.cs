@@ -6,14 +6,8 @@ using System.Data.OleDb;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.Model;
 using BlockA;
-using BlockB;
 using BlockC;
-using StatsLib;
-using StatsLibTests;
-using MathLib;
 using ScoutLib;
-using ChartFX.WinForms;
-using ChartFX.WinForms.Statistics;
 
 
 namespace CyriRel
@@ -1066,6 +1060,8 @@ namespace CyriRel
             // A cancelled selection returns before any settings are read.
             if (selectedData == null) return;
 
+            try
+            {
             if ((bool)varValTable[VAR.b_GF_BOXPLOT_FULL_GRP_FLAG])
             {
                 menuBoxPlot_FULL_Group(selectedData);
@@ -1073,6 +1069,11 @@ namespace CyriRel
             else
             {
                 menuBoxPlot_FULL_Individual(selectedData);
+            }
+            }
+            catch (System.ComponentModel.LicenseException ex)
+            {
+                LogMessage.LogError(ex.Message);
             }
         }
 
@@ -1102,6 +1103,8 @@ namespace CyriRel
 
             if (selectedData == null) return;
 
+            try
+            {
             if ((bool)varValTable[VAR.b_GF_BOXPLOT_WND_GRP_FLAG])
             {
                 menuBoxPlot_WND_Group(selectedData);
@@ -1109,6 +1112,11 @@ namespace CyriRel
             else
             {
                 menuBoxPlot_WND_Individual(selectedData);
+            }
+            }
+            catch (System.ComponentModel.LicenseException ex)
+            {
+                LogMessage.LogError(ex.Message);
             }
         }
 

@@ -6,10 +6,6 @@ using System.Text.RegularExpressions;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.Model;
 using ScoutLib;
-using BlockA = DRAVEREX.BlockA;
-using BlockB = DRAVEREX.BlockB;
-using BlockC = DRAVEREX.BlockC;
-using CyriRel.Properties;
 
 namespace CyriRel
 {

@@ -1,5 +1,4 @@
 using System;
-using Utility;
 using SysaVo.ChartFX;
 using System.Windows.Forms;
 using System.IO;

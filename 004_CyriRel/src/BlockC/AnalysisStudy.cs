@@ -24,7 +24,8 @@ namespace BlockC
 			public Type type;
 		}
 
-		public enum Type { TITLE, NAME_VALUE, NAME_INT, MESSAGE };
+		// NAME (CQQ, CTimeSeries) and HEADING (CTrendPlot) are the names the chart classes read a TITLE entry by.
+		public enum Type { TITLE, NAME_VALUE, NAME_INT, MESSAGE, NAME = TITLE, HEADING = TITLE };
 
 		/// <summary>
 		/// Entries keep the order in which the Add methods were called.

@@ -18,7 +18,7 @@ namespace BlockC
         private Object[] yValuesArray = null;
         private Object[] dxyValuesArray = null;
         private string[] seriesLegendNames = null;        
-        private EnvStats.AnalysisStudy[] analysisStudyArray = null;
+        private AnalysisStudy[] analysisStudyArray = null;
 
         public GraphF(string filename)
 		{
@@ -53,7 +53,7 @@ namespace BlockC
             this.seriesLegendNames = legendNames;
         }
 
-        public void LoadASArray(params EnvStats.AnalysisStudy[] analysisStudyArray)
+        public void LoadASArray(params AnalysisStudy[] analysisStudyArray)
         {
             this.analysisStudyArray = analysisStudyArray;
         }
@@ -916,30 +916,30 @@ namespace BlockC
 
         /// <summary>
         /// Adds one study to the statistics panel per item, in list order, all at the top left.
-        /// LABEL, NAME_VALUE and MESSAGE items are added, and items of any other type are skipped.
+        /// TITLE, NAME_VALUE and MESSAGE items are added, and items of any other type are skipped.
         /// The array must be non-null.
         /// </summary>
-        private void LoadAS(Statistics statistics1, EnvStats.AnalysisStudy[] analysisStudyArray)
+        private void LoadAS(Statistics statistics1, AnalysisStudy[] analysisStudyArray)
         {
             Study studyID;            
-            foreach (EnvStats.AnalysisStudy studyA in analysisStudyArray)
+            foreach (AnalysisStudy studyA in analysisStudyArray)
             {
-                foreach (EnvStats.AnalysisStudy.ITEMS text in studyA.list)
+                foreach (AnalysisStudy.ITEMS text in studyA.list)
                 {
                     
-                    if (text.type == BlockC.EnvStats.AnalysisStudy.Type.LABEL)
+                    if (text.type == BlockC.AnalysisStudy.Type.TITLE)
                     {
                         StudyCustom study1 = new StudyCustom(StudyLocation.TopLeft, text.text);
                         statistics1.Studies.Add(study1);
                     }
-                    if (text.type == BlockC.EnvStats.AnalysisStudy.Type.NAME_VALUE)
+                    if (text.type == BlockC.AnalysisStudy.Type.NAME_VALUE)
                     {
                         studyID = new Study(StudyType.Custom, StudyLocation.TopLeft);
                         studyID.Text = text.text;
                         studyID.Value = text.dataValue;                        
                         statistics1.Studies.Add(studyID);
                     }
-                    if (text.type == BlockC.EnvStats.AnalysisStudy.Type.MESSAGE)
+                    if (text.type == BlockC.AnalysisStudy.Type.MESSAGE)
                     {
                         Study studyMessage = new Study(StudyType.Custom, StudyLocation.TopLeft);
                         studyMessage.Text = text.text;
@@ -1116,7 +1116,7 @@ namespace BlockC
         /// ref arguments are replaced with new arrays of the kept count, so callers passing fields
         /// get the filtered fields back.
         /// </summary>
-        public void PostData(ref Object[] objXArray, ref Object[] objYArray, ref string[] legendNames, ref EnvStats.AnalysisStudy[] analysisStudyArray)
+        public void PostData(ref Object[] objXArray, ref Object[] objYArray, ref string[] legendNames, ref AnalysisStudy[] analysisStudyArray)
         {
             
             ArrayList tempXArrayList = new ArrayList();
@@ -1140,7 +1140,7 @@ namespace BlockC
             int count = tempXArrayList.Count;
             objXArray = new object[count];
             objYArray = new object[count];
-            analysisStudyArray = new EnvStats.AnalysisStudy[count];
+            analysisStudyArray = new AnalysisStudy[count];
             legendNames = new string[count];
 
 
@@ -1149,7 +1149,7 @@ namespace BlockC
                 objXArray[i] = tempXArrayList[i];
                 objYArray[i] = tempYArrayList[i];
                 legendNames[i] = ((string)templegendNames[i]);
-                analysisStudyArray[i] = ((EnvStats.AnalysisStudy)tempASArray[i]);                
+                analysisStudyArray[i] = ((AnalysisStudy)tempASArray[i]);                
             }            
         } //end of function PostData
 
@@ -1269,7 +1269,7 @@ namespace BlockC
         /// Same filtering as the four-array PostData, with the detect-flag array kept aligned as
         /// well. Every series with a non-empty X array must have a DXY entry.
         /// </summary>
-        public void PostData(ref Object[] objXArray, ref Object[] objYArray, ref Object[] objDXYArray, ref string[] legendNames, ref EnvStats.AnalysisStudy[] analysisStudyArray)
+        public void PostData(ref Object[] objXArray, ref Object[] objYArray, ref Object[] objDXYArray, ref string[] legendNames, ref AnalysisStudy[] analysisStudyArray)
         {
 
             ArrayList tempXArrayList = new ArrayList();
@@ -1296,7 +1296,7 @@ namespace BlockC
             objXArray = new object[count];
             objYArray = new object[count];
             objDXYArray = new object[count];
-            analysisStudyArray = new EnvStats.AnalysisStudy[count];
+            analysisStudyArray = new AnalysisStudy[count];
             legendNames = new string[count];
 
 
@@ -1306,7 +1306,7 @@ namespace BlockC
                 objYArray[i] = tempYArrayList[i];
                 objDXYArray[i] = tempDXYArrayList[i];
                 legendNames[i] = ((string)templegendNames[i]);
-                analysisStudyArray[i] = ((EnvStats.AnalysisStudy)tempASArray[i]);
+                analysisStudyArray[i] = ((AnalysisStudy)tempASArray[i]);
 
             }
         } //end of function PostData
