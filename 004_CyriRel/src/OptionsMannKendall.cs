@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Globalization;
 using System.Resources;
+using ChartFX.WinForms;
 namespace CyriRel
 {
 	/// <summary>

@@ -3,6 +3,8 @@ using System.Windows.Forms;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
 
+using ChartFX.WinForms;
+using ChartFX.WinForms.Statistics;
 
 using ScoutLib;
 

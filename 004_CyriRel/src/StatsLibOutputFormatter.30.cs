@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using ChartFX.WinForms;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
 using ScoutLib;

@@ -8,6 +8,9 @@ using FarPoint.Win.Spread.CellType;
 
 using POINT = System.Drawing.Point;
 using ScoutLib;
+using ChartFX.WinForms;
+using ChartFX.Statistical.WinForms;
+using ChartFX.Data;
 
 
 namespace CyriRel

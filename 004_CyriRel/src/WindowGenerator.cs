@@ -2,6 +2,7 @@ namespace CyriRel
 {	
 	using System;
 	using System.Windows.Forms;
+	using ChartFX;
 	using FarPoint.Win.Spread;
 	using FarPoint.Win.Spread.Sorting;
 

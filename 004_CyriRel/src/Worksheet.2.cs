@@ -4,6 +4,7 @@ using System.Drawing.Imaging;
 using System.Drawing.Printing;
 using System.IO;
 using System.Windows.Forms;
+using ChartFX.WinForms;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.Model;
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
+using ChartFX.WinForms;
 
 using FarPoint.Win.Spread;
 

@@ -8,6 +8,7 @@ using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
 using FarPoint.Win.Spread.Model;
 using FarPoint.Win;
+using ChartFX.WinForms;
 using BlockA;
 using BlockC;
 namespace CyriRel

@@ -3,6 +3,7 @@ namespace CyriRel
 	using System;
 	using System.Windows.Forms;
 	using Microsoft.Win32;
+	using ChartFX.WinForms;
 	using BlockA;
 	using BlockC;
 	using ScoutLib;

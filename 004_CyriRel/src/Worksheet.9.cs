@@ -9,6 +9,7 @@ using FarPoint.CalcEngine;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
 
+using ChartFX.Borders;
 
 using BlockA;
 using ScoutLib;

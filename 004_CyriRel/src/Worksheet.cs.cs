@@ -8,6 +8,8 @@ using FarPoint.Win.Spread.Model;
 using BlockA;
 using BlockC;
 using ScoutLib;
+using ChartFX.WinForms;
+using ChartFX.WinForms.Statistics;
 
 
 namespace CyriRel
