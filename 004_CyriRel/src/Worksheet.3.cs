@@ -35,6 +35,7 @@ namespace CyriRel
         /// </summary>
         public void Update_Worksheet_Menu()
         {
+            try {
             // The order of checks matters. An empty sheet wins over anything else, and the ND menu
             // set is used whenever detection data exists. Otherwise the no-ND menu set applies.
             if (this.dal.isWorksheetEmpty(true))
@@ -49,6 +50,34 @@ namespace CyriRel
             }
             Worksheet_NoNDs_Menu();
             return;
+            } finally {
+                Copy_Menu_State(this.Menu, this.MergedMenu);
+                object manager = typeof(Form).GetProperty("WindowManager", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(this, null);
+                Copy_Menu_State(this.Menu, manager?.GetType().GetProperty("MaximizedMenu")?.GetValue(manager, null) as Menu);
+            }
+        }
+        /// <summary>
+        /// The main window shows a merged copy of this menu (under Mono, another copy while the worksheet
+        /// is maximized). Under Mono those copies do not follow later changes of Enabled and Visible, so
+        /// they are copied onto them, item by item of the same text (the last one: the main window's own
+        /// items of that text come first).
+        /// </summary>
+        private static void Copy_Menu_State(Menu source, Menu merged)
+        {
+            if (source == null || merged == null || source == merged)
+                return;
+            foreach (MenuItem item in source.MenuItems)
+                for (int i = merged.MenuItems.Count - 1; i >= 0; i--)
+                {
+                    MenuItem copy = merged.MenuItems[i];
+                    if (copy.Text == item.Text && copy != item)
+                    {
+                        copy.Enabled = item.Enabled;
+                        copy.Visible = item.Visible;
+                        Copy_Menu_State(item, copy);
+                        break;
+                    }
+                }
         }
         /// <summary>
         /// Update worksheet menu when worksheet is empty
