@@ -77,18 +77,21 @@ namespace CyriRel.Tests
         [InlineData(typeof(DL2_SlopelineForm), GUITYPE.MQQ_WND, "b_MQQ_WND_BW_FLAG b_MQQ_WND_SLOPELINE i_MQQ_WND_ND_CODE")]
         public void Ok_writes_exactly_the_keys_of_its_jobs_and_Cancel_writes_none(Type dialog, GUITYPE guiType, string keys)
         {
-            VarValTable table = FreshTable();
-            using (Form form = OpenAndEdit(dialog, table, guiType))
+            ProgramTests.Ui(() =>
             {
-                Click(form, "btnCancel");
-                Assert.Empty(Changed(table));
-            }
-            using (Form form = OpenAndEdit(dialog, table, guiType))
-            {
-                Click(form, "btnOK");
-                Assert.False(form.Visible);
-                Assert.Equal(keys.Split(' '), Changed(table));
-            }
+                VarValTable table = FreshTable();
+                using (Form form = OpenAndEdit(dialog, table, guiType))
+                {
+                    Click(form, "btnCancel");
+                    Assert.Empty(Changed(table));
+                }
+                using (Form form = OpenAndEdit(dialog, table, guiType))
+                {
+                    Click(form, "btnOK");
+                    Assert.False(form.Visible);
+                    Assert.Equal(keys.Split(' '), Changed(table));
+                }
+            });
         }
 
         [Theory]
@@ -101,14 +104,17 @@ namespace CyriRel.Tests
         [InlineData(typeof(BoxPlot_AddLineForm), GUITYPE.G_BOX_PLOT_FULL, "t_GF_BOXPLOT_FULL_Label2", " ")]
         public void A_value_out_of_range_keeps_the_dialog_open_and_writes_nothing(Type dialog, GUITYPE guiType, string key, string text)
         {
-            VarValTable table = FreshTable();
-            using (Form form = OpenAndEdit(dialog, table, guiType))
+            ProgramTests.Ui(() =>
             {
-                form.Controls.Find(key, true)[0].Text = text;
-                Click(form, "btnOK");
-                Assert.True(form.Visible);
-                Assert.Empty(Changed(table));
-            }
+                VarValTable table = FreshTable();
+                using (Form form = OpenAndEdit(dialog, table, guiType))
+                {
+                    form.Controls.Find(key, true)[0].Text = text;
+                    Click(form, "btnOK");
+                    Assert.True(form.Visible);
+                    Assert.Empty(Changed(table));
+                }
+            });
         }
 
         class Cache : IDataCache
@@ -141,14 +147,17 @@ namespace CyriRel.Tests
         [Fact]
         public void The_selection_forms_return_the_chosen_columns_their_detects_and_the_group()
         {
-            ISelectedData single = Select(new SingleVariableSelectionForm("p", "Select Variable", GUITYPE.HT_SS_WND_Sign, true), new[] { "Cu" }, "<No Group>");
-            Assert.Equal(new[] { 1 }, single.GetXSelectedColIndices());
-            Assert.Equal(new[] { 11 }, single.GetDetectColIndices());
-            Assert.Equal(-1, single.GetGroupColVar());
+            ProgramTests.Ui(() =>
+            {
+                ISelectedData single = Select(new SingleVariableSelectionForm("p", "Select Variable", GUITYPE.HT_SS_WND_Sign, true), new[] { "Cu" }, "<No Group>");
+                Assert.Equal(new[] { 1 }, single.GetXSelectedColIndices());
+                Assert.Equal(new[] { 11 }, single.GetDetectColIndices());
+                Assert.Equal(-1, single.GetGroupColVar());
 
-            ISelectedData anova = Select(new GroupRequiredVariableSelectionForm("p", GUITYPE.ANOVA_CLASSICAL), new[] { "As", "Cu" }, "Well");
-            Assert.Equal(new[] { 0, 1 }, anova.GetXSelectedColIndices().OrderBy(c => c));
-            Assert.Equal(2, anova.GetGroupColVar());
+                ISelectedData anova = Select(new GroupRequiredVariableSelectionForm("p", GUITYPE.ANOVA_CLASSICAL), new[] { "As", "Cu" }, "Well");
+                Assert.Equal(new[] { 0, 1 }, anova.GetXSelectedColIndices().OrderBy(c => c));
+                Assert.Equal(2, anova.GetGroupColVar());
+            });
         }
 
         class Dal : BlockA.IDataAccessLayer
@@ -178,47 +187,53 @@ namespace CyriRel.Tests
         [Fact]
         public void Extract_splits_the_x_and_y_columns_of_an_xy_selection_by_group_item()
         {
-            Dal dal = new Dal();
-            ISelectedData xy = new SelectedData(0, 1, 2);
-            Assert.Equal(dal.group, Extract.Get_Group_String_Vector(dal, xy));
-            Assert.Equal(new[] { "a", "b" }, Extract.Group_Items(dal, xy, 2));
+            ProgramTests.Ui(() =>
+            {
+                Dal dal = new Dal();
+                ISelectedData xy = new SelectedData(0, 1, 2);
+                Assert.Equal(dal.group, Extract.Get_Group_String_Vector(dal, xy));
+                Assert.Equal(new[] { "a", "b" }, Extract.Group_Items(dal, xy, 2));
 
-            Extract.Group_Data_X_Vector(dal, xy, "a", out int xCol, out double[] x, out string xName);
-            Extract.Group_Data_Y_Vector(dal, xy, "a", out int yCol, out double[] y, out string yName);
-            Assert.Equal(new double[] { 1, 3, 5 }, x);
-            Assert.Equal("Time(a)", xName);
-            // Row 5 lies past the end of the Y column and is left out.
-            Assert.Equal(new double[] { 10, 30 }, y);
-            Assert.Equal(1, yCol);
+                Extract.Group_Data_X_Vector(dal, xy, "a", out int xCol, out double[] x, out string xName);
+                Extract.Group_Data_Y_Vector(dal, xy, "a", out int yCol, out double[] y, out string yName);
+                Assert.Equal(new double[] { 1, 3, 5 }, x);
+                Assert.Equal("Time(a)", xName);
+                // Row 5 lies past the end of the Y column and is left out.
+                Assert.Equal(new double[] { 10, 30 }, y);
+                Assert.Equal(1, yCol);
+            });
         }
 
         [Fact]
         public void HeaderNameBox_renames_the_active_column_and_refuses_an_empty_name()
         {
-            var spread = new FarPoint.Win.Spread.FpSpread();
-            var sheet = new FarPoint.Win.Spread.SheetView();
-            spread.Sheets.AddRange(new[] { sheet });
-            sheet.ColumnCount = 3;
-            sheet.ColumnHeader.RowCount = 2;
-            var head = new BlockA.SpreadHead();
-            head.FpSpread1 = spread;
-
-            using (var box = new HeaderNameBox(head))
+            ProgramTests.Ui(() =>
             {
-                box.Show();
-                box.Controls.Find("textBoxHeaderName", true)[0].Text = "  Arsenic ";
-                Click(box, "btnOK");
-            }
-            Assert.Equal("Arsenic", head.CHName());
+                var spread = new FarPoint.Win.Spread.FpSpread();
+                var sheet = new FarPoint.Win.Spread.SheetView();
+                spread.Sheets.AddRange(new[] { sheet });
+                sheet.ColumnCount = 3;
+                sheet.ColumnHeader.RowCount = 2;
+                var head = new BlockA.SpreadHead();
+                head.FpSpread1 = spread;
 
-            using (var box = new HeaderNameBox(head))
-            {
-                box.Show();
-                box.Controls.Find("textBoxHeaderName", true)[0].Text = " ";
-                Click(box, "btnOK");
-                Assert.True(box.Visible);
-            }
-            Assert.Equal("Arsenic", head.CHName());
+                using (var box = new HeaderNameBox(head))
+                {
+                    box.Show();
+                    box.Controls.Find("textBoxHeaderName", true)[0].Text = "  Arsenic ";
+                    Click(box, "btnOK");
+                }
+                Assert.Equal("Arsenic", head.CHName());
+
+                using (var box = new HeaderNameBox(head))
+                {
+                    box.Show();
+                    box.Controls.Find("textBoxHeaderName", true)[0].Text = " ";
+                    Click(box, "btnOK");
+                    Assert.True(box.Visible);
+                }
+                Assert.Equal("Arsenic", head.CHName());
+            });
         }
     }
 }

@@ -69,54 +69,63 @@ namespace CyriRel.Tests
         [Fact]
         public void GalleryPageKeepsTheCurrentChartOrBuildsTheChosenType()
         {
-            InFolder(Bin, () =>
+            ProgramTests.Ui(() =>
             {
-                using (Wizard w = Open(RainChart()))
+                InFolder(Bin, () =>
                 {
-                    Assert.IsType<GalleryPage>(Page(w));
-                    Button(w, "&Next >").PerformClick();
-                    Chart kept = Result(w);
-                    Assert.Equal(3, kept.NValues);
-                    Assert.Equal(30, kept.Value[0, 2]);
+                    using (Wizard w = Open(RainChart()))
+                    {
+                        Assert.IsType<GalleryPage>(Page(w));
+                        Button(w, "&Next >").PerformClick();
+                        Chart kept = Result(w);
+                        Assert.Equal(3, kept.NValues);
+                        Assert.Equal(30, kept.Value[0, 2]);
 
-                    Button(w, "< &Back").PerformClick();
-                    Find<ComboBox>(Page(w)).SelectedIndex = 2;  // the "Line" type: Any, Bar, Line, ...
-                    Button(w, "&Next >").PerformClick();
-                    Assert.Equal(Gallery.Line, Result(w).Gallery);
-                }
-                return 0;
+                        Button(w, "< &Back").PerformClick();
+                        Find<ComboBox>(Page(w)).SelectedIndex = 2;  // the "Line" type: Any, Bar, Line, ...
+                        Button(w, "&Next >").PerformClick();
+                        Assert.Equal(Gallery.Line, Result(w).Gallery);
+                    }
+                    return 0;
+                });
             });
         }
 
         [Fact]
         public void TitlePageWritesTheTitleAndDisablesItsOptionsWithoutText()
         {
-            Chart chart = RainChart();
-            TitlePage page = new TitlePage();
-            ((IWizardPage)page).Chart = chart;
-            ((IWizardPage)page).Load(null, null);
-            Find<TextBox>(page).Text = "Rainfall";
-            Assert.Equal("Rainfall", chart.Titles[0].Text);
-            Assert.True(Find<RadioButton>(page).Enabled);
-            Find<TextBox>(page).Text = "";
-            Assert.Equal("", chart.Titles[0].Text);
-            Assert.False(Find<RadioButton>(page).Enabled);
+            ProgramTests.Ui(() =>
+            {
+                Chart chart = RainChart();
+                TitlePage page = new TitlePage();
+                ((IWizardPage)page).Chart = chart;
+                ((IWizardPage)page).Load(null, null);
+                Find<TextBox>(page).Text = "Rainfall";
+                Assert.Equal("Rainfall", chart.Titles[0].Text);
+                Assert.True(Find<RadioButton>(page).Enabled);
+                Find<TextBox>(page).Text = "";
+                Assert.Equal("", chart.Titles[0].Text);
+                Assert.False(Find<RadioButton>(page).Enabled);
+            });
         }
 
         [Fact]
         public void ColorPageShowsTheChartsPaletteAndSetsTheChosenOne()
         {
-            XmlDocument doc = new XmlDocument();
-            doc.LoadXml("<Page><Types><Palette NAME='Default.Windows' TEXT='Windows'/><Palette NAME='Gray' TEXT='Gray'/></Types></Page>");
-            Chart chart = RainChart();
-            chart.Palette = "Gray";
-            ColorPage page = new ColorPage();
-            ((IWizardPage)page).Chart = chart;
-            ((IWizardPage)page).Load(null, new PageInfo(typeof(ColorPage), "Palette", doc.DocumentElement));
-            ListBox list = Find<ListBox>(page);
-            Assert.Equal(1, list.SelectedIndex);
-            list.SelectedIndex = 0;
-            Assert.Equal("Default.Windows", chart.Palette);
+            ProgramTests.Ui(() =>
+            {
+                XmlDocument doc = new XmlDocument();
+                doc.LoadXml("<Page><Types><Palette NAME='Default.Windows' TEXT='Windows'/><Palette NAME='Gray' TEXT='Gray'/></Types></Page>");
+                Chart chart = RainChart();
+                chart.Palette = "Gray";
+                ColorPage page = new ColorPage();
+                ((IWizardPage)page).Chart = chart;
+                ((IWizardPage)page).Load(null, new PageInfo(typeof(ColorPage), "Palette", doc.DocumentElement));
+                ListBox list = Find<ListBox>(page);
+                Assert.Equal(1, list.SelectedIndex);
+                list.SelectedIndex = 0;
+                Assert.Equal("Default.Windows", chart.Palette);
+            });
         }
 
         static Wizard OpenFlagPages(string folder, params string[] flags)
@@ -132,38 +141,41 @@ namespace CyriRel.Tests
         [Fact]
         public void WizardGoesNextAndBackStopsAtLastPagesAndLetsDynamicPagesEndIt()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "wizard_" + Guid.NewGuid().ToString("N"));
-            try
+            ProgramTests.Ui(() =>
             {
-                using (Wizard w = OpenFlagPages(folder, "None", "Last", "None"))
+                string folder = Path.Combine(Path.GetTempPath(), "wizard_" + Guid.NewGuid().ToString("N"));
+                try
                 {
-                    Assert.False(Button(w, "< &Back").Enabled);
-                    Button(w, "&Next >").PerformClick();
-                    Assert.Equal(WizardPageFlags.Last, ((IWizardPage)Page(w)).Flags);
-                    Assert.False(Button(w, "&Next >").Enabled);   // a page follows, but this one is Last
-                    Button(w, "< &Back").PerformClick();
-                    Assert.False(Button(w, "< &Back").Enabled);
-                }
-                Directory.Delete(folder, true);
-                using (Wizard w = OpenFlagPages(folder, "None", "None"))
-                {
-                    Button(w, "&Next >").PerformClick();
-                    Assert.False(Button(w, "&Next >").Enabled);   // the list's last page
-                }
-                Directory.Delete(folder, true);
-                using (Wizard w = OpenFlagPages(folder, "None", "DynamicPath"))
-                {
-                    Button(w, "&Next >").PerformClick();
-                    Assert.True(Button(w, "&Next >").Enabled);
-                    Button(w, "&Next >").PerformClick();
-                    Assert.Equal(DialogResult.OK, w.DialogResult);
-                }
-            }
-            finally
-            {
-                if (Directory.Exists(folder))
+                    using (Wizard w = OpenFlagPages(folder, "None", "Last", "None"))
+                    {
+                        Assert.False(Button(w, "< &Back").Enabled);
+                        Button(w, "&Next >").PerformClick();
+                        Assert.Equal(WizardPageFlags.Last, ((IWizardPage)Page(w)).Flags);
+                        Assert.False(Button(w, "&Next >").Enabled);   // a page follows, but this one is Last
+                        Button(w, "< &Back").PerformClick();
+                        Assert.False(Button(w, "< &Back").Enabled);
+                    }
                     Directory.Delete(folder, true);
-            }
+                    using (Wizard w = OpenFlagPages(folder, "None", "None"))
+                    {
+                        Button(w, "&Next >").PerformClick();
+                        Assert.False(Button(w, "&Next >").Enabled);   // the list's last page
+                    }
+                    Directory.Delete(folder, true);
+                    using (Wizard w = OpenFlagPages(folder, "None", "DynamicPath"))
+                    {
+                        Button(w, "&Next >").PerformClick();
+                        Assert.True(Button(w, "&Next >").Enabled);
+                        Button(w, "&Next >").PerformClick();
+                        Assert.Equal(DialogResult.OK, w.DialogResult);
+                    }
+                }
+                finally
+                {
+                    if (Directory.Exists(folder))
+                        Directory.Delete(folder, true);
+                }
+            });
         }
     }
 }
