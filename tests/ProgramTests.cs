@@ -111,6 +111,26 @@ namespace CyriRel.Tests
         }
 
         [Fact]
+        public void Typed_data_switches_on_the_statistics_menus_of_the_main_window()
+        {
+            Ui(() =>
+            {
+                Worksheet ws = NewWorksheet("Menus");
+                Func<bool> shown = () =>
+                {
+                    foreach (MenuItem item in ws.MergedMenu.MenuItems)
+                        if (item.Text == "Summary Statistics") return item.Enabled;
+                    throw new Exception("no Summary Statistics menu");
+                };
+                ws.Update_Worksheet_Menu(); // what activating the worksheet and clicking a cell do
+                Assert.False(shown());
+                Type(ws, 0, "Lead", "1.5", "2");
+                ws.Update_Worksheet_Menu();
+                Assert.True(shown());
+            });
+        }
+
+        [Fact]
         public void Worksheet_saved_as_wst_and_opened_again_gives_the_same_data()
         {
             string path = Temp("data.wst");
