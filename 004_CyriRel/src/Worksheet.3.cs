@@ -748,6 +748,8 @@ namespace CyriRel
 			// The GUI option chosen in the selection dialog decides between one combined chart and
 			// one chart per series.
 			bool isOverlayPlot = (bool)this.varValTable[VAR.b_GOF_FULL_NORMAL_GRP_FLAG];
+            try
+            {
             if ( isOverlayPlot )
             {
                 menuGOF_FULL_Normal_Group(sd);
@@ -756,6 +758,11 @@ namespace CyriRel
             {
                 menuGOF_FULL_Normal_Individual(sd);
 
+            }
+            }
+            catch (System.ComponentModel.LicenseException ex)
+            {
+                LogMessage.LogError(ex.Message);
             }
         }
         private void menuGOF_FULL_Normal_Group(ISelectedData selectedData)
@@ -951,6 +958,8 @@ namespace CyriRel
                 return;
             }
             bool isOverlayPlot = (bool)this.varValTable[VAR.b_GOF_FULL_GAMMA_GRP_FLAG];
+            try
+            {
             if (isOverlayPlot)
             {
                 menuGOF_FULL_Gamma_Group(sd);
@@ -959,6 +968,11 @@ namespace CyriRel
             {
                 menuGOF_FULL_Gamma_Individual(sd);
 
+            }
+            }
+            catch (System.ComponentModel.LicenseException ex)
+            {
+                LogMessage.LogError(ex.Message);
             }
         }
         private void menuGOF_FULL_Gamma_Group(ISelectedData selectedData)

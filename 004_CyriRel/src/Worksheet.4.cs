@@ -157,10 +157,17 @@ namespace CyriRel
 			// The group flag is read after the selection form closes, so a change made in that
 			// form applies to this run; true draws one combined chart, false draws one chart per
 			// column.
+			try
+			{
 			if ((bool) varValTable[VAR.b_GOF_WND_LROS_NORMAL_GRP_FLAG])
 				menuGOF_WND_ROS_Normal_Group(selectedData);			//Call Group Option
 			else
 				menuGOF_WND_ROS_Normal_Individual(selectedData);		//Call Individual Option
+			}
+			catch (System.ComponentModel.LicenseException ex)
+			{
+				LogMessage.LogError(ex.Message);
+			}
 		}
 
 		/// <summary>
@@ -429,10 +436,17 @@ namespace CyriRel
 			//if user pressed cancel -> exit
 			if (selectedData == null) return;
 		
+			try
+			{
 			if ((bool) varValTable[VAR.b_GOF_WND_LROS_GAMMA_GRP_FLAG])
 				menuGOF_WND_ROS_Gamma_Group(selectedData);					//Call Group Option
 			else
 				menuGOF_WND_ROS_Gamma_Individual(selectedData);				//Call Individual Option
+			}
+			catch (System.ComponentModel.LicenseException ex)
+			{
+				LogMessage.LogError(ex.Message);
+			}
 		}
 
 		/// <summary>
@@ -682,10 +696,17 @@ namespace CyriRel
 
 			// The Lognormal Log ROS flag picks between one combined chart and one chart per
 			// column.
+			try
+			{
 			if ((bool) varValTable[VAR.b_GOF_WND_LROS_LOG_GRP_FLAG])
 				menuGOF_WND_LROS_Lognormal_Group(selectedData);			//Call Group Option
 			else
 				menuGOF_WND_LROS_Lognormal_Individual(selectedData);		//Call Individual Option
+			}
+			catch (System.ComponentModel.LicenseException ex)
+			{
+				LogMessage.LogError(ex.Message);
+			}
         }
 		
 		/// <summary>
@@ -941,10 +962,17 @@ namespace CyriRel
 			if (selectedData == null) return;
 
 			// The DL/2 Normal flag picks between the combined chart and one chart per column.
+			try
+			{
 			if ((bool) varValTable[VAR.b_GOF_WND_DL2_NORMAL_GRP_FLAG])
 				menuGOF_WND_DL2_Normal_Group(selectedData);			//Call Group Option
 			else
 				menuGOF_WND_DL2_Normal_Individual(selectedData);		//Call Individual Option
+			}
+			catch (System.ComponentModel.LicenseException ex)
+			{
+				LogMessage.LogError(ex.Message);
+			}
 		}
 
 		/// <summary>

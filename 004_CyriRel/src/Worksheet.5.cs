@@ -174,6 +174,8 @@ namespace CyriRel
                 return;
             }
 
+            try
+            {
             if ((bool)this.varValTable[VAR.b_GOF_WND_DL2_GAMMA_GRP_FLAG])
             {
                 menuGOF_WND_DL2_Gamma_Group(selectedData);
@@ -181,6 +183,11 @@ namespace CyriRel
             else
             {
                 menuGOF_WND_DL2_Gamma_Individual(selectedData);
+            }
+            }
+            catch (System.ComponentModel.LicenseException ex)
+            {
+                LogMessage.LogError(ex.Message);
             }
         }
         /// <summary>
@@ -476,6 +483,8 @@ namespace CyriRel
                 return;
             }
 
+            try
+            {
             if ((bool)this.varValTable[VAR.b_GOF_WND_DL2_LOG_GRP_FLAG])
             {
                 menuGOF_WND_DL2_Lognormal_Group(selectedData);
@@ -483,6 +492,11 @@ namespace CyriRel
             else
             {
                 menuGOF_WND_DL2_Lognormal_Individual(selectedData);
+            }
+            }
+            catch (System.ComponentModel.LicenseException ex)
+            {
+                LogMessage.LogError(ex.Message);
             }
         }
         /// <summary>

@@ -340,10 +340,17 @@ namespace CyriRel
 
             // The combined title can list many column names, so it is passed through
             // get_Shortened_Twoline_Title before it is drawn.
+            try
+            {
             graphf_handle.DrawQQMultiPlot(graph_handle.Chart1, reg_f, SForm.get_Shortened_Twoline_Title(graphtitle),
                 y_axis, x_axis, bw_f);
             graph_handle.Show();
             LogMessage.LogInformation("Multiple Q-Q Plot graph was generated!");
+            }
+            catch (System.ComponentModel.LicenseException ex)
+            {
+                LogMessage.LogError(ex.Message);
+            }
 
             
         }
@@ -379,6 +386,8 @@ namespace CyriRel
             int ND_CODE = (int) varValTable[VAR.i_MQQ_WND_ND_CODE];
             // Only codes 1 to 3 are handled. For any other value the selection is made but nothing
             // is drawn.
+            try
+            {
             switch (ND_CODE)
             {
                 case 1:     // Multiple Q-Q Plots : NDs not displayed
@@ -393,6 +402,11 @@ namespace CyriRel
                 case 3:  // Multiple Q-Q Plots : NDs displayed at DL/2
                     this.menuQQ_WND_DL2 ( sForm );
                             break;
+            }
+            }
+            catch (System.ComponentModel.LicenseException ex)
+            {
+                LogMessage.LogError(ex.Message);
             }
                         
         }
@@ -908,6 +922,8 @@ namespace CyriRel
 
             bool grp_f = (bool)varValTable[VAR.b_GOF_WND_GROS_NORMAL_GRP_FLAG];
 
+            try
+            {
             if (grp_f)   // Group = 1
             {
                 this.menuGOF_WND_GROS_Normal_Group( sForm );
@@ -915,6 +931,11 @@ namespace CyriRel
             else
             {
                 this.menuGOF_WND_GROS_Normal_Individual( sForm );
+            }
+            }
+            catch (System.ComponentModel.LicenseException ex)
+            {
+                LogMessage.LogError(ex.Message);
             }
 
         }
@@ -1179,6 +1200,8 @@ namespace CyriRel
 
             bool grp_f = (bool)varValTable[VAR.b_GOF_WND_GROS_GAMMA_GRP_FLAG];
 
+            try
+            {
             if (grp_f)   // Group = 1
             {
                 this.menuGOF_WND_GROS_Gamma_Group( sForm );
@@ -1186,6 +1209,11 @@ namespace CyriRel
             else
             {
                 this.menuGOF_WND_GROS_Gamma_Individual( sForm );
+            }
+            }
+            catch (System.ComponentModel.LicenseException ex)
+            {
+                LogMessage.LogError(ex.Message);
             }
 
         }

@@ -240,10 +240,17 @@ namespace CyriRel
 
             // The group flag is read after the form closes, so the choice the user just made
             // decides between one combined chart and one chart per dataset.
+            try
+            {
             if ((bool)varValTable[VAR.b_GOF_WND_GROS_LOG_GRP_FLAG])
                 menuGOF_WND_GROS_Lognormal_Group(selectedData);
             else
                 menuGOF_WND_GROS_Lognormal_Individual(selectedData);
+            }
+            catch (System.ComponentModel.LicenseException ex)
+            {
+                BlockA.LogMessage.LogError(ex.Message);
+            }
         }
 
         /// <summary>
@@ -441,10 +448,17 @@ namespace CyriRel
 
             // The normal ROS handlers read their own NORMAL flag set for grouping, black-and-white
             // and the regression line.
+            try
+            {
             if ((bool)varValTable[VAR.b_GOF_WND_NROS_NORMAL_GRP_FLAG])
                 menuGOF_WND_NROS_Normal_Group(selectedData);
             else
                 menuGOF_WND_NROS_Normal_Individual(selectedData);
+            }
+            catch (System.ComponentModel.LicenseException ex)
+            {
+                BlockA.LogMessage.LogError(ex.Message);
+            }
         }
 
         /// <summary>
@@ -632,10 +646,17 @@ namespace CyriRel
 
             // The NROS gamma handlers read the NROS_GAMMA flags, separate from the gamma ROS ones
             // above.
+            try
+            {
             if ((bool)varValTable[VAR.b_GOF_WND_NROS_GAMMA_GRP_FLAG])
                 menuGOF_WND_NROS_Gamma_Group(selectedData);
             else
                 menuGOF_WND_NROS_Gamma_Individual(selectedData);
+            }
+            catch (System.ComponentModel.LicenseException ex)
+            {
+                BlockA.LogMessage.LogError(ex.Message);
+            }
         }
 
         /// <summary>
@@ -821,10 +842,17 @@ namespace CyriRel
                 return;
 
             // The NROS_LOG group flag picks between one combined chart and one chart per dataset.
+            try
+            {
             if ((bool)varValTable[VAR.b_GOF_WND_NROS_LOG_GRP_FLAG])
                 menuGOF_WND_NROS_Lognormal_Group(selectedData);
             else
                 menuGOF_WND_NROS_Lognormal_Individual(selectedData);
+            }
+            catch (System.ComponentModel.LicenseException ex)
+            {
+                BlockA.LogMessage.LogError(ex.Message);
+            }
         }
     }
 }

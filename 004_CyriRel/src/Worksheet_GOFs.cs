@@ -140,10 +140,17 @@ namespace CyriRel
 			
 			// The flag is read after the selection form closes, so a choice made in that form
 			// applies to this run.
+			try
+			{
 			if ((bool)varValTable[VAR.b_GOF_FULL_LOG_GRP_FLAG])
 				menuGOF_FULL_Lognormal_Group(selectedData);
 			else 
 				menuGOF_FULL_Lognormal_Individual(selectedData);		
+			}
+			catch (System.ComponentModel.LicenseException ex)
+			{
+				LogMessage.LogError(ex.Message);
+			}
 		}
 
 		/// <summary>
@@ -354,10 +361,17 @@ namespace CyriRel
 			if (selectedData == null)
 				return;
 
+			try
+			{
 			if ((bool)varValTable[VAR.b_GOF_WND_NORMAL_GRP_FLAG])
 				menuGOF_WND_Normal_Group(selectedData);
 			else
 				menuGOF_WND_Normal_Individual(selectedData);
+			}
+			catch (System.ComponentModel.LicenseException ex)
+			{
+				LogMessage.LogError(ex.Message);
+			}
 		}
 
 		/// <summary>
@@ -580,10 +594,17 @@ namespace CyriRel
 			if (selectedData == null)
 				return;
 
+			try
+			{
 			if ((bool)varValTable[VAR.b_GOF_WND_GAMMA_GRP_FLAG])
 				menuGOF_WND_Gamma_Group(selectedData);
 			else
 				menuGOF_WND_Gamma_Individual(selectedData);
+			}
+			catch (System.ComponentModel.LicenseException ex)
+			{
+				LogMessage.LogError(ex.Message);
+			}
 		}
 
 		/// <summary>
@@ -797,10 +818,17 @@ namespace CyriRel
 			if (selectedData == null)
 				return;
 
+			try
+			{
 			if ((bool)varValTable[VAR.b_GOF_WND_LOG_GRP_FLAG])
 				menuGOF_WND_Lognormal_Group(selectedData);
 			else
 				menuGOF_WND_Lognormal_Individual(selectedData);
+			}
+			catch (System.ComponentModel.LicenseException ex)
+			{
+				LogMessage.LogError(ex.Message);
+			}
 		}
 
 		/// <summary>
