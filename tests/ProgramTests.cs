@@ -26,17 +26,26 @@ namespace CyriRel.Tests
         {
             if (main == null)
             {
-                ManualResetEvent loaded = new ManualResetEvent(false);
+                Exception failed = null;
+                CyriRelForm shown = null;
                 Thread ui = new Thread(() =>
                 {
-                    main = new CyriRelForm();
-                    main.Load += delegate { loaded.Set(); };
-                    Application.Run(main);
+                    try
+                    {
+                        CyriRelForm form = new CyriRelForm();
+                        form.Shown += delegate { shown = form; };
+                        Application.Run(form);
+                    }
+                    catch (Exception e) { failed = e; }
                 });
                 ui.SetApartmentState(ApartmentState.STA);
                 ui.IsBackground = true;
                 ui.Start();
-                loaded.WaitOne();
+                for (int i = 0; i < 3000 && shown == null && failed == null; i++)
+                    Thread.Sleep(20);
+                if (shown == null)
+                    throw new Exception("The main window did not open", failed);
+                main = shown;
                 // LoadDlls closes the splash from its worker thread through Invoke.
                 for (int i = 0; i < 500 && (string)main.Invoke((Func<string>)(() => main.statusBar1.Text)) != "Done."; i++)
                     Thread.Sleep(20);
