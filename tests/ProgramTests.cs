@@ -136,6 +136,13 @@ namespace CyriRel.Tests
                 Type(ws, 0, "Lead", "1.5", "2");
                 ws.Update_Worksheet_Menu();
                 Assert.True(shown());
+                // Graphs holds two items of each text: the detect-column submenus stay hidden.
+                var graphs = new System.Collections.Generic.List<string>();
+                foreach (MenuItem item in ws.MergedMenu.MenuItems)
+                    if (item.Text == "Graphs")
+                        foreach (MenuItem sub in item.MenuItems)
+                            if (sub.Visible) graphs.Add(sub.Text + (sub.IsParent ? ">" : ""));
+                Assert.Equal(new[] { "Box Plot", "Histogram", "Multi-QQ" }, graphs);
             });
         }
 

@@ -59,25 +59,33 @@ namespace CyriRel
         /// <summary>
         /// The main window shows a merged copy of this menu (under Mono, another copy while the worksheet
         /// is maximized). Under Mono those copies do not follow later changes of Enabled and Visible, so
-        /// they are copied onto them, item by item of the same text (the last one: the main window's own
-        /// items of that text come first).
+        /// they are copied onto them, item by item of the same text, counted from the end (the main
+        /// window's own items of that text come first).
         /// </summary>
         private static void Copy_Menu_State(Menu source, Menu merged)
         {
             if (source == null || merged == null || source == merged)
                 return;
-            foreach (MenuItem item in source.MenuItems)
-                for (int i = merged.MenuItems.Count - 1; i >= 0; i--)
+            for (int i = 0; i < source.MenuItems.Count; i++)
+            {
+                MenuItem item = source.MenuItems[i];
+                int after = 0;
+                for (int j = i + 1; j < source.MenuItems.Count; j++)
+                    if (source.MenuItems[j].Text == item.Text) after++;
+                for (int c = merged.MenuItems.Count - 1; c >= 0; c--)
                 {
-                    MenuItem copy = merged.MenuItems[i];
-                    if (copy.Text == item.Text && copy != item)
+                    MenuItem copy = merged.MenuItems[c];
+                    if (copy.Text != item.Text || after-- > 0)
+                        continue;
+                    if (copy != item)
                     {
                         copy.Enabled = item.Enabled;
                         copy.Visible = item.Visible;
                         Copy_Menu_State(item, copy);
-                        break;
                     }
+                    break;
                 }
+            }
         }
         /// <summary>
         /// Update worksheet menu when worksheet is empty
