@@ -328,36 +328,21 @@ namespace ScoutLib
         }
 
         /// <summary>
-        /// Least-squares line of y on x and the correlation coefficient; NaN when either array is
-        /// missing, shorter than n, holds a NaN, or n &lt; 2.
+        /// Least-squares line of y on x (OLS) and the correlation coefficient, slope * sd(x) / sd(y);
+        /// NaN when either array is missing, shorter than n, holds a NaN, or n &lt; 2.
         /// </summary>
         private static void get_Fit(int n, double[] x, double[] y, out double slope, out double intercept, out double r)
         {
             slope = intercept = r = Double.NaN;
             if (x == null || y == null || n < 2 || x.Length < n || y.Length < n)
                 return;
-
-            double mx = 0.0, my = 0.0;
             for (int i = 0; i < n; i++)
             {
                 if (Double.IsNaN(x[i]) || Double.IsNaN(y[i]))
                     return;
-                mx += x[i];
-                my += y[i];
             }
-            mx /= n;
-            my /= n;
-
-            double sxx = 0.0, syy = 0.0, sxy = 0.0;
-            for (int i = 0; i < n; i++)
-            {
-                sxx += (x[i] - mx) * (x[i] - mx);
-                syy += (y[i] - my) * (y[i] - my);
-                sxy += (x[i] - mx) * (y[i] - my);
-            }
-            slope = sxy / sxx;
-            intercept = my - slope * mx;
-            r = sxy / Math.Sqrt(sxx * syy);
+            OLS.OLS_Slope_Intercept(n, x, y, out slope, out intercept);
+            r = slope * GStat.calc_Standard_Deviation(n, x) / GStat.calc_Standard_Deviation(n, y);
         }
 
         #endregion
