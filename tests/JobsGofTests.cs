@@ -46,6 +46,9 @@ namespace CyriRel.Tests
             return timer;
         }
 
+        /// <summary>The graph window that the last Run made.</summary>
+        static Graph graph;
+
         /// <summary>
         /// Types Lead (and D_Lead when given) into a new worksheet, performs the menu item and
         /// returns the log panel's text. The navigation list is emptied first (Mono fails when it
@@ -61,7 +64,7 @@ namespace CyriRel.Tests
                 Type(ws, 1, "D_Lead", dLead.Split(' '));
             main.richTextBox1.Clear();
             using (SelectLead())
-                ((MenuItem)Field(ws, menuItem)).PerformClick();
+                graph = GraphMadeBy(((MenuItem)Field(ws, menuItem)).PerformClick);
             return main.richTextBox1.Text;
         }
 
@@ -78,7 +81,7 @@ namespace CyriRel.Tests
         static void AssertPlot(string log, string y, object x)
         {
             Assert.Contains("[Error] " + Refused, log);
-            SysaVo.ChartFX.Chart chart = ((Graph)LastWindow()).Chart1;
+            SysaVo.ChartFX.Chart chart = graph.Chart1;
             string[] ys = y.Split(' ');
             Assert.Equal(1, chart.NSeries);
             Assert.Equal("Lead", chart.SerLeg[0]);

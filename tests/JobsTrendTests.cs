@@ -21,7 +21,7 @@ namespace CyriRel.Tests
             Answer(f => f is T, f => act((T)f));
         }
 
-        static void Answer(Func<Form, bool> which, Action<Form> act)
+        internal static void Answer(Func<Form, bool> which, Action<Form> act)
         {
             Timer t = new Timer { Interval = 50 };
             t.Tick += delegate
@@ -114,11 +114,9 @@ namespace CyriRel.Tests
         /// </summary>
         static Graph Refused(Worksheet ws, string handler)
         {
-            Graph before = Last<Graph>();
             int logged = main.richTextBox1.TextLength;
-            Click(ws, handler);
-            Graph g = Last<Graph>();
-            Assert.NotSame(before, g);
+            Graph g = GraphMadeBy(() => Click(ws, handler));
+            Assert.NotNull(g);
             Assert.False(g.Visible);
             Assert.Contains("[Error] " + Refusal, main.richTextBox1.Text.Substring(logged));
             return g;

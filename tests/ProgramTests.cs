@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
@@ -58,6 +59,21 @@ namespace CyriRel.Tests
             });
             if (error != null)
                 ExceptionDispatchInfo.Capture(error).Throw();
+        }
+
+        /// <summary>
+        /// Runs a step and returns the last graph window that it made: a graph that the chart engine
+        /// refuses is taken out of the main window again, so only its making shows it.
+        /// </summary>
+        internal static Graph GraphMadeBy(Action step)
+        {
+            Graph made = null;
+            ControlEventHandler added = (s, e) => made = e.Control as Graph ?? made;
+            MdiClient client = main.Controls.OfType<MdiClient>().Single();
+            client.ControlAdded += added;
+            try { step(); }
+            finally { client.ControlAdded -= added; }
+            return made;
         }
 
         internal static object Field(object o, string name)

@@ -654,13 +654,13 @@ namespace CyriRel
 
 
 			this.selectedData = new SelectedData(xColumnIndices, xNDIndices, groupColumnIndex, groupItems);
-			// Hidden, not closed, so the caller can still call GetSelectedData afterwards.
-			this.Hide();
+			// Ended with a result, not disposed, so the caller can still call GetSelectedData afterwards.
+			this.DialogResult = DialogResult.OK;
 		}
 		private void btnCancel_Click(object sender, System.EventArgs e)
 		{
 			// Leaves selectedData as it was, null if OK has never succeeded.
-			this.Hide();
+			this.DialogResult = DialogResult.Cancel;
 		}
 		private void btnOptions_Click(object sender, System.EventArgs e)
 		{

@@ -818,17 +818,17 @@ public class CyriRelForm : System.Windows.Forms.Form
             {
                 Worksheet ws = (Worksheet)frm;
                 ws.Update_Worksheet_Menu();
-                ws.Focus();
+                ws.Activate();
             }
             if (frm is Output)
             {
                 Output ot = (Output)frm;
-                ot.Focus();
+                ot.Activate();
             }
             if (frm is Graph)
             {
                 Graph gs = (Graph)frm;
-                gs.Focus();
+                gs.Activate();
             }
       }
 
@@ -1028,6 +1028,7 @@ public class CyriRelForm : System.Windows.Forms.Form
                   
           menuPanelOnOff.Checked = !menuPanelOnOff.Checked;
 
+          Show_Menu_State();
       }
 
       private void menuFullPrecisionOnOff_Click(object sender, System.EventArgs e)
@@ -1043,6 +1044,16 @@ public class CyriRelForm : System.Windows.Forms.Form
               varValTable[VAR.b_FULL_PRECISION] = false;
               menuFullPrecisionOnOff.Text = "Full Precision";
           }
+          Show_Menu_State();
+      }
+
+      /// <summary>
+      /// Under Mono each child shows a copy of this window's menu, which does not follow its later changes.
+      /// </summary>
+      private void Show_Menu_State()
+      {
+          foreach (Form child in this.MdiChildren)
+              Worksheet.Copy_Menu_State(this.Menu, child, false);
       }
 
       /// <summary>

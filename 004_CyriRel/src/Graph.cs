@@ -172,6 +172,27 @@ namespace CyriRel
 		}
 
 		/// <summary>
+		/// Logs the chart engine's refusal of a graph job run from a child of the main window, and takes
+		/// the graph windows that were made for it and never shown out of the main window and its
+		/// navigation list.
+		/// </summary>
+		internal static void Refused(Form child, Exception ex)
+		{
+			LogMessage.LogError(ex.Message);
+			CyriRelForm pbf = child.MdiParent as CyriRelForm;
+			if (pbf == null)
+				return;
+			foreach (Form form in pbf.MdiChildren)
+			{
+				if (form is Graph && !form.Visible)
+				{
+					((Graph)form).Graph_Closed(form, EventArgs.Empty);
+					form.Dispose();
+				}
+			}
+		}
+
+		/// <summary>
 		/// Takes this graph's entry out of the navigation list, so the list holds only open windows.
 		/// </summary>
 		private void Graph_Closed(object sender, System.EventArgs e)

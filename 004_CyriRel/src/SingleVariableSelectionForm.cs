@@ -241,13 +241,13 @@ namespace CyriRel
 			int[] detectColumns = this.dataCache.GetMatchingDetectColumnIndices(columns);
 
 			this.selectedData = new SelectedData(columns, detectColumns, groupColumn, null);
-			// Hidden, not closed, so the caller can still read GetSelectedData.
-			this.Hide();
+			// Ended with a result, not disposed, so the caller can still read GetSelectedData.
+			this.DialogResult = DialogResult.OK;
 		}
 
 		private void btnCancel_Click(object sender, System.EventArgs e)
 		{
-			this.Hide();
+			this.DialogResult = DialogResult.Cancel;
 		}
 
 		private void btnOptions_Click(object sender, System.EventArgs e)

@@ -543,9 +543,9 @@ namespace CyriRel
 				int x = GetXSelectedColumnIndex();
 				int y = GetSelectedYColumnIndex();
 				this.selectedData = new SelectedData(x, y, groupByColIndex);
-				// Hide rather than Close, so the caller can still read GetSelectedData from the
+				// A result rather than Close, so the caller can still read GetSelectedData from the
 				// form afterwards.
-				this.Hide();
+				this.DialogResult = DialogResult.OK;
 			}
 		}
     }

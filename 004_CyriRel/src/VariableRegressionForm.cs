@@ -527,10 +527,10 @@ namespace CyriRel
 				int yColToDisplay = GetSelectedYColumnIndex();
 
 				selectedData = new SelectedData(xColToDisplay, yColToDisplay, colToDisplayGroup);
-				// The form is hidden, not closed, so the caller can still read GetSelectedData
+				// The form ends with a result, not closed, so the caller can still read GetSelectedData
 				// afterwards. Cancel never sets selectedData, so it stays null unless OK
 				// succeeded.
-				this.Hide();
+				this.DialogResult = DialogResult.OK;
 			}	
 		}	
 	}

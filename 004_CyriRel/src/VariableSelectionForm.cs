@@ -430,14 +430,14 @@ namespace CyriRel
 			this.selectedData =
 				new SelectedData(xyColumns, xyDetectColumns, groupColumn, null);
 
-			// Hide rather than Close keeps the form alive so the caller can still read
-			// GetSelectedData. Cancel also hides but never sets selectedData.
-			this.Hide();			
+			// A result rather than Close keeps the form alive so the caller can still read
+			// GetSelectedData. Cancel also ends it but never sets selectedData.
+			this.DialogResult = DialogResult.OK;
 		}
 
 		private void btnCancel_Click(object sender, System.EventArgs e)
 		{
-			this.Hide();
+			this.DialogResult = DialogResult.Cancel;
 		}
 
 		private void leftListView_DoubleClick(object sender, System.EventArgs e)

@@ -431,8 +431,8 @@ namespace CyriRel
 			
 				this.selectedData =
 					new SelectedData(y, -1, groupColumn);
-				// Hide keeps the form alive so GetSelectedData can still be read after OK.
-				this.Hide();
+				// A result keeps the form alive so GetSelectedData can still be read after OK.
+				this.DialogResult = DialogResult.OK;
 			}
 		}
 

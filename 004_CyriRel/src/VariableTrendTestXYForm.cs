@@ -537,7 +537,7 @@ namespace CyriRel
 				// selectedData is only assigned here, so GetSelectedData returns null until an OK
 				// passes both checks.
 				selectedData = new SelectedData(xColumnIndex, yColumnIndex, groupByColIndex);
-				Hide();
+				DialogResult = DialogResult.OK;
 			}
 		}
 	}

@@ -599,7 +599,7 @@ namespace CyriRel
 				this.selectedData = new SelectedData( index3 /* x */, index2 /* y */, index1 /* group */);
 		
 				// we can close this guy now
-				this.Hide();
+				this.DialogResult = DialogResult.OK;
 			}
 		}
 		#endregion

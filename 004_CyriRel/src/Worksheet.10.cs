@@ -176,7 +176,7 @@ namespace CyriRel
 				}
 				catch (System.ComponentModel.LicenseException ex)
 				{
-					LogMessage.LogError(ex.Message);
+					Graph.Refused(this, ex);
 				}
 			}
 		}

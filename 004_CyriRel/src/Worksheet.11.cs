@@ -201,7 +201,7 @@ namespace CyriRel
                     }
                     catch (System.ComponentModel.LicenseException ex)
                     {
-                        BlockA.LogMessage.LogError(ex.Message);
+                        Graph.Refused(this, ex);
                     }
                 } else if(m > 0) {
                     BlockA.LogMessage.LogError("Number of events does not match number of values - No Mann-Kendall trend test graphics produced!");
@@ -595,7 +595,7 @@ namespace CyriRel
             }
             catch (System.ComponentModel.LicenseException ex)
             {
-                BlockA.LogMessage.LogError(ex.Message);
+                Graph.Refused(this, ex);
             }
         }
 

@@ -157,7 +157,7 @@ namespace CyriRel {
             }
             g1.Show();
             } catch (System.ComponentModel.LicenseException ex) {
-                LogMessage.LogError(ex.Message);
+                Graph.Refused(this, ex);
             }
         }  // Time_Series_Plots_Data_Only_Body
 

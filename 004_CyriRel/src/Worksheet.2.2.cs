@@ -204,7 +204,7 @@ namespace CyriRel {
             }
             g1.Show();
             } catch (System.ComponentModel.LicenseException ex) {
-                LogMessage.LogError(ex.Message);
+                Graph.Refused(this, ex);
             }
         }  // Time_Series_Plots_Event_Data_Body
     }  // Worksheet class

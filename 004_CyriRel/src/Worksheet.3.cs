@@ -51,41 +51,57 @@ namespace CyriRel
             Worksheet_NoNDs_Menu();
             return;
             } finally {
-                Copy_Menu_State(this.Menu, this.MergedMenu);
-                object manager = typeof(Form).GetProperty("WindowManager", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(this, null);
-                Copy_Menu_State(this.Menu, manager?.GetType().GetProperty("MaximizedMenu")?.GetValue(manager, null) as Menu);
+                Copy_Menu_State(this.Menu, this, true);
             }
         }
         /// <summary>
-        /// The main window shows a merged copy of this menu (under Mono, another copy while the worksheet
-        /// is maximized). Under Mono those copies do not follow later changes of Enabled and Visible, so
-        /// they are copied onto them, item by item of the same text, counted from the end (the main
-        /// window's own items of that text come first).
+        /// The main window shows a merged copy of its own menu and the child's (under Mono, another copy
+        /// while the child is maximized). Under Mono those copies do not follow later changes of Text,
+        /// Checked, Enabled and Visible, so the state of source, the child's menu (childMenu) or the main
+        /// window's, is copied onto them.
         /// </summary>
-        private static void Copy_Menu_State(Menu source, Menu merged)
+        internal static void Copy_Menu_State(Menu source, Form child, bool childMenu)
+        {
+            Copy_Menu_State(source, child.MergedMenu, childMenu);
+            object manager = typeof(Form).GetProperty("WindowManager", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(child, null);
+            Copy_Menu_State(source, manager?.GetType().GetProperty("MaximizedMenu")?.GetValue(manager, null) as Menu, childMenu);
+        }
+        /// <summary>
+        /// Items are matched as they were merged, by MergeOrder and MergeType; of the items that share
+        /// both, the main window's come first and the child's last, each in its own order.
+        /// </summary>
+        private static void Copy_Menu_State(Menu source, Menu merged, bool childMenu)
         {
             if (source == null || merged == null || source == merged)
                 return;
             for (int i = 0; i < source.MenuItems.Count; i++)
             {
                 MenuItem item = source.MenuItems[i];
-                int after = 0;
-                for (int j = i + 1; j < source.MenuItems.Count; j++)
-                    if (source.MenuItems[j].Text == item.Text) after++;
-                for (int c = merged.MenuItems.Count - 1; c >= 0; c--)
+                int skip = 0;
+                for (int j = 0; j < source.MenuItems.Count; j++)
+                    if ((childMenu ? j > i : j < i) && Merged_Alike(source.MenuItems[j], item)) skip++;
+                for (int k = 0; k < merged.MenuItems.Count; k++)
                 {
-                    MenuItem copy = merged.MenuItems[c];
-                    if (copy.Text != item.Text || after-- > 0)
+                    MenuItem copy = merged.MenuItems[childMenu ? merged.MenuItems.Count - 1 - k : k];
+                    if (!Merged_Alike(copy, item) || skip-- > 0)
                         continue;
                     if (copy != item)
                     {
                         copy.Enabled = item.Enabled;
                         copy.Visible = item.Visible;
-                        Copy_Menu_State(item, copy);
+                        copy.Checked = item.Checked;
+                        // an item merged into another keeps that one's text ("File" into "&File")
+                        if (item.MergeType != MenuMerge.MergeItems && copy.Text != item.Text)
+                            copy.Text = item.Text;
+                        Copy_Menu_State(item, copy, childMenu);
                     }
                     break;
                 }
             }
+        }
+        private static bool Merged_Alike(MenuItem a, MenuItem b)
+        {
+            return a.MergeOrder == b.MergeOrder && a.MergeType == b.MergeType;
         }
         /// <summary>
         /// Update worksheet menu when worksheet is empty
@@ -770,7 +786,7 @@ namespace CyriRel
             }
             catch (System.ComponentModel.LicenseException ex)
             {
-                LogMessage.LogError(ex.Message);
+                Graph.Refused(this, ex);
             }
         }
         private void menuGOF_FULL_Normal_Group(ISelectedData selectedData)
@@ -980,7 +996,7 @@ namespace CyriRel
             }
             catch (System.ComponentModel.LicenseException ex)
             {
-                LogMessage.LogError(ex.Message);
+                Graph.Refused(this, ex);
             }
         }
         private void menuGOF_FULL_Gamma_Group(ISelectedData selectedData)

@@ -166,7 +166,7 @@ namespace CyriRel
 			}
 			catch (System.ComponentModel.LicenseException ex)
 			{
-				LogMessage.LogError(ex.Message);
+				Graph.Refused(this, ex);
 			}
 		}
 
@@ -445,7 +445,7 @@ namespace CyriRel
 			}
 			catch (System.ComponentModel.LicenseException ex)
 			{
-				LogMessage.LogError(ex.Message);
+				Graph.Refused(this, ex);
 			}
 		}
 
@@ -705,7 +705,7 @@ namespace CyriRel
 			}
 			catch (System.ComponentModel.LicenseException ex)
 			{
-				LogMessage.LogError(ex.Message);
+				Graph.Refused(this, ex);
 			}
         }
 		
@@ -971,7 +971,7 @@ namespace CyriRel
 			}
 			catch (System.ComponentModel.LicenseException ex)
 			{
-				LogMessage.LogError(ex.Message);
+				Graph.Refused(this, ex);
 			}
 		}
 

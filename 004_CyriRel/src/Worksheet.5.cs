@@ -187,7 +187,7 @@ namespace CyriRel
             }
             catch (System.ComponentModel.LicenseException ex)
             {
-                LogMessage.LogError(ex.Message);
+                Graph.Refused(this, ex);
             }
         }
         /// <summary>
@@ -496,7 +496,7 @@ namespace CyriRel
             }
             catch (System.ComponentModel.LicenseException ex)
             {
-                LogMessage.LogError(ex.Message);
+                Graph.Refused(this, ex);
             }
         }
         /// <summary>

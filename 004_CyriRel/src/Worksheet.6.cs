@@ -797,7 +797,7 @@ namespace CyriRel
             }
             catch (System.ComponentModel.LicenseException ex)
             {
-                LogMessage.LogError(ex.Message);
+                Graph.Refused(this, ex);
             }
         }
 

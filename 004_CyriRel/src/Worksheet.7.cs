@@ -349,7 +349,7 @@ namespace CyriRel
             }
             catch (System.ComponentModel.LicenseException ex)
             {
-                LogMessage.LogError(ex.Message);
+                Graph.Refused(this, ex);
             }
 
             
@@ -406,7 +406,7 @@ namespace CyriRel
             }
             catch (System.ComponentModel.LicenseException ex)
             {
-                LogMessage.LogError(ex.Message);
+                Graph.Refused(this, ex);
             }
                         
         }
@@ -935,7 +935,7 @@ namespace CyriRel
             }
             catch (System.ComponentModel.LicenseException ex)
             {
-                LogMessage.LogError(ex.Message);
+                Graph.Refused(this, ex);
             }
 
         }
@@ -1213,7 +1213,7 @@ namespace CyriRel
             }
             catch (System.ComponentModel.LicenseException ex)
             {
-                LogMessage.LogError(ex.Message);
+                Graph.Refused(this, ex);
             }
 
         }

@@ -1075,7 +1075,7 @@ namespace CyriRel
             }
             catch (System.ComponentModel.LicenseException ex)
             {
-                LogMessage.LogError(ex.Message);
+                Graph.Refused(this, ex);
             }
         }
 
@@ -1118,7 +1118,7 @@ namespace CyriRel
             }
             catch (System.ComponentModel.LicenseException ex)
             {
-                LogMessage.LogError(ex.Message);
+                Graph.Refused(this, ex);
             }
         }
 

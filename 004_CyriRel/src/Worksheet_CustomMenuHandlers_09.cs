@@ -249,7 +249,7 @@ namespace CyriRel
             }
             catch (System.ComponentModel.LicenseException ex)
             {
-                BlockA.LogMessage.LogError(ex.Message);
+                Graph.Refused(this, ex);
             }
         }
 
@@ -457,7 +457,7 @@ namespace CyriRel
             }
             catch (System.ComponentModel.LicenseException ex)
             {
-                BlockA.LogMessage.LogError(ex.Message);
+                Graph.Refused(this, ex);
             }
         }
 
@@ -655,7 +655,7 @@ namespace CyriRel
             }
             catch (System.ComponentModel.LicenseException ex)
             {
-                BlockA.LogMessage.LogError(ex.Message);
+                Graph.Refused(this, ex);
             }
         }
 
@@ -851,7 +851,7 @@ namespace CyriRel
             }
             catch (System.ComponentModel.LicenseException ex)
             {
-                BlockA.LogMessage.LogError(ex.Message);
+                Graph.Refused(this, ex);
             }
         }
     }

@@ -149,7 +149,7 @@ namespace CyriRel
 			}
 			catch (System.ComponentModel.LicenseException ex)
 			{
-				LogMessage.LogError(ex.Message);
+				Graph.Refused(this, ex);
 			}
 		}
 
@@ -370,7 +370,7 @@ namespace CyriRel
 			}
 			catch (System.ComponentModel.LicenseException ex)
 			{
-				LogMessage.LogError(ex.Message);
+				Graph.Refused(this, ex);
 			}
 		}
 
@@ -603,7 +603,7 @@ namespace CyriRel
 			}
 			catch (System.ComponentModel.LicenseException ex)
 			{
-				LogMessage.LogError(ex.Message);
+				Graph.Refused(this, ex);
 			}
 		}
 
@@ -827,7 +827,7 @@ namespace CyriRel
 			}
 			catch (System.ComponentModel.LicenseException ex)
 			{
-				LogMessage.LogError(ex.Message);
+				Graph.Refused(this, ex);
 			}
 		}
 

@@ -1,0 +1,158 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+using static CyriRel.Tests.ProgramTests;
+
+namespace CyriRel.Tests
+{
+    /// <summary>
+    /// The main window as a user drives it under Mono: the menu bar that it shows (a copy of its own
+    /// menu merged with the active child's), the dialogs that the jobs open, and the navigation list.
+    /// </summary>
+    public class MainWindowTests
+    {
+        /// <summary>The item that the main window's menu bar shows under the path (mnemonics ignored).</summary>
+        static MenuItem Shown(params string[] path)
+        {
+            Menu m = (Menu)typeof(Form).GetProperty("ActiveMenu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main, null);
+            foreach (string text in path)
+                m = m.MenuItems.Cast<MenuItem>().Single(i => i.Visible && i.Text.Replace("&", "").StartsWith(text));
+            return (MenuItem)m;
+        }
+
+        static string[] ShownUnder(params string[] path)
+        {
+            return Shown(path).MenuItems.Cast<MenuItem>().Where(i => i.Visible).Select(i => i.Text).ToArray();
+        }
+
+        /// <summary>Clicks the shown item as a user can: only while it is enabled.</summary>
+        static void ClickShown(params string[] path)
+        {
+            MenuItem item = Shown(path);
+            Assert.True(item.Enabled, string.Join(" > ", path) + " is greyed");
+            item.PerformClick();
+        }
+
+        /// <summary>Answers the next variable selection dialog: the variable to the right, then OK or Cancel.</summary>
+        static void Select(string variable, string button)
+        {
+            JobsTrendTests.Answer(f => f is VariableSelectionForm, f =>
+            {
+                foreach (ListViewItem i in ((ListView)Field(f, "leftListView")).Items)
+                    i.Selected = i.Text == variable;
+                ((Button)Field(f, "btnRight")).PerformClick();
+                ((Button)Field(f, button)).PerformClick();
+            });
+        }
+
+        /// <summary>Answers the next file dialog: the path typed into its name box, then Open or Save.</summary>
+        static void File(string path)
+        {
+            JobsTrendTests.Answer(f => f.GetType().Name == "DialogForm", f =>
+            {
+                f.ActiveControl.Text = path;
+                ((Button)f.AcceptButton).PerformClick();
+            });
+        }
+
+        static Worksheet Typed(string name)
+        {
+            Worksheet ws = NewWorksheet(name);
+            Type(ws, 0, "X", "3", "5", "4", "8", "6", "7", "5");
+            ws.Update_Worksheet_Menu(); // what a click on a cell does
+            return ws;
+        }
+
+        [Fact]
+        public void A_job_whose_dialog_ends_with_OK_or_Cancel_leaves_the_main_window_open_to_typing()
+        {
+            Ui(() =>
+            {
+                Worksheet ws = Typed("Enabled");
+                Select("X", "btnOK");
+                ClickShown("Summary Statistics", "Raw Statistics");
+                Assert.Equal(new[] { "X", "7" }, Row(LastOutput(), 5).Take(2));
+                Assert.True(main.Enabled && ws.Enabled);
+                ws.Activate();
+                Select("X", "btnCancel");
+                ClickShown("Summary Statistics", "Log-Transformed");
+                Assert.True(main.Enabled && ws.Enabled);
+            });
+        }
+
+        [Fact]
+        public void A_navigation_entry_brings_its_window_forward()
+        {
+            Ui(() =>
+            {
+                main.listView1.Items.Clear(); // the list brings windows forward while it holds 30 or fewer
+                Worksheet first = NewWorksheet("Front");
+                Worksheet second = NewWorksheet("Back");
+                Assert.Same(second, main.ActiveMdiChild);
+                main.listView1.Items.Cast<ListViewItem>().Single(i => i.Tag == first).Selected = true;
+                Assert.Same(first, main.ActiveMdiChild);
+            });
+        }
+
+        [Fact]
+        public void A_refused_graph_leaves_no_window_behind_and_the_next_job_runs_from_the_menu_bar()
+        {
+            Ui(() =>
+            {
+                Typed("Refused");
+                int logged = main.richTextBox1.Text.Length;
+                Select("X", "btnOK");
+                ClickShown("Graphs", "Box Plot");
+                Assert.Contains("The Statistical add-on is not licensed for this chart.", main.richTextBox1.Text.Substring(logged));
+                Assert.DoesNotContain(main.MdiChildren, f => f is Graph && !f.Visible);
+                Assert.DoesNotContain(main.listView1.Items.Cast<ListViewItem>(), i => i.Tag is Graph && !((Graph)i.Tag).Visible);
+                Select("X", "btnOK");
+                ClickShown("Summary Statistics", "Raw Statistics");
+                Assert.Equal(new[] { "X", "7" }, Row(LastOutput(), 5).Take(2));
+            });
+        }
+
+        [Fact]
+        public void File_menu_offers_Export_Excel_once_the_sheet_holds_data_and_the_export_opens_as_the_same_data()
+        {
+            string path = Temp("export.xls");
+            Ui(() =>
+            {
+                Worksheet ws = NewWorksheet("Export");
+                ws.Update_Worksheet_Menu();
+                Assert.Equal(new[] { "Import Excel ..." }, ShownUnder("File", "Other Files ..."));
+                Type(ws, 0, "X", "3", "5", "4");
+                ws.Update_Worksheet_Menu();
+                Assert.Equal(new[] { "Export Excel..." }, ShownUnder("File", "Other Files ..."));
+                File(path);
+                ClickShown("File", "Other Files ...", "Export Excel...");
+                File(path);
+                ClickShown("File", "Open ...");
+                AssertData((Worksheet)main.ActiveMdiChild, new[] { "X" }, new[] { new[] { 3.0, 5, 4 } });
+            });
+        }
+
+        [Fact]
+        public void Configure_items_on_the_menu_bar_show_their_state_after_each_click()
+        {
+            Ui(() =>
+            {
+                NewWorksheet("Configure");
+                Assert.True(Shown("Configure", "Panel On/Off").Checked);
+                ClickShown("Configure", "Panel On/Off");
+                Assert.False(Shown("Configure", "Panel On/Off").Checked);
+                ClickShown("Configure", "Panel On/Off");
+                Assert.True(Shown("Configure", "Panel On/Off").Checked);
+
+                Assert.Equal("Full Precision On ", Shown("Configure", "Full Precision").Text);
+                ClickShown("Configure", "Full Precision");
+                Assert.True(Shown("Configure", "Full Precision").Checked);
+                Assert.Equal("Full Precision", Shown("Configure", "Full Precision").Text);
+                ClickShown("Configure", "Full Precision");
+                Assert.False(Shown("Configure", "Full Precision").Checked);
+            });
+        }
+    }
+}
