@@ -135,5 +135,31 @@ namespace CyriRel.Tests
             Assert.Equal(0.0, w[8]);
             Assert.Equal(0.0, w[9]);
         }
+
+        [Fact]
+        public void Causal_Distance_P_Value_Is_n_Times_The_Beta_Upper_Tail()
+        {
+            // n = 7, p = 2: Beta(1, 2) at x = 7 * 4 / 36 = 7/9, upper tail (1 - x)^2 = 4/81;
+            // times n = 28/81 = 0.345679.
+            Assert.Equal(28.0 / 81.0, Causal.calc_Generalized_Distance_P_Value(7, 2, 4.0), 8);
+        }
+
+        [Fact]
+        public void Nansa_Nodes_At_One_Location_Merge_Into_Their_Mean()
+        {
+            // Nodes 1 and 3 share (1, 1): they leave as one last node with dat (2 + 6) / 2 = 4.
+            NansaTools.Node[] nodes = new NansaTools.Node[4];
+            double[,] xyd = { { 0, 0, 1 }, { 1, 1, 2 }, { 2, 2, 3 }, { 1, 1, 6 } };
+            for (int i = 0; i < 4; i++)
+            {
+                nodes[i].x = xyd[i, 0]; nodes[i].y = xyd[i, 1]; nodes[i].dat = xyd[i, 2];
+            }
+            int count = 0;
+            var call = System.Threading.Tasks.Task.Run(() => NansaTools.get_Updated_Nodes(nodes, out count));
+            Assert.True(call.Wait(10000), "get_Updated_Nodes did not return");
+            Assert.Equal(3, count);
+            Assert.Equal(new[] { 1.0, 3.0, 4.0 }, Array.ConvertAll(call.Result, nd => nd.dat));
+            Assert.Equal(1.0, call.Result[2].x);
+        }
     }
 }

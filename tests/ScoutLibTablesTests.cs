@@ -105,5 +105,25 @@ namespace CyriRel.Tests
             Assert.InRange(utl, 27.1, 30.0);
             Assert.True(double.IsNaN(UBS.calc_BCA_Bootstrap_UTL(4, 1000, 0.95, 0.90, data)));
         }
+
+        [Fact]
+        public void Bootstrap_t_UPL_scales_the_lowest_t_by_s_sqrt_1_plus_1_over_n()
+        {
+            // {2, 2, 5, 5}: mean 3.5, s = sqrt(3). The lowest t, three 2s against a new 5, is
+            // (2.75 - 5) / (1.5 sqrt(1.25)); it is 1 draw in 7, so index 99 of 2000 holds it.
+            // UPL = 3.5 + 1.5 / sqrt(1.25) * sqrt(3) * sqrt(1.25) = 3.5 + 1.5 sqrt(3) = 6.098076.
+            double upl = UPL.calc_Bootstrap_T_UPL(4, 2000, 0.95, new double[] { 2, 2, 5, 5 });
+            Assert.Equal(3.5 + 1.5 * Math.Sqrt(3.0), upl, 9);
+        }
+
+        [Fact]
+        public void Nonparametric_lower_limit_interpolates_at_the_1_based_rank()
+        {
+            // Sorted: 1.9, 2.1, 2.5, 2.8, ... ConfCoef 0.6: rank 0.2 * 13 = 2.6, 2.1 + 0.6 * 0.4 = 2.34.
+            double[] data = { 2.1, 3.4, 1.9, 5.6, 4.4, 3.3, 2.8, 6.1, 3.9, 4.8, 2.5, 7.0 };
+            Assert.Equal(2.34, Pred.calc_Nonparametric_Lower_Limit(12, 0.6, data), 10);
+            // ConfCoef 0.9: rank 0.05 * 13 = 0.65 is below 1, so the minimum.
+            Assert.Equal(1.9, Pred.calc_Nonparametric_Lower_Limit(12, 0.9, data));
+        }
     }
 }

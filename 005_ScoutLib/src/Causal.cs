@@ -15,9 +15,9 @@ namespace ScoutLib
             double bb = ((double)n - d - 1.0) / 2.0;
             double logGammaA = Calc.Gamma_Log(aa);
             double logGammaB = Calc.Gamma_Log(bb);
-            // This combined log-gamma term is passed to incm_beta so it does not have to be
-            // recomputed there.
-            double dif = logGammaA + logGammaB + Calc.Gamma_Log(aa + bb);
+            // ln B(a, b) = lnG(a) + lnG(b) - lnG(a + b) is passed to incm_beta so it does not have
+            // to be recomputed there.
+            double dif = logGammaA + logGammaB - Calc.Gamma_Log(aa + bb);
             // Scales the squared distance onto the unit interval for the beta distribution: with n
             // = 11 and distance = 5 this gives 11 * 5 / 100 = 0.55.
             double sfbd = (double)n * distance / Math.Pow(((double)n - 1.0), 2.0);

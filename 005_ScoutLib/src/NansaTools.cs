@@ -75,7 +75,7 @@ namespace ScoutLib
                         dup[j] = true;          // Duplicate at j location
                     }
                 }
-            } while (flag == false);
+            } while (flag == false && ++i < num_Nodes);
 
             // Calc number of duplicate values...
             for (i = 0; i < num_Nodes; i++)

@@ -197,8 +197,8 @@ namespace ScoutLib
          }
 
     /// <summary>
-    /// Lower nonparametric limit at rank (1-UpTail)*(n+1). It is only capped at the minimum when
-    /// that rank is negative.
+    /// Lower nonparametric limit at rank (1-UpTail)*(n+1), interpolated as in the upper limit. A
+    /// rank below 1 cannot be interpolated, so the limit is capped at the sample minimum.
     /// </summary>
     public static double calc_Nonparametric_Lower_Limit(int n,double ConfCoef,double[] raw_data)
          {
@@ -213,12 +213,12 @@ namespace ScoutLib
 
               Result = (1.0-UpTail) * (n+1);
 
-              if(Result < 0.0) return dataA[0];
+              if(Result < 1.0) return dataA[0];
 
-              // Here Result is used as the index directly, with no 1-based shift. FracPart =
-              // Result - LocK2 is zero or negative.
-              LocK1 = (int)(Result);
-              LocK2 = (int)(Result+1);
+              // The rank is 1-based, so LocK1 is its 0-based index. LocK2 is the next element, and
+              // FracPart is the fractional part of the rank.
+              LocK1 = (int)(Result - 1);
+              LocK2 = (int)(Result);
               FracPart = Result - LocK2;
               Range = dataA[LocK2] - dataA[LocK1];
 

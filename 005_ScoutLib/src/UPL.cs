@@ -293,8 +293,8 @@ namespace ScoutLib
 		}
 		
 		/// <summary>
-		/// Same resampling as the fixed-count overload, with at least 100 resamples. The final
-		/// scale here is stdv / sqrt(n), not stdv * sqrt(1 + 1/n).
+		/// Same resampling and final scale stdv * sqrt(1 + 1/n) as the fixed-count overload, with
+		/// at least 100 resamples.
 		/// </summary>
 		public static double calc_Bootstrap_T_UPL(int n, int nboot, double ConfCoef, double[] data)
 		{
@@ -336,7 +336,7 @@ namespace ScoutLib
 			Sort.bobsort(bs, 0, nboot - 1);
 			uindex = (int)(nboot * (1 - ConfCoef) - 1);
 			bound = bs[uindex];
-			return(mean - bound * stdv / Math.Sqrt(n));
+			return(mean - bound * stdv * Math.Sqrt(1 + 1.0 / n));
 		}
 		
 		/// <summary>
