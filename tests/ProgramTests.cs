@@ -165,6 +165,27 @@ namespace CyriRel.Tests
         }
 
         [Fact]
+        public void Save_of_a_new_untitled_worksheet_asks_for_a_name()
+        {
+            Ui(() =>
+            {
+                Click(main, "menuNewWorksheet_Click"); // names it WorkSheet, WorkSheet_a, ...
+                Worksheet ws = (Worksheet)main.listView1.Items[main.listView1.Items.Count - 1].Tag;
+                string asked = null;
+                System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 50 };
+                t.Tick += delegate
+                {
+                    foreach (Form f in Application.OpenForms)
+                        if (f.Visible && f.Modal) { t.Stop(); asked = f.Text; f.DialogResult = DialogResult.Cancel; break; }
+                };
+                t.Start();
+                Click(ws, "menuSave_Click");
+                t.Stop();
+                Assert.Equal("Save As", asked);
+            });
+        }
+
+        [Fact]
         public void Worksheet_exported_to_xls_and_imported_into_a_new_worksheet_gives_the_same_data()
         {
             string path = Temp("data.xls");

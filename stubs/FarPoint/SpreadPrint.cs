@@ -23,8 +23,15 @@ namespace FarPoint.Win.Spread
                 document.BeginPrint += (sender, e) => { pageRow = 0; pageCol = 0; };
                 document.PrintPage += (sender, e) =>
                 {
-                    // Screen pixels are drawn as hundredths of an inch.
-                    Size drawn = Render(e.Graphics, s, e.MarginBounds, pageRow, pageCol, lastRow + 1, lastCol + 1, false);
+                    // Screen pixels are drawn as hundredths of an inch, on a bitmap first: on a
+                    // printer's page libgdiplus sets text away from its box.
+                    Size drawn;
+                    using (Bitmap page = new Bitmap(e.MarginBounds.Width, e.MarginBounds.Height))
+                    using (Graphics g = Graphics.FromImage(page))
+                    {
+                        drawn = Render(g, s, new Rectangle(Point.Empty, page.Size), pageRow, pageCol, lastRow + 1, lastCol + 1, false);
+                        e.Graphics.DrawImage(page, e.MarginBounds);
+                    }
                     pageCol += drawn.Width;
                     if (pageCol > lastCol)
                     {

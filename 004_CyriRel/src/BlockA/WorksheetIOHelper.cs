@@ -235,13 +235,13 @@ namespace BlockA
 		}
 	
 		/// <summary>
-		/// Any name that is null or starts with "worksheet" goes through the dialog, so
+		/// Any name that is null or starts with "worksheet" (in any case) goes through the dialog, so
 		/// default-named sheets are never written silently.
 		/// </summary>
 		public bool WorksheetSaveFile()
 		{
 			if ((FileName == null)||
-				(FileName.StartsWith("worksheet")))
+				(FileName.StartsWith("worksheet", StringComparison.OrdinalIgnoreCase)))
 			{
 				return WorkSheetSaveAsFileDialog();
 			}
