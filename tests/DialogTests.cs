@@ -117,6 +117,23 @@ namespace CyriRel.Tests
             });
         }
 
+        // Mono widens the rows 1.28 times (to the dialog's font) before OnLoad sizes the dialog:
+        // the group boxes (16 + 304) end at 410 and each line's value box (232 + 80) at 399,
+        // past the 336 the dialog had.
+        [Fact]
+        public void The_box_plot_options_dialog_holds_all_its_controls()
+        {
+            ProgramTests.Ui(() =>
+            {
+                using (Form form = new BoxPlot_AddLineForm(FreshTable(), GUITYPE.G_BOX_PLOT_FULL))
+                {
+                    form.Show();
+                    foreach (Control c in form.Controls)
+                        Assert.True(form.ClientRectangle.Contains(c.Bounds), c.Name + " " + c.Bounds + " outside " + form.ClientSize);
+                }
+            });
+        }
+
         class Cache : IDataCache
         {
             public Variable[] vars = {

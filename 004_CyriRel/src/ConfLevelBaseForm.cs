@@ -76,13 +76,17 @@ namespace CyriRel
 		#endregion
 
 		/// <summary>
-		/// The buttons go below the last row once the dialog has all its rows.
+		/// The buttons go below the last row once the dialog has all its rows, and the dialog is
+		/// at least as wide as its widest row (Mono scales the rows to the font before OnLoad).
 		/// </summary>
 		protected override void OnLoad(EventArgs e)
 		{
 			btnOK.Location = new System.Drawing.Point(40, nextTop + 8);
 			btnCancel.Location = new System.Drawing.Point(192, nextTop + 8);
-			ClientSize = new System.Drawing.Size(336, nextTop + 56);
+			int width = 336;
+			foreach (Control c in Controls)
+				width = Math.Max(width, c.Right + 16);
+			ClientSize = new System.Drawing.Size(width, nextTop + 56);
 			base.OnLoad(e);
 		}
 
