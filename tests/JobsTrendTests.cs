@@ -21,7 +21,7 @@ namespace CyriRel.Tests
             Answer(f => f is T, f => act((T)f));
         }
 
-        internal static void Answer(Func<Form, bool> which, Action<Form> act)
+        internal static Timer Answer(Func<Form, bool> which, Action<Form> act)
         {
             Timer t = new Timer { Interval = 50 };
             t.Tick += delegate
@@ -37,6 +37,7 @@ namespace CyriRel.Tests
                     }
             };
             t.Start();
+            return t;
         }
 
         /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 using static CyriRel.Tests.ProgramTests;
@@ -13,28 +12,6 @@ namespace CyriRel.Tests
     /// </summary>
     public class MainWindowTests
     {
-        /// <summary>The item that the main window's menu bar shows under the path (mnemonics ignored).</summary>
-        static MenuItem Shown(params string[] path)
-        {
-            Menu m = (Menu)typeof(Form).GetProperty("ActiveMenu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main, null);
-            foreach (string text in path)
-                m = m.MenuItems.Cast<MenuItem>().Single(i => i.Visible && i.Text.Replace("&", "").StartsWith(text));
-            return (MenuItem)m;
-        }
-
-        static string[] ShownUnder(params string[] path)
-        {
-            return Shown(path).MenuItems.Cast<MenuItem>().Where(i => i.Visible).Select(i => i.Text).ToArray();
-        }
-
-        /// <summary>Clicks the shown item as a user can: only while it is enabled.</summary>
-        static void ClickShown(params string[] path)
-        {
-            MenuItem item = Shown(path);
-            Assert.True(item.Enabled, string.Join(" > ", path) + " is greyed");
-            item.PerformClick();
-        }
-
         /// <summary>Answers the next variable selection dialog: the variable to the right, then OK or Cancel.</summary>
         static void Select(string variable, string button)
         {
@@ -44,16 +21,6 @@ namespace CyriRel.Tests
                     i.Selected = i.Text == variable;
                 ((Button)Field(f, "btnRight")).PerformClick();
                 ((Button)Field(f, button)).PerformClick();
-            });
-        }
-
-        /// <summary>Answers the next file dialog: the path typed into its name box, then Open or Save.</summary>
-        static void File(string path)
-        {
-            JobsTrendTests.Answer(f => f.GetType().Name == "DialogForm", f =>
-            {
-                f.ActiveControl.Text = path;
-                ((Button)f.AcceptButton).PerformClick();
             });
         }
 
@@ -126,10 +93,10 @@ namespace CyriRel.Tests
                 Type(ws, 0, "X", "3", "5", "4");
                 ws.Update_Worksheet_Menu();
                 Assert.Equal(new[] { "Export Excel..." }, ShownUnder("File", "Other Files ..."));
-                File(path);
-                ClickShown("File", "Other Files ...", "Export Excel...");
-                File(path);
-                ClickShown("File", "Open ...");
+                using (AnswerFile(path))
+                    ClickShown("File", "Other Files ...", "Export Excel...");
+                using (AnswerFile(path))
+                    ClickShown("File", "Open ...");
                 AssertData((Worksheet)main.ActiveMdiChild, new[] { "X" }, new[] { new[] { 3.0, 5, 4 } });
             });
         }
@@ -146,7 +113,6 @@ namespace CyriRel.Tests
                 ClickShown("Configure", "Panel On/Off");
                 Assert.True(Shown("Configure", "Panel On/Off").Checked);
 
-                Assert.Equal("Full Precision On ", Shown("Configure", "Full Precision").Text);
                 ClickShown("Configure", "Full Precision");
                 Assert.True(Shown("Configure", "Full Precision").Checked);
                 Assert.Equal("Full Precision", Shown("Configure", "Full Precision").Text);

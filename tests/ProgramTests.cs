@@ -76,6 +76,41 @@ namespace CyriRel.Tests
             return made;
         }
 
+        /// <summary>
+        /// The item that the main window's menu bar shows under the path: at each step the first shown
+        /// item whose text starts so (mnemonics ignored).
+        /// </summary>
+        internal static MenuItem Shown(params string[] path)
+        {
+            Menu m = (Menu)typeof(Form).GetProperty("ActiveMenu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main, null);
+            foreach (string text in path)
+                m = m.MenuItems.Cast<MenuItem>().First(i => i.Visible && i.Text.Replace("&", "").StartsWith(text));
+            return (MenuItem)m;
+        }
+
+        internal static string[] ShownUnder(params string[] path)
+        {
+            return Shown(path).MenuItems.Cast<MenuItem>().Where(i => i.Visible).Select(i => i.Text).ToArray();
+        }
+
+        /// <summary>Clicks the shown item as a user can: only while it is enabled.</summary>
+        internal static void ClickShown(params string[] path)
+        {
+            MenuItem item = Shown(path);
+            Assert.True(item.Enabled, string.Join(" > ", path) + " is greyed");
+            item.PerformClick();
+        }
+
+        /// <summary>Answers the next file dialog: the path typed into its name box, then Open or Save.</summary>
+        internal static System.Windows.Forms.Timer AnswerFile(string path)
+        {
+            return JobsTrendTests.Answer(f => f.GetType().Name == "DialogForm", f =>
+            {
+                f.ActiveControl.Text = path;
+                ((Button)f.AcceptButton).PerformClick();
+            });
+        }
+
         internal static object Field(object o, string name)
         {
             return o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
@@ -181,23 +216,23 @@ namespace CyriRel.Tests
         }
 
         [Fact]
-        public void Save_of_a_new_untitled_worksheet_asks_for_a_name()
+        public void Save_asks_for_the_name_of_an_untitled_worksheet_only()
         {
+            string path = Temp("named.wst");
             Ui(() =>
             {
-                Click(main, "menuNewWorksheet_Click"); // names it WorkSheet, WorkSheet_a, ...
-                Worksheet ws = (Worksheet)main.listView1.Items[main.listView1.Items.Count - 1].Tag;
-                string asked = null;
-                System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 50 };
-                t.Tick += delegate
-                {
-                    foreach (Form f in Application.OpenForms)
-                        if (f.Visible && f.Modal) { t.Stop(); asked = f.Text; f.DialogResult = DialogResult.Cancel; break; }
-                };
-                t.Start();
-                Click(ws, "menuSave_Click");
-                t.Stop();
-                Assert.Equal("Save As", asked);
+                ClickShown("File", "New"); // names it WorkSheet, WorkSheet_a, ...
+                Worksheet ws = (Worksheet)main.ActiveMdiChild;
+                Type(ws, 0, "Lead", "1.5");
+                using (AnswerFile(path))
+                    ClickShown("File", "Save");
+                Type(ws, 0, "Lead", "2");
+                // a named sheet is saved under its name; a dialog would save it elsewhere
+                using (AnswerFile(Temp("elsewhere.wst")))
+                    ClickShown("File", "Save");
+                Worksheet opened = new Worksheet(main.productName, main.ROW_SIZE, main.COLUMN_SIZE);
+                Assert.True(opened.WorkSheetLoadFile(path));
+                AssertData(opened, new[] { "Lead" }, new[] { new[] { 2.0 } });
             });
         }
 
