@@ -54,7 +54,6 @@ namespace CyriRel.Tests
         {
             Ui(() =>
             {
-                main.listView1.Items.Clear(); // the list brings windows forward while it holds 30 or fewer
                 Worksheet first = NewWorksheet("Front");
                 Worksheet second = NewWorksheet("Back");
                 Assert.Same(second, main.ActiveMdiChild);
