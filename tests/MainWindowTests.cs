@@ -101,6 +101,37 @@ namespace CyriRel.Tests
         }
 
         [Fact]
+        public void Load_Excel_Data_lists_only_the_windows_it_shows_one_per_sheet()
+        {
+            string path = Temp("book.xls");
+            FarPoint.Win.Spread.FpSpread book = new FarPoint.Win.Spread.FpSpread();
+            foreach (string name in new[] { "Lead", "Zinc" })
+            {
+                FarPoint.Win.Spread.SheetView sheet = new FarPoint.Win.Spread.SheetView();
+                sheet.SheetName = name;
+                sheet.Cells[0, 0].Value = name;
+                sheet.Cells[1, 0].Value = 2.5;
+                book.Sheets.AddRange(new[] { sheet });
+            }
+            Assert.True(book.SaveExcel(path, FarPoint.Win.Spread.Model.IncludeHeaders.None));
+            Ui(() =>
+            {
+                int before = main.listView1.Items.Count;
+                using (AnswerFile(path))
+                    ClickShown("File", "Load Excel Data");
+                ListViewItem[] listed = main.listView1.Items.Cast<ListViewItem>().ToArray();
+                Assert.Equal(new[] { "Lead.wst", "Zinc.wst" }, listed.Skip(before).Select(i => i.Text));
+                Assert.Equal(listed.Length, main.MdiChildren.Count(f => f.Visible));
+                foreach (ListViewItem i in listed)
+                {
+                    i.Selected = true;
+                    Assert.Same(i.Tag, main.ActiveMdiChild);
+                }
+                Assert.Contains("book.wst closed!", main.richTextBox1.Text);
+            });
+        }
+
+        [Fact]
         public void Configure_items_on_the_menu_bar_show_their_state_after_each_click()
         {
             Ui(() =>

@@ -1332,6 +1332,10 @@ public class CyriRelForm : System.Windows.Forms.Form
               szSourceName = szSrcExcelFile.Substring(0, szSrcExcelFile.Length - 4);
               string DestExcelFile;
               Worksheet ws = (Worksheet)WindowGenerator.GetInstance().CreateWindow(WINDOW_TYPE.WORKSHEET, szSourceName);
+              // This window is never shown. Its handle is made so that ws.Close() below runs the
+              // worksheet's Closing and Closed handlers, which take its navigation entry out; Close()
+              // on a window without a handle only disposes it.
+              IntPtr handle = ws.Handle;
               //load data
               anotherRun = ws.ImportExcel(ExcelSheetIndex, szSrcExcelFile, out DestExcelFile);
               // A false result ends the loop after closing the window, so nothing from this index
