@@ -138,8 +138,9 @@ namespace SysaVo.ChartFX.Statistical.WinForms
 				if (paintMark.m_zIncre<0)
 				{
 					// When z runs backwards the series are painted in reverse order, so the index
-					// is mirrored (series 1 of 5 becomes 3) and the box edges swap roles.
-					serie = (m_bOutliers ? 6 : 5)-serie-1;
+					// is mirrored and shifted by one (series 1 of 5 becomes 4): each series draws the
+					// piece that ends at the series painted before it, and the box edges swap roles.
+					serie = (m_bOutliers ? 6 : 5)-serie;
 					bottomBox = paintMark.m_xyValue;
 					// m_nLast holds the pixel of the previous series at this point, so each series
 					// draws the span between its value and the one before it.
