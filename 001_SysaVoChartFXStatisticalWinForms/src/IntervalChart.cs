@@ -291,7 +291,7 @@ namespace SysaVo.ChartFX.Statistical.WinForms
 						break;
 					}
 					// count the value and go to the next one
-					else if (val >= min && val <= max)
+					else if (val >= min && (val <= max || k == m_nIntervals - 1))
 					{
 						acum += 1;
 						j++;
@@ -772,7 +772,7 @@ namespace SysaVo.ChartFX.Statistical.WinForms
 					// are ignored.
 					if (newLimit <= this.m_nLimitRight && newLimit >= 0) 
 					{
-						if (newLimit == this.m_nLimitLeft)
+						if (newLimit == this.m_nLimitLeft || ((Control.ModifierKeys & Keys.Control) != 0 && maxH - newLimit < newLimit))
 						{
 							return false;
 						}
@@ -797,7 +797,7 @@ namespace SysaVo.ChartFX.Statistical.WinForms
 				{
 					if (newLimit >= this.m_nLimitLeft && newLimit <= this.m_nIntervals)
 					{
-						if (newLimit == this.m_nLimitRight)
+						if (newLimit == this.m_nLimitRight || ((Control.ModifierKeys & Keys.Control) != 0 && maxH - newLimit > newLimit))
 						{
 							return false;
 						}
