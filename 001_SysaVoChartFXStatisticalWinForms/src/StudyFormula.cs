@@ -41,7 +41,6 @@ public class StudyFormula: StudyLine, IStudy {
 	}
 
 	[
-	DefaultValue (true),
 	NotifyParentProperty (true)
 	]
 	public bool FillArea {
@@ -52,6 +51,14 @@ public class StudyFormula: StudyLine, IStudy {
 			iFillArea = value;
 			Repaint ();
 		}
+	}
+
+	// A distribution study fills its area by default, any other formula study does not.
+	[
+	EditorBrowsable (EditorBrowsableState.Never)
+	]
+	public bool ShouldSerializeFillArea () {
+		return iFillArea != (this is StudyDistribution);
 	}
 
 	[
@@ -271,9 +278,9 @@ public class StudyFormula: StudyLine, IStudy {
 		axisY.GetScrollView (out minValue, out maxValue);
 
 		Point[] points = new Point [iSteps];
-		// Dividing by iSteps - 1 puts the last point on XMax. For example, 0..10 with 50 steps
-		// spaces points 10/49 apart.
-		double step = (iXMax - iXMin) / (iSteps - 1);
+		// Dividing by iSteps matches the spacing used in Calculate. For example, 0..10 with 50 steps
+		// spaces points 10/50 apart.
+		double step = (iXMax - iXMin) / iSteps;
 		for (j = 0, x = iXMin; j < iSteps; j++, x += step) {
 			y = yi[j];
 			points[j].X = axisX.ValueToPixel (x);
