@@ -13,9 +13,9 @@ public sealed class StudyLowess: StudyFormula, IStudy {
 	private double[][] yResiduals;
 	private double iTension;
 
-	// @attr DefaultValue(0.5) | Tension | Degree of smoothing (0..1)
+	// @attr DefaultValue(0.2) | Tension | Degree of smoothing (0..1)
 	[
-	DefaultValue (0.5),
+	DefaultValue (0.2),
 	NotifyParentProperty (true)
 	]
 	public double Tension {
@@ -217,7 +217,7 @@ public sealed class StudyLowess: StudyFormula, IStudy {
 			}
 			Array.Sort (rw);
 			int m1 = n / 2;
-			int m2 = n - m1;
+			int m2 = n - m1 - 1;
 			// About six times the median absolute residual, which becomes the bisquare scale.
 			double cmad = 3.0 * (rw[m1] + rw[m2]);
 			double c9 = 0.999 * cmad;
