@@ -339,7 +339,9 @@ public abstract class AxisPage : System.Windows.Forms.UserControl, IWizardPage
 				this.FormatBox.SelectedIndex = 4;
 				break;
 			default:
+				AxisFormat keepFormat = this.CurrentAxis.LabelsFormat.Format;
 				this.FormatBox.SelectedIndex = 0;
+				this.CurrentAxis.LabelsFormat.Format = keepFormat;
 				break;
 		}
 		// Assigning Value raises ArgumentOutOfRangeException if Decimals lies outside the box's
