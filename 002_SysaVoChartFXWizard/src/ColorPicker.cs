@@ -123,6 +123,7 @@ namespace SysaVo.ChartFX.Wizard
         {
             // The menu's command id is taken as the palette index.
             m_selected = e.nID;
+            m_iPushed = false;
             Refresh();
             OnColorChanged(EventArgs.Empty);
         }
