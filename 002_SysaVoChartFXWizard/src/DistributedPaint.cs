@@ -107,7 +107,7 @@ namespace SysaVo.ChartFX.Wizard
 		public void HookPaint(Control control, bool hook)
 		{
 			m_hookComp = control;
-			// When hook is false, the last handler is attached again, or a null one if none was
+			// When hook is false, the last handler created is detached, or a null one if none was
 			// created before.
 			if (hook)
 				m_eventPaint = new PaintEventHandler (OnPostPaint);
@@ -117,7 +117,12 @@ namespace SysaVo.ChartFX.Wizard
 			foreach (Control child in control.Controls)
 			{
 				if (child is WizardPanel)
-					child.Paint += m_eventPaint;
+				{
+					if (hook)
+						child.Paint += m_eventPaint;
+					else
+						child.Paint -= m_eventPaint;
+				}
 			}
 		}
 
