@@ -238,7 +238,7 @@ namespace SysaVo.ChartFX.Wizard
 			
 			int CellUnderCursor = HitTest(e.X, e.Y);
 			// Clicks on the selected item or past the last item are ignored.
-			if(CellUnderCursor == m_iFirstImageIndex || CellUnderCursor >= m_image.Count) return;
+			if(CellUnderCursor < 0 || CellUnderCursor == m_iFirstImageIndex || CellUnderCursor >= m_image.Count) return;
 			// Both the old and the new cell are invalidated so the highlight moves.
 			this.Invalidate(CellRect(m_iFirstImageIndex));
 			this.Invalidate(CellRect(CellUnderCursor));
