@@ -83,10 +83,14 @@ namespace SysaVo.ChartFX.Wizard
 						{
 							// continue with the next group
 							m_group = m_group.NextSibling;
-							// A following group with no children leaves m_current null, so the
-							// walk ends there.
-							if(m_group != null)
+							// A following group with no children is passed over, and the walk
+							// goes on with the next group after it.
+							while(m_current == null && m_group != null)
+							{
 								m_current = m_group.FirstChild;
+								if(m_current == null)
+									m_group = m_group.NextSibling;
+							}
 						}
 					}
 				}
