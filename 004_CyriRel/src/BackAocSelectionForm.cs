@@ -92,8 +92,9 @@ namespace CyriRel
 			// Assigned after the lists are filled; filling the group combo box selects nothing, so
 			// its change handlers do not run here.
 			this.dataCache = dataCache;
-			// Throws ArgumentOutOfRangeException when the data cache returns no variables.
-			this.leftListView.Items[0].Selected = true;
+			// Nothing is selected when the data cache returns no variables.
+			if(this.leftListView.Items.Count > 0)
+				this.leftListView.Items[0].Selected = true;
 		}
 		
 		public ISelectedData GetSelectedData()
