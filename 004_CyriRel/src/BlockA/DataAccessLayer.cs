@@ -656,9 +656,8 @@ namespace BlockA
 		public void GetDetectColumn(int column,out double[] detectArray)
 		{
 			Refresh();
-			// NumData is used here rather than DetData, so values are not clamped to 0 or 1, and
-			// blanks become 1e+31 rather than 0.
-			detectArray=NumData(column);
+			// DetData is used here, so values are clamped to 0 or 1 and blanks become 0.
+			detectArray=DetData(column);
 		}
 	
 		//Get a group column by index
