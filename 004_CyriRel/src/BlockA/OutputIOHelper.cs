@@ -44,12 +44,13 @@ namespace BlockA
 			try
 			{
 				Stream isLoad = new FileStream (FileName,FileMode.Open,FileAccess.ReadWrite);
-				if (fpSpread1.Open (isLoad))
+				bool loaded = fpSpread1.Open (isLoad);
+				if (loaded)
 				{
 					LogMessage.LogInformation(FileName + " loaded!");
 				}
 				isLoad.Close();
-				return true;
+				return loaded;
 			}
 			catch
 			{
@@ -141,16 +142,16 @@ namespace BlockA
 			{
 				try
 				{			
-					// After an Excel export FileName holds the .xls path, so a later
-					// OutputSaveFile writes the native format to that path.
-					FileName = OutputSaveAsDialog.FileName;
-					fpSpread1.SaveExcel(FileName,FarPoint.Win.Spread.Model.IncludeHeaders.None);
-					LogMessage.LogInformation(FileName + " successfully exported!");
+					// The .xls path is kept apart from FileName, so a later
+					// OutputSaveFile still writes the native format to the native path.
+					string excelFileName = OutputSaveAsDialog.FileName;
+					fpSpread1.SaveExcel(excelFileName,FarPoint.Win.Spread.Model.IncludeHeaders.None);
+					LogMessage.LogInformation(excelFileName + " successfully exported!");
 					return true;
 				}
 				catch
 				{
-					LogMessage.LogInformation("Unable to export to " + FileName);
+					LogMessage.LogInformation("Unable to export to " + OutputSaveAsDialog.FileName);
 					return false;
 				}
 			}
