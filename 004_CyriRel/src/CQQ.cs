@@ -262,7 +262,7 @@ namespace CyriRel
             if (objDxyData != null)
             {
                 this.objDxyData = new object[objDxyData.Length];
-                for (int k = 0; k < this.objYData.Length; k++)
+                for (int k = 0; k < objDxyData.Length; k++)
                 {
                     this.objDxyData[k] = objDxyData[k];
                 }
@@ -614,10 +614,10 @@ namespace CyriRel
             if ((e.HitType == HitType.Point) && grpFlag)
             {
                 c.Point[p].PointLabels = true;
-                // The bounds check guards against a series index beyond the group array.
-                if (s < GroupData.Length)
+                // The bounds check guards against a point index beyond the group array.
+                if (p < GroupData.Length)
                 {
-                    c.Point[p].Tag = GroupData[s];
+                    c.Point[p].Tag = GroupData[p];
                 }
                 c.Refresh();
             }
@@ -1325,9 +1325,9 @@ namespace CyriRel
                 maxY = maxX;
             }
             draw_Line_XY(chart1, minX, minY, maxX, maxY, "Y = X \r\n       ", DashStyle.Solid);
-            // After draw_Line_XY the chart has one more series. This index is the new NSeries, one
-            // past the line's own series.
-            chart1.Series[chart1.NSeries].PointLabels = false;
+            // After draw_Line_XY the chart has one more series. This index is the new NSeries
+            // minus one, the line's own series.
+            chart1.Series[chart1.NSeries - 1].PointLabels = false;
         }
 
         public void draw_Line_XY(
@@ -1649,10 +1649,10 @@ namespace CyriRel
             double[] X_Array_New = null;
             double[] Y_Array_New = null;
             chart1.SmoothFlags = SmoothFlags.None;
-            // Reusing NSeries as the index with AllocHidden adds a new series after all the
-            // existing ones.
-            chart1.OpenData(COD.Values | COD.AllocHidden, series2, -1);
-            chart1.OpenData(COD.XValues | COD.AllocHidden, series2, -1);
+            // Opening with one series more than NSeries, and AllocHidden, adds a new series after
+            // all the existing ones.
+            chart1.OpenData(COD.Values | COD.AllocHidden, series2 + 1, -1);
+            chart1.OpenData(COD.XValues | COD.AllocHidden, series2 + 1, -1);
 
             for (int i = 0; i < length_X_Array; i++)
             {
@@ -1748,6 +1748,8 @@ namespace CyriRel
             // The points go into the series at index NSeries, the one after the last existing
             // series. Pred_Y must be at least as long as Pred_X.
             int pred_Series = chart1.NSeries;
+            chart1.OpenData(COD.Values | COD.AllocHidden, pred_Series + 1, -1);
+            chart1.OpenData(COD.XValues | COD.AllocHidden, pred_Series + 1, -1);
 
             chart1.Series[pred_Series].Gallery = Gallery.Scatter;
             chart1.Series[pred_Series].Color = System.Drawing.Color.Red;
@@ -1764,6 +1766,8 @@ namespace CyriRel
                 // markers (1).
                 chart1.Point[pred_Series, i].MarkerSize = markerSize;
             }
+            chart1.CloseData(COD.XValues);
+            chart1.CloseData(COD.Values);
         }
     } // end class CQQ
 
