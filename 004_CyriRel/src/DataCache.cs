@@ -168,8 +168,8 @@ namespace CyriRel
 						
 						string candidateVarName=nameArray[j].ToLower();
 						// Name matching is case-insensitive. A second detect column for the same
-						// variable makes map.Add throw on the duplicate key.
-						if(candidateVarName.Equals(varName))
+						// variable is ignored; the first one found is kept.
+						if(candidateVarName.Equals(varName) && !map.ContainsKey(colIndicesArray[j]))
 							map.Add(colIndicesArray[j],colIndicesArray[i]);
 					}
 				}
