@@ -212,7 +212,7 @@ namespace CyriRel
 
 			OLS_Line = (bool)varValTable[VAR.b_TREND_TESTS_MANN_KENDALL_OLS_LINE];
 
-			this.textBoxConfLevel.Text = varValTable[VAR.d_TREND_TESTS_MANN_KENDALL_CONFCOEF].ToString();
+			this.textBoxConfLevel.Text = Convert.ToString(varValTable[VAR.d_TREND_TESTS_MANN_KENDALL_CONFCOEF], CultureInfo.InvariantCulture);
 
 			this.textBoxTitleStr.Text = varValTable[VAR.s_TREND_TESTS_MANN_KENDALL_TITLE_STRING].ToString();
 
