@@ -285,7 +285,7 @@ namespace CyriRel {
 
 		private void checkBoxIntervals_CheckedChanged(object sender, System.EventArgs e) {
 			InterFlag = checkBoxIntervals.Checked;
-			groupBoxConfCoef.Visible = InterFlag;
+			Wax();
 		}
 
 		private void checkBoxDisplayRegressionTable_CheckedChanged(object sender, System.EventArgs e) {
@@ -317,14 +317,14 @@ namespace CyriRel {
 			// is still blank.
 			errorProvider2.SetError(textBoxXYTitleStr, "");
 
-			if ( InterFlag && textBoxConfCoef.Text == "" ) {
+			if ( (InterFlag || (XY_Graph && (Pred_Flag || Conf_Flag))) && textBoxConfCoef.Text == "" ) {
 					errorProvider1.SetError(textBoxConfCoef , "Enter a Confidence Coefficient Value");
 					e_flag = true;
 			} else {
 					errorProvider1.SetError(textBoxConfCoef , "");
 			}
 
-			if ( InterFlag ) {
+			if ( InterFlag || (XY_Graph && (Pred_Flag || Conf_Flag)) ) {
 					double temp_dt;
 					// Parsing uses the invariant culture to match how LoadCurrentState wrote the
 					// value. NumberStyles.Float allows no group separator, so "0,95" fails to
@@ -368,9 +368,10 @@ namespace CyriRel {
 			varValTable[VAR.b_REGRESSION_DIAGNOSTICS_FLAG] = Diag_Flag;
 			varValTable[VAR.b_REGRESSION_XY_GRAPH] = XY_Graph;
 			varValTable[VAR.b_REGRESSION_DISPLAY_TABLES_FLAG] = DisplayTab;
-			// The coefficient is stored only when intervals are on, and the title and band flags
-			// only when the XY plot is on. Otherwise the stored values stay as they were.
-			if( InterFlag ) {
+			// The coefficient is stored only when intervals are on or the XY plot shows a band, and
+			// the title and band flags only when the XY plot is on. Otherwise the stored values stay
+			// as they were.
+			if( InterFlag || (XY_Graph && (Pred_Flag || Conf_Flag)) ) {
 				varValTable[VAR.d_REGRESSION_CONFCOEF] = ConfCoef;
 			}
 			if ( XY_Graph ) {
