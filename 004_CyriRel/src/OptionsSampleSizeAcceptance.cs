@@ -278,10 +278,10 @@ namespace CyriRel
 				errorProvider1.SetError(this.textBoxP,"");
 				if (double.TryParse(this.textBoxP.Text,NumberStyles.AllowDecimalPoint | NumberStyles.Float,NumberFormatInfo.InvariantInfo,out xx))
 				{
-					// Accepts 0.0 through 0.9 inclusive.
-					if (xx < 0.0) 
+					// Accepts above 0.0 through 0.9 inclusive.
+					if (xx <= 0.0) 
 					{
-						errorProvider1.SetError(this.textBoxP,"Pre-specified proportion of non-conforming items must be greater than or equal to 0.0");
+						errorProvider1.SetError(this.textBoxP,"Pre-specified proportion of non-conforming items must be greater than 0.0");
 						gotError = true;
 					} 
 					else if (xx > 0.9) 
