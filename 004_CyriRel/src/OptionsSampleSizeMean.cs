@@ -15,9 +15,9 @@ namespace CyriRel
             // successful OK leaves it canceled. Only UpdateUserSelections clears the flag.
             varValTable[VAR.b_SAMPLE_SIZES_ESTIMATE_MEAN_CANCELED] = true;
 
-            textBoxConfCoef.Text = ConfCoef.ToString();
-            textBoxDelta.Text = Delta.ToString();
-            textBoxStdv.Text = Stdv.ToString();
+            textBoxConfCoef.Text = ConfCoef.ToString(System.Globalization.CultureInfo.InvariantCulture);
+            textBoxDelta.Text = Delta.ToString(System.Globalization.CultureInfo.InvariantCulture);
+            textBoxStdv.Text = Stdv.ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
 
         private void buttonCancel_Click(object sender, System.EventArgs e)
