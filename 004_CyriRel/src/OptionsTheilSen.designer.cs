@@ -170,7 +170,7 @@ namespace CyriRel
         {
             TS_Line = (bool)varValTable[VAR.b_TREND_TESTS_THEIL_SEN_TS_LINE];
             OLS_Line = (bool)varValTable[VAR.b_TREND_TESTS_THEIL_SEN_OLS_LINE];
-            textBoxConfLevel.Text = varValTable[VAR.d_TREND_TESTS_THEIL_SEN_CONFCOEF].ToString();
+            textBoxConfLevel.Text = System.Convert.ToString(varValTable[VAR.d_TREND_TESTS_THEIL_SEN_CONFCOEF], System.Globalization.CultureInfo.InvariantCulture);
             textBoxTitleStr.Text = varValTable[VAR.s_TREND_TESTS_THEIL_SEN_TITLE_STRING].ToString();
 
             checkBoxDisplayRegressionLine.Checked = OLS_Line;
