@@ -360,10 +360,10 @@ checkBoxDisplayRegressionLine.CheckedChanged+=new System.EventHandler(this.check
             checkBoxOne_Graph.Checked           = One_Graph;
             checkBoxTheilSenLine.Checked        = TS_Line;
             checkBoxDisplayRegressionLine.Checked = OLS_Line;
-            textBoxConfLevel.Text               = ConfCoef.ToString();
+            textBoxConfLevel.Text               = ConfCoef.ToString(CultureInfo.InvariantCulture);
             textBoxEventName.Text               = EventName;
-            textBoxStart.Text                   = StartVal.ToString();
-            textBoxStep.Text                    = StepVal.ToString();
+            textBoxStart.Text                   = StartVal.ToString(CultureInfo.InvariantCulture);
+            textBoxStep.Text                    = StepVal.ToString(CultureInfo.InvariantCulture);
             textBoxTitleStr.Text                = TitleStr;
 
             // Setting Checked raises CheckedChanged only when the value changes, so a stored false
