@@ -237,7 +237,7 @@ namespace CyriRel
 			One_Graph = (bool)varValTable[VAR.b_TREND_TESTS_TIME_SERIES_EVENT_DATA_ONE_GRAPH];
 			TS_Line = (bool)varValTable[VAR.b_TREND_TESTS_TIME_SERIES_EVENT_DATA_TS_LINE];
 			OLS_Line = (bool)varValTable[VAR.b_TREND_TESTS_TIME_SERIES_EVENT_DATA_OLS_LINE];
-			textBoxConfLevel.Text = varValTable[VAR.d_TREND_TESTS_TIME_SERIES_EVENT_DATA_CONFCOEF].ToString();
+			textBoxConfLevel.Text = Convert.ToString(varValTable[VAR.d_TREND_TESTS_TIME_SERIES_EVENT_DATA_CONFCOEF], System.Globalization.CultureInfo.InvariantCulture);
 			textBoxTitleStr.Text = varValTable[VAR.s_TREND_TESTS_TIME_SERIES_EVENT_DATA_TITLE_STRING].ToString();
 
 			checkBoxOne_Graph.Checked = One_Graph;
