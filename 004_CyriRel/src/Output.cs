@@ -1032,7 +1032,7 @@ namespace CyriRel
             switch (result)
             {
                 case DialogResult.Cancel:   e.Cancel = true;  return;
-                case DialogResult.Yes:      oioh.OutputSaveFile();   break;
+                case DialogResult.Yes:      if (oioh.OutputSaveFile() != true) { e.Cancel = true; return; }   break;
             }
 
             // unregister this output from the CyriRel form
