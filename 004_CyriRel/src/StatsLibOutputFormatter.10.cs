@@ -669,17 +669,17 @@ namespace CyriRel
                             break;
 
                         // In this case and the default case, strArray4 and colorArray4 are filled
-                        // but the row printed is sArray.
+                        // and printed as a single red notice.
                         case UCL_Table.NONE:
                             strArray4[0] = "Non-Parametric UCL N/A";
                             colorArray4[0] = Color.Red;
-                            outputF.PrintLine(sArray, widthArray2, fontArray, colorArray2, justArray2);
+                            outputF.PrintLine(strArray4, widthArray3, fontStyleArray2, colorArray4, charArray);
                             break;
 
                         default:
                             strArray4[0] = "Proper Non-Parametric UCL N/A";
                             colorArray4[0] = Color.Red;
-                            outputF.PrintLine(sArray, widthArray2, fontArray, colorArray2, justArray2);
+                            outputF.PrintLine(strArray4, widthArray3, fontStyleArray2, colorArray4, charArray);
                             break;
                     }
                     // The note on how suggestions were chosen appears only when a suggestion block
