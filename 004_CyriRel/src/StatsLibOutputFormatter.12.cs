@@ -254,9 +254,9 @@ public void menuHT_TS_FULL_T_TEST_Body(
 	if(formCode == 3)
 		{
 		pooledTestDanger		= HT.calc_Pooled_Two_Sample_T_Test_Value (N1, aocDataArray, N2, backDataArray);
-		// The pooled two-sided critical value uses N1 + N2 - 2 directly, while the Welch value
-		// still uses the rounded degrees plus one. For example, N1 = 8 and N2 = 12 give 18.
-		critPooled2Sided		= HT.calc_Student_t_One_Sample_Critical_Value_2_Sided (N1+N2-2, userPValue);
+		// The pooled two-sided critical value uses the pooled degrees plus one, as the Welch value
+		// uses its rounded degrees plus one. For example, N1 = 8 and N2 = 12 give 19.
+		critPooled2Sided		= HT.calc_Student_t_One_Sample_Critical_Value_2_Sided ((int)(Pooled_Degree+1), userPValue);
 		PPValue2Sided			= HT.calc_T_Distribution_P_Value_2_Sided (pooledTestDanger, Pooled_Degree);
 		// The null of equal means is kept only when the absolute t value is strictly below the
 		// two-sided critical value; a value exactly on the cutoff rejects it.
