@@ -845,7 +845,7 @@ else
 
 	// With no log statistics, the normal verdict is taken from the test statistic compared with
 	// its critical value rather than from is_normal_detect. These two sources could disagree.
-	if (d_gof_test > d_gof_critical)
+	if ((detect_count <= 50) ? (d_gof_test > d_gof_critical) : (d_gof_test <= d_gof_critical))
 	{
 		outputValues6[0] = "Data appear Normal at 5% Significance Level";
 		colorArray6[0] = Color.Blue;
