@@ -320,7 +320,10 @@ public partial class StatsLibOutputFormatter {
                     s2 = "Exact Test Statistic = " + SForm.get_Format_F3_String(test);
 
                     // Lognormal is accepted when W on the logs reaches the critical value.
-                    if (test >= cv) {
+                    if (double.IsNaN(test) || double.IsNaN(cv)) {
+                        s4 = "";
+                    }
+                    else if (test >= cv) {
                         s4 = "Data Appear Lognormal";
                     }
                     else {
@@ -351,7 +354,10 @@ public partial class StatsLibOutputFormatter {
 
                     // As with the normal test, a Lilliefors distance no larger than the critical
                     // value is accepted.
-                    if (cv >= d) {
+                    if (double.IsNaN(d) || double.IsNaN(cv)) {
+                        s4 = "";
+                    }
+                    else if (cv >= d) {
                         s4 = "Data Appear Lognormal";
                     }
                     else {
