@@ -457,7 +457,7 @@ namespace CyriRel
 							'r'}
 						);
 				
-					outputF.PrintLine( new object[]{ "Single DL Detection Percentage", detected_ratio.ToString( "F2" ) + "%" },
+					outputF.PrintLine( new object[]{ "Single DL Non-Detect Percentage", detected_ratio.ToString( "F2" ) + "%" },
 						new int[]{ 5, 1 },
 						new FontStyle[]{FontStyle.Regular,
 						                FontStyle.Regular},
