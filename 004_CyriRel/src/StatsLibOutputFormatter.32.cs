@@ -72,9 +72,11 @@ namespace CyriRel
                 theFontColor3[0] = Color.Red;
                 outputF.PrintBlankLine(12);
                 theData3[0] = "Since there is little variation Rosner Test won't work - No calculations will be performed";
+                outputF.PrintLine(theData3, theCols3, theFontStyle3, theFontColor3, theJust3);
                 outputF.PrintBlankLine(12);
                 theFontColor3[0] = Color.Blue;
                 theData3[0] = "Note: Since SD is small the chances of having an outlier in this dataset are also small.";
+                outputF.PrintLine(theData3, theCols3, theFontStyle3, theFontColor3, theJust3);
                 outputF.PrintBlankLine(12);
 
                 return;
