@@ -559,7 +559,7 @@ namespace CyriRel
                     {
                         //-- Re-calculate K_Hat, K_Star and Theta_Hat
                         K_hat = ScoutLib.GAM.calc_K_Hat(detect_count, detect_columnArray);
-                        K_star = ScoutLib.GAM.calc_K_Star(no_valid_data, K_hat);
+                        K_star = ScoutLib.GAM.calc_K_Star(detect_count, K_hat);
                         Theta_hat = ScoutLib.GAM.calc_Theta_Hat(ave, K_hat);
 
                         k_hat_DL2 = ScoutLib.GAM.calc_K_Hat(no_valid_data, data_DL_Array);
