@@ -162,7 +162,7 @@ namespace CyriRel
                 if (Form_Code == 0)     // or LC_FORM_1_CODE
                 {
                     tmpStat = ScoutLib.HT.calc_Wilcoxon_Signed_Rank_varTplus(nData, p, WSR_DL_Over_2_Array);
-                    testStatistic = ScoutLib.HT.calc_Wilcoxon_Signed_Rank_Large_Test_Statistic_Form_2(nData, but, tmpStat);
+                    testStatistic = ScoutLib.HT.calc_Wilcoxon_Signed_Rank_Large_Test_Statistic_Form_1(nData, but, tmpStat);
                     criticalValue = ScoutLib.HT.calc_Wilcoxon_Signed_Rank_Large_Critical_Value_Form1(cc);
                     pValue = ScoutLib.HT.calc_Wilcoxon_Signed_Rank_Large_P_Value_Form1(testStatistic);
                     // Form 1 keeps H0 while the z value is below the upper critical value.
