@@ -206,8 +206,8 @@ namespace CyriRel
 				return;
 			}
 
-			// When every detected value is the same, the variance is zero. The same minimum value
-			// is printed both as the constant value and as the bound.
+			// When every detected value is the same, the variance is zero. The minimum value is
+			// printed as the constant value and the maximum non-detect as the bound.
 			if (ScoutLib.Calc.Distinct_Count(number_detects, detectedArray) < 2)
 			{
 				outputF.PrintHeading(String.Empty, 12, Color.Brown);
@@ -216,7 +216,7 @@ namespace CyriRel
 				outputF.PrintWarningLine("No reliable or meaningful statistics and estimates can be computed using such a data set.");
 				outputF.PrintWarningLine("All relevant statistics such as background statistics (UPLs, UTLs) and UCLs should also be nondetects");
 				outputF.PrintWarningLine("Specifically, UPLs, UCLs, UTLs are all less than the maximum detection limit = " +
-					ScoutLib.SForm.get_String(higher_precision, minimum).Trim());
+					ScoutLib.SForm.get_String(higher_precision, maximum_nondetect).Trim());
 				outputF.PrintHeading(String.Empty, 12, Color.Brown);
 				return;
 			}
@@ -312,7 +312,7 @@ namespace CyriRel
 					pair[0] = "Number treated as Detected";
 					pair[1] = number_treated_detected;
 					outputF.PrintLine(pair, pairWidths, pairStyles, pairColors, pairAligns);
-					pair[0] = "Single DL Percent Detection";
+					pair[0] = "Single DL Non-Detect Percentage";
 					pair[1] = single_dl_percent.ToString("F2") + "%";
 					outputF.PrintLine(pair, pairWidths, pairStyles, pairColors, pairAligns);
 				}
@@ -361,8 +361,8 @@ namespace CyriRel
 			if (can_winsor)
 			{
 				pair[0] = "Winsorization Method";
-				// The heading row still carries the pair[1] value left over from the last printed
-				// row, which is the Maximum Non-detect value or the last log statistic.
+				// The heading row prints with a blank value column.
+				pair[1] = "";
 				outputF.PrintLine(pair, pairWidths, pairStyles, pairColors, pairAligns);
 				pair[0] = "Mean";
 				pair[1] = ScoutLib.SForm.get_String(higher_precision, winsor_mean);
