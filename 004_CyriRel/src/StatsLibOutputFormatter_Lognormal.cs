@@ -484,7 +484,7 @@ namespace CyriRel
                             if (T_Boot_UCL > max)
                                 impossible_value_Flag = true;
 
-                            outputF.PrintLine(lineElems_V1, columnWidths_V2, columnFormats_V1, columnColor_V1, justify_V1);
+                            outputF.PrintLine(lineElems_V1, columnWidths_V1, columnFormats_V1, columnColor_V1, justify_V1);
 
                             lineElems_V1[0] = "Use Hall's UCL";
                             lineElems_V1[1] = ScoutLib.SForm.get_String(fp_Flag, Halls_Boot_UCL);
