@@ -224,10 +224,10 @@ namespace CyriRel
 			
  			LOF_SS = REG.calc_Sum_of_Squares_LOF ( n, MnsYvec, Yhat);
  			PureSS = REG.calc_Sum_of_Squares_LOF ( n, Y, MnsYvec);
- 			// For example, n = 10, p = 1 and R_Count = 4 give a lack-of-fit DOF of 4 - 2 = 2 and a
+ 			// For example, n = 10, p = 1 and C_Count = 4 give a lack-of-fit DOF of 4 - 2 = 2 and a
  			// pure error DOF of 10 - 4 = 6.
- 			LOF_dof = R_Count - ( p+1);
- 			Pure_dof = n - R_Count;
+ 			LOF_dof = C_Count - ( p+1);
+ 			Pure_dof = n - C_Count;
  			LOF_MS = LOF_SS/LOF_dof;
  			Pure_MS = PureSS/Pure_dof;
  			LOF_F = LOF_MS/Pure_MS;
