@@ -364,8 +364,8 @@ namespace CyriRel
 		}
 		private void Worksheet_Closing(object sender, CancelEventArgs e)
 		{
-			// When the user cancels, closing is stopped and the list entry stays. In every other
-			// path this window's entry is removed from the parent's list view.
+			// When the user cancels or the save fails, closing is stopped and the list entry stays.
+			// In every other path this window's entry is removed from the parent's list view.
 			if (wioh.isModified)
 			{
 				DialogResult result;
@@ -376,9 +376,13 @@ namespace CyriRel
 						e.Cancel = true;
 						return;
 					case DialogResult.Yes:
-						// The list entry is removed even if this save fails, because the result of
-						// WorksheetSaveFile is not checked here.
-						wioh.WorksheetSaveFile();
+						// The list entry is removed only when the save succeeds; otherwise closing
+						// is stopped so the changes are kept.
+						if (!wioh.WorksheetSaveFile())
+						{
+							e.Cancel = true;
+							return;
+						}
 						foreach (ListViewItem item in ((CyriRelForm)this.MdiParent).listView1.Items)
 						{
 							if (item.Tag == this)
