@@ -12,8 +12,8 @@ namespace CyriRel
 
         /// <summary>
         /// Draws one normal Q-Q window per selected column or group, using DL/2 substitution for
-        /// non-detects. A column whose computation returns no data ends the whole loop, so later
-        /// columns get no window.
+        /// non-detects. A column whose computation returns no data is skipped, and later
+        /// columns still get a window.
         /// </summary>
         private void menuGOF_WND_DL2_Normal_Individual(ISelectedData selectedData)
         {
@@ -76,14 +76,14 @@ namespace CyriRel
                 statsLibOutputF.menuGOF_WND_DL2_Normal(tempXData, tempDetData, varValTable,
                     out uncensData_tmp, out normalQuantiles_tmp, out xValues_tmp, out analysisMessages);
 
-                // A null or empty result means the computation rejected this column. Returning
-                // here keeps an empty plot from being drawn, but windows already shown stay open
-                // and the remaining columns are skipped.
+                // A null or empty result means the computation rejected this column. Skipping
+                // it keeps an empty plot from being drawn, and the remaining columns are still
+                // plotted.
                 if (uncensData_tmp == null || uncensData_tmp.Length == 0)
                 {
                     LogMessage.LogWarning("Encountered problems with data in column: "
                         + legendNames[i] + ". Check the data!");
-                    return;
+                    continue;
                 }
                 //
                 // add analysis messages to the analysis study
@@ -255,7 +255,7 @@ namespace CyriRel
                 statsLibOutputF.menuGOF_WND_DL2_Gamma(tempXData, tempDetData, varValTable,
                     out uncensData_tmp, out gammaQuantiles_tmp, out xValues_tmp, out analysisMessages);
 
-                // Unlike the per-column normal plot, a failed column here only logs a warning, and
+                // As in the per-column plots, a failed column here only logs a warning, and
                 // the other columns are still plotted.
                 if (uncensData_tmp == null || uncensData_tmp.Length == 0)
                 {
