@@ -157,7 +157,7 @@ namespace ScoutLib
         }
         /// <summary>
         /// Upper tail of the F distribution through the regularized incomplete beta at z = df1*F /
-        /// (df2 + df1*F). A NaN input gives NaN, F &lt;= 0 gives 0, and df &lt;= 0 gives NaN.
+        /// (df2 + df1*F). A NaN input gives NaN, F &lt;= 0 gives 1, and df &lt;= 0 gives NaN.
         /// </summary>
         private static double calc_F_Distribution_P_Value(double area, double num_df, double den_df)
         {
@@ -172,7 +172,7 @@ namespace ScoutLib
 
             if (area <= 0.0)
             {
-                return (0.0);
+                return (1.0);
             }
             if (num_df <= 0.0)
             {
@@ -394,8 +394,7 @@ namespace ScoutLib
             return wsumt;
         }
         /// <summary>
-        /// This returns lkbar, the biweight location, not the weight sum lkswt that the name
-        /// suggests.
+        /// The outs of Lax_Kafadar_Biweight come in wsum, mean, stdv order, so lkbar holds the weight sum.
         /// </summary>
         public static double calc_Lax_Kafadar_Biweight_Wsum(int n, int NumbIter, bool MuSd_Flag, double Location_Tuning_Constant, double Scale_Tuning_Constant, double[] data)
         {
