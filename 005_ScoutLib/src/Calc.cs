@@ -917,6 +917,7 @@ namespace ScoutLib
                     {
                         x = r - temp;
                         if (x >= 0.0 && x <= 1.0) break;
+                        adj /= 3.0;
                     }
                 }
 
@@ -1917,6 +1918,7 @@ namespace ScoutLib
                     {
                         x = r - temp;
                         if ((x >= 0.0) && (x <= 1.0)) break;
+                        adj /= 3.0;
                     }
                 } while (true);
 
