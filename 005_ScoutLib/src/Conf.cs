@@ -389,6 +389,7 @@ namespace ScoutLib
 
 			xMean = GStat.calc_Mean(n, data);
 			if (double.IsNaN(xMean)) { return double.NaN; }
+			if (!Test.is_Difference(n, data)) { return double.NaN; }
 
 			do
 			{
@@ -400,8 +401,8 @@ namespace ScoutLib
 				}
 
 				// Resamples are kept only if is_Difference passes. Rejected draws are redrawn, and
-				// s advances only on acceptance. If data never passes, for example when all values
-				// are equal, this loop does not end.
+				// s advances only on acceptance. Data that cannot pass, for example when all values
+				// are equal, returns NaN before this loop.
 				if (Test.is_Difference(n, data1))
 				{
 					Term1 = 0.0;
@@ -899,11 +900,13 @@ namespace ScoutLib
 			BCa_low = (BCa_NUM >= 0.0) ? Calc.Normal_CDF(BCa_NUM) : 1 - Calc.Normal_CDF(-BCa_NUM);
 
 			Sort.bobsort(thetaj, 0, nboot - 1);
-			// The index is (int)(nboot*p - 1). If p is below 1/nboot, this goes negative. Only the
-			// KM lower limit below clamps it.
+			// The index is (int)(nboot*p - 1). If p is below 1/nboot, this goes negative, so it
+			// is clamped at 0.
 			s = (int)(nboot * BCa_hi - 1);
+			if (s < 0) { s = 0; }
 			UpperLimit = thetaj[s];
 			s = (int)(nboot * BCa_low - 1);
+			if (s < 0) { s = 0; }
 			LowerLimit = thetaj[s];
 		}
 
