@@ -2868,6 +2868,11 @@ namespace ScoutLib
             }
             predict_str = DA.get_Fisher_Predicted_Group_Vector(nn, pp, p, Group_Items, GroupVector,
                 WBMatrix, SigmaPooled, dataMatrix, out Means, out Scores);
+            if (null == predict_str)
+            {
+                Number_Correct = Number_Incorrect = Int32.MinValue;
+                return;
+            }
 
             // count how many were correctly classified
             int i;
@@ -3388,6 +3393,13 @@ namespace ScoutLib
                                 Beta_Flag, CritAlpha, Alpha, Trim,
                                 train_grp_items_Vector, train_set_Vector, train_set_Matrix,
                                 out IQR_Fix, out PD_Flag, out Wdenom, out SingularArray[i], out OKG_SingularArray[i]);
+                            if (SingularArray[i] || null == wmatrix)
+                                continue;
+                            if (Wdenom < pp + cgg)
+                            {
+                                NENO_Array[i] = true;
+                                continue;
+                            }
                             sigma_pooled = DA.get_Robust_Pooled_Covariance_Matrix(pp, Wdenom, wmatrix);
                             mvVec_matrix = get_LDA_Prediction_Matrix(nn_forsplit, pp, train_grp_items_Vector,
                                 train_set_Vector, train_set_Matrix);
@@ -3397,13 +3409,19 @@ namespace ScoutLib
                                 predicted_string[j] = calc_LDA_Prediction_Group(cgg, nn_forsplit, pp,
                                     train_grp_items_Vector, PriorsVector, RowVector, sigma_pooled, mvVec_matrix,
                                     out SingularArray[i]);
+                                if (SingularArray[i])
+                                    break;
                             }
+                            if (SingularArray[i])
+                                continue;
                             break;
                         case 3:
                             QDA_Robust_Prediction(nn_forsplit, pp, M_Code, P_Code, IE_Code, NumbIter, Beta_Flag,
                                 CritAlpha, Alpha, Trim, train_grp_items_Vector,
                                 train_set_Vector, PriorsVector, train_set_Matrix, out Sdet, out evptr, out MV_Matrix,
                                 out SI_Holder, out NENO_Array[i], out SingularArray[i], out OKG_SingularArray[i]);
+                            if (NENO_Array[i] || SingularArray[i])
+                                continue;
                             for (j = 0; j < numberfortest; j++)
                             {
                                 RowVector = MatVec.get_Row_Vector_From_Matrix(numberfortest, pp, j, test_set_Matrix);
