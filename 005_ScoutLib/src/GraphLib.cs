@@ -56,6 +56,7 @@ namespace ScoutLib
             if (group_column == null) { return null; }
 
             string[] nl_vec = get_Group_Items(group_column);
+            if (nl_vec == null) { return null; }
             int g = nl_vec.Length;
             // The distinct names are sorted in place, so the first-seen order from get_Group_Items
             // is lost.
