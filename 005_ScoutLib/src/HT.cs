@@ -83,11 +83,11 @@ namespace ScoutLib
 		}
 		public static double calc_Proportion_One_Sample_Large_P_Value_Form1(Double test) 
 		{
-			return 1 - Calc.Normal_CDF(Math.Abs(test));
+			return 1 - Calc.Normal_CDF(test);
 		}
 		public static double calc_Proportion_One_Sample_Large_P_Value_Form2(Double test) 
 		{
-			return Calc.Normal_CDF(Math.Abs(test));
+			return Calc.Normal_CDF(test);
 		}
         public static double calc_Proportion_One_Sample_Large_P_Value_2_Sided(Double test)
         {
@@ -1208,9 +1208,8 @@ namespace ScoutLib
 			}
 			if (!Double.IsNaN(Site_Max_ND)) 
 			{
-				// A comparison with NaN is false, so if only the site limit is known the result
-				// stays NaN.
-				if (Site_Max_ND > max) 
+				// If only the site limit is known, it becomes the result.
+				if (Double.IsNaN(max) || Site_Max_ND > max) 
 				{
 					max = Site_Max_ND;
 				}
@@ -3593,7 +3592,7 @@ namespace ScoutLib
 				Double var2 = (double) ((m + n) * (m + n) * (m + n - 1));
 				Double var = var1/var2;
 				test = (k - 0.5 - mean1)/Math.Sqrt(var);
-				return Calc.Normal_CDF(test);
+				return 1 - Calc.Normal_CDF(test);
 			} 
 			else if (r == k) 
 			{
