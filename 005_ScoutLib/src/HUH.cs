@@ -46,7 +46,7 @@ namespace ScoutLib
 			{
 				sumcube += Math.Pow(data[i] - mean, 3);
 			}
-			return(n * sumcube / ((n - 1) * (n - 2)));
+			return(n * sumcube / ((n - 1.0) * (n - 2.0)));
 		}
 
 		public static double calc_AA(int n, double[] data)
