@@ -272,17 +272,17 @@ namespace ScoutLib
 
              // Now calculate the sum of squares of Y minus mean Y
              sumY = 0.0;
-             // The two sums of squares below are not weighted. Trimmed points still add to them,
-             // even though the mean and dfError use only the weighted count.
+             // The two sums of squares below are weighted. Trimmed points do not add to them,
+             // matching the mean and dfError, which use only the weighted count.
              for (ii = 0; ii < n; ii++)  {
-                 sumY += Math.Pow((Y[ii] - mean_Y), 2.0);
+                 sumY += wts[ii] * Math.Pow((Y[ii] - mean_Y), 2.0);
              }
              sum_Squares_of_Y = sumY;
 
              // Now calculate the sum of squares of Y minus Y-Hat
              sumY = 0.0;
              for (ii = 0; ii < n; ii++)  {
-                   sumY += Math.Pow((Y[ii] - Yhat[ii]),2.0);
+                   sumY += wts[ii] * Math.Pow((Y[ii] - Yhat[ii]),2.0);
              }
              sum_Squares_Resid = sumY;
             
