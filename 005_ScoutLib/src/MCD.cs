@@ -218,7 +218,7 @@ namespace ScoutLib
                         {
                         for (int k = 0; k < hh; k++)
                             {
-                            temp[count * nBest + j, k] = itemp[j, k];
+                            temp[count * nBest + j, k] = inVec[itemp[j, k]];
                             }
                         }
 
@@ -385,6 +385,7 @@ namespace ScoutLib
 
             double[,] subset = new double[pp, p];
             inVec = get_Random_Index_Vector_Plus_One(n, pp, pVec);
+            if (inVec == null) return null;
             for (i = 0; i < pp; i++)
                 {
                 double[] rowVec = MatVec.get_Row_Vector_From_Matrix(n, p, inVec[i], dataMatrix);
@@ -415,6 +416,7 @@ namespace ScoutLib
                     pp++;
 
                     newData = get_Random_Subset_Plus_Row(n, p, pp, inSub, dataMatrix, out inSub);
+                    if (newData == null) return null;
                     newS = MatVec.get_Covariance_S_Matrix(pp, p, newData, out singular);
                     }
                 while (newS == null && pp < n);
@@ -450,6 +452,7 @@ namespace ScoutLib
                     pp++;
 
                     newData = get_Random_Subset_Plus_Row(n, p, pp, inSub, dataMatrix, out inSub);
+                    if (newData == null) return null;
                     newS = MatVec.get_Covariance_S_Matrix(pp, p, newData, out singular);
                     }
                 while (newS == null && pp < n);
@@ -784,19 +787,39 @@ namespace ScoutLib
                 //Initial hh points, mahal dist based on these
                 int[] ivec = MatVec.get_Index_Vector_From_Index_Matrix(nk, hh, i, bMat);
                 double[,] newData = MatVec.get_Subset_Matrix_from_Matrix(n, p, hh, ivec, dataMatrix);
-                // Unlike the other searches, null results are not checked here, so a singular
-                // candidate covariance is passed on.
+                // As in the other searches, a candidate with a singular covariance gets MaxValue
+                // and is skipped.
                 double[] imdVec = get_MCD_MDs_Vector_Using_Subset_Data(n, p, hh, newData, dataMatrix, out singular);
+                if (imdVec == null)
+                    {
+                    dVec[i] = double.MaxValue;
+                    continue;
+                    }
 
                 //new mahal dist based on best h
                 double[] updMD = get_MCD_MDs_Vector_Using_Best_H_Rows(n, p, h, imdVec, dataMatrix, out singular);
+                if (updMD == null)
+                    {
+                    dVec[i] = double.MaxValue;
+                    continue;
+                    }
 
                 double[] updMD1 = get_MCD_MDs_Vector_Using_Best_H_Rows(n, p, h, updMD, dataMatrix, out singular);
+                if (updMD1 == null)
+                    {
+                    dVec[i] = double.MaxValue;
+                    continue;
+                    }
 
                 int[] index = MatVec.get_Ordered_Index_Vector_From_Data_Vector(n, updMD1);
                 double[,] newData2 = MatVec.get_Subset_Matrix_from_Matrix(n, p, h, index, dataMatrix);
 
                 double[,] newS = MatVec.get_MCD_H_Covariance_S_Matrix(h, p, newData2, out singular);
+                if (newS == null)
+                    {
+                    dVec[i] = double.MaxValue;
+                    continue;
+                    }
 
                 dVec[i] = MatVec.calc_Determinant(newS);
                 for (j = 0; j < h; j++)
