@@ -616,7 +616,7 @@ namespace ScoutLib
         return "Unable to derive MLE mean";
       }
 
-      if ((double)rightcnt / (double)n > 0.4)
+      if ((double)(n - rightcnt) / (double)n > 0.4)
       {
         return "More than 40% of the observations are treated as non-detects";
       }
