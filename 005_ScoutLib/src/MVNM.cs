@@ -324,7 +324,7 @@ namespace ScoutLib
 
     /// <summary>
     /// Projects updatedMatrix onto the eigenvectors of the KM covariance. It puts the variance of
-    /// each projected column on a diagonal D and rebuilds the matrix as Q' D Q.
+    /// each projected column on a diagonal D and rebuilds the matrix as Q D Q'.
     /// </summary>
     public static double[,] get_OKM_Covariance_S_Matrix(int n, int p, double[,] covariance_KM_S_Matrix, double[,] updatedMatrix)
     {
@@ -360,10 +360,10 @@ namespace ScoutLib
       }
 
       DoubleMatrix D = new DoubleMatrix(temp_Matrix2);
-      DoubleMatrix Q2 = NMathFunctions.Product(D, Q);
       DoubleMatrix Qp = Q.Transpose();
+      DoubleMatrix Q2 = NMathFunctions.Product(D, Qp);
 
-      DoubleMatrix cG = NMathFunctions.Product(Qp, Q2);
+      DoubleMatrix cG = NMathFunctions.Product(Q, Q2);
 
       return get_Matrix_Array(p, p, cG);
     }
