@@ -771,9 +771,9 @@ namespace ScoutLib
             Xarray = new double[40000];
             Yarray = new double[40000];
             Carray = new double[40000];
-            // The buffers hold 1000 samples within Distance of a single grid point.
-            dist_vector = new double[1000];
-            vector = new double[1000];
+            // The buffers hold at least 1000 entries and never fewer than the number of samples.
+            dist_vector = new double[Math.Max(1000, N)];
+            vector = new double[Math.Max(1000, N)];
 
             for (i = 0; i < 200; ++i)
             {
@@ -784,7 +784,7 @@ namespace ScoutLib
                     y = 0.1 + ((double)k * 0.2);
                     count = 0;
 
-                    for (place = 0; place < 1000; ++place)
+                    for (place = 0; place < dist_vector.Length; ++place)
                     {
                         // Each unused slot is reset to distance 1000, so it sorts after the real
                         // entries.
