@@ -191,10 +191,10 @@ namespace ScoutLib
             {
                 return double.NaN;
             }
-            // A non-positive F has upper-tail probability 1 in principle, but this returns 0.
+            // A non-positive F has upper-tail probability 1.
             if (area <= 0.0)
             {
-                return 0.0;
+                return 1.0;
             }
             if (num_df <= 0.0)
             {
