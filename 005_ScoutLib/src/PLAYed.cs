@@ -2377,7 +2377,7 @@ namespace ScoutLib
             double vi = ( n - 2.0 ) / 2.0;
 
             //> LnBeta(th, vi)
-            double lnbeta = Calc.Gamma( th ) + Calc.Gamma( vi ) - Calc.Gamma( th + vi );
+            double lnbeta = Calc.Gamma_Log( th ) + Calc.Gamma_Log( vi ) - Calc.Gamma_Log( th + vi );
 
             double dcut = ( n - 1.0 ) * ( n - 1.0 ) * Calc.InverseBeta( cutoff, th, vi, lnbeta ) / n;
             double datcut = Math.Sqrt( dcut );
@@ -2482,7 +2482,7 @@ namespace ScoutLib
             double th = 0.5;
             double vi = ( n - 2.0 ) / 2.0;
             //> LnBeta(th, vi)
-            double lnbeta = Calc.Gamma( th ) + Calc.Gamma( vi ) - Calc.Gamma( th + vi );
+            double lnbeta = Calc.Gamma_Log( th ) + Calc.Gamma_Log( vi ) - Calc.Gamma_Log( th + vi );
             double dcut = ( n - 1.0 ) * ( n - 1.0 ) * Calc.InverseBeta( cutoff, th, vi, lnbeta ) / n;
             double datcut = Math.Sqrt( dcut );
             double xb, v;
