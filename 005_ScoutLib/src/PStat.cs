@@ -200,9 +200,10 @@ namespace ScoutLib
     {
 
       // Throws on a null array; a null from get_Scout_Fix_Data_Array (NaN present or no usable
-      // values) makes the Length read below throw as well.
+      // values) reports the dataset as not valid.
       int n = dataArray.Length;
       double[] data_Fixed = get_Scout_Fix_Data_Array(n, dataArray);
+      if (data_Fixed == null) return true;
       int new_Data_Count = data_Fixed.Length;
       // A dataset needs at least 5 usable values and 2 distinct ones to be valid.
       if (new_Data_Count < 5) return true;
@@ -222,9 +223,8 @@ namespace ScoutLib
 
       int new_Data_Count = data_Fixed.Length;
 
-      // Fewer than 5 usable values returns false here, the opposite of the no-ND check, which
-      // returns true for the same count.
-      if (new_Data_Count < 5) return false;
+      // Fewer than 5 usable values returns true here, the same as the no-ND check.
+      if (new_Data_Count < 5) return true;
 
       int detects_Fixed_Count = NDStat.get_Detect_Count(new_Data_Count, detects_Fixed);
 
