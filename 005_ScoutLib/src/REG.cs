@@ -1441,15 +1441,14 @@ namespace ScoutLib  {
 	    double Y_Vector_Mean = sum / Sum_Weights;
 	    sum = 0.0;
 	    for (i = 0; i < n; i++) {
-		// The squared deviations are multiplied by w squared, not w. Entry 0 and the degrees of
-		// freedom use the plain weight sum, so the two are on different bases. For 0/1 weights the
-		// two coincide.
-		sum += Math.Pow((Y[i] - Y_Vector_Mean), 2.0) * wts[i] * wts[i];
+		// The squared deviations are multiplied by w, matching the plain weight sum used for
+		// entry 0 and the degrees of freedom.
+		sum += Math.Pow((Y[i] - Y_Vector_Mean), 2.0) * wts[i];
 	    }
 	    double sst = sum;
 	    sum = 0.0;
 	    for (i = 0; i < n; i++) {
-		sum += Math.Pow(Y[i] - Yhat[i], 2.0) * wts[i] * wts[i];
+		sum += Math.Pow(Y[i] - Yhat[i], 2.0) * wts[i];
 	    }
 	    double sse = sum;
 	    double ssr = sst - sse;
@@ -2454,8 +2453,8 @@ namespace ScoutLib  {
 	    double y1, x1, y2, x2;
 	    y1 = Intercept + (Slope * MinX);
 	    y2 = Intercept + (Slope * MaxX);
-	    x1 = (MinY - Intercept) / Slope;
-	    x2 = (MaxY - Intercept) / Slope;
+	    x1 = ((Slope >= 0.0 ? MinY : MaxY) - Intercept) / Slope;
+	    x2 = ((Slope >= 0.0 ? MaxY : MinY) - Intercept) / Slope;
 	    X1 = X2 = Y1 = Y2 = double.NaN;
 	    if (y1 <= MaxY && y1 >= MinY) {
 		Y1 = y1;
@@ -3478,8 +3477,8 @@ namespace ScoutLib  {
 	}
 
         /// <summary>
-        /// Upper limit over [minX, maxX]. The y values still run linearly from Y1 to the adjusted
-        /// Y2, but x runs over minX to maxX, so y lines up with x only when X1 equals minX.
+        /// Upper limit over [minX, maxX]. Both ends are moved onto the line at minX and maxX, so
+        /// the y values running linearly from Y1 to Y2 line up with x over minX to maxX.
         /// </summary>
         public static void Fit_Upper_Limit_For_Confidence_Band(int n,
 				      double minX, double maxX, 
@@ -3497,8 +3496,8 @@ namespace ScoutLib  {
 	    if (X1 != minX) {
 		double simple = minX;
 		Fix_New_Y_Point(X1, Y1, X2, Y2, simple, out newY1);
-		X2 = simple;
-		Y2 = newY1;
+		X1 = simple;
+		Y1 = newY1;
 	    }
 	    if (X2 != maxX) {
 		double abouts = maxX;
@@ -3889,8 +3888,8 @@ namespace ScoutLib  {
 	    if (X1 != minX) {
 		double xminimum = minX;
 		Fix_New_Y_Point(X1, Y1, X2, Y2, xminimum, out newY1);
-		X2 = xminimum;
-		Y2 = newY1;
+		X1 = xminimum;
+		Y1 = newY1;
 	    }
 	    if (X2 != maxX) {
 		double xmaximum = maxX;
@@ -4163,7 +4162,7 @@ namespace ScoutLib  {
 
         /// <summary>
         /// Weighted straight-line intervals using the weighted x mean, 1/Σw in place of 1/n, and
-        /// Sxx with each deviation multiplied by its weight before squaring.
+        /// Sxx with each squared deviation multiplied by its weight.
         /// </summary>
         public static double[,] get_Robust_Estimates_Inference_Table(int n,
                                                     double ConfCoef,
@@ -4186,7 +4185,7 @@ namespace ScoutLib  {
 
             sumeX2 = 0.0;
             for (i = 0; i < n; i++) {
-                sumeX2 += Math.Pow(Wvec[i] * (Xvec[i] - Xvec_Avg),2.0);
+                sumeX2 += Wvec[i] * Math.Pow(Xvec[i] - Xvec_Avg,2.0);
 	    }
 
             for (i = 0; i < n; i ++)
@@ -4269,7 +4268,7 @@ namespace ScoutLib  {
         }
 
         /// <summary>
-        /// Externally studentized residuals t_i = r_i sqrt((n − pp) / (SSE(1 − h_i) − r_i²)). The
+        /// Externally studentized residuals t_i = r_i sqrt((n − pp − 1) / (SSE(1 − h_i) − r_i²)). The
         /// expression becomes infinite or NaN when the denominator reaches 0.
         /// </summary>
         public static double[] get_Studentuzed_Deleted_Residuals_Vector(int n, int pp,
@@ -4278,7 +4277,7 @@ namespace ScoutLib  {
 	    double[] SD_Resid = new double[n];
             double temp;
             for (i = 0; i < n; i++) {
-                temp = ((double)(n - pp)) / (sse * (1.0 - hat[i]) - 
+                temp = ((double)(n - pp - 1)) / (sse * (1.0 - hat[i]) - 
                                       (Math.Pow(Resid[i], 2.0)));
                 SD_Resid[i] = Resid[i] * Math.Sqrt(temp);
             }
@@ -4460,10 +4459,9 @@ namespace ScoutLib  {
                 indexed[i] = indVec[i];
             }
             Sort.IntVectorSort(indexed, 0, n - 1);
-            // k starts at the smallest id, so the first non-negative group is counted only when it
-            // differs from k. When there are no negative ids, the smallest group is never counted,
-            // so [2, 2, 5] gives 1.
-            k = indexed[0];
+            // k starts below every non-negative id, so the first non-negative group is always
+            // counted. For [2, 2, 5] this gives 2.
+            k = -1;
             for (i = 0; i < n && indexed[i] < 0; i++) {
                 Count++;
             }
@@ -4511,6 +4509,7 @@ namespace ScoutLib  {
                     }
 		    if (i < n) {
 		        k = indexed[i];
+		        i--;
 		    }
                 }
             }
@@ -4579,9 +4578,8 @@ namespace ScoutLib  {
                 smallX_Matrix[j] = X_Total[i, j];
             DoubleVector XSmallDV = new DoubleVector(smallX_Matrix);
             DoubleVector DV2 = NMathFunctions.Product(DM2, XSmallDV);
-            // The variance term uses 1/g where the usual prediction formula has 1, so these limits
-            // are narrower than single-point prediction limits.
-            s_pred[i] = Math.Sqrt(MSE * (1.0 / g + NMathFunctions.Dot(XSmallDV, DV2)));
+            // The variance term adds 1 for the new observation's own variance.
+            s_pred[i] = Math.Sqrt(MSE * (1.0 + NMathFunctions.Dot(XSmallDV, DV2)));
             yHat[i] = NMathFunctions.Dot(XSmallDV, BetaVecDV);
             lpl[i] = yHat[i] - critval * s_pred[i];
             upl[i] = yHat[i] + critval * s_pred[i];
