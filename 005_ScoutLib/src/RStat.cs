@@ -311,6 +311,9 @@ namespace ScoutLib
 				// kept, for example 17.0 becomes 17.
 				nprev = (int)MatVec.calc_Sum_of_Vector(n, wts);
 				D0 = Calc.D2_Cutoff_Max(nprev, 1, Crit_Alpha); 
+				fin_mean = MatVec.calc_Weighted_Mean(n, wts, data);
+				fin_stdv = Calc.Weighted_Stdv(n, fin_mean, wts, data);
+				md = (double[])get_Mahalanobis_Distances(n, fin_mean, fin_stdv, data);
 			}
 			fin_mean = MatVec.calc_Weighted_Mean(n, wts, data);
 			fin_stdv = Calc.Weighted_Stdv(n, fin_mean, wts, data);
