@@ -1078,8 +1078,10 @@ namespace ScoutLib
             MVT_Results(n, NumbIter, MuSd_flag, trimPct, MaxMD, data,
                 out  init_location, out  init_scale, out  wsum, out  fin_mean, out  fin_stdv);
 
-            // Get k2-Factor values and construct tolerance interval.
-            k2 = Tol.Calc_K2(n, Coverage, ConfCoef);
+            // Get k2-Factor values and construct tolerance interval using weighted sums.
+            if (wsum < 30.0)
+                k2 = Tol.calc_Tolerance_K2_Factor(((int)(wsum + 0.5)), Coverage, ConfCoef);
+            else k2 = Tol.Calc_K2(wsum, Coverage, ConfCoef);
             ltl = fin_mean - k2 * fin_stdv;
             utl = fin_mean + k2 * fin_stdv;
         }
@@ -2856,11 +2858,8 @@ namespace ScoutLib
         {
 
             double var;
-            // This passes the upper-tail alpha, e.g. 0.975, where the classical routine passes
-            // ConfCoef directly.
-            double alpha = 1.0 - (1.0 - ConfCoef) / 2.0;
-
-            t_value = ScoutLib.Calc.T_Cutoff_Two_Sided(n, alpha);
+            // The two-sided lookup takes ConfCoef directly, as the classical routine does.
+            t_value = ScoutLib.Calc.T_Cutoff_Two_Sided(n, ConfCoef);
 
             mean = ScoutLib.KM.calc_Kaplan_Meier_Mean(n, data, detects);
             var = ScoutLib.KM.calc_Kaplan_Meier_Variance(n, data, detects);
@@ -2871,9 +2870,9 @@ namespace ScoutLib
             mad6745 = ScoutLib.GStat.calc_MAD_6745(n, data);
             // The KM standard error comes from the KM routine, not from stdv/sqrt(n).
             sem = ScoutLib.KM.calc_Kaplan_Meier_SEM(n, data, detects);
-            // The t limits get the KM variance and alpha, not ConfCoef.
-            lcl = ScoutLib.Conf.calc_Student_T_LCL(n, alpha, mean, var);
-            ucl = ScoutLib.Conf.calc_Student_T_UCL(n, alpha, mean, var);
+            // The t limits get the KM variance and ConfCoef.
+            lcl = ScoutLib.Conf.calc_Student_T_LCL(n, ConfCoef, mean, var);
+            ucl = ScoutLib.Conf.calc_Student_T_UCL(n, ConfCoef, mean, var);
         }
 
         /// <summary>
