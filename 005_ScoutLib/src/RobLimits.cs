@@ -467,7 +467,7 @@ namespace ScoutLib
 				trimPct, data,
 				out init_location, out init_scale,
 				out wsum, out fin_mean, out fin_stdv );
-			k = Tol.calc_Tolerance_K_Factor( n, Coverage, ConfCoef );
+			k = Tol.calc_Tolerance_K_Factor( (int) (wsum + 0.5), Coverage, ConfCoef );
 			utl = fin_mean + k * fin_stdv;
 		}//end function
 		public static void MVT_Robust_Individual_Limit( int n, bool MVT_Beta, double ConfCoef, int NumbIter,
