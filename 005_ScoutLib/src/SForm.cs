@@ -514,7 +514,6 @@ namespace ScoutLib
                 charStr = posStr.Substring(filenameIndex, 1);
                 if (charStr == ".")
                   {
-                    filenameIndex--;
                     break;
                   }
                 else
@@ -608,7 +607,7 @@ namespace ScoutLib
         /// <seealso cref="SForm.get_Display_Filename"/>
         public static string get_Shortened_Twoline_Title(string title)
           {
-            int sp = 40;
+            int sp = 74;
             string sptitle = "";
             title = title.Trim();
             // Titles of up to 74 characters are returned unchanged.
