@@ -963,17 +963,16 @@ namespace ScoutLib
                 {
                     if (GH == GroupVector[j])
                     {
-                        // Each group's first occurrence gets StartVal. Each later member builds on
-                        // the array entry immediately before it, so the events step within a group
-                        // only when that group's rows are contiguous. For example, A, A, B, B with
-                        // start 0 and step 1 gives 0, 1, 0, 1.
+                        // Each group's first occurrence gets StartVal. Each later member steps on
+                        // from the count of that group's earlier members, wherever they sit. For
+                        // example, A, B, A, B with start 0 and step 1 gives 0, 0, 1, 1.
                         if (GPcount == 0)
                         {
                             Event[j] = StartVal;
                         }
                         else
                         {
-                            Event[j] = Event[j - 1] + StepVal;
+                            Event[j] = StartVal + GPcount * StepVal;
                         }
                         GPcount++;
                     }
@@ -1207,6 +1206,8 @@ namespace ScoutLib
             // This count must agree with the scan further down. Both walk the same sorted copy
             // with the same rule, so det_limits is sized exactly for the values written into it.
             no_detect_limits = get_Number_of_Detect_Limit(n, raw_data, detect);
+            if (no_detect_limits < 0)
+                return null;
             double[] temp_det_limits = new double[n];
             double[] det_limits = new double[no_detect_limits];
 
