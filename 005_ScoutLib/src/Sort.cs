@@ -35,6 +35,7 @@ namespace ScoutLib
             int[] rank_index = new int[n];
             double[] tmp_data;
             double min_dbl;
+            bool[] used = new bool[n];
 
             cnt = 0;
             // Works on a copy because the loop marks used entries with double.MaxValue. The
@@ -47,14 +48,19 @@ namespace ScoutLib
                 jpos = n;
                 for (i = 0; i < n; i++)
                 {
-                    if (tmp_data[i] < min_dbl)
+                    if (!used[i] && tmp_data[i] < min_dbl)
                     {
                         min_dbl = tmp_data[i];
                         jpos = i;
                     }
                 }
+                // Entries that never pass the < test take the earliest unused position.
+                if (jpos == n)
+                    for (i = 0; i < n; i++)
+                        if (!used[i]) { jpos = i; break; }
                 rank_index[jpos] = cnt;
-                // Marks this entry as used, so the strict < test skips it in later passes.
+                // Marks this entry as used, so later passes skip it.
+                used[jpos] = true;
                 tmp_data[jpos] = double.MaxValue;
                 cnt++;
             }
