@@ -528,11 +528,11 @@ namespace ScoutLib
 
             if (is_Log_Transformable(n, data))
             {
-                // ConfCoef is passed where the three-argument overloads expect K_Hat, so the gamma
-                // fit here is evaluated with K_Hat equal to ConfCoef and a confidence coefficient
-                // of 0.95.
-                isKsGamma = is_Gamma_Distribution(n, ConfCoef, data);
-                isAdGamma = is_Approximate_Gamma_Distribution(n, ConfCoef, data);
+                // K_Hat is estimated from the data, and the gamma fit is evaluated with the
+                // caller's confidence coefficient.
+                double K_Hat = can_Calc_Gamma_Test(n, data) ? GAM.calc_K_Hat(n, data) : Double.NaN;
+                isKsGamma = is_Gamma_Distribution(n, K_Hat, ConfCoef, data);
+                isAdGamma = is_Approximate_Gamma_Distribution(n, K_Hat, ConfCoef, data);
 
                 double[] log_data = Transform.get_Log_Transformed_Array(n, data);
                 isLognormal = is_Lognormal_Distribution(n, ConfCoef, log_data);
