@@ -103,8 +103,8 @@ namespace ScoutLib
         /// </summary>
         public static double SD_of_S(int n, double[] data)
         {
-            // Integer arithmetic here overflows when n exceeds about 1000.
-            int SigmaS = (n * (n - 1) * (2 * n + 5));
+            // Double arithmetic here avoids integer overflow for large n.
+            double SigmaS = ((double)n * (n - 1) * (2.0 * n + 5));
             int[] Ties = Calc.get_Ties_Vector(n, data);
 
             if (Ties == null)
@@ -114,13 +114,13 @@ namespace ScoutLib
             else
             {
                 int num_ties = Ties.Length;
-                int sum = 0;
+                double sum = 0;
                 int ti;
 
                 for (int i = 0; i < num_ties; i++)
                 {
                     ti = Ties[i];
-                    sum += (ti) * (ti - 1) * (2 * ti + 5);
+                    sum += (double)(ti) * (ti - 1) * (2.0 * ti + 5);
                 }
 
                 return System.Math.Sqrt((SigmaS - sum) / 18.0);
