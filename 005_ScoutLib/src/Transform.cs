@@ -134,8 +134,8 @@ namespace ScoutLib
             if (data[i] == 1e+31) {
                Box_cox[i] = 1e+31;
             }
-            else if (Lambda == 1.0) {
-               Box_cox[i] = data[i];
+            else if (Lambda == 0.0) {
+               Box_cox[i] = System.Math.Log(data[i]);
             }
             else {
                Box_cox[i] = (System.Math.Pow(data[i], Lambda) - 1.0) / Lambda;
@@ -168,10 +168,10 @@ namespace ScoutLib
          DVector = Transform.get_Normal_Distribution(n, 0.0, 1.0);
          Sort.bobsort(DVector, 0, n - 1);
          for (i = 0; i < n; i++) {
-            // Ranks[i] holds the original index of the i-th smallest value, so the lookup uses the
-            // sorted sample with that index. Which value gets which normal score depends on how
+            // Ranks[i] holds the original index of the i-th smallest value, so the i-th value of
+            // the sorted sample is written to that index. Which value gets which normal score depends on how
             // DataIndexSort leaves Ranks.
-            Rankit[i] = DVector[Ranks[i]];
+            Rankit[Ranks[i]] = DVector[i];
          }
          return Rankit;
       }
