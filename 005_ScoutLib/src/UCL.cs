@@ -707,9 +707,9 @@ namespace ScoutLib
 					temp_mean = KM.calc_Kaplan_Meier_Mean(n, array, detects_array);
 					boot_mean[kk] = temp_mean;
 
-					// The comparison here runs the opposite way from the uncensored BCA routine:
-					// resamples whose mean exceeds theta are counted.
-					if (theta < temp_mean)
+					// The comparison here runs the same way as the uncensored BCA routine:
+					// resamples whose mean falls below theta are counted.
+					if (temp_mean < theta)
 					{
 						++nlow;
 					}
