@@ -233,7 +233,7 @@ namespace CyriRel.Tests
         }
 
         // 1..24, 60, 100: sum 460, mean 17.69, sum of squares 18500, SS 10361.5; the first step
-        // divides by n: sd sqrt(10361.5 / 26) = 19.96, R1 = (100 - 17.69) / 19.96 = 4.123 against
+        // divides by n - 1: sd sqrt(10361.5 / 25) = 20.36, R1 = (100 - 17.69) / 20.36 = 4.043 against
         // the Rosner table for n = 26, k = 1: 2.84 (5%) and 3.16 (1%).
         [Fact]
         public void Outlier_test_of_25_or_more_values_is_Rosner_with_the_count_set_in_the_options()
@@ -257,7 +257,7 @@ namespace CyriRel.Tests
                     });
                     string text = Text(LastOutput());
                     Assert.Contains("Test for Suspected Outliers with Rosner test | 2", text);
-                    Assert.Contains("\n1 | 17.69 | 19.96 | 100 | 26 | 4.123 | 2.84 | 3.16\n", text);
+                    Assert.Contains("\n1 | 17.69 | 20.36 | 100 | 26 | 4.043 | 2.84 | 3.16\n", text);
                     Assert.Contains("For 5% significance level, there are 2 Potential Outliers", text);
                     Assert.Contains("\n100, 60\n", text);
                 }

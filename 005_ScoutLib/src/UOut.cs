@@ -42,9 +42,9 @@ namespace ScoutLib
             // The sum of squared deviations comes from sum(x^2) - n*mean^2. For 1, 2, 3: 14 - 3*4
             // = 2.
             sum_squared_deviation = sum_squared - (n * System.Math.Pow(mean[0], 2));
-            // Round 0 divides by n, while later rounds divide by (n - i - 1). A caller comparing
-            // rows should allow for the two different divisors.
-            std_dev[0] = System.Math.Sqrt(sum_squared_deviation / n);
+            // Round 0 divides by (n - 1), and later rounds divide by (n - i - 1), so every row
+            // uses the same sample divisor.
+            std_dev[0] = System.Math.Sqrt(sum_squared_deviation / (n - 1));
 
             // max starts at 0 and the test is <=, so a sample where every deviation is 0 still
             // sets max and still finds a value to remove.
