@@ -259,6 +259,7 @@ namespace ScoutLib
 			Random rand = Utility.Rand();
 
 			if(ConfCoef <= 0 || ConfCoef >= 1) { return double.NaN; }
+			if(!Test.is_Difference(n, data)) { return double.NaN; }
 			mean = GStat.calc_Mean(n, data);
 			if(double.IsNaN(mean)) { return double.NaN; }
 			stdv = GStat.calc_Standard_Deviation(n, mean, data);
@@ -311,6 +312,7 @@ namespace ScoutLib
 			double[] bs = new double[nboot];
 			Random rand = Utility.Rand();
 			if(nboot < 100) { return double.NaN; }
+			if(!Test.is_Difference(n, data)) { return double.NaN; }
 			if(ConfCoef <= 0 || ConfCoef >= 1) { return double.NaN; }
 								
 			mean = GStat.calc_Mean(n, data);
