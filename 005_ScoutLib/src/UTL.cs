@@ -80,6 +80,7 @@ namespace ScoutLib
 			// inside the loop.
 			temp = Transform.get_Ordered_Array(n, data);
 			if(temp == null) { return double.NaN; }
+			if(!Test.is_Difference(n, data)) { return double.NaN; }
 		
 			do {
 				bs[i] = 0;
