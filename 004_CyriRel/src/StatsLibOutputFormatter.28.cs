@@ -144,7 +144,9 @@ namespace CyriRel
                         // Shapiro-Wilk passes when the statistic is at least the critical value.
                         // Lilliefors below passes in the opposite direction, when the critical
                         // value is at least the statistic.
-                        if (exact_Crit >= test_Stat)
+                        if (double.IsNaN(exact_Crit) || double.IsNaN(test_Stat))
+                            test_Comment = "";
+                        else if (exact_Crit >= test_Stat)
                             test_Comment = "Data Appear Lognormal";
                         else
                             test_Comment = "Data Not Lognormal";
@@ -175,7 +177,9 @@ namespace CyriRel
                         test_Value = "Test Statistic = " + SForm.get_Format_F3_String( exact_Crit );
 						// Lilliefors passes when the statistic does not exceed the critical value.
 						// Equality counts as a pass.
-						if (test_Stat >= exact_Crit)
+						if (double.IsNaN(exact_Crit) || double.IsNaN(test_Stat))
+							test_Comment = "";
+						else if (test_Stat >= exact_Crit)
 							test_Comment = "Data Appear Lognormal";
 						else
 							test_Comment = "Data Not Lognormal";
@@ -275,7 +279,9 @@ namespace CyriRel
 
 						sw_Test = "Shapiro-Wilk Test";
 						test_Value = "Exact Test Statistic = " + SForm.get_Format_F3_String( exact_Crit );
-                        if (exact_Crit >= test_Stat)
+                        if (double.IsNaN(exact_Crit) || double.IsNaN(test_Stat))
+                            test_Comment = "";
+                        else if (exact_Crit >= test_Stat)
                             test_Comment = "Data Appear Lognormal";
                         else
                             test_Comment = "Data Not Lognormal";
@@ -300,7 +306,9 @@ namespace CyriRel
                         exact_Crit = GOF.calc_Lilliefors_Test(cnt, yArray);
 						sw_Test = "Lilliefors Test";
 						test_Value = "Test Statistic = " + SForm.get_Format_F3_String( exact_Crit );
-						if (test_Stat >= exact_Crit)
+						if (double.IsNaN(exact_Crit) || double.IsNaN(test_Stat))
+							test_Comment = "";
+						else if (test_Stat >= exact_Crit)
 							test_Comment = "Data Appear Lognormal";
 						else
 							test_Comment = "Data Not Lognormal";
