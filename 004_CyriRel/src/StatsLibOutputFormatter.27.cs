@@ -583,8 +583,7 @@ namespace CyriRel
 				// In the censored gamma case the minimum quantile is the first x value, assuming
 				// the x array is sorted ascending.
 				minimum_quantile = xArray[0];
-				// N counts the values plotted, the detects. Fit statistics use N, but k_star uses
-				// groupCount.
+				// N counts the values plotted, the detects. Fit statistics and k_star use N.
 				N = PStat.calc_Number_Observations (yArray);
 
 				slope = GOF.calc_Gamma_QQ_Slope (N, yArray);
@@ -592,7 +591,7 @@ namespace CyriRel
 				correlationCoefficient = GOF.calc_Gamma_QQ_Correlation_Coefficient (N, yArray);
 				mean = GStat.calc_Mean (N, yArray);
 				k_hat = GAM.calc_K_Hat (N, yArray);
-				k_star = GAM.calc_K_Star (groupCount, k_hat);
+				k_star = GAM.calc_K_Star (N, k_hat);
 				if (sw_Test == true)
 				{
 					testStatName = "Anderson-Darling Test";
