@@ -107,8 +107,8 @@ namespace CyriRel
 
         crit_Xsqr = GOF.calc_Kolmogorov_Smirnov_Critical_Value(number_Observations,givenCC,k_hat);
         chi_Sqr = GOF.calc_Kolmogorov_Smirnov_D_Value(number_Observations,x);
-        gamma_Distribution = Test.is_Gamma_Distribution(number_Observations,givenCC,x);
-        approx_Gamma_Distribution = Test.is_Approximate_Gamma_Distribution(number_Observations,givenCC,x);
+        gamma_Distribution = Test.is_Gamma_Distribution(number_Observations,k_hat,givenCC,x);
+        approx_Gamma_Distribution = Test.is_Approximate_Gamma_Distribution(number_Observations,k_hat,givenCC,x);
         lp_CorrelationCoefficient = GOF.calc_Lognormal_Correlation_Coefficient(number_Observations,x);
         // The lognormal statistics below all work on this log-transformed copy, not on x.
         double[] Zx = Transform.get_Log_Transformed_Array(number_Observations,x);
