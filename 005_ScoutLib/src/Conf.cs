@@ -1370,9 +1370,8 @@ namespace ScoutLib
 					kmBoot = KM.calc_Kaplan_Meier_Mean(n, data1, detects1);
 					thetaj[i] = kmBoot;
 
-					// The count here is of resample means above km1, the reverse of the uncensored
-					// BCa, which counts those below.
-					if (km1 < kmBoot)
+					// Counts resample means below km1, as the uncensored BCa does.
+					if (kmBoot < km1)
 					{
 						less++;
 					}
