@@ -220,6 +220,7 @@ namespace ScoutLib
       int n = dataArray.Length;
       double[] data_Fixed = get_Scout_Fix_Data_Array(n, dataArray, detectArray);
       double[] detects_Fixed = get_Scout_Fix_Detect_Array(n, dataArray, detectArray);
+      if (data_Fixed == null || detects_Fixed == null) return true;
 
       int new_Data_Count = data_Fixed.Length;
 
