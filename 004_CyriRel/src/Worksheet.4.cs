@@ -1044,15 +1044,13 @@ namespace CyriRel
 				{
 					//Add if results return with errors -> stop and add to log. For example GOF test not possible
 					LogMessage.LogWarning("Encountered problems with data in column: " + newCN[i] + ". Check the data!");
-					// Returning here ends the whole method, so no group window is opened and no
-					// later column is processed, even those that would have succeeded.
-					return;
+					// The column is skipped, and the later columns are still plotted.
+					continue;
 				}
 				else
 				{
-					// Because any failure ends the method, reaching this point with i greater than
-					// 0 means every earlier column succeeded. This matches the check on
-					// strSelection used elsewhere.
+					// The separator depends on the index, not on how many columns have succeeded
+					// so far, as in the gamma plot.
 					if (i>0) 
 					{
 						isMultipleGraph = true;
