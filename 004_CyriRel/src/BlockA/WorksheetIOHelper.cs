@@ -69,16 +69,16 @@ namespace BlockA
 				try
 				{
 					Stream isLoad = new FileStream (FileName,FileMode.Open,FileAccess.ReadWrite);
-					// Open returning false is not treated as failure. Only a thrown exception
-					// makes this method return false.
-					if (fpSpread1.Open (isLoad))
+					// Open returning false, or a thrown exception, makes this method return false.
+					bool loaded = fpSpread1.Open (isLoad);
+					if (loaded)
 					{
 						LogMessage.LogInformation(FileName + " loaded!");
 					}
 					// Close is skipped if Open throws, which leaves the stream to be released
 					// later.
 					isLoad.Close();
-					return true;
+					return loaded;
 				}
 				catch
 				{
@@ -108,12 +108,13 @@ namespace BlockA
 			try
 			{
 				Stream isLoad = new FileStream (FileName,FileMode.Open,FileAccess.ReadWrite);
-				if (fpSpread1.Open (isLoad))
+				bool loaded = fpSpread1.Open (isLoad);
+				if (loaded)
 				{
 					LogMessage.LogInformation(FileName + " loaded!");
 				}
 				isLoad.Close();
-				return true;
+				return loaded;
 			}
 			catch
 			{
