@@ -1103,6 +1103,7 @@ namespace ScoutLib
                     {
                         x = newInverseBeta - temp;
                         if (x >= 0.0 && x <= 1.0) break;
+                        adj /= 3.0;
                         computationCutOffCounter++;
                     }
                 } while (computationCutOffCounter < 100000);
@@ -2636,7 +2637,7 @@ namespace ScoutLib
             for (i = 0; i < n; i++)
                 sum_diff_cubed += (System.Math.Pow(data[i] - dataMean, 3.0));
 
-            return ((n * sum_diff_cubed) / ((n - 1) * (n - 2)));
+            return ((n * sum_diff_cubed) / ((n - 1.0) * (n - 2.0)));
         }
 
         /// <summary>
