@@ -3586,10 +3586,9 @@ namespace ScoutLib
 			if (r > 20) 
 			{
 				Double mean1 = (Double) (n * r)/(Double) (m + n);
-				// These products are made in int before the cast, so large n, m or r can overflow
-				// before the conversion to double.
-				Double var1 = (double) (n * m * r * (m + n - r));
-				Double var2 = (double) ((m + n) * (m + n) * (m + n - 1));
+				// These products are made in double, so large n, m or r cannot overflow.
+				Double var1 = (double) n * m * r * (m + n - r);
+				Double var2 = (double) (m + n) * (m + n) * (m + n - 1);
 				Double var = var1/var2;
 				test = (k - 0.5 - mean1)/Math.Sqrt(var);
 				return 1 - Calc.Normal_CDF(test);
