@@ -86,8 +86,8 @@ namespace ScoutLib
 
         /// <summary>
         /// Flags the MLE mean as unreliable when there are fewer than 3 values above the highest
-        /// non-detect, when that group is more than 40% of n, or when the MLE mean is negative, NaN
-        /// or more than twice the mean of that group.
+        /// non-detect, when the rest, treated as non-detects, are more than 40% of n, or when the
+        /// MLE mean is negative, NaN or more than twice the mean of that group.
         /// </summary>
         public static bool is_Suspect_MLE_Estimate(int n, double[] data, double[] detects)
         {
@@ -103,7 +103,7 @@ namespace ScoutLib
 
             // The ratio is computed in floating point so integer division does not truncate it.
             // Example: r = 5, n = 10 gives 0.5, which exceeds 0.40 and flags the estimate.
-            if (((double)r / (double)n) > 0.40)
+            if (((double)(n - r) / (double)n) > 0.40)
                 return true;
 
             uncmean = GStat.calc_Mean(r, rightData);
@@ -152,7 +152,7 @@ namespace ScoutLib
         }
         /// <summary>
         /// Applies only the share rule from is_Suspect_MLE_Estimate: flagged when the values above
-        /// the highest non-detect are missing, empty or more than 40% of n.
+        /// the highest non-detect are missing or empty, or the rest are more than 40% of n.
         /// </summary>
         public static bool is_Suspect_MLE_Non_Detect_Percentage(int n, double[] data, double[] detects)
         {
@@ -166,7 +166,7 @@ namespace ScoutLib
             if (r <= 0)
                 return true;
 
-            if (((double)r / (double)n) > 0.40)
+            if (((double)(n - r) / (double)n) > 0.40)
                 return true;
 
             return false;
