@@ -1394,9 +1394,10 @@ namespace ScoutLib
 
 			Sort.bobsort(thetaj, 0, nboot - 1);
 			pos = (int)(nboot * BCa_hi - 1);
+			if (pos < 0) { pos = 0; }
 			UpperLimit = thetaj[pos];
 			pos = (int)(nboot * BCa_low - 1);
-			// Only this lower index is clamped to [0, nboot-1]. The upper index is not clamped.
+			// The lower index is clamped to [0, nboot-1], the upper one at 0.
 			if (pos < 0) { pos = 0; }
 			if (pos >= nboot) { pos = nboot - 1; }
 			LowerLimit = thetaj[pos];
