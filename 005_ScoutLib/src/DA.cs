@@ -1301,6 +1301,8 @@ namespace ScoutLib
                 }
                 double[] TwoD = MatVec.get_Weighted_Mean_Vector(n1, n2, WVector, SubGrpMatrix);
                 double[,] SIMatrix = MatVec.get_Inverse_Covariance_S_Matrix(n2, SBL, out SingularFlag);
+                if (SingularFlag || null == SIMatrix)
+                    return;
                 for (j = 0; j < pp; j++)
                     MV_Matrix[k, j] = TwoD[j];
                 for (i = 0; i < pp; i++)
