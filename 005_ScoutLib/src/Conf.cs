@@ -473,7 +473,7 @@ namespace ScoutLib
 			}
 
 			xMean = GStat.calc_Mean(n, data);
-			if (double.IsNaN(xMean))
+			if (double.IsNaN(xMean) || !Test.is_Difference(n, data))
 			{
 				LowerLimit = UpperLimit = double.NaN;
 				return;
@@ -545,7 +545,7 @@ namespace ScoutLib
 			if (n < 5) { return double.NaN; }
 
 			xMean = GStat.calc_Mean(n, data);
-			if (double.IsNaN(xMean)) { return double.NaN; }
+			if (double.IsNaN(xMean) || !Test.is_Difference(n, data)) { return double.NaN; }
 
 			xStdv = GStat.calc_Standard_Deviation(n, xMean, data);
 			if (double.IsNaN(xStdv)) { return double.NaN; }
@@ -630,7 +630,7 @@ namespace ScoutLib
 			}
 
 			xMean = GStat.calc_Mean(n, data);
-			if (double.IsNaN(xMean))
+			if (double.IsNaN(xMean) || !Test.is_Difference(n, data))
 			{
 				LowerLimit = UpperLimit = double.NaN;
 				return;
@@ -699,7 +699,7 @@ namespace ScoutLib
 			if (n < 5) { return double.NaN; }
 
 			xMean = GStat.calc_Mean(n, data);
-			if (double.IsNaN(xMean)) { return double.NaN; }
+			if (double.IsNaN(xMean) || !Test.is_Difference(n, data)) { return double.NaN; }
 
 			do
 			{
@@ -758,7 +758,7 @@ namespace ScoutLib
 			}
 
 			xMean = GStat.calc_Mean(n, data);
-			if (double.IsNaN(xMean))
+			if (double.IsNaN(xMean) || !Test.is_Difference(n, data))
 			{
 				LowerLimit = UpperLimit = double.NaN;
 				return;
@@ -1201,7 +1201,7 @@ namespace ScoutLib
 			if (n < 5) { return double.NaN; }
 
 			km1 = KM.calc_Kaplan_Meier_Mean(n, data, detects);
-			if (double.IsNaN(km1)) { return double.NaN; }
+			if (double.IsNaN(km1) || !Test.is_Difference(n, data)) { return double.NaN; }
 
 			do
 			{
@@ -1257,7 +1257,7 @@ namespace ScoutLib
 			}
 
 			km1 = KM.calc_Kaplan_Meier_Mean(n, data, detects);
-			if (double.IsNaN(km1))
+			if (double.IsNaN(km1) || !Test.is_Difference(n, data))
 			{
 				LowerLimit = UpperLimit = double.NaN;
 				return;
@@ -1320,7 +1320,7 @@ namespace ScoutLib
 			if (n < 5) { return; }
 
 			km1 = KM.calc_Kaplan_Meier_Mean(n, data, detects);
-			if (double.IsNaN(km1)) { return; }
+			if (double.IsNaN(km1) || !Test.is_Difference(n, data)) { return; }
 
 			AAA = 0.0;
 			for (i = 0; i < n; i++)
