@@ -1,4 +1,4 @@
-// FILE:            StatsLibOutputFormatter.cs
+// FILE:            StatsLibOutputFormatter.GOFStatsNDs.cs
 //
 // CLASS:           StatsLibOutputFormatter
 //

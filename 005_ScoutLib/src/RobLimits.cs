@@ -1,4 +1,4 @@
-/// File: RobLims.cs
+/// File: RobLimits.cs
 ///		It contains equations that produce classical and robust Confidence,
 ///		Prediction, Simultaneous, Tolerance and Individual limits.
 
