@@ -132,6 +132,18 @@ namespace CyriRel.Tests
             Job(() => Sheet("Full", OneToTen), "menuUCL_Gamma", NoOptions,
                 "k hat (MLE)", "2.728", "k star (bias corrected MLE)", "1.977",
                 "95% Approximate Gamma UCL", "8.322");
+            // 1, 0.1, ..., 1E-11: ln(1.11111111111 / 12) + 5.5 ln 10 = -2.3795 + 12.6642 = 10.2847
+            // gives k hat 0.081 < 0.1; with n = 12 < 15 and 12 distinct values the suggestion is
+            // the bootstrap-t and Hall's UCLs (their values vary from run to run)
+            Ui(() =>
+            {
+                main.listView1.Items.Clear();
+                Worksheet ws = Sheet("Skewed", Enumerable.Range(0, 12).Select(i => (1.0 / Math.Pow(10, i)).ToString("0.###########")).ToArray());
+                Select(new[] { "X" });
+                Output o = Run(ws, "menuUCL_Gamma");
+                Assert.Equal("0.081", ValueAfter(o, "k hat (MLE)"));
+                Assert.Contains(Enumerable.Range(0, 100).Select(r => Row(o, r)), row => row.Length == 2 && row[0] == "Use Bootstrap-T UCL");
+            });
         }
 
         [Fact]
@@ -148,6 +160,16 @@ namespace CyriRel.Tests
             // 5.5 + 1.644854 * 0.957427 = 7.075; 5.5 + sqrt(19) * 0.957427 = 9.673
             Job(() => Sheet("Full", OneToTen), "menuUCL_NonParametric", NoOptions,
                 "95% CLT UCL", "7.075", "95% Chebyshev(Mean, Sd) UCL", "9.673");
+            // 1 (eight times) and 1000 fit no distribution; SD of the logs 6.9078 / 3 = 2.303 lies in
+            // [2, 2.5), and with n = 9 < 10 and 2 < 5 distinct values no UCL can be suggested
+            Ui(() =>
+            {
+                main.listView1.Items.Clear();
+                Worksheet ws = Sheet("Outlier", new[] { "1", "1", "1", "1", "1", "1", "1", "1", "1000" });
+                Select(new[] { "X" });
+                Output o = Run(ws, "menuUCL_NonParametric");
+                Assert.Contains(new[] { "Non-Parametric UCL N/A" }, Enumerable.Range(0, 100).Select(r => Row(o, r)));
+            });
         }
 
         [Fact]
@@ -283,6 +305,20 @@ namespace CyriRel.Tests
         {
             // 6.333 + 2.21 * 3.828 = 14.79
             Job(WithNDs, "menuBS_WND_All", NoOptions, "95% UTL", "14.79", "95% KM UTL with", "14.08");
+            // 0..60 with 5 a nondetect: 60 detects, so Lilliefors. Mean 1825 / 60 = 30.417, SD 17.599;
+            // at 44, 43 / 60 = 0.7167 and Phi((44 - 30.417) / 17.599) = 0.7799: D = 0.0632 below the
+            // critical value 0.886 / sqrt(60) = 0.114, so normal
+            Ui(() =>
+            {
+                main.listView1.Items.Clear();
+                string[] x = Enumerable.Range(0, 61).Select(i => i.ToString()).ToArray();
+                Worksheet ws = Sheet("Many", x, x.Select(v => v == "5" ? "0" : "1").ToArray());
+                Select(new[] { "X" });
+                Output o = Run(ws, "menuBS_WND_All");
+                Assert.Equal("0.0632", ValueAfter(o, "Lilliefors Test Statistic"));
+                Assert.Equal("0.114", ValueAfter(o, "5% Lilliefors Critical Value"));
+                Assert.Contains(new[] { "Data appear Normal at 5% Significance Level" }, Enumerable.Range(0, 100).Select(r => Row(o, r)));
+            });
         }
 
         static string LastLogLine()
