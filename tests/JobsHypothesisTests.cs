@@ -24,6 +24,8 @@ namespace CyriRel.Tests
                 Type(ws, 0, "X", "1", "2", "3", "4", "10");
             if (kind == "SSND")
                 Type(ws, 1, "D_X", "0", "1", "1", "1", "1");
+            if (kind == "SS30")
+                Type(ws, 0, "X", Enumerable.Range(1, 30).Select(i => i.ToString()).ToArray());
             if (kind == "TS" || kind == "TSND")
             {
                 Type(ws, 0, "Back", "1", "2", "3", "4", "5");
@@ -37,6 +39,11 @@ namespace CyriRel.Tests
             if (kind == "AN")
             {
                 Type(ws, 0, "Y", "1", "2", "3", "4", "5", "6", "7", "8", "12");
+                Type(ws, 1, "G", "a", "a", "a", "b", "b", "b", "c", "c", "c");
+            }
+            if (kind == "AN0")
+            {
+                Type(ws, 0, "Y", "1", "2", "3", "1", "2", "3", "1", "2", "3");
                 Type(ws, 1, "G", "a", "a", "a", "b", "b", "b", "c", "c", "c");
             }
             return ws;
@@ -175,10 +182,13 @@ namespace CyriRel.Tests
         // P(t4 > 1.265) = 0.137. Proportion: 3 of 5 exceed 2, P(B(5, .5) >= 3) = 16/32. Sign: the
         // tie drops, 3 of 4 above, P(B(4, .5) >= 3) = 5/16 = 0.313. WSR: |d| 1 1 2 8 rank 1.5 1.5
         // 3 4, T+ = 8.5, P(T+ >= 9 | n = 4) = 2/16. With NDs the nondetect 1 counts as 0.5 in WSR:
-        // |d| 1.5 1 2 8 rank 2 1 3 4, T+ = 8, P(T+ >= 8) = 3/16 = 0.188.
+        // |d| 1.5 1 2 8 rank 2 1 3 4, T+ = 8, P(T+ >= 8) = 3/16 = 0.188. X = 1..30 against 21:
+        // 9 exceed, p-hat = 0.3, large sample z = (0.3 + 0.5/30 - 0.5) / sqrt(0.25/30) = -2.008,
+        // upper tail P = 1 - Phi(-2.008) = 0.978.
         [Theory]
         [InlineData("SS", "menuHT_SS_T_Test", "textBox2=2;textBox1=0;radioButton7", "Test Value | 1.265", "Degrees of Freedom | 4", "P-Value | 0.137")]
         [InlineData("SS", "menuHT_SS_Proportion", "d_HT_SS_FULL_PROP_COMPLIMIT=2;d_HT_SS_FULL_PROP_PROPORTION=0.5;i_HT_SS_FULL_PROP_FORM_CODE_0", "Number of Exceedances | 3", "Exact P-Value | 0.5")]
+        [InlineData("SS30", "menuHT_SS_Proportion", "d_HT_SS_FULL_PROP_COMPLIMIT=21;d_HT_SS_FULL_PROP_PROPORTION=0.5;i_HT_SS_FULL_PROP_FORM_CODE_0", "Number of Exceedances | 9", "Large Sample z-Test Value | -2.008", "P-Value | 0.978")]
         [InlineData("SS", "menuHT_SS_Sign", "d_HT_SS_FULL_SIGN_COMPLIMIT=2;d_HT_SS_FULL_SIGN_SUBDIFF=0;i_HT_SS_FULL_SIGN_FORM_CODE_0", "Number Above Action Level | 3", "Test Value | 3", "P-Value | 0.313")]
         [InlineData("SS", "menuHT_SS_WSR", "d_HT_SS_FULL_WSR_COMPLIMIT=2;d_HT_SS_FULL_WSR_SUBDIFF=0;i_HT_SS_FULL_WSR_FORM_CODE_0", "T-plus | 8.5", "T-minus | 1.5", "P-Value | 0.125")]
         [InlineData("SSND", "menuHT_SS_WND_Proportion", "d_HT_SS_WND_PROP_COMPLIMIT=2;d_HT_SS_WND_PROP_PROPORTION=0.5;i_HT_SS_WND_PROP_FORM_CODE_0", "Number of Non-Detect Data | 1", "Number of Exceedances | 3", "Exact P-Value | 0.5")]
@@ -216,13 +226,15 @@ namespace CyriRel.Tests
         // Groups a 1 2 3, b 4 5 6, c 7 8 12: means 2 5 9, grand mean 48/9; SSB = 3 * 24.667 = 74,
         // SSW = 2 + 2 + 14 = 18, F = 37 / 3 = 12.33, P = (1 + 2 * 12.33 / 6)^-3 = 0.00749,
         // R-Sq = 74/92. Kruskal-Wallis: mean ranks 2 5 8, H = 12/90 * 279 - 30 = 7.2, P = e^-3.6 =
-        // 0.0273; z of c = 3 / sqrt(10/12 * 2) = 2.324.
+        // 0.0273; z of c = 3 / sqrt(10/12 * 2) = 2.324. Groups of 1 2 3 each (AN0): all means 2,
+        // SSB = 0, F = 0, P(F(2, 6) >= 0) = 1; SSW = 3 * 2 = 6.
         [Theory]
-        [InlineData("menuANOVA_Classical", "c | 3 | 9 | 2.646 | 7", "Between Groups | 74 | 2 | 37 | 12.33 | 0.00749", "Within Groups | 18 | 6 | 3", "R-Sq | 0.804")]
-        [InlineData("menuANOVA_Nonparametric", "c | 3 | 8 | 8 | 2.324", "7.2 | 2 | 0.0273")]
-        public void Anova_prints_the_hand_worked_table(string menuItem, params string[] lines)
+        [InlineData("AN", "menuANOVA_Classical", "c | 3 | 9 | 2.646 | 7", "Between Groups | 74 | 2 | 37 | 12.33 | 0.00749", "Within Groups | 18 | 6 | 3", "R-Sq | 0.804")]
+        [InlineData("AN", "menuANOVA_Nonparametric", "c | 3 | 8 | 8 | 2.324", "7.2 | 2 | 0.0273")]
+        [InlineData("AN0", "menuANOVA_Classical", "Between Groups | 0 | 2 | 0 | 0 | 1", "Within Groups | 6 | 6 | 1")]
+        public void Anova_prints_the_hand_worked_table(string sheet, string menuItem, params string[] lines)
         {
-            Ui(() => AssertLines(Run(Sheet("AN"), menuItem, f => { Pick(f, "Y"); PickGroup(f, "G"); Press(f, "btnOK"); }), lines));
+            Ui(() => AssertLines(Run(Sheet(sheet), menuItem, f => { Pick(f, "Y"); PickGroup(f, "G"); Press(f, "btnOK"); }), lines));
         }
 
         /// <summary>
