@@ -25,9 +25,9 @@ namespace CyriRel.Tests
 
         /// <summary>
         /// Answers the variable selection dialog from a timer: moves Lead to the selected
-        /// list and presses OK.
+        /// list, picks the group variable when given and presses OK.
         /// </summary>
-        static Timer SelectLead()
+        static Timer SelectLead(string group = null)
         {
             Timer timer = new Timer { Interval = 20 };
             timer.Tick += delegate
@@ -40,6 +40,11 @@ namespace CyriRel.Tests
                 foreach (ListViewItem i in left.Items)
                     i.Selected = i.Text == "Lead";
                 ((Button)f.Controls.Find("btnRight", true)[0]).PerformClick();
+                if (group != null)
+                {
+                    ComboBox groups = (ComboBox)f.Controls.Find("comboBoxSelectedGroupVariable", true)[0];
+                    groups.SelectedItem = groups.Items.Cast<Variable>().First(v => v.variableName == group);
+                }
                 ((Button)f.Controls.Find("btnOK", true)[0]).PerformClick();
             };
             timer.Start();
@@ -50,11 +55,11 @@ namespace CyriRel.Tests
         static Graph graph;
 
         /// <summary>
-        /// Types Lead (and D_Lead when given) into a new worksheet, performs the menu item and
-        /// returns the log panel's text. The navigation list is emptied first (Mono fails when it
-        /// grows past 16 items).
+        /// Types Lead (and D_Lead, and a group column G, when given) into a new worksheet, performs
+        /// the menu item (grouped by G when given) and returns the log panel's text. The navigation
+        /// list is emptied first (Mono fails when it grows past 16 items).
         /// </summary>
-        static string Run(string menuItem, string lead, string dLead = null)
+        static string Run(string menuItem, string lead, string dLead = null, string g = null)
         {
             main.listView1.Items.Clear();
             Worksheet ws = NewWorksheet("Gof");
@@ -62,8 +67,10 @@ namespace CyriRel.Tests
                 Type(ws, 0, "Lead", lead.Split(' '));
             if (dLead != null)
                 Type(ws, 1, "D_Lead", dLead.Split(' '));
+            if (g != null)
+                Type(ws, 2, "G", g.Split(' '));
             main.richTextBox1.Clear();
-            using (SelectLead())
+            using (SelectLead(g == null ? null : "G"))
                 graph = GraphMadeBy(((MenuItem)Field(ws, menuItem)).PerformClick);
             return main.richTextBox1.Text;
         }
@@ -78,13 +85,13 @@ namespace CyriRel.Tests
         /// against y, its X values against x ("gamma" for gamma quantiles, which are checked to
         /// be positive and rising). A y entry "?" is only checked to lie below the next value.
         /// </summary>
-        static void AssertPlot(string log, string y, object x)
+        static void AssertPlot(string log, string y, object x, string legend = "Lead")
         {
             Assert.Contains("[Error] " + Refused, log);
             SysaVo.ChartFX.Chart chart = graph.Chart1;
             string[] ys = y.Split(' ');
             Assert.Equal(1, chart.NSeries);
-            Assert.Equal("Lead", chart.SerLeg[0]);
+            Assert.Equal(legend, chart.SerLeg[0]);
             Assert.Equal(ys.Length, chart.NValues);
             for (int j = 0; j < ys.Length; j++)
             {
@@ -287,6 +294,19 @@ namespace CyriRel.Tests
                 Assert.Contains("[Warning] " + warning, log);
                 Assert.DoesNotContain(Refused, log);
                 Assert.IsType<Worksheet>(LastWindow());
+            });
+        }
+
+        // One plot per group: group a (1 2 3) is too few for a fit (3 < 5) and is reported; group b
+        // is the Lead = 2..7 above with the 2 a nondetect, plotted with DL/2 as 1 3..7 at Blom6.
+        [Fact]
+        public void A_group_a_fit_cannot_use_is_reported_and_the_next_group_is_still_plotted()
+        {
+            Ui(() =>
+            {
+                string log = Run("menuGOF_WND_DL2_Normal", "1 2 3 2 3 4 5 6 7", "1 1 1 0 1 1 1 1 1", "a a a b b b b b b");
+                Assert.Contains("[Warning] Encountered problems with data in column: Lead (a). Check the data!", log);
+                AssertPlot(log, "1 3 4 5 6 7", Blom6, "Lead (b)");
             });
         }
 

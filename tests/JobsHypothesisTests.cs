@@ -199,6 +199,24 @@ namespace CyriRel.Tests
             Ui(() => AssertLines(Run(Sheet(sheet), menuItem, SingleSample("X", options)), lines));
         }
 
+        // X = 1..25 with the 1 a nondetect (0.5), against 10: the 10 drops, |d| of 11..25 and of
+        // 9..2 tie in pairs 1..8 (ranks 1.5 3.5 .. 15.5), then 9 (17), the ND's 9.5 (18), 10..15
+        // (19..24). T+ = 68 + 17 + 19 + 20 + 21 + 22 + 23 + 24 = 214. var = 24*25*49/24 - 8 tie
+        // pairs * 6/48 = 1224, sd 34.99; Form 1 z = (214 - 25*26/4 - 0.5) / 34.99 = 1.458,
+        // P = 1 - Phi(1.458) = 0.0725.
+        [Fact]
+        public void Single_sample_WSR_with_NDs_on_a_large_sample_prints_the_Form_1_z()
+        {
+            Ui(() =>
+            {
+                Worksheet ws = NewWorksheet("HtWsrLarge");
+                Type(ws, 0, "X", Enumerable.Range(1, 25).Select(i => i.ToString()).ToArray());
+                Type(ws, 1, "D_X", Enumerable.Range(1, 25).Select(i => i == 1 ? "0" : "1").ToArray());
+                Output o = Run(ws, "menuHT_SS_WND_WSR", SingleSample("X", "d_HT_SS_WND_WSR_COMPLIMIT=10;d_HT_SS_WND_WSR_SUBDIFF=0;i_HT_SS_WND_WSR_FORM_CODE_0"));
+                AssertLines(o, new[] { "T-plus | 214", "Large Sample z-Test Value | 1.458", "P-Value | 0.0725" });
+            });
+        }
+
         // Site 3 5 6 8 9 (mean 6.2, variance 5.7), Back 1..5 (mean 3, variance 2.5): pooled
         // variance 4.1, t = 3.2 / sqrt(4.1 * 0.4) = 2.499, P(t8 > 2.499) = 0.019. WMW: Site ranks
         // 3.5 6.5 8 9 10, W = 37, U = 22, P = 1 - Phi((22 - 12.5 - 0.5) / sqrt(25 * 11 / 12)) =
@@ -206,9 +224,11 @@ namespace CyriRel.Tests
         // C(5,4)/C(10,4) = 0.0238. With NDs (Back <1, Site <3) all values <= 3 share rank 2.5,
         // W = 2.5 + 6.5 + 8 + 9 + 10 = 36, U = 21, P = 1 - Phi(8 / 4.787) = 1 - Phi(1.671) = 0.0473. Gehan scores
         // 2C - 11 of the sorted <1 2 <3 3 4 5s 5 6 8 9 are -8 -6 -7 -3 -1 1 3 5 7 9: Site sum 15,
-        // sum of squares 324, z = 15 / sqrt(25 * 324 / 90) = 1.581, P = 0.0569.
+        // sum of squares 324, z = 15 / sqrt(25 * 324 / 90) = 1.581, P = 0.0569. Two-sided:
+        // t(0.975; 8) = 2.306, P = 2 * 0.019 = 0.037.
         [Theory]
         [InlineData("TS", "menuHT_TS_T_Test", "i_HT_TS_FULL_T_TEST_FORM_CODE_0;d_HT_TS_FULL_T_TEST_SUBDIFF=0", "Pooled (Equal Variance) | 8 | 2.499 | 1.860 | 0.019")]
+        [InlineData("TS", "menuHT_TS_T_Test", "i_HT_TS_FULL_T_TEST_FORM_CODE_3;d_HT_TS_FULL_T_TEST_SUBDIFF=0", "Pooled (Equal Variance) | 8 | 2.499 | 2.306 | 0.037")]
         [InlineData("TS", "menuHT_TS_WMW", "i_HT_TS_FULL_WMW_FORM_CODE_0;d_HT_TS_FULL_WMW_SUBDIFF=0", "Site Rank Sum W-Stat | 37", "WMW Test U-Stat | 22", "Approximate P-Value | 0.0301")]
         [InlineData("TS", "menuHT_TS_Quantile", "i_HT_TS_FULL_QUANTILE_FORM_CODE_0", "Number of Site Observations in 'R' Largest | 4", "Calculated Alpha | 0.0238")]
         [InlineData("TSND", "menuHT_TS_WND_WMW", "i_HT_TS_WND_WMW_FORM_CODE_0;d_HT_TS_WND_WMW_SUBDIFF=0", "All observations <= 3 (Max DL) are ranked the same", "Site Rank Sum W-Stat | 36", "WMW Test U-Stat | 21", "Approximate P-Value | 0.0473")]
@@ -259,6 +279,27 @@ namespace CyriRel.Tests
                     Press(f, "btnCancel");
                 });
                 Assert.Equal(rule, shown);
+                Assert.Null(o);
+            });
+        }
+
+        // A detect column D_Zinc with no Zinc column matches no variable: the two-sample dialog
+        // still opens, with nothing to pick.
+        [Fact]
+        public void Two_sample_dialog_with_no_matching_detect_column_shows_no_variables()
+        {
+            Ui(() =>
+            {
+                Worksheet ws = NewWorksheet("HtNoZinc");
+                Type(ws, 0, "Background", "1", "2", "3");
+                Type(ws, 1, "D_Zinc", "0", "1", "1");
+                int shown = -1;
+                Output o = Run(ws, "menuHT_TS_WND_Gehan", f =>
+                {
+                    shown = Find<ListView>(f, "leftListView").Items.Count;
+                    Press(f, "btnCancel");
+                });
+                Assert.Equal(0, shown);
                 Assert.Null(o);
             });
         }

@@ -140,6 +140,21 @@ namespace CyriRel.Tests
             });
         }
 
+        // A second detect column for X, d_x, differing from D_X only in case: the first, D_X, is
+        // used, so the row is the With NDs row above (5 detects, 2 NDs); d_x, all detects, would
+        // give 7 detects and no NDs.
+        [Fact]
+        public void Summary_statistics_with_NDs_use_the_first_of_two_detect_columns_of_a_variable()
+        {
+            Ui(() =>
+            {
+                Worksheet ws = WithNDs();
+                Type(ws, 2, "d_x", "1", "1", "1", "1", "1", "1", "1");
+                Run(ws, "menuSS_WND_Raw_Statistics", null, "X");
+                Assert.Contains("\nX | 5 | 2 | 28.57% | 2 | 10 | 5.4 | 5 | 2.966 | 1.483 | 0.885 | 0.549\n", Text(LastOutput()));
+            });
+        }
+
         [Fact]
         public void Summary_statistics_by_group_print_one_row_per_group_item()
         {

@@ -220,6 +220,28 @@ namespace CyriRel.Tests
             });
         }
 
+        // x = 1..5, y = 1 2 3 2 1: Sxy = 1.6 - 0.2 + 0 + 0.2 - 1.6 = 0, so the slope, SSR and F
+        // are 0, and P(F(1, 3) >= 0) = 1.
+        [Fact]
+        public void Regression_with_a_zero_slope_prints_an_F_p_value_of_one()
+        {
+            Run(() =>
+            {
+                Set(VAR.b_REGRESSION_XY_GRAPH, false);
+                Worksheet ws = NewWorksheet("RegFlat");
+                Type(ws, 0, "x", "1", "2", "3", "4", "5");
+                Type(ws, 1, "y", "1", "2", "3", "2", "1");
+                Answer<VariableRegressionForm>(f =>
+                {
+                    Move(f, "y", "btnSelectYAxis_Click");
+                    Move(f, "x", "btnSelectXAxis_Click");
+                    Click(f, "btnOK_Click");
+                });
+                Click(ws, "menuRegression_Click");
+                Assert.Equal(new[] { "Regression", "0", "1", "0", "0", "1.0000" }, Row(Last<Output>(), 20));
+            });
+        }
+
         // v = 1 3 2 5 7 6 over t = 1..6: S = 5 + 2 + 3 + 2 - 1 = 11; var S = 6*5*17/18 = 28.33,
         // sd 5.323; z = (11 - 1) / 5.323 = 1.879, p = 1 - Phi(1.879) = 0.0301; table p(6, 11) = 0.028.
         [Fact]

@@ -236,6 +236,38 @@ namespace CyriRel.Tests
             });
         }
 
+        // Closing asks to save; Yes with Cancel in the Save As dialog saves nothing, so the window
+        // stays open and listed. An untitled worksheet (File > New) asks only once changed (here
+        // by a paste); an output always asks, and one named "output..." is untitled too.
+        [Theory]
+        [InlineData(WINDOW_TYPE.WORKSHEET)]
+        [InlineData(WINDOW_TYPE.OUTPUT)]
+        public void Close_with_Yes_to_save_and_Cancel_in_Save_As_keeps_the_window_open(WINDOW_TYPE type)
+        {
+            Ui(() =>
+            {
+                Form window;
+                if (type == WINDOW_TYPE.WORKSHEET)
+                {
+                    ClickShown("File", "New");
+                    window = main.ActiveMdiChild;
+                    Clipboard.SetText("1.5");
+                    ClickShown("Edit", "Paste");
+                }
+                else
+                {
+                    window = (Form)WindowGenerator.GetInstance().CreateWindow(WINDOW_TYPE.OUTPUT, "output");
+                    window.Show();
+                }
+                using (JobsTrendTests.Answer(f => f.GetType().Name == "MessageBoxForm",
+                    f => f.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == "Yes").PerformClick()))
+                using (JobsTrendTests.Answer(f => f.GetType().Name == "DialogForm", f => ((Button)f.CancelButton).PerformClick()))
+                    ClickShown("File", "Close");
+                Assert.False(window.IsDisposed);
+                Assert.Contains(main.listView1.Items.Cast<ListViewItem>(), i => i.Tag == window);
+            });
+        }
+
         [Fact]
         public void Worksheet_exported_to_xls_and_imported_into_a_new_worksheet_gives_the_same_data()
         {
