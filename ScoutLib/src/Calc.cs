@@ -1381,11 +1381,11 @@ namespace ScoutLib
 
 
         /// <summary>
-        /// Despite its name, this returns the cumulative binomial probability P(X &lt;= k). Below n
+        /// Returns the cumulative binomial probability P(X &lt;= k). Below n
         /// = 100 it sums coefficients times powers directly; at or above, it sums log-space
         /// probabilities so large coefficients do not overflow.
         /// </summary>
-        public static double Central_Binomial_Coefficient(int n, int k, double p)
+        public static double Binomial_CDF(int n, int k, double p)
         {
             if (n < 1) return (double.NaN);
             if (k > n) return (double.NaN);
@@ -1404,7 +1404,7 @@ namespace ScoutLib
                 return (algorithm_value);
             } // if (n < 100)
 
-            return (Central_Binomial_Coefficient_Using_Binary_Probability(n, k, p));
+            return (Binomial_CDF_Using_Binomial_Probability(n, k, p));
 
         }
 
@@ -1428,7 +1428,7 @@ namespace ScoutLib
 
 
 
-        public static double Central_Binomial_Coefficient_Using_Binary_Probability(int n, int k, double p)
+        public static double Binomial_CDF_Using_Binomial_Probability(int n, int k, double p)
         {
             if (k < 0) return (double.NaN);
             if (n < 0) return (double.NaN);

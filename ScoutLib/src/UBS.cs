@@ -69,23 +69,23 @@ public static double calc_Log_UP_Mean_Next_K_Observations( int n , int k , doubl
 public static double calc_UTL_Achieve( int n , double Coverage , double ConfCoef ) 
 {  
 	//-- Purpose: Calculates the confidence achieved by the order statistic UTL
-	//--   Note: Calls:  Calc.Central_Binomial_Coefficient .  The UTL will be the "r" order value. 
+	//--   Note: Calls:  Calc.Binomial_CDF .  The UTL will be the "r" order value. 
     int r = 1;
     double u, t;
 	if ( n < 2 ) return double.NaN;
 	if ( ConfCoef<=0 || ConfCoef>=1 ) return double.NaN;
 	if ( Coverage<=0 || Coverage>=1 ) return double.NaN;
-	t = Calc.Central_Binomial_Coefficient( n , r , Coverage ) ;
+	t = Calc.Binomial_CDF( n , r , Coverage ) ;
 	if ( double.IsNaN( t ) )
 		return double.NaN;
 	// r starts at 1 and grows until the binomial confidence first reaches ConfCoef. u keeps the
 	// confidence of the previous rank. If no rank up to the limit reaches ConfCoef, termination
-	// depends on what Central_Binomial_Coefficient returns for r beyond n.
+	// depends on what Binomial_CDF returns for r beyond n.
 	do { 
 		r++;  //--- While the confidence is from t is less than the requested confidence,
 		//---        keep increasing r.
 		u = t;
-		t = Calc.Central_Binomial_Coefficient( n , r , Coverage ) ;
+		t = Calc.Binomial_CDF( n , r , Coverage ) ;
 	} while ( t< ConfCoef );
 	//--- Figure out which confidence better matches the desired confidence 
 	double distU, distT;
@@ -123,14 +123,14 @@ public static int calc_UTL_Order( int n , double Coverage , double ConfCoef )
 	if ( n < 2 ) return -1;
 	if ( ConfCoef<=0 || ConfCoef>=1 ) return -1;
 	if ( Coverage<=0 || Coverage>=1 ) return -1;
-	t = Calc.Central_Binomial_Coefficient( n , r , Coverage );
+	t = Calc.Binomial_CDF( n , r , Coverage );
 	if ( double.IsNaN( t ) )
 		return -1; 
     do { 
         r++;  //-- While the confidence is from t is less than the requested confidence,
         //--      keep increasing r.
         u = t;
-        t = Calc.Central_Binomial_Coefficient( n , r , Coverage );
+        t = Calc.Binomial_CDF( n , r , Coverage );
     } while ( t< ConfCoef );
     //-- Figure out which confidence better matches the desired confidence.
     double distU, distT;

@@ -138,14 +138,14 @@ namespace ScoutLib
 			if(ConfCoef <= 0 || ConfCoef >= 1) { return double.NaN; }
 			if(Coverage <= 0 || Coverage >= 1) { return double.NaN; }
 		
-			cbc = Calc.Central_Binomial_Coefficient(n, i, Coverage);
+			cbc = Calc.Binomial_CDF(n, i, Coverage);
 			if(double.IsNaN(cbc)) { return double.NaN; }
 
 			// The loop only ends if a coefficient reaches ConfCoef; nothing in this loop caps i.
 			do { 
 				i++;
 				lower = cbc;
-				cbc = Calc.Central_Binomial_Coefficient(n, i, Coverage);
+				cbc = Calc.Binomial_CDF(n, i, Coverage);
 			} while(cbc < ConfCoef);
 			
 			lldiff = ConfCoef - lower;
@@ -190,13 +190,13 @@ namespace ScoutLib
 			if(ConfCoef <= 0 || ConfCoef >= 1) { return -1; }
 			if(Coverage <= 0 || Coverage >= 1) { return -1; }
 		
-			cbc = Calc.Central_Binomial_Coefficient(n, i, Coverage);
+			cbc = Calc.Binomial_CDF(n, i, Coverage);
 			if(double.IsNaN(cbc)) { return -1; }
 
 			do { 
 				i++;
 				lower = cbc;
-				cbc = Calc.Central_Binomial_Coefficient(n, i, Coverage);
+				cbc = Calc.Binomial_CDF(n, i, Coverage);
 			} while(cbc < ConfCoef);
 			
 			lldiff = ConfCoef - lower;
