@@ -871,7 +871,7 @@ namespace ScoutLib
                     // Layer 1 starts at MinValue, so it takes every value up to the first
                     // boundary.
                     derive_Layer_Statistics(n, double.MinValue, valVec[0], data, out j, out mean, out sd, out p75);            
-                    legend_vector[1] = Another_Dumb_Fix(min, valVec[0]);
+                    legend_vector[1] = Lower_Range_Label(min, valVec[0]);
                     legend_vector[2] = "Layer 1 count = " + j.ToString();
                     legend_vector[3] = "Layer 1 Mean = " + SForm.get_String(false, mean).Trim();
                     legend_vector[4] = "Layer 1 Sd = " + SForm.get_String(false, sd).Trim();
@@ -880,7 +880,7 @@ namespace ScoutLib
                     // The last layer ends at MaxValue, matching the MaxValue boundary stored in
                     // valVec.
                     derive_Layer_Statistics(n, valVec[0], double.MaxValue, data, out j, out mean, out sd, out p75);
-                    legend_vector[6] = Silly_Fix(valVec[0], max);
+                    legend_vector[6] = Upper_Range_Label(valVec[0], max);
                     legend_vector[7] = "Layer 2 count = " + j.ToString();
                     legend_vector[8] = "Layer 2 Mean = " + SForm.get_String(false, mean).Trim();
                     legend_vector[9] = "Layer 2 Sd = " + SForm.get_String(false, sd).Trim();
@@ -892,7 +892,7 @@ namespace ScoutLib
                     legend_vector[0] = "n = " + n.ToString();
 
                     derive_Layer_Statistics(n, Double.MinValue, valVec[0], data, out j, out mean, out sd, out p75);
-                    legend_vector[1] = Another_Dumb_Fix(min, valVec[0]);
+                    legend_vector[1] = Lower_Range_Label(min, valVec[0]);
                     legend_vector[2] = "Layer 1 count = " + j.ToString();
                     legend_vector[3] = "Layer 1 Mean = " + SForm.get_String(false, mean).Trim();
                     legend_vector[4] = "Layer 1 Sd = " + SForm.get_String(false, sd).Trim();
@@ -908,7 +908,7 @@ namespace ScoutLib
                     legend_vector[10] = "Layer 2 Q3 = " + SForm.get_String(false, p75).Trim();
                     
                     derive_Layer_Statistics(n, valVec[1], Double.MaxValue, data, out j, out mean, out sd, out p75);
-                    legend_vector[11] = Silly_Fix(valVec[1],max);
+                    legend_vector[11] = Upper_Range_Label(valVec[1],max);
                     legend_vector[12] = "Layer 3 count = " + j.ToString();
                     legend_vector[13] = "Layer 3 Mean = " + SForm.get_String(false, mean).Trim();
                     legend_vector[14] = "Layer 3 Sd = " + SForm.get_String(false, sd).Trim();
@@ -920,7 +920,7 @@ namespace ScoutLib
                     legend_vector[0] = "n = " + n.ToString();
 
                     derive_Layer_Statistics(n, Double.MinValue, valVec[0], data, out j, out mean, out sd, out p75);
-                    legend_vector[1] = Another_Dumb_Fix(min, valVec[0]);
+                    legend_vector[1] = Lower_Range_Label(min, valVec[0]);
                     legend_vector[2] = "Layer 1 count = " + j.ToString();
                     legend_vector[3] = "Layer 1 Mean = " + SForm.get_String(false, mean).Trim();
                     legend_vector[4] = "Layer 1 Sd = " + SForm.get_String(false, sd).Trim();
@@ -941,7 +941,7 @@ namespace ScoutLib
                     legend_vector[15] = "Layer 3 Q3 = " + SForm.get_String(false, p75).Trim();
                     
                     derive_Layer_Statistics(n, valVec[2], Double.MaxValue, data, out j, out mean, out sd, out p75);
-                    legend_vector[16] = Silly_Fix(valVec[2], max);
+                    legend_vector[16] = Upper_Range_Label(valVec[2], max);
                     legend_vector[17] = "Layer 4 count = " + j.ToString();
                     legend_vector[18] = "Layer 4 Mean = " + SForm.get_String(false, mean).Trim();
                     legend_vector[19] = "Layer 4 Sd = " + SForm.get_String(false, sd).Trim();
@@ -953,7 +953,7 @@ namespace ScoutLib
                     legend_vector[0] = "n = " + n.ToString();
 
                     derive_Layer_Statistics(n, double.MinValue, valVec[0], data, out j, out mean, out sd, out p75);
-                    legend_vector[1] = Another_Dumb_Fix(min, valVec[0]);
+                    legend_vector[1] = Lower_Range_Label(min, valVec[0]);
                     legend_vector[2] = "Layer 1 count = " + j.ToString();
                     legend_vector[3] = "Layer 1 Mean = " + SForm.get_String(false, mean).Trim();
                     legend_vector[4] = "Layer 1 Sd = " + SForm.get_String(false, sd).Trim();
@@ -981,7 +981,7 @@ namespace ScoutLib
                     legend_vector[20] = "Layer 4 Q3 = " + SForm.get_String(false, p75).Trim();
                     
                     derive_Layer_Statistics(n, valVec[3], Double.MaxValue, data, out j, out mean, out sd, out p75);
-                    legend_vector[21] = Silly_Fix(valVec[3],max);
+                    legend_vector[21] = Upper_Range_Label(valVec[3],max);
                     legend_vector[22] = "Layer 5 count = " + j.ToString();
                     legend_vector[23] = "Layer 5 Mean = " + SForm.get_String(false, mean).Trim();
                     legend_vector[24] = "Layer 5 Sd = " + SForm.get_String(false, sd).Trim();
@@ -993,7 +993,7 @@ namespace ScoutLib
                     legend_vector[0] = "n = " + n.ToString();
                     
                     derive_Layer_Statistics(n, Double.MinValue, valVec[0], data, out j, out mean, out sd, out p75);
-                    legend_vector[1] = Another_Dumb_Fix(min, valVec[0]);
+                    legend_vector[1] = Lower_Range_Label(min, valVec[0]);
                     legend_vector[2] = "Layer 1 count = " + j.ToString();
                     legend_vector[3] = "Layer 1 Mean = " + SForm.get_String(false, mean).Trim();
                     legend_vector[4] = "Layer 1 Sd = " + SForm.get_String(false, sd).Trim();
@@ -1028,7 +1028,7 @@ namespace ScoutLib
                     legend_vector[25] = "Layer 5 Q3 = " + SForm.get_String(false, p75).Trim();
                     
                     derive_Layer_Statistics(n, valVec[4], Double.MaxValue, data, out j, out mean, out sd, out p75);
-                    legend_vector[26] = Silly_Fix(valVec[4],max);
+                    legend_vector[26] = Upper_Range_Label(valVec[4],max);
                     legend_vector[27] = "Layer 6 count = " + j.ToString();
                     legend_vector[28] = "Layer 6 Mean = " + SForm.get_String(false, mean).Trim();
                     legend_vector[29] = "Layer 6 Sd = " + SForm.get_String(false, sd).Trim();
@@ -1040,7 +1040,7 @@ namespace ScoutLib
                     legend_vector[0] = "n = " + n.ToString();
 
                     derive_Layer_Statistics(n, Double.MinValue, valVec[0], data, out j, out mean, out sd, out p75);
-                    legend_vector[1] = Another_Dumb_Fix(min, valVec[0]);
+                    legend_vector[1] = Lower_Range_Label(min, valVec[0]);
                     legend_vector[2] = "Layer 1 count = " + j.ToString();
                     legend_vector[3] = "Layer 1 Mean = " + SForm.get_String(false, mean).Trim();
                     legend_vector[4] = "Layer 1 Sd = " + SForm.get_String(false, sd).Trim();
@@ -1082,7 +1082,7 @@ namespace ScoutLib
                     legend_vector[30] = "Layer 6 Q3 = " + SForm.get_String(false, p75).Trim();
                     
                     derive_Layer_Statistics(n, valVec[5], Double.MaxValue, data, out j, out mean, out sd, out p75);
-                    legend_vector[31] = Silly_Fix(valVec[5], max);
+                    legend_vector[31] = Upper_Range_Label(valVec[5], max);
                     legend_vector[32] = "Layer 7 count = " + j.ToString();
                     legend_vector[33] = "Layer 7 Mean = " + SForm.get_String(false, mean).Trim();
                     legend_vector[34] = "Layer 7 Sd = " + SForm.get_String(false, sd).Trim();
@@ -1095,7 +1095,7 @@ namespace ScoutLib
                     legend_vector[0] = "n = " + n.ToString();
 
                     derive_Layer_Statistics(n, double.MinValue, valVec[0], data, out j, out mean, out sd, out p75);
-                    legend_vector[1] = Another_Dumb_Fix(min, valVec[0]);
+                    legend_vector[1] = Lower_Range_Label(min, valVec[0]);
                     legend_vector[2] = "Layer 1 count = " + j.ToString();
                     legend_vector[3] = "Layer 1 Mean = " + SForm.get_String(false, mean).Trim();
                     legend_vector[4] = "Layer 1 Sd = " + SForm.get_String(false, sd).Trim();
@@ -1144,7 +1144,7 @@ namespace ScoutLib
                     legend_vector[35] = "Layer 7 Q3 = " + SForm.get_String(false, p75).Trim();
                     
                     derive_Layer_Statistics(n, valVec[6], double.MaxValue, data, out j, out mean, out sd, out p75);
-                    legend_vector[36] = Silly_Fix(valVec[6], max);
+                    legend_vector[36] = Upper_Range_Label(valVec[6], max);
                     legend_vector[37] = "Layer 8 count = " + j.ToString();
                     legend_vector[38] = "Layer 8 Mean = " + SForm.get_String(false, mean).Trim();
                     legend_vector[39] = "Layer 8 Sd = " + SForm.get_String(false, sd).Trim();
@@ -1159,7 +1159,7 @@ namespace ScoutLib
             return legend_vector;
         }
 
-        private static string Silly_Fix(double val, double max)
+        private static string Upper_Range_Label(double val, double max)
         {
             // The range runs from the boundary to the data maximum. If no data lies above the
             // boundary, the label becomes " > boundary".
@@ -1168,7 +1168,7 @@ namespace ScoutLib
         }
 
 
-        private static string Another_Dumb_Fix(double min, double val)
+        private static string Lower_Range_Label(double min, double val)
         {
             // The range runs from the data minimum to the boundary. If no data lies below it, the
             // label becomes " < boundary".
