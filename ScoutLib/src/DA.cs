@@ -698,7 +698,7 @@ namespace ScoutLib
             double[,] ED, V;
             // Decomp supplies the eigenvalues D and eigenvectors ED of WiB that are used below.
             // Its SingularFlag is not checked here.
-            DRAT_IT.Decomp(pp, WiB, out SingularFlag, out D, out DF_EigenValues, out ED, out V);
+            Non_Symmetric_Eigen.Decomp(pp, WiB, out SingularFlag, out D, out DF_EigenValues, out ED, out V);
             NNG = new double[nn, gg];
             SEV_Matrix = new double[s, pp];
             // vectors of means for each group

@@ -8,7 +8,7 @@ namespace ScoutLib
     /// Eigen decomposition of a general (non-symmetric) square matrix such as W^-1 B in
     /// discriminant analysis, done by MathNet.Numerics.
     /// </summary>
-    public class DRAT_IT
+    public class Non_Symmetric_Eigen
     {
         /// <summary>
         /// D holds the real parts of the eigenvalues and column k of ED the real part of the
