@@ -1214,11 +1214,11 @@ namespace ScoutLib
             double[] r = new double[7];
 
 
-            const double DOUBLE_PI = 0.91893853320467278;
-            const double DOUBLEMIN = -0.5772156649015329;
-            const double DOUBLEX = 0.42278433509846713;
-            const double DOUBLEY = 1.791759469228055;
-            const double DXREL = 1.42E+09;
+            const double LN_SQRT_TWO_PI = 0.91893853320467278;
+            const double MINUS_EULER_GAMMA = -0.5772156649015329;
+            const double ONE_MINUS_EULER_GAMMA = 0.42278433509846713;
+            const double LN_6 = 1.791759469228055;
+            const double SERIES_CUTOFF = 1.42E+09;
             const double XMIN = 0.6796875;
 
             r[0] = -0.0019104440777280000;
@@ -1319,7 +1319,7 @@ namespace ScoutLib
                         accumulator = accumulator * algorithm_value + q[i];
                         accumulator_1 = accumulator_1 * algorithm_value + c[i];
                     }
-                    algorithm_value = algorithm_value_1 + algorithm_value * (DOUBLEMIN + algorithm_value * (accumulator / accumulator_1));
+                    algorithm_value = algorithm_value_1 + algorithm_value * (MINUS_EULER_GAMMA + algorithm_value * (accumulator / accumulator_1));
                 }
                 else
                 {
@@ -1331,7 +1331,7 @@ namespace ScoutLib
                         accumulator = accumulator * xm + compute[i];
                         accumulator_1 = accumulator_1 * xm + d[i];
                     }
-                    algorithm_value = algorithm_value_1 + xm * (DOUBLEX + xm * (accumulator / accumulator_1));
+                    algorithm_value = algorithm_value_1 + xm * (ONE_MINUS_EULER_GAMMA + xm * (accumulator / accumulator_1));
                 } // if ((x <= 0.50) || (XMIN <= x))
 
             } // if (x <= 1.5)
@@ -1345,7 +1345,7 @@ namespace ScoutLib
                     accumulator = accumulator * xm + compute[i];
                     accumulator_1 = accumulator_1 * xm + d[i];
                 }
-                algorithm_value = xm * (DOUBLEX + xm * (accumulator / accumulator_1));
+                algorithm_value = xm * (ONE_MINUS_EULER_GAMMA + xm * (accumulator / accumulator_1));
             } // if (x <= 4)
             else if (x <= 12.0)
             {
@@ -1357,23 +1357,23 @@ namespace ScoutLib
                     accumulator = accumulator * xm + b[i];
                     accumulator_1 = accumulator_1 * xm + y[i];
                 }
-                algorithm_value = DOUBLEY + xm * (accumulator / accumulator_1);
+                algorithm_value = LN_6 + xm * (accumulator / accumulator_1);
             } // if (x <= 12.0)
             else
             {
                 algorithm_value = 0.0;
-                // Above DXREL the correction series is negligible and is skipped, leaving
+                // Above SERIES_CUTOFF the correction series is negligible and is skipped, leaving
                 // Stirling's leading terms.
-                if (x <= DXREL)
+                if (x <= SERIES_CUTOFF)
                 {
                     algorithm_value = r[6];
                     double xsq = x * x;
                     for (int i = 0; i < 6; i++)
                         algorithm_value = algorithm_value / xsq + r[i];
-                } // if (x <= DXREL)
+                } // if (x <= SERIES_CUTOFF)
                 algorithm_value = algorithm_value / x;
                 algorithm_value_1 = System.Math.Log(x);
-                algorithm_value = algorithm_value + DOUBLE_PI - 0.50 * algorithm_value_1;
+                algorithm_value = algorithm_value + LN_SQRT_TWO_PI - 0.50 * algorithm_value_1;
                 algorithm_value = algorithm_value + x * (algorithm_value_1 - 1.0);
             } // if (x <= 12.0)
             return (algorithm_value);
