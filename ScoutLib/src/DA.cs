@@ -118,7 +118,7 @@ namespace ScoutLib
         {
             int p1, p2, gg;
             int j;
-            bool FakeReal;
+            bool Group_OK;
             double dvalue;
             string sub;
             double Weight_Sums = 0.0;
@@ -161,20 +161,20 @@ namespace ScoutLib
                     if (p1 < p2 + 2)
                     {
                         if (!MOut.Leverage(p1, p2, M_Code, IE_Code, NumbIter, false, Alpha, Trim, CritAlpha, SDataMatrix,
-                            out FakeReal, out IQR_Fix, out dvalue, out wvector, out STV, out SGrpMatrix,
+                            out Group_OK, out IQR_Fix, out dvalue, out wvector, out STV, out SGrpMatrix,
                             out SingularFlag, out OKG_SingularFlag))
                             return null;
                     }
                     else
                     {
                         if (!MOut.Leverage(p1, p2, M_Code, IE_Code, NumbIter, Beta_Flag, Alpha, Trim, CritAlpha,
-                            SDataMatrix, out FakeReal, out IQR_Fix, out dvalue, out wvector, out STV, out SGrpMatrix,
+                            SDataMatrix, out Group_OK, out IQR_Fix, out dvalue, out wvector, out STV, out SGrpMatrix,
                             out SingularFlag, out OKG_SingularFlag))
                             return null;
                     }
-                    // FakeReal false from any single group clears PD_Flag for the whole result,
+                    // Group_OK false from any single group clears PD_Flag for the whole result,
                     // and nothing sets it back to true.
-                    if (false == FakeReal)
+                    if (false == Group_OK)
                     {
                         PD_Flag = false;
                     }
@@ -264,7 +264,7 @@ namespace ScoutLib
         {
             int p1, p2;
             int gg = Group_Items.Length;
-            bool FakeReal;
+            bool Group_OK;
             double dvalue;
             string sub;
             double[,] Sigma_W_Matrix = MatVec.get_Square_Null_Matrix(pp);
@@ -291,18 +291,18 @@ namespace ScoutLib
                     if (p1 < p2 + 2)
                     {
                         if (!MOut.Leverage(p1, p2, M_Code, IE_Code, NumbIter, false, Alpha, Trim, CritAlpha, SubMatrix,
-                            out FakeReal, out IQR_Fix, out dvalue, out wvector, out STV, out SGrpMatrix,
+                            out Group_OK, out IQR_Fix, out dvalue, out wvector, out STV, out SGrpMatrix,
                             out SingularFlag, out OKG_SingularFlag))
                             return null;
                     }
                     else
                     {
                         if (!MOut.Leverage(p1, p2, M_Code, IE_Code, NumbIter, Beta_Flag, Alpha, Trim, CritAlpha,
-                            SubMatrix, out FakeReal, out IQR_Fix, out dvalue, out wvector, out STV, out SGrpMatrix,
+                            SubMatrix, out Group_OK, out IQR_Fix, out dvalue, out wvector, out STV, out SGrpMatrix,
                             out SingularFlag, out OKG_SingularFlag))
                             return null;
                     }
-                    if (FakeReal == false)
+                    if (Group_OK == false)
                         PD_Flag = false;
                     // Welementsum - 1 plays the part of n_k - 1 from the classical formula. With
                     // all weights equal to 1 it would be n_k - 1 if Weighted_Sum_Squared returns
@@ -885,12 +885,12 @@ namespace ScoutLib
                 string sub = Group_Items[k];
                 MatVec.retrieve_Group_Data_Matrix(nn, pp, sub, GroupVector, dataMatrix, out n1, out n2,
                     out SubGrpMatrix);
-                bool FakeReal, IQR_Fix;
+                bool Group_OK, IQR_Fix;
                 double dvalue;
                 double[] WVector, STV;
                 double[,] SBL;
                 Leverage_OK = MOut.Leverage(n1, n2, M_Code, IE_Code, NumbIter, Beta_Flag, Alpha, Trim, CritAlpha, SubGrpMatrix,
-                    out FakeReal, out IQR_Fix, out dvalue, out WVector, out STV, out SBL, out SingularFlag, out OKG_SingularFlag);
+                    out Group_OK, out IQR_Fix, out dvalue, out WVector, out STV, out SBL, out SingularFlag, out OKG_SingularFlag);
                 // Any failure leaves all three outputs null, so callers test PredStr for null to
                 // detect it.
                 if (SingularFlag || !Leverage_OK)
@@ -1283,12 +1283,12 @@ namespace ScoutLib
                 string sub = Group_Items[k];
                 MatVec.retrieve_Group_Data_Matrix(nn, pp, sub, GroupVector, dataMatrix, out n1, out n2,
                     out SubGrpMatrix);
-                bool FakeReal, IQR_Fix;
+                bool Group_OK, IQR_Fix;
                 double dvalue;
                 double[] WVector, STV;
                 double[,] SBL;
                 if (!MOut.Leverage(n1, n2, M_Code, IE_Code, NumbIter, Beta_Flag, Alpha, Trim, CritAlpha, SubGrpMatrix,
-                    out FakeReal, out IQR_Fix, out dvalue, out WVector, out STV, out SBL, out SingularFlag, out OKG_SingularFlag))
+                    out Group_OK, out IQR_Fix, out dvalue, out WVector, out STV, out SBL, out SingularFlag, out OKG_SingularFlag))
                 {
                     return;
                 }
