@@ -1095,8 +1095,7 @@ namespace ScoutLib
             int i, j, k;
             int gg = Group_Items.Length;
             double[] LogP = new double[gg];
-            // In spite of its name, MatrixLogP holds group mean vectors, one row per group.
-            double[,] MatrixLogP = new double[gg, pp];
+            double[,] Group_Mean_Matrix = new double[gg, pp];
             double[,] U_Matrix = Pooled_Matrix;
             double[,] I_Matrix = MatVec.get_Inverse_Covariance_S_Matrix(pp, U_Matrix, out SingularFlag);
             if (SingularFlag == true)
@@ -1128,14 +1127,14 @@ namespace ScoutLib
                 MeanVector = MatVec.get_Mean_Vector(n1, n2, SubGrpMatrix);
                 j = 0;
                 for (; j < pp; j++)
-                    MatrixLogP[k, j] = MeanVector[j];
+                    Group_Mean_Matrix[k, j] = MeanVector[j];
                 LogP[k] = Math.Log(PriorsVec[k]);
             }
             double[] TwoD = new double[gg];
             k = 0;
             for (; k < gg; k++)
             {
-                double[] vector = MatVec.get_Row_Vector_From_Matrix(gg, pp, k, MatrixLogP);
+                double[] vector = MatVec.get_Row_Vector_From_Matrix(gg, pp, k, Group_Mean_Matrix);
                 double[] Tempx = MatVec.get_Vector_Times_Matrix_Vector(pp, pp, vector, I_Matrix);
                 double denominator = MatVec.calc_Vector_Times_Vector_Value(pp, Tempx, vector);
                 // Example: m'Sp^-1 m = 4 and prior 0.5 give -2 + ln 0.5, which is about -2.693.
@@ -1143,7 +1142,7 @@ namespace ScoutLib
             }
             DisConst = TwoD;
             // calc. coefficients
-            double[,] W = MatVec.get_Transpose_Matrix(gg, pp, MatrixLogP);
+            double[,] W = MatVec.get_Transpose_Matrix(gg, pp, Group_Mean_Matrix);
             // Stacks Sp^-1 m_k as columns, giving pp rows by gg columns.
             double[,] Tmp = MatVec.get_Matrix_Times_Matrix(pp, pp, I_Matrix, pp, gg, W);
             DisCoef_Matrix = Tmp;
@@ -1159,7 +1158,7 @@ namespace ScoutLib
                 k = 0;
                 for (; k < gg; k++)
                 {
-                    double[] DRow = MatVec.get_Row_Vector_From_Matrix(gg, pp, k, MatrixLogP);
+                    double[] DRow = MatVec.get_Row_Vector_From_Matrix(gg, pp, k, Group_Mean_Matrix);
                     double[] TargetRow = new double[pp];
                     for (j = 0; j < pp; j++)
                         TargetRow[j] = dataMatrix[i, j];
