@@ -2862,7 +2862,7 @@ namespace ScoutLib  {
 	    double[] mwts, mdist;
 	    double[] new_wts = new double[n];
 	    double[] wts = null;
-	    double[] y_vec, Stand_Resid;
+	    double[] y_vec, ANOVA_Weights;
 	    double[] Y_Hat = null;
 	    double[] Resid_Vec = null;
 	    double[] Rdist_Vector = null;
@@ -2956,12 +2956,10 @@ namespace ScoutLib  {
 		Rdist_Vector = REG.get_Residual_Distance_Vector(n, Scale, Resid_Vec);
             }
 
-            // The ANOVA weights are the final weight matrix's diagonal, despite the name
-            // Stand_Resid.
-            Stand_Resid = MatVec.get_Diagonal_Vector_From_Square_Matrix(n,
+            ANOVA_Weights = MatVec.get_Diagonal_Vector_From_Square_Matrix(n,
                         new_wts_matrix);
             double[] A_Tab = get_ANOVA_Table(n, pp,
-		       Y, Y_Hat, Stand_Resid);
+		       Y, Y_Hat, ANOVA_Weights);
             P_Value = A_Tab[8];
             Rsquare = calc_R_Square(A_Tab[3], A_Tab[2]);
             return get_Standardized_Residuals(n, Scale, Resid_Vec);
@@ -3087,10 +3085,10 @@ namespace ScoutLib  {
 		Rdist_Vector = REG.get_Residual_Distance_Vector(n, Scale, Resid_Vec);
             }
 
-            double[] Stand_Resid = MatVec.get_Diagonal_Vector_From_Square_Matrix(n,
+            double[] ANOVA_Weights = MatVec.get_Diagonal_Vector_From_Square_Matrix(n,
 	                 new_wts_matrix);
             double[] A_Tab = get_ANOVA_Table(n, pp,
-		       Y, Y_Hat, Stand_Resid);
+		       Y, Y_Hat, ANOVA_Weights);
             Scale = Math.Sqrt(A_Tab[6]);
             Rsquare = calc_R_Square(A_Tab[3], A_Tab[2]);
             return Y_Hat;
