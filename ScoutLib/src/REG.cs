@@ -3183,7 +3183,7 @@ namespace ScoutLib  {
 	}
 
         /// <summary>
-        /// Lower confidence limit along the fitted line over the observed x range. Disaster is set
+        /// Lower confidence limit along the fitted line over the observed x range. Out_Of_Range is set
         /// if any limit leaves [minY, maxY], so callers can tell the band will not fit the plot.
         /// </summary>
         public static void Fit_Lower_Limit_For_Confidence_Band(int n, double minY, double maxY,
@@ -3192,7 +3192,7 @@ namespace ScoutLib  {
                                               double[] Xvec,
                                               out double[] X_Values, 
                                               out double[] Y_Values, 
-					      out bool Disaster) {
+					      out bool Out_Of_Range) {
             int i;
             double value1, minX, maxX;
 	    double[] x400, y400;
@@ -3214,7 +3214,7 @@ namespace ScoutLib  {
 		if (value1 > maxY)
 		    flag = true;
 	    }
-	    Disaster = flag;
+	    Out_Of_Range = flag;
 	    return;
 	}
 
@@ -3229,7 +3229,7 @@ namespace ScoutLib  {
                                               double[] Xvec,
                                               out double[] X_Values, 
                                               out double[] Y_Values, 
-					      out bool Disaster) {
+					      out bool Out_Of_Range) {
 	    X_Values = null;
 	    Y_Values = null;
 	    int i;
@@ -3247,7 +3247,7 @@ namespace ScoutLib  {
 		if (value1 > maxY)
 		    flag = true;
 	    }
-	    Disaster = flag;
+	    Out_Of_Range = flag;
 	    return;
 	}
 
@@ -3261,7 +3261,7 @@ namespace ScoutLib  {
 					      double[] Xvec,
                                               out double[] X_Vals, 
                                               out double[] Y_Vals, 
-					      out bool Disaster) {
+					      out bool Out_Of_Range) {
             X_Vals = null;
             Y_Vals = null;
 	    bool flag = false;
@@ -3290,7 +3290,7 @@ namespace ScoutLib  {
 		if (value1 > maxY)
 		    flag = true;
 	    }
-	    Disaster = flag;
+	    Out_Of_Range = flag;
 	    return;	
 	}
 
@@ -3307,7 +3307,7 @@ namespace ScoutLib  {
 					      double[] Xvec,
                                               out double[] X_Vals, 
                                               out double[] Y_Vals, 
-					      out bool Disaster) {
+					      out bool Out_Of_Range) {
             X_Vals = null;
             Y_Vals = null;
 	    double newY1, newY2;
@@ -3351,7 +3351,7 @@ namespace ScoutLib  {
 		if (value1 > maxY)
 		    flag = true;
 	    }
-	    Disaster = flag;
+	    Out_Of_Range = flag;
 	    return;
 	}
 
@@ -3365,7 +3365,7 @@ namespace ScoutLib  {
                                               double[] Xvec,
                                               out double[] X_Values, 
                                               out double[] Y_Values, 
-					      out bool Disaster) {
+					      out bool Out_Of_Range) {
             int i;
             double value1, minX, maxX;
 	    double[] x400, y400;
@@ -3387,7 +3387,7 @@ namespace ScoutLib  {
 		if (value1 > maxY)
 		    flag = true;
 	    }
-	    Disaster = flag;
+	    Out_Of_Range = flag;
 	    return;
 	}
 	
@@ -3398,7 +3398,7 @@ namespace ScoutLib  {
                                               double[] Xvec,
                                               out double[] X_Values, 
                                               out double[] Y_Values, 
-					      out bool Disaster) {
+					      out bool Out_Of_Range) {
 	    X_Values = null;
 	    Y_Values = null;
 	    int i;
@@ -3416,7 +3416,7 @@ namespace ScoutLib  {
 		if (value1 > maxY)
 		    flag = true;
 	    }
-	    Disaster = flag;
+	    Out_Of_Range = flag;
 	    return;
 	}
 
@@ -3430,7 +3430,7 @@ namespace ScoutLib  {
 					      double[] Xvec,
                                               out double[] X_Vals, 
                                               out double[] Y_Vals, 
-					      out bool Disaster) {
+					      out bool Out_Of_Range) {
             X_Vals = null;
             Y_Vals = null;
 	    bool flag = false;
@@ -3470,7 +3470,7 @@ namespace ScoutLib  {
 		if (value1 > maxY)
 		    flag = true;
 	    }
-	    Disaster = flag;
+	    Out_Of_Range = flag;
 	    return;	
 	}
 
@@ -3486,7 +3486,7 @@ namespace ScoutLib  {
 			      	      double[] Xvec,
                                       out double[] X_Vals, 
                                       out double[] Y_Vals, 
-				      out bool Disaster) {
+				      out bool Out_Of_Range) {
             X_Vals = null;
             Y_Vals = null;
 	    double newY1, newY2;
@@ -3542,7 +3542,7 @@ namespace ScoutLib  {
 		if (value1 > maxY)
 		    flag = true;
 	    }
-	    Disaster = flag;
+	    Out_Of_Range = flag;
 	    return;
 	}
 
@@ -3596,7 +3596,7 @@ namespace ScoutLib  {
                                               double[] Xvec,
                                               out double[] X_Values, 
                                               out double[] Y_Values, 
-					      out bool Disaster) {
+					      out bool Out_Of_Range) {
             int i;
             double value1, minX, maxX;
 	    double[] x400, y400;
@@ -3619,7 +3619,7 @@ namespace ScoutLib  {
 		if (value1 > maxY)
 		    flag = true;
 	    }
-	    Disaster = flag;
+	    Out_Of_Range = flag;
 	    return;
 	}
 
@@ -3630,7 +3630,7 @@ namespace ScoutLib  {
                                               double[] Xvec,
                                               out double[] X_Values, 
                                               out double[] Y_Values, 
-					      out bool Disaster) {
+					      out bool Out_Of_Range) {
 	    X_Values = null;
 	    Y_Values = null;
 	    int i;
@@ -3651,7 +3651,7 @@ namespace ScoutLib  {
 		if (value1 > maxY)
 		    flag = true;
 	    }
-	    Disaster = flag;
+	    Out_Of_Range = flag;
 	    return;
 	}
 
@@ -3661,7 +3661,7 @@ namespace ScoutLib  {
 					      double[] Xvec,
                                               out double[] X_Vals, 
                                               out double[] Y_Vals, 
-					      out bool Disaster) {
+					      out bool Out_Of_Range) {
             X_Vals = null;
             Y_Vals = null;
 	    bool flag = false;
@@ -3691,7 +3691,7 @@ namespace ScoutLib  {
 		if (value1 > maxY)
 		    flag = true;
 	    }
-	    Disaster = flag;
+	    Out_Of_Range = flag;
 	    return;	
 	}
 
@@ -3703,7 +3703,7 @@ namespace ScoutLib  {
 					      double[] Xvec,
                                               out double[] X_Vals, 
                                               out double[] Y_Vals, 
-					      out bool Disaster) {
+					      out bool Out_Of_Range) {
             X_Vals = null;
             Y_Vals = null;
 	    double newY1, newY2;
@@ -3749,7 +3749,7 @@ namespace ScoutLib  {
 		if (value1 > maxY)
 		    flag = true;
 	    }
-	    Disaster = flag;
+	    Out_Of_Range = flag;
 	    return;
 	}
 
@@ -3759,7 +3759,7 @@ namespace ScoutLib  {
                                               double[] Xvec,
                                               out double[] X_Values, 
                                               out double[] Y_Values, 
-					      out bool Disaster) {
+					      out bool Out_Of_Range) {
             int i;
             double value1, minX, maxX;
 	    double[] x400, y400;
@@ -3783,7 +3783,7 @@ namespace ScoutLib  {
 		if (value1 > maxY)
 		    flag = true;
 	    }
-	    Disaster = flag;
+	    Out_Of_Range = flag;
 	    return;
 	}
 	
@@ -3794,7 +3794,7 @@ namespace ScoutLib  {
                                               double[] Xvec,
                                               out double[] X_Values, 
                                               out double[] Y_Values, 
-					      out bool Disaster) {
+					      out bool Out_Of_Range) {
 	    X_Values = null;
 	    Y_Values = null;
 	    int i;
@@ -3814,7 +3814,7 @@ namespace ScoutLib  {
 		if (value1 > maxY)
 		    flag = true;
 	    }
-	    Disaster = flag;
+	    Out_Of_Range = flag;
 	    return;
 	}
 
@@ -3824,7 +3824,7 @@ namespace ScoutLib  {
 					      double[] Xvec,
                                               out double[] X_Vals, 
                                               out double[] Y_Vals, 
-					      out bool Disaster) {
+					      out bool Out_Of_Range) {
             X_Vals = null;
             Y_Vals = null;
 	    bool flag = false;
@@ -3866,7 +3866,7 @@ namespace ScoutLib  {
 		if (value1 > maxY)
 		    flag = true;
 	    }
-	    Disaster = flag;
+	    Out_Of_Range = flag;
 	    return;	
 	}
 
@@ -3878,7 +3878,7 @@ namespace ScoutLib  {
 			      	      double[] Xvec,
                                       out double[] X_Vals, 
                                       out double[] Y_Vals, 
-				      out bool Disaster) {
+				      out bool Out_Of_Range) {
             X_Vals = null;
             Y_Vals = null;
 	    double newY1, newY2;
@@ -3936,7 +3936,7 @@ namespace ScoutLib  {
 		if (value1 > maxY)
 		    flag = true;
 	    }
-	    Disaster = flag;
+	    Out_Of_Range = flag;
 	    return;
 	}
 
