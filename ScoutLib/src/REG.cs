@@ -3267,15 +3267,15 @@ namespace ScoutLib  {
 	    bool flag = false;
 	    int i;
 	    double value1;
-	    double tdabble, endabble;
-	    tdabble = X2 - X1;
-	    endabble = tdabble / 399.0;
+	    double range, step;
+	    range = X2 - X1;
+	    step = range / 399.0;
 	    double slope = calc_Slope(X1, Y1, X2, Y2);
 	    double intercept = calc_Intercept(X1, Y1, X2, Y2);
 	    double[] x400 = new double[400];
 	    double[] y400 = new double[400];
 	    for (i = 0; i < 400; i++) {
-		x400[i] = (X1 + i * endabble);
+		x400[i] = (X1 + i * step);
 		y400[i] = (slope * x400[i]) + intercept;
 	    }
 	    double[] eY400 = calc_Stdv_Of_Y_Hats_Vector(n, MSE, Xvec, x400);
@@ -3436,26 +3436,26 @@ namespace ScoutLib  {
 	    bool flag = false;
 	    int i;
 	    double value1;
-	    double tdabble, endabble;
-	    tdabble = X2 - X1;
-	    endabble = tdabble / 399.0;
+	    double range, step;
+	    range = X2 - X1;
+	    step = range / 399.0;
 	    double[] x400 = new double[400];
 	    double[] y400 = new double[400];
 	    for (i = 0; i < 400; i++) {
-		x400[i] = (X1 + i * endabble);
+		x400[i] = (X1 + i * step);
 	    }
 	    if (Y1 < Y2) {
-	    	tdabble = Y2 - Y1;
-	        endabble = tdabble / 399.0;
+	    	range = Y2 - Y1;
+	        step = range / 399.0;
 	        for (i = 0; i < 400; i++) {
-		    y400[i] = Y1 + i * endabble;
+		    y400[i] = Y1 + i * step;
 	        }
 	    }
 	    else {
-		tdabble = Y1 - Y2;
-	        endabble = tdabble / 399.0;
+		range = Y1 - Y2;
+	        step = range / 399.0;
 	        for (i = 0; i < 400; i++) {
-		    y400[i] = Y1 - i * endabble;
+		    y400[i] = Y1 - i * step;
 	        }
 	    }
 	    double[] eY400 = calc_Stdv_Of_Y_Hats_Vector(n, MSE, Xvec, x400);
@@ -3508,7 +3508,7 @@ namespace ScoutLib  {
 	    int i;
 	    double value1;
 	    double stretchx, xstep;
-	    double tdabble, endabble;
+	    double range, step;
 	    stretchx = maxX - minX;
 	    xstep = stretchx / 399.0;
 	    double[] x400 = new double[400];
@@ -3517,17 +3517,17 @@ namespace ScoutLib  {
 		x400[i] = (minX + i * xstep);
 	    }
 	    if (Y1 < Y2) {
-	    	tdabble = Y2 - Y1;
-	        endabble = tdabble / 399.0;
+	    	range = Y2 - Y1;
+	        step = range / 399.0;
 	        for (i = 0; i < 400; i++) {
-		    y400[i] = Y1 + i * endabble;
+		    y400[i] = Y1 + i * step;
 	        }
 	    }
 	    else {
-		tdabble = Y1 - Y2;
-	        endabble = tdabble / 399.0;
+		range = Y1 - Y2;
+	        step = range / 399.0;
 	        for (i = 0; i < 400; i++) {
-		    y400[i] = Y1 - i * endabble;
+		    y400[i] = Y1 - i * step;
 	        }
 	    }
 	    double[] eY400 = calc_Stdv_Of_Y_Hats_Vector(n, MSE, Xvec, x400);
@@ -3667,15 +3667,15 @@ namespace ScoutLib  {
 	    bool flag = false;
 	    int i;
 	    double value1;
-	    double tdabble, endabble;
-	    tdabble = X2 - X1;
-	    endabble = tdabble / 399.0;
+	    double range, step;
+	    range = X2 - X1;
+	    step = range / 399.0;
 	    double slope = calc_Slope(X1, Y1, X2, Y2);
 	    double intercept = calc_Intercept(X1, Y1, X2, Y2);
 	    double[] x400 = new double[400];
 	    double[] y400 = new double[400];
 	    for (i = 0; i < 400; i++) {
-		x400[i] = (X1 + i * endabble);
+		x400[i] = (X1 + i * step);
 		y400[i] = (slope * x400[i]) + intercept;
 	    }
 	    double[] eY400 = get_Stdv_Of_Y_Hats_For_Prediction_Vector(n, MSE, 
@@ -3830,26 +3830,26 @@ namespace ScoutLib  {
 	    bool flag = false;
 	    int i;
 	    double value1;
-	    double tdabble, endabble;
-	    tdabble = X2 - X1;
-	    endabble = tdabble / 399.0;
+	    double range, step;
+	    range = X2 - X1;
+	    step = range / 399.0;
 	    double[] x400 = new double[400];
 	    double[] y400 = new double[400];
 	    for (i = 0; i < 400; i++) {
-		x400[i] = (X1 + i * endabble);
+		x400[i] = (X1 + i * step);
 	    }
 	    if (Y1 < Y2) {
-	    	tdabble = Y2 - Y1;
-	        endabble = tdabble / 399.0;
+	    	range = Y2 - Y1;
+	        step = range / 399.0;
 	        for (i = 0; i < 400; i++) {
-		    y400[i] = Y1 + i * endabble;
+		    y400[i] = Y1 + i * step;
 	        }
 	    }
 	    else {
-		tdabble = Y1 - Y2;
-	        endabble = tdabble / 399.0;
+		range = Y1 - Y2;
+	        step = range / 399.0;
 	        for (i = 0; i < 400; i++) {
-		    y400[i] = Y1 - i * endabble;
+		    y400[i] = Y1 - i * step;
 	        }
 	    }
 	    double[] eY400 = 
@@ -3900,7 +3900,7 @@ namespace ScoutLib  {
 	    int i;
 	    double value1;
 	    double stretchx, xstep;
-	    double tdabble, endabble;
+	    double range, step;
 	    stretchx = maxX - minX;
 	    xstep = stretchx / 399.0;
 	    double[] x400 = new double[400];
@@ -3909,17 +3909,17 @@ namespace ScoutLib  {
 		x400[i] = (minX + i * xstep);
 	    }
 	    if (Y1 < Y2) {
-	    	tdabble = Y2 - Y1;
-	        endabble = tdabble / 399.0;
+	    	range = Y2 - Y1;
+	        step = range / 399.0;
 	        for (i = 0; i < 400; i++) {
-		    y400[i] = Y1 + i * endabble;
+		    y400[i] = Y1 + i * step;
 	        }
 	    }
 	    else {
-		tdabble = Y1 - Y2;
-	        endabble = tdabble / 399.0;
+		range = Y1 - Y2;
+	        step = range / 399.0;
 	        for (i = 0; i < 400; i++) {
-		    y400[i] = Y1 - i * endabble;
+		    y400[i] = Y1 - i * step;
 	        }
 	    }
 	    double[] eY400 = 
