@@ -3976,12 +3976,12 @@ namespace ScoutLib  {
             double slope, double intercept,
             out double[] X_Points, out double[] Y_Points) {
             int i;
-            double slopex = maximum_X_Value - minimum_X_Value;
-            double eX400 = slopex / 399.0;
+            double range = maximum_X_Value - minimum_X_Value;
+            double step = range / 399.0;
             X_Points = new double[400];
             Y_Points = new double[400];
             for (i = 0; i < 400; i++) {
-                X_Points[i] = minimum_X_Value + (i * eX400);
+                X_Points[i] = minimum_X_Value + (i * step);
                 Y_Points[i] = slope * X_Points[i] + intercept;
             }
 	    return;
