@@ -3313,15 +3313,13 @@ namespace ScoutLib  {
 	    double newY1, newY2;
 
 	    if (X1 != minX) {
-	        double givengrease = minX;
- 	        Fix_New_Y_Point(X1, Y1, X2, Y2, givengrease, out newY1);
-		X2 = givengrease;
+ 	        Fix_New_Y_Point(X1, Y1, X2, Y2, minX, out newY1);
+		X2 = minX;
 		Y2 = newY1;
 	    }
 	    if (X2 != maxX) {
-		double button4 = maxX;
-		Fix_New_Y_Point(X1, Y1, X2, Y2, button4, out newY2);
-		X2 = button4;
+		Fix_New_Y_Point(X1, Y1, X2, Y2, maxX, out newY2);
+		X2 = maxX;
 		Y2 = newY2;
 	    }
 
@@ -3492,15 +3490,13 @@ namespace ScoutLib  {
 	    double newY1, newY2;
 
 	    if (X1 != minX) {
-		double simple = minX;
-		Fix_New_Y_Point(X1, Y1, X2, Y2, simple, out newY1);
-		X1 = simple;
+		Fix_New_Y_Point(X1, Y1, X2, Y2, minX, out newY1);
+		X1 = minX;
 		Y1 = newY1;
 	    }
 	    if (X2 != maxX) {
-		double abouts = maxX;
-		Fix_New_Y_Point(X1, Y1, X2, Y2, abouts, out newY2);
-		X2 = abouts;
+		Fix_New_Y_Point(X1, Y1, X2, Y2, maxX, out newY2);
+		X2 = maxX;
 		Y2 = newY2;
 	    }
 
@@ -3709,15 +3705,13 @@ namespace ScoutLib  {
 	    double newY1, newY2;
 
 	    if (X1 != minX) {
-	        double givengrease = minX;
- 	        Fix_New_Y_Point(X1, Y1, X2, Y2, givengrease, out newY1);
-		X2 = givengrease;
+ 	        Fix_New_Y_Point(X1, Y1, X2, Y2, minX, out newY1);
+		X2 = minX;
 		Y2 = newY1;
 	    }
 	    if (X2 != maxX) {
-		double button4 = maxX;
-		Fix_New_Y_Point(X1, Y1, X2, Y2, button4, out newY2);
-		X2 = button4;
+		Fix_New_Y_Point(X1, Y1, X2, Y2, maxX, out newY2);
+		X2 = maxX;
 		Y2 = newY2;
 	    }
 
@@ -3884,15 +3878,13 @@ namespace ScoutLib  {
 	    double newY1, newY2;
 
 	    if (X1 != minX) {
-		double xminimum = minX;
-		Fix_New_Y_Point(X1, Y1, X2, Y2, xminimum, out newY1);
-		X1 = xminimum;
+		Fix_New_Y_Point(X1, Y1, X2, Y2, minX, out newY1);
+		X1 = minX;
 		Y1 = newY1;
 	    }
 	    if (X2 != maxX) {
-		double xmaximum = maxX;
-		Fix_New_Y_Point(X1, Y1, X2, Y2, xmaximum, out newY2);
-		X2 = xmaximum;
+		Fix_New_Y_Point(X1, Y1, X2, Y2, maxX, out newY2);
+		X2 = maxX;
 		Y2 = newY2;
 	    }
 
