@@ -643,10 +643,10 @@ namespace ScoutLib
             return true;
         }
         /// <summary>
-        /// Despite the name, SigLevel is compared against the confidence coefficients 0.9, 0.95 and
-        /// 0.99. K_hat below 0.01 and n below 4 are outside the supported range.
+        /// ConfCoef must be one of the confidence coefficients 0.9, 0.95 and 0.99. K_hat below
+        /// 0.01 and n below 4 are outside the supported range.
         /// </summary>
-        public static bool can_Calc_Gamma_Critical(int n, double SigLevel, double khat)
+        public static bool can_Calc_Gamma_Critical(int n, double ConfCoef, double khat)
         {
             if (n < 4)
             {
@@ -660,19 +660,19 @@ namespace ScoutLib
             {
                 return false;
             }
-            else if (Double.IsNaN(SigLevel))
+            else if (Double.IsNaN(ConfCoef))
             {
                 return false;
             }
-            else if (SigLevel == 0.9)
+            else if (ConfCoef == 0.9)
             {
                 return true;
             }
-            else if (SigLevel == 0.95)
+            else if (ConfCoef == 0.95)
             {
                 return true;
             }
-            else if (SigLevel == 0.99)
+            else if (ConfCoef == 0.99)
             {
                 return true;
             }
