@@ -1202,7 +1202,7 @@ namespace ScoutLib
         /// rows were flagged as outliers.
         /// </summary>
         public static void derive_Final_MCD_Reweighted_Mean_Vector_And_Covariance_S_Matrix(int n, int p, double[] MCD_Mean_Vector,
-               double[,] MCD_S_Matrix,  double[,] dataMatrix, out double[]stupid_wts, 
+               double[,] MCD_S_Matrix,  double[,] dataMatrix, out double[]wts, 
                out double[] Final_Reweighted_MCD_MV, out double[,] Final_Reweighted_MCD_S, out bool SingularFlag)
         {
             double MCD_Median;
@@ -1214,13 +1214,13 @@ namespace ScoutLib
             double[] MD = MatVec.get_Mahalanobis_Distances_Vector(n, p, MCD_Mean_Vector, dataMatrix, MCD_SS, out SingularFlag);
 
             //Set new weights to 1 for each d_i <= sqrt(Chi-square quantile for p) or 0 otherwise
-            stupid_wts = get_MCD_Weights(n, p, MD);
+            wts = get_MCD_Weights(n, p, MD);
 
             //Derive mean vector by weights
-            Final_Reweighted_MCD_MV = MatVec.get_Weighted_Mean_Vector(n, p, stupid_wts, dataMatrix);
+            Final_Reweighted_MCD_MV = MatVec.get_Weighted_Mean_Vector(n, p, wts, dataMatrix);
 
             //Derive S matrix by weights
-            Final_Reweighted_MCD_S = MatVec.get_Weighted_Covariance_Matrix(n, p, stupid_wts, dataMatrix);
+            Final_Reweighted_MCD_S = MatVec.get_Weighted_Covariance_Matrix(n, p, wts, dataMatrix);
         }
         }
     }
