@@ -1306,7 +1306,7 @@ namespace ScoutLib
 			double Cutoff = 1.0 - (1.0 - ConfCoef) / 2.0;
 			// The leave-one-out buffers hold n-1 entries and are refilled for each omitted index.
 			double[] datj = new double[n - 1];
-			double[] soj = new double[n - 1];
+			double[] detj = new double[n - 1];
 			double[] thetai = new double[n];
 			double[] data1 = new double[n];
 			double[] detects1 = new double[n];
@@ -1331,13 +1331,13 @@ namespace ScoutLib
 					if (j != i)
 					{
 						datj[loc] = data[j];
-						soj[loc] = detects[j];
+						detj[loc] = detects[j];
 						loc++;
 					}
 				}
 				// The leave-one-out KM means drive the acceleration, in the same way as the
 				// uncensored BCa.
-				thetai[i] = KM.calc_Kaplan_Meier_Mean(n - 1, datj, soj);
+				thetai[i] = KM.calc_Kaplan_Meier_Mean(n - 1, datj, detj);
 				AAA += thetai[i];
 			}
 
