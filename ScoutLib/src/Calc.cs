@@ -1985,7 +1985,7 @@ namespace ScoutLib
         {
             int i;
 
-            int rtonk = n - k;
+            int n_minus_k = n - k;
             double numerator = 1.0,
                 place_holder = 1.0,
                 denominator = 1.0;
@@ -1997,7 +1997,7 @@ namespace ScoutLib
             for (i = 1; i <= k; i++) place_holder *= i;
 
             // Calculate the factorial of n-k:  1! = 1
-            for (i = 1; i <= rtonk; i++) denominator *= i;
+            for (i = 1; i <= n_minus_k; i++) denominator *= i;
 
             // Return the computed combination, rounding the result to the nearest integer value.
             return ((int)(numerator / (denominator * place_holder) + 0.5));
@@ -2014,7 +2014,7 @@ namespace ScoutLib
         {
             int i;
 
-            int rtonk = n - k;
+            int n_minus_k = n - k;
             double numerator = 1.0,
                 place_holder = 1.0,
                 denominator = 1.0;
@@ -2023,7 +2023,7 @@ namespace ScoutLib
 
             for (i = 1; i <= k; i++) place_holder *= i;
 
-            for (i = 1; i <= rtonk; i++) denominator *= i;
+            for (i = 1; i <= n_minus_k; i++) denominator *= i;
 
             return (numerator / (denominator * place_holder));
         }
