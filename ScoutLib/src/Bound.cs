@@ -30,7 +30,7 @@ namespace ScoutLib
 
             // One generator serves all rounds, so successive rounds draw different fractions for
             // the same non-detect.
-            Random randy = Utility.Rand();
+            Random rand = Utility.Rand();
             for (ii = 0; ii < bBoot; ii++)
             {
                 // Test is reused across rounds; every entry is overwritten each round, so nothing
@@ -44,7 +44,7 @@ namespace ScoutLib
                         // NextDouble lies in [0, 1), so the substitute is never more than the
                         // reported limit and is zero only when the draw is zero. The limit itself
                         // is never reached.
-                        test[I] = randy.NextDouble() * data[I];
+                        test[I] = rand.NextDouble() * data[I];
                     }
 
                     else
@@ -91,14 +91,14 @@ namespace ScoutLib
 
             alpha = (1.0 - BoundPercent) / 2.0;
 
-            Random randy = Utility.Rand();
+            Random rand = Utility.Rand();
             for (ii = 0; ii < bBoot; ii++)
             {
                 for (I = 0; I < (int)n; I++)
                 {
                     if (detect[I] == 0)
                     {
-                        test[I] = randy.NextDouble() * data[I];
+                        test[I] = rand.NextDouble() * data[I];
                     }
 
                     else
@@ -147,14 +147,14 @@ namespace ScoutLib
 
             alpha = (1.0 - BoundPercent) / 2.0;
 
-            Random randy = Utility.Rand();
+            Random rand = Utility.Rand();
             for (iBoot = 0; iBoot < bBoot; iBoot++)
             {
                 for (I = 0; I < (int)n; I++)
                 {
                     if (detect[I] == 0)
                     {
-                        test[I] = randy.NextDouble() * data[I];
+                        test[I] = rand.NextDouble() * data[I];
                     }
 
                     else
@@ -213,14 +213,14 @@ namespace ScoutLib
 
             alpha = (1.0 - BoundPercent) / 2.0;
 
-            Random randy = Utility.Rand();
+            Random rand = Utility.Rand();
             for (iBoot = 0; iBoot < bBoot; iBoot++)
             {
                 for (I = 0; I < (int)n; I++)
                 {
                     if (detect[I] == 0)
                     {
-                        test[I] = randy.NextDouble() * data[I];
+                        test[I] = rand.NextDouble() * data[I];
                     }
 
                     else
@@ -284,14 +284,14 @@ namespace ScoutLib
 
             alpha = (1.0 - BoundPercent) / 2.0;
 
-            Random randy = Utility.Rand();
+            Random rand = Utility.Rand();
             for (iBoot = 0; iBoot < bBoot; iBoot++)
             {
                 for (I = 0; I < (int)n; I++)
                 {
                     if (detect[I] == 0)
                     {
-                        test[I] = randy.NextDouble() * data[I];
+                        test[I] = rand.NextDouble() * data[I];
                     }
 
                     else
@@ -338,14 +338,14 @@ namespace ScoutLib
 
             alpha = (1.0 - BoundPercent) / 2.0;
 
-            Random randy = Utility.Rand();
+            Random rand = Utility.Rand();
             for (iBoot = 0; iBoot < bBoot; iBoot++)
             {
                 for (I = 0; I < (int)n; I++)
                 {
                     if (detect[I] == 0)
                     {
-                        test[I] = randy.NextDouble() * data[I];
+                        test[I] = rand.NextDouble() * data[I];
                     }
 
                     else
@@ -393,14 +393,14 @@ namespace ScoutLib
 
             alpha = (1.0 - BoundPercent) / 2.0;
 
-            Random randy = Utility.Rand();
+            Random rand = Utility.Rand();
             for (iBoot = 0; iBoot < bBoot; iBoot++)
             {
                 for (I = 0; I < (int)n; I++)
                 {
                     if (detect[I] == 0)
                     {
-                        test[I] = randy.NextDouble() * data[I];
+                        test[I] = rand.NextDouble() * data[I];
                     }
 
                     else
@@ -451,14 +451,14 @@ namespace ScoutLib
 
             alpha = (1.0 - BoundPercent) / 2.0;
 
-            Random randy = Utility.Rand();
+            Random rand = Utility.Rand();
             for (iBoot = 0; iBoot < bBoot; iBoot++)
             {
                 for (I = 0; I < (int)n; I++)
                 {
                     if (detect[I] == 0)
                     {
-                        test[I] = randy.NextDouble() * data[I];
+                        test[I] = rand.NextDouble() * data[I];
                     }
 
                     else
@@ -503,14 +503,14 @@ namespace ScoutLib
 
             alpha = (1.0 - BoundPercent) / 2.0;
 
-            Random randy = Utility.Rand();
+            Random rand = Utility.Rand();
             for (iBoot = 0; iBoot < bBoot; iBoot++)
             {
                 for (I = 0; I < (int)n; I++)
                 {
                     if (detect[I] == 0)
                     {
-                        test[I] = randy.NextDouble() * data[I];
+                        test[I] = rand.NextDouble() * data[I];
                     }
 
                     else
@@ -560,14 +560,14 @@ namespace ScoutLib
 
             alpha = (1.0 - BoundPercent) / 2.0;
 
-            Random randy = Utility.Rand();
+            Random rand = Utility.Rand();
             for (iBoot = 0; iBoot < bBoot; iBoot++)
             {
                 for (I = 0; I < (int)n; I++)
                 {
                     if (detect[I] == 0)
                     {
-                        test[I] = randy.NextDouble() * data[I];
+                        test[I] = rand.NextDouble() * data[I];
                     }
 
                     else
@@ -614,14 +614,14 @@ namespace ScoutLib
 
             alpha = (1.0 - BoundPercent) / 2.0;
 
-            Random randy = Utility.Rand();
+            Random rand = Utility.Rand();
             for (iBoot = 0; iBoot < bBoot; iBoot++)
             {
                 for (I = 0; I < (int)n; I++)
                 {
                     if (detect[I] == 0)
                     {
-                        test[I] = randy.NextDouble() * data[I];
+                        test[I] = rand.NextDouble() * data[I];
                     }
 
                     else
@@ -671,14 +671,14 @@ namespace ScoutLib
 
             alpha = (1.0 - BoundPercent) / 2.0;
 
-            Random randy = Utility.Rand();
+            Random rand = Utility.Rand();
             for (iBoot = 0; iBoot < bBoot; iBoot++)
             {
                 for (I = 0; I < (int)n; I++)
                 {
                     if (detect[I] == 0)
                     {
-                        test[I] = randy.NextDouble() * data[I];
+                        test[I] = rand.NextDouble() * data[I];
                     }
 
                     else
@@ -729,14 +729,14 @@ namespace ScoutLib
 
             alpha = (1.0 - BoundPercent) / 2.0;
 
-            Random randy = Utility.Rand();
+            Random rand = Utility.Rand();
             for (iBoot = 0; iBoot < bBoot; iBoot++)
             {
                 for (I = 0; I < (int)n; I++)
                 {
                     if (detect[I] == 0)
                     {
-                        test[I] = randy.NextDouble() * data[I];
+                        test[I] = rand.NextDouble() * data[I];
                     }
 
                     else
@@ -786,14 +786,14 @@ namespace ScoutLib
 
             alpha = (1.0 - BoundPercent) / 2.0;
 
-            Random randy = Utility.Rand();
+            Random rand = Utility.Rand();
             for (iBoot = 0; iBoot < bBoot; iBoot++)
             {
                 for (I = 0; I < (int)n; I++)
                 {
                     if (detect[I] == 0)
                     {
-                        test[I] = randy.NextDouble() * data[I];
+                        test[I] = rand.NextDouble() * data[I];
                     }
 
                     else
@@ -840,14 +840,14 @@ namespace ScoutLib
 
             alpha = (1.0 - BoundPercent) / 2.0;
 
-            Random randy = Utility.Rand();
+            Random rand = Utility.Rand();
             for (iBoot = 0; iBoot < bBoot; iBoot++)
             {
                 for (I = 0; I < (int)n; I++)
                 {
                     if (detect[I] == 0)
                     {
-                        test[I] = randy.NextDouble() * data[I];
+                        test[I] = rand.NextDouble() * data[I];
                     }
 
                     else
@@ -896,7 +896,7 @@ namespace ScoutLib
 
             // This method creates its own new Random here, unlike the others, which take theirs
             // from Utility.Rand.
-            Random randy = new Random();
+            Random rand = new Random();
 
             alpha = (1.0 - BoundPercent) / 2.0;
 
@@ -906,7 +906,7 @@ namespace ScoutLib
                 {
                     if (detect[I] == 0)
                     {
-                        test[I] = randy.NextDouble() * data[I];
+                        test[I] = rand.NextDouble() * data[I];
                     }
 
                     else
@@ -959,14 +959,14 @@ namespace ScoutLib
 
             alpha = (1.0 - BoundPercent) / 2.0;
 
-            Random randy = Utility.Rand();
+            Random rand = Utility.Rand();
             for (iBoot = 0; iBoot < bBoot; iBoot++)
             {
                 for (I = 0; I < (int)n; I++)
                 {
                     if (detect[I] == 0)
                     {
-                        test[I] = randy.NextDouble() * data[I];
+                        test[I] = rand.NextDouble() * data[I];
                     }
 
                     else

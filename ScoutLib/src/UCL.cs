@@ -220,7 +220,7 @@ namespace ScoutLib
 			double[] array = new double[n];
 			double[] ts_array = new double[nboot];
 
-			Random myrand = Utility.Rand();
+			Random rand = Utility.Rand();
 
 			// Fewer than 100 resamples make the tail index below too coarse, and with nboot under
 			// 20 at ConfCoef 0.95 the index would go negative.
@@ -277,7 +277,7 @@ namespace ScoutLib
 
 				for (i = 0; i < n; ++i)
 				{
-					idx = myrand.Next(0, n);
+					idx = rand.Next(0, n);
 					array[i] = data[idx];
 				} /* for i = 0 */
 
@@ -449,7 +449,7 @@ namespace ScoutLib
 			double[] array = new double[n];
 			double[] jarray = new double[n];
 			double[] boot_mean = new double[nboot];
-			Random myrand = Utility.Rand();
+			Random rand = Utility.Rand();
 
 			if (nboot < 100)
 			{
@@ -524,7 +524,7 @@ namespace ScoutLib
 
 				for (i = 0; i < n; ++i)
 				{
-					ii = myrand.Next(0, n);
+					ii = rand.Next(0, n);
 					array[i] = data[ii];
 					boot_sum = boot_sum + array[i];
 				} /* for i 
@@ -602,7 +602,7 @@ namespace ScoutLib
 			double[] boot_mean = new double[nboot];
 			double tmp_diff;
 
-			Random myrand = Utility.Rand();
+			Random rand = Utility.Rand();
 
 			if (nboot < 100)
 			{
@@ -696,7 +696,7 @@ namespace ScoutLib
 				{
 					// Values and detect flags are drawn with the same index so each resampled
 					// value keeps its own censoring status.
-					temp = myrand.Next(0, n);
+					temp = rand.Next(0, n);
 					array[i] = data[temp];
 					detects_array[i] = detects[temp];
 
@@ -859,7 +859,7 @@ namespace ScoutLib
 			double[] array = new double[n];
 			double[] detects_array = new double[n];
 			double[] kstat_array = new double[nboot];
-			Random myrand = Utility.Rand();
+			Random rand = Utility.Rand();
 
 			if (nboot < 100)
 			{
@@ -900,7 +900,7 @@ namespace ScoutLib
 				{
 					for (i = 0; i < n; ++i)
 					{
-						temp = myrand.Next(0, n);
+						temp = rand.Next(0, n);
 						array[i] = data[temp];
 						detects_array[i] = detects[temp];
 					}
@@ -1457,7 +1457,7 @@ namespace ScoutLib
 			double theta, boot_sum;
 			double[] array = new double[n];
 			double[] boot_mean_array = new double[nboot];
-			Random myrand = Utility.Rand();
+			Random rand = Utility.Rand();
 
 			if (nboot < 100)
 			{
@@ -1492,7 +1492,7 @@ namespace ScoutLib
 				//Generate a bootstrap sample of size n
 				for (i = 0; i < n; ++i)
 				{
-					temp = myrand.Next(0, n);
+					temp = rand.Next(0, n);
 					array[i] = data[temp];
 					boot_sum = boot_sum + array[i];
 				} /* for i */
@@ -1538,7 +1538,7 @@ namespace ScoutLib
 			double alpha, ucl;
 			double[] array = new double[n];
 			double[] boot_mean_array = new double[nboot];
-			Random myrand = Utility.Rand();
+			Random rand = Utility.Rand();
 
 			if (nboot < 100)
 			{
@@ -1572,7 +1572,7 @@ namespace ScoutLib
 
 				for (i = 0; i < n; ++i)
 				{
-					temp = myrand.Next(0, n);
+					temp = rand.Next(0, n);
 					array[i] = data[temp];
 				} /* for i */
 
@@ -1635,7 +1635,7 @@ namespace ScoutLib
 			double alpha, ucl;
 			double[] array = new double[n];
 			double[] ts_array = new double[nboot];
-			Random myrand = Utility.Rand();
+			Random rand = Utility.Rand();
 
 			if (nboot < 100)
 			{
@@ -1675,7 +1675,7 @@ namespace ScoutLib
 
 				for (i = 0; i < n; ++i)
 				{
-					temp = myrand.Next(0, n);
+					temp = rand.Next(0, n);
 					array[i] = data[temp];
 				} /* for i */
 
@@ -1944,7 +1944,7 @@ namespace ScoutLib
 			double[] array = new double[n];
 			double[] detects_array = new double[n];
 			double[] boot_mean_array = new double[nboot];
-			Random myrand = Utility.Rand();
+			Random rand = Utility.Rand();
 
 			if (nboot < 100)
 			{
@@ -1972,7 +1972,7 @@ namespace ScoutLib
 				boot_mean_array[kk] = 0;
 				for (i = 0; i < n; ++i)
 				{
-					temp = myrand.Next(0, n);
+					temp = rand.Next(0, n);
 					array[i] = data[temp];
 					detects_array[i] = detects[temp];  /* added detects for KM */
 				} /* for i */
