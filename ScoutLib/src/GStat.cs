@@ -737,7 +737,7 @@ namespace ScoutLib
             }
 
             skew_x = ((Convert.ToDouble(n)) * skew_x) /
-                Convert.ToDouble((((n - 1.0) * (n - 2.0))));
+                ((n - 1.0) * (n - 2.0));
             return skew_x / (Math.Pow(stdv_x, 3.0));
         }
 
@@ -780,7 +780,7 @@ namespace ScoutLib
             }
 
             skew_x = ((Convert.ToDouble(n)) * skew_x) /
-                Convert.ToDouble((((n - 1.0) * (n - 2.0))));
+                ((n - 1.0) * (n - 2.0));
 
             return skew_x / (Math.Pow(stdv, 3.0));
         }
