@@ -558,7 +558,7 @@ namespace ScoutLib
         public static double D0_Beta(int n, int p, double Alpha_Significance_Level)
         {
             double alpha = p / 2.0;
-            double beta = (double)(n - p - 1.0) / 2.0;
+            double beta = (n - p - 1.0) / 2.0;
 
             double gamalpha = Gamma_Log(alpha);
             double gambeta = Gamma_Log(beta);
@@ -567,7 +567,7 @@ namespace ScoutLib
             double lnbeta = gamalpha + gambeta - gamab;
             double quantile_at_p = InverseBeta(1.0 - Alpha_Significance_Level, alpha, beta, lnbeta);
 
-            return (double)((n - 1.0) * (n - 1.0) * quantile_at_p / n);
+            return ((n - 1.0) * (n - 1.0) * quantile_at_p / n);
         }
 
         /// <summary>
@@ -585,11 +585,11 @@ namespace ScoutLib
         public static double D2_Cutoff_Max(int n, int p, double Alpha_Significance_Level)
         {
             double alpha = p / 2.0;
-            double beta = (double)(n - p - 1.0) / 2.0;
+            double beta = (n - p - 1.0) / 2.0;
 
             double q= N_Cutoff(n, Alpha_Significance_Level);
 
-            return ((double)((n - 1.0) * (n - 1.0) * InverseCumulativeBeta(q, alpha, beta) / n));
+            return ((n - 1.0) * (n - 1.0) * InverseCumulativeBeta(q, alpha, beta) / n);
         }
 
         /// <summary>
@@ -624,9 +624,9 @@ namespace ScoutLib
             if (Beta_Flag)
             {
                 double q = 0.5;
-                double r = (double)(wsum - 2.0) / 2.0;
-                first_second = (double)(wsum - 1.0) * (wsum - 1.0) *
-                    InverseBeta(ConfCoef, q, r) / (double)wsum;
+                double r = (wsum - 2.0) / 2.0;
+                first_second = (wsum - 1.0) * (wsum - 1.0) *
+                    InverseBeta(ConfCoef, q, r) / wsum;
             }
             else
                 first_second = InverseChi(1.0 - ConfCoef, 1.0);
@@ -1556,14 +1556,14 @@ namespace ScoutLib
             for (i = 2; i < 7; i++)
             {
                 detap2 *= i - 1;
-                b[i] = (double)System.Math.Exp((double)(i - 1) * System.Math.Log(2.0)) * detap2 * df;
+                b[i] = System.Math.Exp((double)(i - 1) * System.Math.Log(2.0)) * detap2 * df;
             }
 
             h[1] = System.Math.Sqrt(8.0 / df);
             h[2] = 12.0 / df;
 
             for (i = 3; i < 7; i++)
-                h[i - 2] = b[i] / System.Math.Sqrt((double)System.Math.Exp(i * System.Math.Log(b[2])));
+                h[i - 2] = b[i] / System.Math.Sqrt(System.Math.Exp(i * System.Math.Log(b[2])));
 
             q = Normal_Quantile(area);
 

@@ -3728,7 +3728,7 @@ namespace ScoutLib
 		{
 			int N = n + m;
 			// C = N - floor((N-1)*B1) - 1. Example: N=20 and B1=0.95 gives 20-18-1=1.
-			return n + m - (double) Math.Floor((N - 1) * B1) - 1;
+			return n + m - Math.Floor((N - 1) * B1) - 1;
 		}
 
 		public static string get_Form_1_SS_Bootstrap_String(bool Test_Result,

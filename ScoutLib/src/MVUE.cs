@@ -19,7 +19,7 @@ namespace ScoutLib
             double val1 = 0.0;
             double val2 = 0.0;
 
-            val1 = Calc.Psi_Computations_Value((double)(varx / 2.0), n);
+            val1 = Calc.Psi_Computations_Value(varx / 2.0, n);
             val2 = Math.Exp(meanx) * val1;
 
             return val2;
@@ -39,8 +39,8 @@ namespace ScoutLib
 
             // Variance estimate exp(2*meanx)*(psi(2*varx) - psi((n-2)*varx/(n-1))); a negative
             // difference makes the square root NaN.
-            val1 = Calc.Psi_Computations_Value((double)((n - 2.0) * varx / (double)(n - 1.0)), n);
-            val2 = Calc.Psi_Computations_Value((double)(2.0 * varx), n);
+            val1 = Calc.Psi_Computations_Value((n - 2.0) * varx / (n - 1.0), n);
+            val2 = Calc.Psi_Computations_Value(2.0 * varx, n);
             val3 = val2 - val1;
             val4 = Math.Exp(2 * meanx) * val3;
 
@@ -61,9 +61,9 @@ namespace ScoutLib
             double val6 = 0.0;
 
             // val3 is computed but only val1 squared minus val2 enters the result.
-            val1 = Calc.Psi_Computations_Value((double)(varx / 2.0), n);
-            val2 = Calc.Psi_Computations_Value(((n - 2.0) * varx / (double)(n - 1.0)), n);
-            val3 = Calc.Psi_Computations_Value((double)(2.0 * varx), n);
+            val1 = Calc.Psi_Computations_Value(varx / 2.0, n);
+            val2 = Calc.Psi_Computations_Value(((n - 2.0) * varx / (n - 1.0)), n);
+            val3 = Calc.Psi_Computations_Value(2.0 * varx, n);
             val4 = val1 * val1;
             val6 = Math.Exp(2 * meanx) * (val4 - val2);
 

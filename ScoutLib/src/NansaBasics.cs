@@ -72,8 +72,8 @@ namespace ScoutLib
 
             do
             {
-                u1 = Math.Pow((double)Utility.Rand().NextDouble(), 1.0 / alpha2);
-                u2 = Math.Pow((double)Utility.Rand().NextDouble(), 1.0 / (1.0 - alpha2));
+                u1 = Math.Pow(Utility.Rand().NextDouble(), 1.0 / alpha2);
+                u2 = Math.Pow(Utility.Rand().NextDouble(), 1.0 / (1.0 - alpha2));
                 // Pairs with u1 + u2 >= 1 are rejected. The loop keeps drawing until n values have
                 // been accepted.
                 if ((u1 + u2) < 1)
@@ -87,12 +87,12 @@ namespace ScoutLib
                         }
                     }
                     output1 = -beta * Math.Log(scratch);
-                    output2 = -beta * (u1 * Math.Pow((u1 + u2), -1)) * Math.Log((double)Utility.Rand().NextDouble());
+                    output2 = -beta * (u1 * Math.Pow((u1 + u2), -1)) * Math.Log(Utility.Rand().NextDouble());
                     // Sums at or below 1e-9, or at or above 1e31, are dropped and drawn again, so
                     // every stored value lies inside that open range.
                     if ((output2 + output1 > 0.000000001) && (output2 + output1 < 10000000000000000000000000000000.0))
                     {
-                        result[data_counter++] = (double)(output2 + output1);
+                        result[data_counter++] = output2 + output1;
                     }
                 }
             } while (data_counter < n);

@@ -1164,7 +1164,7 @@ namespace ScoutLib  {
 	    if (double.IsNaN(Wsum) || double.IsNaN(Reg_CritAlpha))
 		return double.NaN;
 	    double dummy1 = 0.5;
-	    double dummy2 = (double)(Wsum - 2.0) / 2.0;
+	    double dummy2 = (Wsum - 2.0) / 2.0;
             double critvalue = (Wsum - Reg_CritAlpha) / Wsum;
             return ((Wsum - 1.0) * (Wsum - 1.0) * Calc.InverseCumulativeBeta(critvalue, dummy1, dummy2)) / Wsum;
 	}
@@ -1499,14 +1499,14 @@ namespace ScoutLib  {
        /// </summary>
        public static double calc_D0_Cutoff_Max(int n, int p, double Alpha_Significance_Level) {
            double dummy1 = p / 2.0;
-           double dummy2 = (double)(n - p - 1.0)/ 2.0;
+           double dummy2 = (n - p - 1.0)/ 2.0;
 
            double lnb = Calc.Gamma_Log(dummy1) + Calc.Gamma_Log(dummy2) 
 						- Calc.Gamma_Log(dummy1 + dummy2);
 
            double cov = calc_N_Cutoff(n, Alpha_Significance_Level);
 
-           return (double)(n - 1.0) * (n - 1.0) * 
+           return (n - 1.0) * (n - 1.0) * 
 		  Calc.invr_beta(cov, dummy1, dummy2, lnb) / n;
        }
 

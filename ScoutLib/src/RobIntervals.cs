@@ -2479,16 +2479,16 @@ namespace ScoutLib
                 0.5;
 
             q =
-                ((double)(wsum - 2.0)) / 2.0;
+                (wsum - 2.0) / 2.0;
 
             t1 =
-                (double)((double)(wsum - 1.0)) *
-                (double)((double)(wsum - 1.0));
+                (wsum - 1.0) *
+                (wsum - 1.0);
 
             // The Beta quantile is taken at (wsum-alpha)/wsum. Example: wsum 20, alpha 0.10 gives
             // 0.995.
             t2 =
-                (double)(wsum - alpha) / wsum;
+                (wsum - alpha) / wsum;
 
             // The result is (wsum-1)²·Beta⁻¹(t2; 0.5, (wsum-2)/2)/wsum, a squared distance.
             // Callers take sqrt to get a multiplier of the sd. Example: wsum 10, ConfCoef 0.95
@@ -2525,14 +2525,14 @@ namespace ScoutLib
                 0.5;
 
             q =
-                ((double)(wsum - 2.0)) / 2.0;
+                (wsum - 2.0) / 2.0;
 
             t1 =
-                (double)((double)(wsum - 1.0)) *
-                (double)((double)(wsum - 1.0));
+                (wsum - 1.0) *
+                (wsum - 1.0);
 
             t2 =
-                (double)(wsum - alpha) / wsum;
+                (wsum - alpha) / wsum;
 
             return
                 t1 * ScoutLib.Calc.InverseCumulativeBeta(t2, p, q) / wsum;
@@ -2556,10 +2556,10 @@ namespace ScoutLib
             if (Beta_Flag)
             {
                 p = 0.5;
-                q = ((double)wsum - 2.0) / 2.0;
+                q = (wsum - 2.0) / 2.0;
                 // The Beta route scales the quantile by (wsum-1)²/wsum, the same scaling as D2Max.
                 // Example: wsum 10 gives factor 8.1.
-                return (double)((double)wsum - 1.0) * (double)((double)wsum - 1.0) * ScoutLib.Calc.InverseBeta(ConfCoef, p, q) / (double)wsum;
+                return (wsum - 1.0) * (wsum - 1.0) * ScoutLib.Calc.InverseBeta(ConfCoef, p, q) / wsum;
             }
             else { return ScoutLib.Calc.InverseChi(1.0 - ConfCoef, 1.0); }
 

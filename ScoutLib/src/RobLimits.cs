@@ -736,8 +736,8 @@ namespace ScoutLib
 			if ( Beta_Flag )
 			{
 				double beta_mean = 0.5;
-				double degr_free = ((double) wsum - 2.0) / 2.0;
-				return ( (double) wsum - 1.0) * (wsum - 1.0) * Calc.InverseBeta( ConfCoef, beta_mean, degr_free ) / (double) wsum;
+				double degr_free = (wsum - 2.0) / 2.0;
+				return ( wsum - 1.0) * (wsum - 1.0) * Calc.InverseBeta( ConfCoef, beta_mean, degr_free ) / wsum;
 			}//end if
 			else
 			{

@@ -764,11 +764,11 @@ namespace ScoutLib
          do {
             v1 = (double)2 * Utility.Rand().NextDouble() - (double)1;
             v2 = (double)2 * Utility.Rand().NextDouble() - (double)1;
-            vsq = (double)(v1 * v1 + v2 * v2);
+            vsq = v1 * v1 + v2 * v2;
          } while (vsq == (double)0 || vsq >= (double)1);
          // Marsaglia polar method: a point accepted inside the unit circle (not the origin) gives
          // v1*sqrt(-2 ln s / s), a standard normal deviate. The second deviate is thrown away.
-         fac = (double)System.Math.Sqrt((double)(-2 * System.Math.Log(vsq) / vsq));
+         fac = System.Math.Sqrt(-2 * System.Math.Log(vsq) / vsq);
          return v1 * fac;
       }
       public static double[] get_Gamma_Distribution(int n, double alpha, double beta) {
@@ -782,8 +782,8 @@ namespace ScoutLib
          r = alpha - j1;
          do {
             // This is a rejection step for the fractional part; it is kept only when u + v < 1.
-            u = ((double)System.Math.Pow(Utility.Rand().NextDouble(), ((double) 1 / r)));
-            v = ((double)System.Math.Pow(Utility.Rand().NextDouble(), ((double) 1 / ((double) 1 - r))));
+            u = (System.Math.Pow(Utility.Rand().NextDouble(), ((double) 1 / r)));
+            v = (System.Math.Pow(Utility.Rand().NextDouble(), ((double) 1 / ((double) 1 - r))));
             if (u + v < (double)1) {
                s = 1;
                if (j1 > 0) {
@@ -794,10 +794,10 @@ namespace ScoutLib
                // The product of j1 uniforms gives minus the log of a Gamma(j1) variate, scaled by
                // beta. With j1 = 0, s stays 1 and w is 0.
                w = -beta * System.Math.Log(s);
-               t = -beta * (u * ((double)System.Math.Pow((u + v), (double)-1))) * System.Math.Log(Utility.Rand().NextDouble());
+               t = -beta * (u * (System.Math.Pow((u + v), (double)-1))) * System.Math.Log(Utility.Rand().NextDouble());
                // Draws outside (1e-9, 1e+31) are discarded and the loop keeps drawing. The loop
                // has no upper limit, so it runs until n values are accepted.
-               if ((t + w > (double)0.000000001) && (t + w < (double)1E+31)) {
+               if ((t + w > 0.000000001) && (t + w < 1E+31)) {
                   xdist[cnt++] = t + w;
                }
             }
