@@ -124,7 +124,7 @@ namespace ScoutLib
     /// MLE mean for left-censored data. With no nondetects this is the plain mean. It needs at
     /// least two rightmost uncensored values, otherwise it returns NaN.
     /// </summary>
-    public static double calc_MLE_Mean(int n, double[] data, double[] detects)  // #1,#2 #3
+    public static double calc_MLE_Mean(int n, double[] data, double[] detects)
     {
       int i, j;
       int obsnum = 0;   // number of observations
@@ -286,13 +286,13 @@ namespace ScoutLib
       new_l2p = spn / (spn + new_z);
 
       return -(nonobs_mean + (new_l2p * (mustar - nonobs_mean)));
-    }   // *****  End calc_MLE_Mean(#1, #2, #3)  *****
+    }   // *****  End calc_MLE_Mean  *****
 
     /// <summary>
     /// MLE standard deviation from the same iteration as calc_MLE_Mean. With no nondetects it is
     /// the sample standard deviation.
     /// </summary>
-    public static double calc_MLE_Stdv(int n, double[] data, double[] detects)  // #1,#2 #3
+    public static double calc_MLE_Stdv(int n, double[] data, double[] detects)
     {
       int i, j;
       int obsnum = 0;   // number of observations
@@ -446,7 +446,7 @@ namespace ScoutLib
       varstar = Math.Sqrt(varstar);
 
       return varstar;
-    }   // *****  End calc_MLE_Stdv(#1, #2, #3)  *****
+    }   // *****  End calc_MLE_Stdv  *****
 
     /// <summary>
     /// Starting value for the iteration. k is the censored count; ordered_data must be sorted
