@@ -2903,25 +2903,24 @@ namespace ScoutLib  {
 		    new_wts_matrix[i, i] = new_wts[i];
 	        }
 	    }
-	    // The names are crossed compared with the line fit: d0cut holds the IRLS maximum and
-	    // maxcut holds the D0 cutoff. Both are first computed with n as the weight sum.
-	    d0cut = calc_D2max(n, R_CritAlpha);
-	    maxcut = calc_D0cut(n, 1, n, R_DistAlpha);
+	    // Both cutoffs are first computed with n as the weight sum.
+	    maxcut = calc_D2max(n, R_CritAlpha);
+	    d0cut = calc_D0cut(n, 1, n, R_DistAlpha);
 	    Scale = n;
 	    for (j = 1; j <= R_NumbIter; j++) {
 	        if (j > 1) {
 		    switch (R_Code) {
 		        case 1:
 		            new_wts_matrix = REG.get_Regression_IRLS_Weights_Matrix(n, 
-		                 d0cut, Rdist_Vector);
+		                 maxcut, Rdist_Vector);
 		            break;
 		        case 2:
 		            new_wts_matrix = REG.get_Regression_Huber_Weights_Matrix(n, 
-		                 maxcut, Rdist_Vector);
+		                 d0cut, Rdist_Vector);
 		            break;
 		        case 3:
 		            new_wts_matrix = REG.get_Regression_PROP_Weights_Matrix(n, 
-		                 maxcut, Rdist_Vector);
+		                 d0cut, Rdist_Vector);
 		            break;
 		        case 4:
 		            new_wts_matrix = REG.get_Regression_Tukey_Biweight_Weights_Matrix(n, 
@@ -2950,8 +2949,8 @@ namespace ScoutLib  {
 		if (double.IsNaN(Sum_Weights)) {
 		    return null;
 		}
-		d0cut = calc_D2max(Sum_Weights, R_CritAlpha);
-		maxcut = calc_D0cut(n, 1, Sum_Weights, R_DistAlpha);
+		maxcut = calc_D2max(Sum_Weights, R_CritAlpha);
+		d0cut = calc_D0cut(n, 1, Sum_Weights, R_DistAlpha);
 
 		Rdist_Vector = REG.get_Residual_Distance_Vector(n, Scale, Resid_Vec);
             }
@@ -3037,22 +3036,22 @@ namespace ScoutLib  {
 		    new_wts_matrix[i, i] = new_wts[i];
 	        }
 	    }
-	    d0cut = calc_D2max(n, R_CritAlpha);
-	    maxcut = calc_D0cut(n, 1, n, R_DistAlpha);
+	    maxcut = calc_D2max(n, R_CritAlpha);
+	    d0cut = calc_D0cut(n, 1, n, R_DistAlpha);
 	    for (j = 1; j <= R_NumbIter; j++) {
 	        if (j > 1) {
 		    switch (R_Code) {
 		        case 1:
 		            new_wts_matrix = REG.get_Regression_IRLS_Weights_Matrix(n, 
-		                 d0cut, Rdist_Vector);
+		                 maxcut, Rdist_Vector);
 		            break;
 		        case 2:
 		            new_wts_matrix = REG.get_Regression_Huber_Weights_Matrix(n, 
-		                 maxcut, Rdist_Vector);
+		                 d0cut, Rdist_Vector);
 		            break;
 		        case 3:
 		            new_wts_matrix = REG.get_Regression_PROP_Weights_Matrix(n, 
-		                 maxcut, Rdist_Vector);
+		                 d0cut, Rdist_Vector);
 		            break;
 		        case 4:
 		            new_wts_matrix = REG.get_Regression_Tukey_Biweight_Weights_Matrix(n, 
@@ -3079,8 +3078,8 @@ namespace ScoutLib  {
 		Resid_Vec = REG.get_Residuals_Vector(n, Y, Y_Hat);
 
 		Scale = REG.calc_Sigma2(n, pp, Resid_Vec, new_wts_matrix);
-		d0cut = calc_D2max(Sum_Weights, R_CritAlpha);
-		maxcut = calc_D0cut(n, 1, Sum_Weights, R_DistAlpha);
+		maxcut = calc_D2max(Sum_Weights, R_CritAlpha);
+		d0cut = calc_D0cut(n, 1, Sum_Weights, R_DistAlpha);
 
 		Rdist_Vector = REG.get_Residual_Distance_Vector(n, Scale, Resid_Vec);
             }
