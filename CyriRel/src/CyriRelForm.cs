@@ -723,7 +723,7 @@ public class CyriRelForm : System.Windows.Forms.Form
       /// "WorkSheet" gives "WorkSheet_b". With an empty list or a free name the base name is
       /// returned as is, and if "_a" to "_z" are all taken the base name is returned unchanged.
       /// </summary>
-      private string get_Unigue_Name(string name, string extension)
+      private string get_Unique_Name(string name, string extension)
       {
         int count = listView1.Items.Count;
         string windowtitle = name + extension;
@@ -763,7 +763,7 @@ public class CyriRelForm : System.Windows.Forms.Form
       {
           // The base name is made unique against the navigation list, and CreateWindow receives it
           // without ".wst".
-          string szName = get_Unigue_Name("WorkSheet", ".wst");
+          string szName = get_Unique_Name("WorkSheet", ".wst");
           Worksheet ws = (Worksheet)WindowGenerator.GetInstance().CreateWindow(WINDOW_TYPE.WORKSHEET, szName);
           ws.Show();
           BlockA.LogMessage.LogInformation("worksheet.wst created!");

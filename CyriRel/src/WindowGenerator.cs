@@ -44,13 +44,13 @@ namespace CyriRel
             switch (windowType)
             {
                 case WINDOW_TYPE.WORKSHEET:
-                    name_New = get_Unigue_Name(fileName, ".wst");
+                    name_New = get_Unique_Name(fileName, ".wst");
                     break;
                 case WINDOW_TYPE.OUTPUT:
-                    name_New = get_Unigue_Name(fileName, ".ost");
+                    name_New = get_Unique_Name(fileName, ".ost");
                     break;
                 case WINDOW_TYPE.GRAPH:
-                    name_New = get_Unigue_Name(fileName, ".gst");
+                    name_New = get_Unique_Name(fileName, ".gst");
                     break;
                 default:
                     throw new Exception("Unrecognized window type" + windowType);
@@ -83,7 +83,7 @@ namespace CyriRel
             }
 
 
-			// The list text comes from the window's ToString, and get_Unigue_Name compares new
+			// The list text comes from the window's ToString, and get_Unique_Name compares new
 			// names against this text, so uniqueness depends on ToString yielding the file name
 			// with extension.
 			item.Text = window.ToString();
@@ -104,7 +104,7 @@ namespace CyriRel
         /// text is case-insensitive, so "Data.wst" collides with "DATA.WST". Example: if "Data.wst"
         /// and "Data_a.wst" are listed, the result is "Data_b".
         /// </summary>
-        string get_Unigue_Name(string name, string extension)
+        string get_Unique_Name(string name, string extension)
         {
             int count = mainForm.listView1.Items.Count;
           
