@@ -200,7 +200,7 @@ namespace BlockA
 			// Each column is split into one array per group, and the columns stay in the outer
 			// order. With 2 columns and 3 groups the result has 6 arrays: c0g0, c0g1, c0g2, c1g0,
 			// and so on.
-			objDataArray=Scramble(rawdataArray,rowsOfGrpItem);
+			objDataArray=SplitByGroups(rawdataArray,rowsOfGrpItem);
 
 			//(3.5) Same as above, but only do this if doDetects is true
 			object[] detArray;
@@ -211,7 +211,7 @@ namespace BlockA
 				detArray=new object[dArray.Length];
 				for(int i=0;i<dArray.Length;i++)
 					detArray[i]=DetData(dArray[i]);
-				objDetectArray=Scramble(detArray,rowsOfGrpItem);
+				objDetectArray=SplitByGroups(detArray,rowsOfGrpItem);
 			}
 
 
@@ -220,7 +220,7 @@ namespace BlockA
 			int index=0;
 			mainVarNameArray=new string[cArray.Length * rowsOfGrpItem.Length];
 			subVarNameArray=new string[mainVarNameArray.Length];
-			// The outer and inner loop order must match Scramble, with columns outer and groups
+			// The outer and inner loop order must match SplitByGroups, with columns outer and groups
 			// inner, so that name i describes data array i.
 			for(int middleLoop=0; middleLoop<cArray.Length;middleLoop++)
 			{
@@ -591,7 +591,7 @@ namespace BlockA
 		//    which have been grouped into a common value. Note that the true row 
 		//    ordering in the dataset is needed in the correctly ordered return
 		//    value.
-		public object[] Scramble(object[] unsplitDataArray,int[][] rArray)
+		public object[] SplitByGroups(object[] unsplitDataArray,int[][] rArray)
 		{
 			int newArraySize=unsplitDataArray.Length * rArray.Length;
 			object[] temp=new object[newArraySize];
