@@ -13,7 +13,6 @@ namespace CyriRel
 	public class CTimeSeries : CGraphics
 	{
 		public static int instance = 0;
-		private const COD OpenDataKeep = (COD)512;
 		VarValTable varValTable = VarValTable.CreateInstance();
 		Graph graph = null;
 		bool flag = false;
@@ -1444,8 +1443,8 @@ namespace CyriRel
 			chart1.Refresh();
 
 			int numSeries = chart1.NSeries;
-			chart1.OpenData(COD.Values | OpenDataKeep, numSeries + 1, chart1.NValues);
-			chart1.OpenData(COD.XValues | OpenDataKeep, numSeries + 1, chart1.NValues);
+			chart1.OpenData(COD.Values | COD.AllocHidden, numSeries + 1, chart1.NValues);
+			chart1.OpenData(COD.XValues | COD.AllocHidden, numSeries + 1, chart1.NValues);
 
 			chart1.Series[numSeries].Gallery = Gallery.Lines;
 			chart1.Series[numSeries].LineStyle = style;
