@@ -85,19 +85,19 @@ namespace CyriRel
 					p++;
 				}
 			}
-			AnalysisStudy[] tuff_stuff = new AnalysisStudy[p];
+			AnalysisStudy[] used_Legends = new AnalysisStudy[p];
 			p = 0;
 			int e;
 			for (e = 0; e < legend.Length; e++)
 			{
 				if (legend[e] != null)
 				{
-					tuff_stuff[p] = legend[e];
+					used_Legends[p] = legend[e];
 					p++;
 				}
 			}
 
-			foreach (AnalysisStudy obj in tuff_stuff)
+			foreach (AnalysisStudy obj in used_Legends)
 			{
 				foreach (AnalysisStudy.ITEMS itm in obj.list)
 				{
@@ -1494,92 +1494,92 @@ namespace CyriRel
 			chart1.UserLegendBoxObj.Docked = SysaVo.ChartFX.Docked.Bottom | SysaVo.ChartFX.Docked.Center;
 			chart1.UserLegendBoxObj.Alignment = ToolAlignment.Near;
 
-			UserLegendBoxItem xxx = chart1.UserLegendBoxObj.Item[p];
-			xxx.Label = grp_items[p];
-			xxx.Color = chart1.Series[p].Color;
-			xxx.MarkerShape = chart1.Series[p].MarkerShape;
-			xxx.BorderEffect = BorderEffect.None;
-			xxx.BorderColor = Color.Black;
+			UserLegendBoxItem legend_Item_1 = chart1.UserLegendBoxObj.Item[p];
+			legend_Item_1.Label = grp_items[p];
+			legend_Item_1.Color = chart1.Series[p].Color;
+			legend_Item_1.MarkerShape = chart1.Series[p].MarkerShape;
+			legend_Item_1.BorderEffect = BorderEffect.None;
+			legend_Item_1.BorderColor = Color.Black;
 
 			p++;
 			if (p == K) return;
 
-			UserLegendBoxItem yyy = chart1.UserLegendBoxObj.Item[p];
-			yyy.Label = grp_items[p];
-			yyy.Color = chart1.Series[p].Color;
-			yyy.MarkerShape = chart1.Series[p].MarkerShape;
-			yyy.BorderEffect = BorderEffect.None;
-			yyy.BorderColor = Color.Black;
+			UserLegendBoxItem legend_Item_2 = chart1.UserLegendBoxObj.Item[p];
+			legend_Item_2.Label = grp_items[p];
+			legend_Item_2.Color = chart1.Series[p].Color;
+			legend_Item_2.MarkerShape = chart1.Series[p].MarkerShape;
+			legend_Item_2.BorderEffect = BorderEffect.None;
+			legend_Item_2.BorderColor = Color.Black;
 
 			p++;
 			if (p == K) return;
 
-			UserLegendBoxItem zzz = chart1.UserLegendBoxObj.Item[p];
-			zzz.Label = grp_items[p];
-			zzz.Color = chart1.Series[p].Color;
-			zzz.MarkerShape = chart1.Series[p].MarkerShape;
-			zzz.BorderEffect = BorderEffect.None;
-			zzz.BorderColor = Color.Black;
+			UserLegendBoxItem legend_Item_3 = chart1.UserLegendBoxObj.Item[p];
+			legend_Item_3.Label = grp_items[p];
+			legend_Item_3.Color = chart1.Series[p].Color;
+			legend_Item_3.MarkerShape = chart1.Series[p].MarkerShape;
+			legend_Item_3.BorderEffect = BorderEffect.None;
+			legend_Item_3.BorderColor = Color.Black;
 
 			p++;
 			if (p == K) return;
 
-			UserLegendBoxItem ppp = chart1.UserLegendBoxObj.Item[p];
-			ppp.Label = grp_items[p];
-			ppp.Color = chart1.Series[p].Color;
-			ppp.MarkerShape = chart1.Series[p].MarkerShape;
-			ppp.BorderEffect = BorderEffect.None;
-			ppp.BorderColor = Color.Black;
+			UserLegendBoxItem legend_Item_4 = chart1.UserLegendBoxObj.Item[p];
+			legend_Item_4.Label = grp_items[p];
+			legend_Item_4.Color = chart1.Series[p].Color;
+			legend_Item_4.MarkerShape = chart1.Series[p].MarkerShape;
+			legend_Item_4.BorderEffect = BorderEffect.None;
+			legend_Item_4.BorderColor = Color.Black;
 
 			p++;
 			if (p == K) return;
 
-			UserLegendBoxItem qqq = chart1.UserLegendBoxObj.Item[p];
-			qqq.Label = grp_items[p];
-			qqq.Color = chart1.Series[p].Color;
-			qqq.MarkerShape = chart1.Series[p].MarkerShape;
-			qqq.BorderEffect = BorderEffect.None;
-			qqq.BorderColor = Color.Black;
+			UserLegendBoxItem legend_Item_5 = chart1.UserLegendBoxObj.Item[p];
+			legend_Item_5.Label = grp_items[p];
+			legend_Item_5.Color = chart1.Series[p].Color;
+			legend_Item_5.MarkerShape = chart1.Series[p].MarkerShape;
+			legend_Item_5.BorderEffect = BorderEffect.None;
+			legend_Item_5.BorderColor = Color.Black;
 
 			p++;
 			if (p == K) return;
 
-			UserLegendBoxItem aaa = chart1.UserLegendBoxObj.Item[p];
-			aaa.Label = grp_items[p];
-			aaa.Color = chart1.Series[p].Color;
-			aaa.MarkerShape = chart1.Series[p].MarkerShape;
-			aaa.BorderEffect = BorderEffect.None;
-			aaa.BorderColor = Color.Black;
+			UserLegendBoxItem legend_Item_6 = chart1.UserLegendBoxObj.Item[p];
+			legend_Item_6.Label = grp_items[p];
+			legend_Item_6.Color = chart1.Series[p].Color;
+			legend_Item_6.MarkerShape = chart1.Series[p].MarkerShape;
+			legend_Item_6.BorderEffect = BorderEffect.None;
+			legend_Item_6.BorderColor = Color.Black;
 
 			p++;
 			if (p == K) return;
 
-			UserLegendBoxItem bbb = chart1.UserLegendBoxObj.Item[p];
-			bbb.Label = grp_items[p];
-			bbb.Color = chart1.Series[p].Color;
-			bbb.MarkerShape = chart1.Series[p].MarkerShape;
-			bbb.BorderEffect = BorderEffect.None;
-			bbb.BorderColor = Color.Black;
+			UserLegendBoxItem legend_Item_7 = chart1.UserLegendBoxObj.Item[p];
+			legend_Item_7.Label = grp_items[p];
+			legend_Item_7.Color = chart1.Series[p].Color;
+			legend_Item_7.MarkerShape = chart1.Series[p].MarkerShape;
+			legend_Item_7.BorderEffect = BorderEffect.None;
+			legend_Item_7.BorderColor = Color.Black;
 
 			p++;
 			if (p == K) return;
 
-			UserLegendBoxItem ccc = chart1.UserLegendBoxObj.Item[p];
-			ccc.Label = grp_items[p];
-			ccc.Color = chart1.Series[p].Color;
-			ccc.MarkerShape = chart1.Series[p].MarkerShape;
-			ccc.BorderEffect = BorderEffect.None;
-			ccc.BorderColor = Color.Black;
+			UserLegendBoxItem legend_Item_8 = chart1.UserLegendBoxObj.Item[p];
+			legend_Item_8.Label = grp_items[p];
+			legend_Item_8.Color = chart1.Series[p].Color;
+			legend_Item_8.MarkerShape = chart1.Series[p].MarkerShape;
+			legend_Item_8.BorderEffect = BorderEffect.None;
+			legend_Item_8.BorderColor = Color.Black;
 
 			p++;
 			if (p == K) return;
 
-			UserLegendBoxItem eee = chart1.UserLegendBoxObj.Item[p];
-			eee.Label = grp_items[p];
-			eee.Color = chart1.Series[p].Color;
-			eee.MarkerShape = chart1.Series[p].MarkerShape;
-			eee.BorderEffect = BorderEffect.None;
-			eee.BorderColor = Color.Black;
+			UserLegendBoxItem legend_Item_9 = chart1.UserLegendBoxObj.Item[p];
+			legend_Item_9.Label = grp_items[p];
+			legend_Item_9.Color = chart1.Series[p].Color;
+			legend_Item_9.MarkerShape = chart1.Series[p].MarkerShape;
+			legend_Item_9.BorderEffect = BorderEffect.None;
+			legend_Item_9.BorderColor = Color.Black;
 
 		} // end Display_User_Legend_Box
 
