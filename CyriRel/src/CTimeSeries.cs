@@ -186,7 +186,7 @@ namespace CyriRel
 				int c;
 				for (c = 0; c < obsSize; c++)
 				{
-					Observation[c] = (String)Observations[c];
+					Observation[c] = Observations[c];
 				}
 
 				if (obsLength != obsSize)
@@ -277,12 +277,12 @@ namespace CyriRel
 
 			RemoveZeroGridline(chart1);
 
-			double xrange = Fudge_Range((double)maxtemp1 - (double)mintemp1);
-			double yrange = Fudge_Range((double)maxtemp2 - (double)mintemp2);
-			ChangeXMax(chart1, (double)maxtemp1 + xrange / 100.0);
-			ChangeXMin(chart1, (double)mintemp1 - xrange / 100.0);
-			ChangeYMax(chart1, (double)maxtemp2 + yrange / 5.0);
-			ChangeYMin(chart1, (double)mintemp2 - yrange / 5.0);
+			double xrange = Fudge_Range(maxtemp1 - mintemp1);
+			double yrange = Fudge_Range(maxtemp2 - mintemp2);
+			ChangeXMax(chart1, maxtemp1 + xrange / 100.0);
+			ChangeXMin(chart1, mintemp1 - xrange / 100.0);
+			ChangeYMax(chart1, maxtemp2 + yrange / 5.0);
+			ChangeYMin(chart1, mintemp2 - yrange / 5.0);
 
 
 
@@ -390,7 +390,7 @@ namespace CyriRel
 			if (GroupVector != null)
 			{
 				int k = 0;
-				for (; k < (int)GroupVector.Length; k++)
+				for (; k < GroupVector.Length; k++)
 				{
 					if (GroupVector[k] != null)
 					{
@@ -401,7 +401,7 @@ namespace CyriRel
 				t2 = new string[s_Cnt];
 				s_Cnt = 0;
 				k = 0;
-				for (; k < (int)GroupVector.Length; k++)
+				for (; k < GroupVector.Length; k++)
 				{
 					if (GroupVector[k] != null)
 					{
@@ -520,12 +520,12 @@ namespace CyriRel
 
 			RemoveZeroGridline(chart1);
 
-			double xrange = Fudge_Range((double)maxtemp1 - (double)mintemp1);
-			double yrange = Fudge_Range((double)maxtemp2 - (double)mintemp2);
-			ChangeXMax(chart1, ((double)maxtemp1 + xrange / 100.0));
-			ChangeXMin(chart1, ((double)mintemp1 - xrange / 100.0));
-			ChangeYMax(chart1, (double)maxtemp2 + yrange / 6.0);
-			ChangeYMin(chart1, (double)mintemp2 - yrange / 5.0);
+			double xrange = Fudge_Range(maxtemp1 - mintemp1);
+			double yrange = Fudge_Range(maxtemp2 - mintemp2);
+			ChangeXMax(chart1, (maxtemp1 + xrange / 100.0));
+			ChangeXMin(chart1, (mintemp1 - xrange / 100.0));
+			ChangeYMax(chart1, maxtemp2 + yrange / 6.0);
+			ChangeYMin(chart1, mintemp2 - yrange / 5.0);
 
 
 			changeYaxisPrecision(chart1, Math.Abs(maxtemp2 - mintemp2));
@@ -596,7 +596,7 @@ namespace CyriRel
 				chart1.Point[0, nPoint].PointLabels = true;
 				if (nPoint == 0)
 				{
-					chart1.Point[nPoint].Tag = (string)Observation[nPoint];
+					chart1.Point[nPoint].Tag = Observation[nPoint];
 				}
 				else
 				{
@@ -678,7 +678,7 @@ namespace CyriRel
 			if (value > maximum)
 			{
 				change = true;
-				maximum = (double)value + (value - minimum) / 20.0;
+				maximum = value + (value - minimum) / 20.0;
 			}
 
 			if (value < minimum)
@@ -687,7 +687,7 @@ namespace CyriRel
 				minimum = value - (maximum - value) / 20.0;
 			}
 
-			double range = (double)maximum - (double)minimum;
+			double range = maximum - minimum;
 
 			if (change == true)
 			{
