@@ -81,15 +81,12 @@ namespace CyriRel
 			// The rightmost uncensored count is the number of values that stay detected when
 			// everything below the largest DL is treated as a non-detect. It feeds the single-DL
 			// lines printed further down.
-			int nondetect_detected_count	= ScoutLib.NDStat.get_Rightmost_Uncensored_Count( vector_count, dupcen_vector, nd_uncen_vector );
+			int single_dl_detected_count	= ScoutLib.NDStat.get_Rightmost_Uncensored_Count( vector_count, dupcen_vector, nd_uncen_vector );
 			
 			// Example: 20 values of which 6 stay detected above the largest DL gives
-			// detected_count 14 and detected_ratio 70.0. The single-DL lines print detected_count
-			// as "treated as Non-Detect" and nondetect_detected_count as "treated as Detected",
-			// the reverse of what the names suggest, so check the labels before swapping either
-			// one.
-			int detected_count	= vector_count - nondetect_detected_count;
-			double detected_ratio	= 100.0 * detected_count / vector_count;			
+			// single_dl_nondetect_count 14 and single_dl_nondetect_percent 70.0.
+			int single_dl_nondetect_count	= vector_count - single_dl_detected_count;
+			double single_dl_nondetect_percent	= 100.0 * single_dl_nondetect_count / vector_count;			
 			
 			double[] obs_data		= ScoutLib.Transform.get_Observed_Data_Array( vector_count, dupcen_vector, nd_uncen_vector );
 			int nondetect_count		= ScoutLib.NDStat.get_Nondetect_Count( vector_count, nd_uncen_vector );
@@ -437,7 +434,7 @@ namespace CyriRel
 						new char[]{'l'}
 						);					
 				
-					outputF.PrintLine( new object[]{ "Number treated as Non-Detect with Single DL", ScoutLib.SForm.get_String( b_FULL_PRECISION, detected_count ) },
+					outputF.PrintLine( new object[]{ "Number treated as Non-Detect with Single DL", ScoutLib.SForm.get_String( b_FULL_PRECISION, single_dl_nondetect_count ) },
 						new int[]{ 5, 1 },
 						new FontStyle[]{FontStyle.Regular,
 						                FontStyle.Regular},
@@ -447,7 +444,7 @@ namespace CyriRel
 							'r'}
 						);
 				
-					outputF.PrintLine( new object[]{ "Number treated as Detected with Single DL", ScoutLib.SForm.get_String( b_FULL_PRECISION, nondetect_detected_count ) },
+					outputF.PrintLine( new object[]{ "Number treated as Detected with Single DL", ScoutLib.SForm.get_String( b_FULL_PRECISION, single_dl_detected_count ) },
 						new int[]{ 5, 1 },
 						new FontStyle[]{FontStyle.Regular,
 						                FontStyle.Regular},
@@ -457,7 +454,7 @@ namespace CyriRel
 							'r'}
 						);
 				
-					outputF.PrintLine( new object[]{ "Single DL Non-Detect Percentage", detected_ratio.ToString( "F2" ) + "%" },
+					outputF.PrintLine( new object[]{ "Single DL Non-Detect Percentage", single_dl_nondetect_percent.ToString( "F2" ) + "%" },
 						new int[]{ 5, 1 },
 						new FontStyle[]{FontStyle.Regular,
 						                FontStyle.Regular},
