@@ -145,8 +145,8 @@ namespace CyriRel
 
 			double mle_mean;
 			double mle_stdv;
-			double mle_t_utl;
-			double mle_tik_utl;
+			double mle_t_ucl;
+			double mle_tiku_ucl;
 			
 			// The assignment inside the condition both records whether MLE is possible and
 			// branches on it. When it is not possible, every MLE output is NaN.
@@ -163,10 +163,10 @@ namespace CyriRel
 	
 				string mle_string = ScoutLib.MLE.get_Suspect_MLE_String( isprop, mle_mean );
 
-				mle_t_utl   = ScoutLib.UCL.calc_MLE_T_Cutoff_UCL( vector_count, conf_coefficient, 
+				mle_t_ucl   = ScoutLib.UCL.calc_MLE_T_Cutoff_UCL( vector_count, conf_coefficient, 
 						dupcen_vector, nd_uncen_vector );
 
-				mle_tik_utl = ScoutLib.UCL.calc_MLE_Tiku_UCL( vector_count, conf_coefficient, 
+				mle_tiku_ucl = ScoutLib.UCL.calc_MLE_Tiku_UCL( vector_count, conf_coefficient, 
 						dupcen_vector, nd_uncen_vector );
 
 				
@@ -177,8 +177,8 @@ namespace CyriRel
 				string mle_string = ScoutLib.MLE.get_Suspect_MLE_String( mle_possible, double.NaN );	
 				mle_mean =  double.NaN;
 				mle_stdv =  double.NaN;
-				mle_tik_utl =  double.NaN;
-				mle_t_utl =  double.NaN;
+				mle_tiku_ucl =  double.NaN;
+				mle_t_ucl =  double.NaN;
 			}
 				
 
@@ -190,17 +190,17 @@ namespace CyriRel
 			double km_var	= ScoutLib.KM.calc_Kaplan_Meier_Variance( vector_count, dupcen_vector, nd_uncen_vector );			
 			double km_stdv	= ScoutLib.KM.calc_Kaplan_Meier_Standard_Deviation( vector_count, dupcen_vector, nd_uncen_vector );
 
-			double km_t_utl	= ScoutLib.UCL.calc_Kaplan_Meier_T_Cutoff_UCL( vector_count, conf_coefficient, dupcen_vector, nd_uncen_vector );	
-			double km_z_utl	= ScoutLib.UCL.calc_Kaplan_Meier_Z_UCL( vector_count, conf_coefficient, dupcen_vector, nd_uncen_vector );	
+			double km_t_ucl	= ScoutLib.UCL.calc_Kaplan_Meier_T_Cutoff_UCL( vector_count, conf_coefficient, dupcen_vector, nd_uncen_vector );	
+			double km_z_ucl	= ScoutLib.UCL.calc_Kaplan_Meier_Z_UCL( vector_count, conf_coefficient, dupcen_vector, nd_uncen_vector );	
 
 
 			
 			// Both bootstrap UCLs use the user's bootstrap count, so their cost grows with
 			// i_UCL_WND_NORMAL_NBOOT. The fixed confidence string cc labels them.
-			double km_bca_utl	= ScoutLib.UCL.calc_Kaplan_Meier_BCA_UCL( vector_count,	i_UCL_WND_NORMAL_NBOOT,
+			double km_bca_ucl	= ScoutLib.UCL.calc_Kaplan_Meier_BCA_UCL( vector_count,	i_UCL_WND_NORMAL_NBOOT,
 				conf_coefficient, dupcen_vector, nd_uncen_vector );
 
-			double km_pct_utl	= ScoutLib.UCL.calc_Kaplan_Meier_Percentile_UCL( vector_count,
+			double km_pct_ucl	= ScoutLib.UCL.calc_Kaplan_Meier_Percentile_UCL( vector_count,
 				i_UCL_WND_NORMAL_NBOOT, conf_coefficient, dupcen_vector, nd_uncen_vector );
 
 
@@ -719,7 +719,7 @@ namespace CyriRel
 					);
 
 				
-				outputF.PrintLine( new object[]{ cc + "% MLE (t) UCL", ScoutLib.SForm.get_String( b_FULL_PRECISION, mle_t_utl ) },
+				outputF.PrintLine( new object[]{ cc + "% MLE (t) UCL", ScoutLib.SForm.get_String( b_FULL_PRECISION, mle_t_ucl ) },
 					new int[]{ 5, 1},
 					new FontStyle[]{ FontStyle.Regular,
 					                 FontStyle.Regular},
@@ -731,7 +731,7 @@ namespace CyriRel
 			
 			
 			
-				outputF.PrintLine( new object[]{ cc + "% MLE (Tiku) UCL", ScoutLib.SForm.get_String( b_FULL_PRECISION, mle_tik_utl )},
+				outputF.PrintLine( new object[]{ cc + "% MLE (Tiku) UCL", ScoutLib.SForm.get_String( b_FULL_PRECISION, mle_tiku_ucl )},
 					new int[]{ 5, 1},
 					new FontStyle[]{ FontStyle.Regular,
 					                 FontStyle.Regular},
@@ -793,7 +793,7 @@ namespace CyriRel
 				);			
 
 			outputF.PrintLine( new object[]{ cc + "% KM (t) UCL", ScoutLib.SForm.get_String( b_FULL_PRECISION, 
-				km_t_utl ) },
+				km_t_ucl ) },
 				new int[]{ 5, 1},
 				new FontStyle[]{ FontStyle.Regular,
 				                 FontStyle.Regular},
@@ -802,7 +802,7 @@ namespace CyriRel
 				new char[]{ 'r',
 					'r'}
 				);			
-			outputF.PrintLine( new object[]{ cc + "% KM (z) UCL", ScoutLib.SForm.get_String( b_FULL_PRECISION, km_z_utl ) },
+			outputF.PrintLine( new object[]{ cc + "% KM (z) UCL", ScoutLib.SForm.get_String( b_FULL_PRECISION, km_z_ucl ) },
 				new int[]{ 5, 1},
 				new FontStyle[]{ FontStyle.Regular,
 				                 FontStyle.Regular},
@@ -812,7 +812,7 @@ namespace CyriRel
 					'r'}
 				);
 			
-			outputF.PrintLine( new object[]{ cc + "% KM (BCA) UCL",  ScoutLib.SForm.get_String( b_FULL_PRECISION, km_bca_utl ) },
+			outputF.PrintLine( new object[]{ cc + "% KM (BCA) UCL",  ScoutLib.SForm.get_String( b_FULL_PRECISION, km_bca_ucl ) },
 				new int[]{ 5, 1},
 				new FontStyle[]{ FontStyle.Regular,
 				                 FontStyle.Regular},
@@ -824,7 +824,7 @@ namespace CyriRel
 			
 			outputF.PrintLine( new object[]{ cc + "% KM (Percentile Bootstrap) UCL", 
 				ScoutLib.SForm.get_String( b_FULL_PRECISION, 
-				km_pct_utl ) },
+				km_pct_ucl ) },
 				new int[]{ 5, 1},
 				new FontStyle[]{ FontStyle.Regular,
 				                 FontStyle.Regular},
@@ -860,13 +860,13 @@ namespace CyriRel
 				
 				// Each recommended KM UCL is compared with the largest detected value. If either
 				// is greater, the warning is printed once, after both values.
-				if ( km_t_utl > obs_maximum )
+				if ( km_t_ucl > obs_maximum )
 				{
 					exceedsMaxIssue = true;
 				}
 
 				outputF.PrintLine( new object[]{ cc + "% KM (t) UCL", ScoutLib.SForm.get_String( b_FULL_PRECISION, 
-					km_t_utl ) },
+					km_t_ucl ) },
 					new int[]{ 5, 1},
 					new FontStyle[]{ FontStyle.Regular,
 					                 FontStyle.Regular},
@@ -876,13 +876,13 @@ namespace CyriRel
 						'r'}
 					);
 				
-				if ( km_pct_utl > obs_maximum )
+				if ( km_pct_ucl > obs_maximum )
 				{
 					exceedsMaxIssue = true;
 				}
 
 				outputF.PrintLine( new object[]{ cc + "% KM (Percentile Bootstrap) UCL", 
-					ScoutLib.SForm.get_String( b_FULL_PRECISION, km_pct_utl ) },
+					ScoutLib.SForm.get_String( b_FULL_PRECISION, km_pct_ucl ) },
 					new int[]{ 5, 1},
 					new FontStyle[]{ FontStyle.Regular,
 					                 FontStyle.Regular},
