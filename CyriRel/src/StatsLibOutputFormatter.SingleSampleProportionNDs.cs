@@ -26,8 +26,8 @@ using CyriRel;
 
 		double tmpMax = Double.NaN;
 		double tmpMin = Double.NaN;
-		double tmpMaxDetect = Double.NaN;
-		double tmpMinDetect = Double.NaN;
+		double tmpMinND = Double.NaN;
+		double tmpMaxND = Double.NaN;
         double tmpPercntND = Double.NaN;
         double tmpMean = Double.NaN;
 		double tmpSD = Double.NaN;
@@ -65,8 +65,8 @@ using CyriRel;
 		tmpMean = GStat.calc_Mean(nTotalDetect, dataArrayX);
 		tmpSD = GStat.calc_Standard_Deviation(nTotalDetect, tmpMean, dataArrayX);
 		tmpMedian = GStat.calc_Median(nTotalDetect, dataArrayX);
-		tmpMaxDetect = NDStat.calc_Minimum_Nondetect(n, clnData, clnDetect);
-		tmpMinDetect = NDStat.calc_Maximum_Nondetect(n, clnData, clnDetect);
+		tmpMinND = NDStat.calc_Minimum_Nondetect(n, clnData, clnDetect);
+		tmpMaxND = NDStat.calc_Maximum_Nondetect(n, clnData, clnDetect);
 		tmpMin = NDStat.calc_Minimum_Detect(n, clnData, clnDetect);
 		tmpMax = NDStat.calc_Maximum_Detect(n, clnData, clnDetect);
 
@@ -217,13 +217,13 @@ using CyriRel;
         args2 = new object[] {"Percent Non-Detects", tmpPercntND.ToString("F2") + @"%"};
               outputF.PrintLine(args2,flags2,font2,color2,alignKey2);
 
-        args2 = new object[] {"Minimum Non-detect", SForm.get_String(useFullPrecision, tmpMaxDetect)};
+        args2 = new object[] {"Minimum Non-detect", SForm.get_String(useFullPrecision, tmpMinND)};
               outputF.PrintLine(args2,flags2,font2,color2,alignKey2);
 
         // Only the "Maximum Non-detect" row turns red for an invalid dataset. Both colours are set
         // back to black right after, so later rows print in black.
         if (!isValidTest) color2[0] = color2[1] = Color.Red;
-        args2 = new object[] {"Maximum Non-detect", SForm.get_String(useFullPrecision, tmpMinDetect)};
+        args2 = new object[] {"Maximum Non-detect", SForm.get_String(useFullPrecision, tmpMaxND)};
               outputF.PrintLine(args2,flags2,font2,color2,alignKey2);
         color2[0] = color2[1] =  Color.Black;
 
