@@ -45,9 +45,9 @@ namespace CyriRel
 			double sw_critical, logsw_critical = double.NaN;
 
 			double gof_Limit;
-			double ucl, upl, upl_n_klimit, UCL_Nmean, perc_cv, k99_cv, k95_cv, k90_cv;
-			double logucl = double.NaN, logupl = double.NaN;
-			double logupl_n_klimit = double.NaN, logUCL_Nmean = double.NaN, logperc_cv = double.NaN, logk99_cv = double.NaN, logk95_cv = double.NaN, logk90_cv = double.NaN;
+			double utl, upl, upl_n_klimit, UPL_Nmean, perc_cv, k99_cv, k95_cv, k90_cv;
+			double logutl = double.NaN, logupl = double.NaN;
+			double logupl_n_klimit = double.NaN, logUPL_Nmean = double.NaN, logperc_cv = double.NaN, logk99_cv = double.NaN, logk95_cv = double.NaN, logk90_cv = double.NaN;
 
 
 			double betaHat, kHat = double.NaN, kstar = double.NaN, tsMean = double.NaN, tsSD = double.NaN, tsTheta = double.NaN;
@@ -195,10 +195,10 @@ namespace CyriRel
 
 
 			//these parameters relate to Normal statistics
-			ucl = UBS.calc_Normal_UTL(n, mean, sd, Coverage, ConfCoef, out gof_Limit);
+			utl = UBS.calc_Normal_UTL(n, mean, sd, Coverage, ConfCoef, out gof_Limit);
 			upl = UBS.calc_Normal_UPL(n, mean, sd, ConfCoef);
 			upl_n_klimit = UBS.calc_Normal_UPL_Next_K_Observations(n, k, mean, sd, ConfCoef);
-			UCL_Nmean = UBS.calc_Normal_UP_Mean_Next_K_Observations(n, k, mean, sd, ConfCoef);
+			UPL_Nmean = UBS.calc_Normal_UP_Mean_Next_K_Observations(n, k, mean, sd, ConfCoef);
 			perc_cv = UBS.calc_Normal_Percentile(n, mean, sd, ConfCoef);
 			k90_cv = UBS.calc_Normal_Percentile(n, mean, sd, 0.90);
 			k95_cv = UBS.calc_Normal_Percentile(n, mean, sd, 0.95);
@@ -223,13 +223,13 @@ namespace CyriRel
 				}
 
 				logupl_n_klimit = UBS.calc_Log_UPL_Next_K_Observations(n, k, logmean, logsd, ConfCoef);
-				logUCL_Nmean = UBS.calc_Log_UP_Mean_Next_K_Observations(n, k, logmean, logsd, ConfCoef);
+				logUPL_Nmean = UBS.calc_Log_UP_Mean_Next_K_Observations(n, k, logmean, logsd, ConfCoef);
 				logperc_cv = UBS.calc_Log_Percentile(n, logmean, logsd, ConfCoef);
 				logk90_cv = UBS.calc_Log_Percentile(n, logmean, logsd, 0.90);
 				logk95_cv = UBS.calc_Log_Percentile(n, logmean, logsd, 0.95);
 				logk99_cv = UBS.calc_Log_Percentile(n, logmean, logsd, 0.99);
 				logupl = UBS.calc_Log_UPL(n, logmean, logsd, ConfCoef);
-				logucl = UBS.calc_Log_UTL(n, logmean, logsd, Coverage, ConfCoef);
+				logutl = UBS.calc_Log_UTL(n, logmean, logsd, Coverage, ConfCoef);
 			}
 
 			//calculation of gamma statistics
@@ -513,7 +513,7 @@ namespace CyriRel
 			{
 				// UTL and UPL labels are built from the formatted confidence and coverage strings,
 				// so the labels follow the chosen levels.
-				outputF.PrintLine(new object[] { cfstr + "% UTL with" + covstr + "% Coverage", SForm.get_String(fp_Flag, ucl), cfstr + "% UTL with" + covstr + "% Coverage", SForm.get_String(fp_Flag, logucl) }, new int[] { 5, 1, 5, 1 }, new FontStyle[] { FontStyle.Regular, FontStyle.Regular, FontStyle.Regular, FontStyle.Regular }, new Color[] { Color.Black, Color.Black, Color.Black, Color.Black }, new char[] { 'r', 'l', 'r', 'l' });
+				outputF.PrintLine(new object[] { cfstr + "% UTL with" + covstr + "% Coverage", SForm.get_String(fp_Flag, utl), cfstr + "% UTL with" + covstr + "% Coverage", SForm.get_String(fp_Flag, logutl) }, new int[] { 5, 1, 5, 1 }, new FontStyle[] { FontStyle.Regular, FontStyle.Regular, FontStyle.Regular, FontStyle.Regular }, new Color[] { Color.Black, Color.Black, Color.Black, Color.Black }, new char[] { 'r', 'l', 'r', 'l' });
 				outputF.PrintLine(new object[] { cfstr + "% UPL (t)", SForm.get_String(fp_Flag, upl), cfstr + "% UPL (t)", SForm.get_String(fp_Flag, logupl) }, new int[] { 5, 1, 5, 1 }, new FontStyle[] { FontStyle.Regular, FontStyle.Regular, FontStyle.Regular, FontStyle.Regular }, new Color[] { Color.Black, Color.Black, Color.Black, Color.Black }, new char[] { 'r', 'l', 'r', 'l' });
 				// if these have already been printed, don't repeat the loop
 				if (ConfCoef < .9)
@@ -541,12 +541,12 @@ namespace CyriRel
 				if (k > 1)
 				{
 					outputF.PrintLine(new object[] { cfstr + "% UPL for Next " + k + " Observations", SForm.get_String(fp_Flag, upl_n_klimit), cfstr + "% UPL for Next " + k + " Observations", SForm.get_String(fp_Flag, logupl_n_klimit) }, new int[] { 5, 1, 5, 1 }, new FontStyle[] { FontStyle.Regular, FontStyle.Regular, FontStyle.Regular, FontStyle.Regular }, new Color[] { Color.Black, Color.Black, Color.Black, Color.Black }, new char[] { 'r', 'l', 'r', 'l' });
-					outputF.PrintLine(new object[] { cfstr + "% UPL for Mean of " + k + " Observations", SForm.get_String(fp_Flag, UCL_Nmean), cfstr + "% UPL for Mean of " + k + " Observations", SForm.get_String(fp_Flag, logUCL_Nmean) }, new int[] { 5, 1, 5, 1 }, new FontStyle[] { FontStyle.Regular, FontStyle.Regular, FontStyle.Regular, FontStyle.Regular }, new Color[] { Color.Black, Color.Black, Color.Black, Color.Black }, new char[] { 'r', 'l', 'r', 'l' });
+					outputF.PrintLine(new object[] { cfstr + "% UPL for Mean of " + k + " Observations", SForm.get_String(fp_Flag, UPL_Nmean), cfstr + "% UPL for Mean of " + k + " Observations", SForm.get_String(fp_Flag, logUPL_Nmean) }, new int[] { 5, 1, 5, 1 }, new FontStyle[] { FontStyle.Regular, FontStyle.Regular, FontStyle.Regular, FontStyle.Regular }, new Color[] { Color.Black, Color.Black, Color.Black, Color.Black }, new char[] { 'r', 'l', 'r', 'l' });
 				}
 			}
 			else
 			{
-				outputF.PrintLine(new object[] { cfstr + "% UTL" + covstr + "% Coverage", SForm.get_String(fp_Flag, ucl), "Cannot Derive Log-Transformed Statistics", "" }, new int[] { 5, 1, 5, 1 }, new FontStyle[] { FontStyle.Regular, FontStyle.Regular, FontStyle.Regular, FontStyle.Regular }, new Color[] { Color.Black, Color.Black, Color.Black, Color.Black }, new char[] { 'r', 'l', 'r', 'l' });
+				outputF.PrintLine(new object[] { cfstr + "% UTL" + covstr + "% Coverage", SForm.get_String(fp_Flag, utl), "Cannot Derive Log-Transformed Statistics", "" }, new int[] { 5, 1, 5, 1 }, new FontStyle[] { FontStyle.Regular, FontStyle.Regular, FontStyle.Regular, FontStyle.Regular }, new Color[] { Color.Black, Color.Black, Color.Black, Color.Black }, new char[] { 'r', 'l', 'r', 'l' });
 				outputF.PrintLine(new object[] { cfstr + "% UPL (t)", SForm.get_String(fp_Flag, upl), "", "" }, new int[] { 5, 1, 5, 1 }, new FontStyle[] { FontStyle.Regular, FontStyle.Regular, FontStyle.Regular, FontStyle.Regular }, new Color[] { Color.Black, Color.Black, Color.Black, Color.Black }, new char[] { 'r', 'l', 'r', 'l' });
 				outputF.PrintLine(new object[] { "90% Percentile (z)", SForm.get_String(fp_Flag, k90_cv), "", "" }, new int[] { 5, 1, 5, 1 }, new FontStyle[] { FontStyle.Regular, FontStyle.Regular, FontStyle.Regular, FontStyle.Regular }, new Color[] { Color.Black, Color.Black, Color.Black, Color.Black }, new char[] { 'r', 'l', 'r', 'l' });
 				outputF.PrintLine(new object[] { "95% Percentile (z)", SForm.get_String(fp_Flag, k95_cv), "", "" }, new int[] { 5, 1, 5, 1 }, new FontStyle[] { FontStyle.Regular, FontStyle.Regular, FontStyle.Regular, FontStyle.Regular }, new Color[] { Color.Black, Color.Black, Color.Black, Color.Black }, new char[] { 'r', 'l', 'r', 'l' });
@@ -561,7 +561,7 @@ namespace CyriRel
 				if (k > 1)
 				{
 					outputF.PrintLine(new object[] { cfstr + "% UPL for Next " + k + " Observations", SForm.get_String(fp_Flag, upl_n_klimit), "", "" }, new int[] { 5, 1, 5, 1 }, new FontStyle[] { FontStyle.Regular, FontStyle.Regular, FontStyle.Regular, FontStyle.Regular }, new Color[] { Color.Black, Color.Black, Color.Black, Color.Black }, new char[] { 'r', 'l', 'r', 'l' });
-					outputF.PrintLine(new object[] { cfstr + "% UPL for Mean of " + k + " Observations", SForm.get_String(fp_Flag, UCL_Nmean), "", "" }, new int[] { 5, 1, 5, 1 }, new FontStyle[] { FontStyle.Regular, FontStyle.Regular, FontStyle.Regular, FontStyle.Regular }, new Color[] { Color.Black, Color.Black, Color.Black, Color.Black }, new char[] { 'r', 'l', 'r', 'l' });
+					outputF.PrintLine(new object[] { cfstr + "% UPL for Mean of " + k + " Observations", SForm.get_String(fp_Flag, UPL_Nmean), "", "" }, new int[] { 5, 1, 5, 1 }, new FontStyle[] { FontStyle.Regular, FontStyle.Regular, FontStyle.Regular, FontStyle.Regular }, new Color[] { Color.Black, Color.Black, Color.Black, Color.Black }, new char[] { 'r', 'l', 'r', 'l' });
 				}
 			} //end of Lognormal.
 
