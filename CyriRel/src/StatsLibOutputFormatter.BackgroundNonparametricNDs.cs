@@ -138,7 +138,7 @@ namespace CyriRel
             double km_SD = ScoutLib.KM.calc_Kaplan_Meier_Standard_Deviation(length, varData, dtData);
             double km_SEM = ScoutLib.KM.calc_Kaplan_Meier_SEM(length, varData, dtData);
             double tolFactorK;
-            double utl_km = ScoutLib.UBS.calc_KM_Chebyshev_UPL(length, dCC, varData, dtData);
+            double upl_km_chebyshev = ScoutLib.UBS.calc_KM_Chebyshev_UPL(length, dCC, varData, dtData);
             // tolFactorK is filled here and printed as "Tolerance Factor K" under the
             // nonparametric heading.
             double utl_km_z = ScoutLib.UBS.calc_Normal_UTL(length, km_mean, km_SD, dCV, dCC, out tolFactorK);
@@ -243,7 +243,7 @@ namespace CyriRel
             outputF.PrintLine(new object[] { "SD", ScoutLib.SForm.get_String(bFullPrecision, km_SD) }, new int[] { 5, 1 }, new FontStyle[] { FontStyle.Regular, FontStyle.Regular }, new Color[] { Color.Black, Color.Black }, new char[] { 'r', 'l' });
             outputF.PrintLine(new object[] { "Standard Error of Mean", ScoutLib.SForm.get_String(bFullPrecision, km_SEM) }, new int[] { 5, 1 }, new FontStyle[] { FontStyle.Regular, FontStyle.Regular }, new Color[] { Color.Black, Color.Black }, new char[] { 'r', 'l' });
             outputF.PrintLine(new object[] { dCC_String + "% UTL" + dCV_String + "% Coverage", ScoutLib.SForm.get_String(bFullPrecision, utl_km_z) }, new int[] { 5, 1 }, new FontStyle[] { FontStyle.Regular, FontStyle.Regular }, new Color[] { Color.Black, Color.Black }, new char[] { 'r', 'l' });
-            outputF.PrintLine(new object[] { dCC_String + "% KM Chebyshev UPL", ScoutLib.SForm.get_String(bFullPrecision, utl_km) }, new int[] { 5, 1 }, new FontStyle[] { FontStyle.Regular, FontStyle.Regular }, new Color[] { Color.Black, Color.Black }, new char[] { 'r', 'l' });
+            outputF.PrintLine(new object[] { dCC_String + "% KM Chebyshev UPL", ScoutLib.SForm.get_String(bFullPrecision, upl_km_chebyshev) }, new int[] { 5, 1 }, new FontStyle[] { FontStyle.Regular, FontStyle.Regular }, new Color[] { Color.Black, Color.Black }, new char[] { 'r', 'l' });
             outputF.PrintLine(new object[] { dCC_String + "% KM UPL (t)", ScoutLib.SForm.get_String(bFullPrecision, upl_km_z) }, new int[] { 5, 1 }, new FontStyle[] { FontStyle.Regular, FontStyle.Regular }, new Color[] { Color.Black, Color.Black }, new char[] { 'r', 'l' });
             // With iK of 1, the next-K limits would repeat the single-observation UPL, so they are
             // printed only for iK greater than 1.
