@@ -90,9 +90,9 @@ namespace CyriRel
             double N_UPL = ScoutLib.UBS.calc_Nonparametric_UPL(total_No_Observations, ConfCoef, ordered_Array);
             double TBN_UPL = ScoutLib.UBS.calc_Bootstrap_T_UPL(total_No_Observations, nboot, ConfCoef, temp_dataArray);
             double CHEBY_UPL = ScoutLib.UBS.calc_Chebyshev_UPL(total_No_Observations, ConfCoef, temp_dataArray);
-            // Despite its name, this holds the percentile at ConfCoef, not at 0.75. It is printed
+            // This holds the percentile at ConfCoef. It is printed
             // below in whichever slot keeps the percentile list in ascending order.
-            double prctile_0_75 = ScoutLib.UBS.calc_Nonparametric_Percentile(total_No_Observations, ConfCoef, ordered_Array);
+            double prctile_cc = ScoutLib.UBS.calc_Nonparametric_Percentile(total_No_Observations, ConfCoef, ordered_Array);
             double prctile_0_90 = ScoutLib.UBS.calc_Nonparametric_Percentile(total_No_Observations, 0.90, ordered_Array);
             double prctile_0_95 = ScoutLib.UBS.calc_Nonparametric_Percentile(total_No_Observations, 0.95, ordered_Array);
             double prctile_0_99 = ScoutLib.UBS.calc_Nonparametric_Percentile(total_No_Observations, 0.99, ordered_Array);
@@ -262,7 +262,7 @@ namespace CyriRel
             if (ConfCoef < 0.90)
             {
                 line2[0] = confString + "% Percentile";
-                line2[1] = ScoutLib.SForm.get_String(fp_Flag, prctile_0_75);
+                line2[1] = ScoutLib.SForm.get_String(fp_Flag, prctile_cc);
                 outputF.PrintLine(line2, width2, fStyle2, fColor2, justification2);
             }
             line2[0] = "90% Percentile";
@@ -271,7 +271,7 @@ namespace CyriRel
             if (ConfCoef > 0.90 && ConfCoef < 0.95)
             {
                 line2[0] = confString + "% Percentile";
-                line2[1] = ScoutLib.SForm.get_String(fp_Flag, prctile_0_75);
+                line2[1] = ScoutLib.SForm.get_String(fp_Flag, prctile_cc);
                 outputF.PrintLine(line2, width2, fStyle2, fColor2, justification2);
             }
             line2[0] = "95% Percentile";
@@ -280,7 +280,7 @@ namespace CyriRel
             if (ConfCoef > 0.95 && ConfCoef < 0.99)
             {
                 line2[0] = confString + "% Percentile";
-                line2[1] = ScoutLib.SForm.get_String(fp_Flag, prctile_0_75);
+                line2[1] = ScoutLib.SForm.get_String(fp_Flag, prctile_cc);
                 outputF.PrintLine(line2, width2, fStyle2, fColor2, justification2);
             }
             line2[0] = "99% Percentile";
@@ -289,7 +289,7 @@ namespace CyriRel
             if (ConfCoef > 0.99)
             {
                 line2[0] = confString + "% Percentile";
-                line2[1] = ScoutLib.SForm.get_String(fp_Flag, prctile_0_75);
+                line2[1] = ScoutLib.SForm.get_String(fp_Flag, prctile_cc);
                 outputF.PrintLine(line2, width2, fStyle2, fColor2, justification2);
             }
             line[0] = "";
