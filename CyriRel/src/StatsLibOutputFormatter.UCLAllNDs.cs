@@ -26,9 +26,8 @@ namespace CyriRel
 		  String c95_str = ScoutLib.SForm.get_Confidence_Coefficient_String(0.95);
 
 		  String c975_str = ScoutLib.SForm.get_Confidence_Coefficient_String(0.975);
-		  // Despite its name, this string is built for the 0.99 level. It is used only with the
-		  // 99% Chebyshev UCL.
-		  String c999_str = ScoutLib.SForm.get_Confidence_Coefficient_String(0.99);
+		  // It is used only with the 99% Chebyshev UCL.
+		  String c99_str = ScoutLib.SForm.get_Confidence_Coefficient_String(0.99);
 
 		  Boolean normal_b = false;
 		  Boolean gamma_b = false;
@@ -601,7 +600,7 @@ namespace CyriRel
 				      if (KM_Chebyshev_UCL_99 > max) {
 					  exceeds_max = true;
 				      }
-				      UCL_type_id[0] = c999_str + "% KM (Chebyshev) UCL";
+				      UCL_type_id[0] = c99_str + "% KM (Chebyshev) UCL";
 				      UCL_Value_id[0] = ScoutLib.SForm.get_String(full_precision, KM_Chebyshev_UCL_99);
 				  }
 				  else {
@@ -631,7 +630,7 @@ namespace CyriRel
 			      if (KM_Chebyshev_UCL_99 > max) {
 				  exceeds_max = true;
 			      }
-			      UCL_type_id[0] = c999_str + "% KM (Chebyshev) UCL";
+			      UCL_type_id[0] = c99_str + "% KM (Chebyshev) UCL";
 			      UCL_Value_id[0] = ScoutLib.SForm.get_String(full_precision, KM_Chebyshev_UCL_99);
 			  }
 			  else {
