@@ -344,85 +344,85 @@ namespace CyriRel
                    Color.Black,
                    Color.Black };
       char[] two_ColAlignment = { 'r','l','l' };
-      // Despite the name, this layout has four columns: label, site, background and an empty spare
+      // This layout has four columns: label, site, background and an empty spare
       // column.
-      object[] five_ColPrintArray = new object[4];
-      int[] five_ColColWidth = { 4, 1, 1, 1 };
-      FontStyle[] five_ColColFontStyle = { FontStyle.Regular, 
+      object[] four_ColPrintArray = new object[4];
+      int[] four_ColColWidth = { 4, 1, 1, 1 };
+      FontStyle[] four_ColColFontStyle = { FontStyle.Regular, 
                                           FontStyle.Regular,
                                           FontStyle.Regular,
                                           FontStyle.Regular};
-      Color[] five_ColColColor = { Color.Black,
+      Color[] four_ColColColor = { Color.Black,
                                     Color.Black,
                                     Color.Black,
                                     Color.Black};
-      char[] five_ColAlignment = { 'r','l','l','l'};
+      char[] four_ColAlignment = { 'r','l','l','l'};
       printArray[0] = "Raw Statistics";
       outputF.PrintLine(printArray, titleColWidth, titleColFontStyle, titleColColor, alignment);
       two_ColPrintArray[0] = "";
       two_ColPrintArray[1] = "Site";
       two_ColPrintArray[2] = "Background"; 
       outputF.PrintLine(two_ColPrintArray, two_ColColWidth, two_ColColFontStyle, two_ColColColor, two_ColAlignment);
-      five_ColPrintArray[0] = "Number of Valid Data    ";
-      five_ColPrintArray[1] = numAOCObs.ToString();
-      five_ColPrintArray[2] = numBackObs.ToString();
-      five_ColPrintArray[3] = "";
-      outputF.PrintLine(five_ColPrintArray, five_ColColWidth, five_ColColFontStyle, five_ColColColor, five_ColAlignment);
+      four_ColPrintArray[0] = "Number of Valid Data    ";
+      four_ColPrintArray[1] = numAOCObs.ToString();
+      four_ColPrintArray[2] = numBackObs.ToString();
+      four_ColPrintArray[3] = "";
+      outputF.PrintLine(four_ColPrintArray, four_ColColWidth, four_ColColFontStyle, four_ColColColor, four_ColAlignment);
      
       if (numAOCNOs > 0 || numBackNOs > 0)
       {
-        five_ColPrintArray[0] = "Number of Missing Values    ";
-        five_ColPrintArray[1] = numAOCNOs.ToString();
-        five_ColPrintArray[2] = numBackNOs.ToString();
-        five_ColPrintArray[3] = "";
-        outputF.PrintLine(five_ColPrintArray, five_ColColWidth, five_ColColFontStyle, five_ColColColor, five_ColAlignment);
+        four_ColPrintArray[0] = "Number of Missing Values    ";
+        four_ColPrintArray[1] = numAOCNOs.ToString();
+        four_ColPrintArray[2] = numBackNOs.ToString();
+        four_ColPrintArray[3] = "";
+        outputF.PrintLine(four_ColPrintArray, four_ColColWidth, four_ColColFontStyle, four_ColColColor, four_ColAlignment);
       }
       
-      five_ColPrintArray[0] = "Number of Non-Detect Data    ";
-      five_ColPrintArray[1] = numAOCGNDs.ToString();
-      five_ColPrintArray[2] = numBackGNDs.ToString();
-      five_ColPrintArray[3] = "";
-      outputF.PrintLine(five_ColPrintArray, five_ColColWidth, five_ColColFontStyle, five_ColColColor, five_ColAlignment);
-      five_ColPrintArray[0] = "Number of Detect Data    ";
-      five_ColPrintArray[1] = numAOCGDs.ToString();
-      five_ColPrintArray[2] = numBackGDs.ToString();
-      five_ColPrintArray[3] = "";
-      outputF.PrintLine(five_ColPrintArray, five_ColColWidth, five_ColColFontStyle, five_ColColColor, five_ColAlignment);
-      five_ColPrintArray[0] = "Minimum Non-Detect    ";
-      five_ColPrintArray[1] = SForm.get_String(fullPrecision, aocMinND);
-      five_ColPrintArray[2] = SForm.get_String(fullPrecision, backMinND);
+      four_ColPrintArray[0] = "Number of Non-Detect Data    ";
+      four_ColPrintArray[1] = numAOCGNDs.ToString();
+      four_ColPrintArray[2] = numBackGNDs.ToString();
+      four_ColPrintArray[3] = "";
+      outputF.PrintLine(four_ColPrintArray, four_ColColWidth, four_ColColFontStyle, four_ColColColor, four_ColAlignment);
+      four_ColPrintArray[0] = "Number of Detect Data    ";
+      four_ColPrintArray[1] = numAOCGDs.ToString();
+      four_ColPrintArray[2] = numBackGDs.ToString();
+      four_ColPrintArray[3] = "";
+      outputF.PrintLine(four_ColPrintArray, four_ColColWidth, four_ColColFontStyle, four_ColColColor, four_ColAlignment);
+      four_ColPrintArray[0] = "Minimum Non-Detect    ";
+      four_ColPrintArray[1] = SForm.get_String(fullPrecision, aocMinND);
+      four_ColPrintArray[2] = SForm.get_String(fullPrecision, backMinND);
       // Unlike the count rows, these rows do not clear column 3 and rely on it still holding the
       // empty string set earlier.
-      outputF.PrintLine(five_ColPrintArray, five_ColColWidth, five_ColColFontStyle, five_ColColColor, five_ColAlignment);
-      five_ColPrintArray[0] = "Maximum Non-Detect    ";
-      five_ColPrintArray[1] = SForm.get_String(fullPrecision, aocMaxND);
-      five_ColPrintArray[2] = SForm.get_String(fullPrecision, backMaxND);
-      outputF.PrintLine(five_ColPrintArray, five_ColColWidth, five_ColColFontStyle, five_ColColColor, five_ColAlignment);
-      five_ColPrintArray[0] = "Percent Non detects    ";
-      five_ColPrintArray[1] = percentAOCGND.ToString("F2")+"%";
-      five_ColPrintArray[2] = percentBackGND.ToString("F2")+"%";
-      five_ColPrintArray[3] = "";
-      outputF.PrintLine(five_ColPrintArray, five_ColColWidth, five_ColColFontStyle, five_ColColColor, five_ColAlignment);
-      five_ColPrintArray[0] = "Minimum Detected    ";
-      five_ColPrintArray[1] = SForm.get_String(fullPrecision, aocMinD);
-      five_ColPrintArray[2] = SForm.get_String(fullPrecision, backMinD);
-      outputF.PrintLine(five_ColPrintArray, five_ColColWidth, five_ColColFontStyle, five_ColColColor, five_ColAlignment);
-      five_ColPrintArray[0] = "Maximum Detected    ";
-      five_ColPrintArray[1] = SForm.get_String(fullPrecision, aocMaxD);
-      five_ColPrintArray[2] = SForm.get_String(fullPrecision, backMaxD);
-      outputF.PrintLine(five_ColPrintArray, five_ColColWidth, five_ColColFontStyle, five_ColColColor, five_ColAlignment);
-      five_ColPrintArray[0] = "Mean of Detected Data    ";
-      five_ColPrintArray[1] = SForm.get_String(fullPrecision, aocMeanD);
-      five_ColPrintArray[2] = SForm.get_String(fullPrecision, backMeanD);
-      outputF.PrintLine(five_ColPrintArray, five_ColColWidth, five_ColColFontStyle, five_ColColColor, five_ColAlignment);
-      five_ColPrintArray[0] = "Median of Detected Data    ";
-      five_ColPrintArray[1] = SForm.get_String(fullPrecision, aocMedianD);
-      five_ColPrintArray[2] = SForm.get_String(fullPrecision, backMedianD);
-      outputF.PrintLine(five_ColPrintArray, five_ColColWidth, five_ColColFontStyle, five_ColColColor, five_ColAlignment);
-      five_ColPrintArray[0] = "SD of Detected Data    ";
-      five_ColPrintArray[1] = SForm.get_String(fullPrecision, aocSdD);
-      five_ColPrintArray[2] = SForm.get_String(fullPrecision, backSdD);
-      outputF.PrintLine(five_ColPrintArray, five_ColColWidth, five_ColColFontStyle, five_ColColColor, five_ColAlignment);
+      outputF.PrintLine(four_ColPrintArray, four_ColColWidth, four_ColColFontStyle, four_ColColColor, four_ColAlignment);
+      four_ColPrintArray[0] = "Maximum Non-Detect    ";
+      four_ColPrintArray[1] = SForm.get_String(fullPrecision, aocMaxND);
+      four_ColPrintArray[2] = SForm.get_String(fullPrecision, backMaxND);
+      outputF.PrintLine(four_ColPrintArray, four_ColColWidth, four_ColColFontStyle, four_ColColColor, four_ColAlignment);
+      four_ColPrintArray[0] = "Percent Non detects    ";
+      four_ColPrintArray[1] = percentAOCGND.ToString("F2")+"%";
+      four_ColPrintArray[2] = percentBackGND.ToString("F2")+"%";
+      four_ColPrintArray[3] = "";
+      outputF.PrintLine(four_ColPrintArray, four_ColColWidth, four_ColColFontStyle, four_ColColColor, four_ColAlignment);
+      four_ColPrintArray[0] = "Minimum Detected    ";
+      four_ColPrintArray[1] = SForm.get_String(fullPrecision, aocMinD);
+      four_ColPrintArray[2] = SForm.get_String(fullPrecision, backMinD);
+      outputF.PrintLine(four_ColPrintArray, four_ColColWidth, four_ColColFontStyle, four_ColColColor, four_ColAlignment);
+      four_ColPrintArray[0] = "Maximum Detected    ";
+      four_ColPrintArray[1] = SForm.get_String(fullPrecision, aocMaxD);
+      four_ColPrintArray[2] = SForm.get_String(fullPrecision, backMaxD);
+      outputF.PrintLine(four_ColPrintArray, four_ColColWidth, four_ColColFontStyle, four_ColColColor, four_ColAlignment);
+      four_ColPrintArray[0] = "Mean of Detected Data    ";
+      four_ColPrintArray[1] = SForm.get_String(fullPrecision, aocMeanD);
+      four_ColPrintArray[2] = SForm.get_String(fullPrecision, backMeanD);
+      outputF.PrintLine(four_ColPrintArray, four_ColColWidth, four_ColColFontStyle, four_ColColColor, four_ColAlignment);
+      four_ColPrintArray[0] = "Median of Detected Data    ";
+      four_ColPrintArray[1] = SForm.get_String(fullPrecision, aocMedianD);
+      four_ColPrintArray[2] = SForm.get_String(fullPrecision, backMedianD);
+      outputF.PrintLine(four_ColPrintArray, four_ColColWidth, four_ColColFontStyle, four_ColColColor, four_ColAlignment);
+      four_ColPrintArray[0] = "SD of Detected Data    ";
+      four_ColPrintArray[1] = SForm.get_String(fullPrecision, aocSdD);
+      four_ColPrintArray[2] = SForm.get_String(fullPrecision, backSdD);
+      outputF.PrintLine(four_ColPrintArray, four_ColColWidth, four_ColColFontStyle, four_ColColColor, four_ColAlignment);
 
       // Hypothesis Test
       
