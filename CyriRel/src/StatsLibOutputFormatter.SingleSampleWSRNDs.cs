@@ -57,9 +57,9 @@ namespace CyriRel
             int    nBelow            = 0; //                    Number below
             int    nEqual            = 0; //                    Number equal
 
-            // Despite the name, this flag holds the test decision: true means H0 is not rejected,
-            // and each branch below sets it by comparing the test value with the critical value.
-            bool   bHighSkewness     = false;     // do not reject H0
+            // True means H0 is not rejected; each branch below sets it by comparing the test value
+            // with the critical value.
+            bool   bDoNotRejectH0    = false;     // do not reject H0
             // Set only when the non-detects span more than one value, i.e. when the minimum and
             // maximum non-detect differ.
             bool   bHaveNonDetect    = false;    // multiple Non-Detect values
@@ -166,7 +166,7 @@ namespace CyriRel
                     criticalValue = ScoutLib.HT.calc_Wilcoxon_Signed_Rank_Large_Critical_Value_Form1(cc);
                     pValue = ScoutLib.HT.calc_Wilcoxon_Signed_Rank_Large_P_Value_Form1(testStatistic);
                     // Form 1 keeps H0 while the z value is below the upper critical value.
-                    bHighSkewness = testStatistic < criticalValue;
+                    bDoNotRejectH0 = testStatistic < criticalValue;
                 }
                 if (Form_Code == 1)     // LC_FORM_2_CODE
                 {
@@ -175,7 +175,7 @@ namespace CyriRel
                     criticalValue = ScoutLib.HT.calc_Wilcoxon_Signed_Rank_Large_Critical_Value_Form2(cc);
                     pValue = ScoutLib.HT.calc_Wilcoxon_Signed_Rank_Large_P_Value_Form2(testStatistic);
                     // Form 2 keeps H0 while the z value is above the lower critical value.
-                    bHighSkewness = testStatistic > criticalValue;
+                    bDoNotRejectH0 = testStatistic > criticalValue;
                 }
                 if (Form_Code == 2)     // LC_FORM_3_CODE
                 {
@@ -185,7 +185,7 @@ namespace CyriRel
                     testStatistic = ScoutLib.HT.calc_Wilcoxon_Signed_Rank_Large_Test_Statistic_Form_2(nData, but, tmpStat);
                     criticalValue = ScoutLib.HT.calc_Wilcoxon_Signed_Rank_Large_Critical_Value_Form2(cc);
                     pValue = ScoutLib.HT.calc_Wilcoxon_Signed_Rank_Large_P_Value_Form2(testStatistic);
-                    bHighSkewness = testStatistic > criticalValue;
+                    bDoNotRejectH0 = testStatistic > criticalValue;
                 }
                 if (Form_Code == 3)     // LC_2_SIDED_CODE
                 {
@@ -199,7 +199,7 @@ namespace CyriRel
                                       ScoutLib.HT.calc_Wilcoxon_Signed_Rank_Large_Test_Statistic_Form_2(nData, but, tmpStat));
                     // H0 is kept when the absolute z value stays inside the two-sided critical
                     // value.
-                    bHighSkewness = Math.Abs(testStatistic) < criticalValue;
+                    bDoNotRejectH0 = Math.Abs(testStatistic) < criticalValue;
                 }
             }
             else    // small to medium sample size
@@ -209,19 +209,19 @@ namespace CyriRel
                 {
                     criticalValue = ScoutLib.HT.calc_Wilcoxon_Signed_Rank_Small_Critical_Value_Form1(nData, cc);
                     pValue = ScoutLib.HT.calc_Wilcoxon_Signed_Rank_Small_P_Value_Form1(nData, p, WSR_DL_Over_2_Array);
-                    bHighSkewness = testStatistic < criticalValue;
+                    bDoNotRejectH0 = testStatistic < criticalValue;
                 }
                 if (Form_Code == 1)     // LC_FORM_2_CODE
                 {
                     criticalValue = ScoutLib.HT.calc_Wilcoxon_Signed_Rank_Small_Critical_Value_Form2(nData, cc);
                     pValue = ScoutLib.HT.calc_Wilcoxon_Signed_Rank_Small_P_Value_Form2(nData, p, WSR_DL_Over_2_Array);
-                    bHighSkewness = testStatistic > criticalValue;
+                    bDoNotRejectH0 = testStatistic > criticalValue;
                 }
                 if (Form_Code == 2)     // LC_FORM_3_CODE
                 {
                     criticalValue = ScoutLib.HT.calc_Wilcoxon_Signed_Rank_Small_Critical_Value_Form2(nData, cc);
                     pValue = ScoutLib.HT.calc_Wilcoxon_Signed_Rank_Small_P_Value_Form2(nData, (p + s), WSR_DL_Over_2_Array);
-                    bHighSkewness = testStatistic > criticalValue;
+                    bDoNotRejectH0 = testStatistic > criticalValue;
                 }
                 if (Form_Code == 3)     // LC_2_SIDED_CODE
                 {
@@ -230,7 +230,7 @@ namespace CyriRel
                     pValue = ScoutLib.HT.calc_Wilcoxon_Signed_Rank_Small_P_Value_2_Sided(nData, p, WSR_DL_Over_2_Array);
                     // H0 is kept only when T-plus lies strictly between the two critical values;
                     // equal to either bound counts as rejection.
-                    bHighSkewness = (criticalValLow < testStatistic) && (testStatistic < criticalValUpper);
+                    bDoNotRejectH0 = (criticalValLow < testStatistic) && (testStatistic < criticalValUpper);
                 }
             }
 
@@ -413,7 +413,7 @@ namespace CyriRel
                 // tell the conclusion at alpha.
                 lineArray[0] = "Conclusion with Alpha = " + ScoutLib.SForm.get_String(false, alpha).Trim();
                 outputF.PrintLine(lineArray, intArray, styleArray, colorArray, lOrR);
-                if (bHighSkewness)     //  Do Not Reject H0
+                if (bDoNotRejectH0)     //  Do Not Reject H0
                 {
                     // Colour set here carries into every later single-column line until changed
                     // again, including the p-value line and the warning.
@@ -463,7 +463,7 @@ namespace CyriRel
                 // tell the conclusion at alpha.
                 lineArray[0] = "Conclusion with Alpha = " + ScoutLib.SForm.get_String(false, alpha).Trim();
                 outputF.PrintLine(lineArray, intArray, styleArray, colorArray, lOrR);
-                if (bHighSkewness)     //  Do Not Reject H0
+                if (bDoNotRejectH0)     //  Do Not Reject H0
                 {
                     colorArray[0] = Color.Blue;
                     lineArray[0] = "   Do Not Reject H0, Conclude Mean/Median >= " + ScoutLib.SForm.get_String(b_Full_Precision, p).Trim();
@@ -512,7 +512,7 @@ namespace CyriRel
                 // tell the conclusion at alpha.
                 lineArray[0] = "Conclusion with Alpha = " + ScoutLib.SForm.get_String(false, alpha).Trim();
                 outputF.PrintLine(lineArray, intArray, styleArray, colorArray, lOrR);
-                if (bHighSkewness)     //  Do Not Reject H0
+                if (bDoNotRejectH0)     //  Do Not Reject H0
                 {
                     colorArray[0] = Color.Blue;
                     lineArray[0] = "  Do Not Reject H0, Conclude Mean/Median >= " + ScoutLib.SForm.get_String(b_Full_Precision, p).Trim() + " + " + ScoutLib.SForm.get_String(b_Full_Precision, s).Trim();
@@ -575,7 +575,7 @@ namespace CyriRel
                 // tell the conclusion at alpha.
                 lineArray[0] = "Conclusion with Alpha = " + ScoutLib.SForm.get_String(false, alpha).Trim();
                 outputF.PrintLine(lineArray, intArray, styleArray, colorArray, lOrR);
-                if (bHighSkewness)     //  Do Not Reject H0
+                if (bDoNotRejectH0)     //  Do Not Reject H0
                 {
                     colorArray[0] = Color.Blue;
                     lineArray[0] = "   Do Not Reject H0, Conclude Mean/Median = " + ScoutLib.SForm.get_String(b_Full_Precision, p).Trim();
