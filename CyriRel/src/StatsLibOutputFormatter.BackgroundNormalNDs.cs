@@ -81,7 +81,7 @@ namespace CyriRel
 
             int raw_count = raw_dataArray.Length;
 
-            Boolean ok_Calc_MLE_PrOD = false;
+            Boolean ok_normal = false;
 
             double[] xArray;
             int count, non_detect_count;
@@ -158,8 +158,8 @@ namespace CyriRel
             mean = GStat.calc_Mean(detect_n, data_array);
             sd = GStat.calc_Standard_Deviation(detect_n, mean, data_array);
             // The result of the normality test on the detected values drives the "appear Normal /
-            // not Normal" line further down. Despite its name, it does not gate the MLE section.
-            ok_Calc_MLE_PrOD = Test.is_Normal_Distribution(detect_n, data_array);
+            // not Normal" line further down.
+            ok_normal = Test.is_Normal_Distribution(detect_n, data_array);
 
             Boolean ok_gamma = Test.is_Gamma_Distribution(detect_n, data_array);
             Boolean ok_app_gamma = Test.is_Approximate_Gamma_Distribution(detect_n, data_array);
@@ -480,7 +480,7 @@ namespace CyriRel
 
             outputF.PrintLine(pTab2, wTab2, style2, headerColor2, aliTab2);
 
-            if (ok_Calc_MLE_PrOD == true)
+            if (ok_normal == true)
             {
                 pTab[0] = "Data appear Normal at 5% Significance Level";
                 // headerColor1 is shared with later headings, so its colour has to be reset to
