@@ -88,7 +88,6 @@ namespace CyriRel
             double[] pData = null;
             double[] pDetect = null;
 
-            int issue_count;
             double var_1;
             double DL_min, DL_max;
             double[] data_array;
@@ -420,8 +419,7 @@ namespace CyriRel
 
             // The validation runs after the counts and ranges are printed, so a failing data set
             // still shows those rows before the method returns.
-            issue_count = fix_count;
-            if (validate.Failed_Data_With_NDs(issue_count, pData, pDetect, columnName, outputF))
+            if (validate.Failed_Data_With_NDs(fix_count, pData, pDetect, columnName, outputF))
             {
                 return;
             }
@@ -440,9 +438,7 @@ namespace CyriRel
             outputF.PrintSubHeading("", 6, Color.Brown);
             // This uses the cleaned count again for the additional data checks printed under this
             // subheading.
-            issue_count = fix_count;
-
-            validate.Data_With_NDs(issue_count, pData, pDetect, outputF);
+            validate.Data_With_NDs(fix_count, pData, pDetect, outputF);
 
             pTab[0] = "";
             outputF.PrintLine(pTab, wTab1, style1, headerColor1, aliTab1);
