@@ -124,7 +124,7 @@ namespace CyriRel
             double test_GOF_AD = double.NaN, critical_GOF_AD = double.NaN, test_GOF_KS = double.NaN, critical_GOF_KS = double.NaN;
 
             //ROS gamma statistics
-            double extrap_Scale = double.NaN, median = double.NaN, gamMLE_SD = double.NaN,
+            double ros_Mean = double.NaN, median = double.NaN, ros_SD = double.NaN,
                    kex_K_adjusted = double.NaN, kex_Theta_adjusted = double.NaN, kex_nu_Hat = double.NaN, kex_nu_Star = double.NaN,
                    gamMLE_Mean = double.NaN, gamMLE_nu_Star = double.NaN, growthEstimateGammaMean = double.NaN, gamMLE_Bias_Corrected_SD = double.NaN,
                    gamMLE_Percentile = double.NaN,
@@ -228,10 +228,8 @@ namespace CyriRel
                 {
                     //calculate ROS Gamma Statistics
                     theArray = ROS.get_ROS_Gamma_Estimated_Array(total_DataCount, CONSTANT.Default_Low_Gamma_ROS, total_dataArray, total_detectArray);
-                    // Despite its name, extrap_Scale holds the mean of the ROS array, and it is
-                    // printed as "Mean".
-                    extrap_Scale = GStat.calc_Mean(total_DataCount, theArray);
-                    gamMLE_SD = GStat.calc_Standard_Deviation(total_DataCount, extrap_Scale, theArray);
+                    ros_Mean = GStat.calc_Mean(total_DataCount, theArray);
+                    ros_SD = GStat.calc_Standard_Deviation(total_DataCount, ros_Mean, theArray);
                     median = GStat.calc_Median(total_DataCount, theArray);
 
                     //test for eligibity
@@ -243,8 +241,8 @@ namespace CyriRel
                         // its contents, so any renaming must be applied to both places together.
                         kex_K_adjusted     = GAM.calc_K_Hat(total_DataCount, theArray);
                         kex_Theta_adjusted = GAM.calc_K_Star(total_DataCount, kex_K_adjusted);
-                        kex_nu_Hat         = GAM.calc_Theta_Hat(extrap_Scale, kex_K_adjusted);
-                        kex_nu_Star        = GAM.calc_Theta_Star(extrap_Scale, kex_Theta_adjusted);
+                        kex_nu_Hat         = GAM.calc_Theta_Hat(ros_Mean, kex_K_adjusted);
+                        kex_nu_Star        = GAM.calc_Theta_Star(ros_Mean, kex_Theta_adjusted);
                         gamMLE_Mean        = GAM.calc_NU_Hat(total_DataCount, kex_K_adjusted);
                         gamMLE_nu_Star     = GAM.calc_NU_Star(total_DataCount, kex_Theta_adjusted);
                         // This is k star times theta star, the bias-corrected gamma mean of the
@@ -291,8 +289,8 @@ namespace CyriRel
                 {
                     // When ROS estimates cannot be made, every ROS value is reset to NaN. The
                     // print block shows "N/A" in that case rather than these values.
-                    gamMLE_SD =
-                    extrap_Scale =
+                    ros_SD =
+                    ros_Mean =
                     median = double.NaN;
 
 
@@ -648,7 +646,7 @@ namespace CyriRel
                                                          new Color[] { Color.Brown},
                                                          new char[] { 'c' });
 
-                    outputF.PrintLine(new string[] { "Mean",                                               SForm.get_String(shIsFullPrecision, extrap_Scale) }, 
+                    outputF.PrintLine(new string[] { "Mean",                                               SForm.get_String(shIsFullPrecision, ros_Mean) }, 
                                                                     widths2,
                                                     new FontStyle[] { FontStyle.Regular, FontStyle.Regular }, 
                                                                     colors2, 
@@ -660,7 +658,7 @@ namespace CyriRel
                                                                     colors2, 
                                                           new char[] { 'r', 'r' });
 
-                    outputF.PrintLine(new string[] { "SD",                                                  SForm.get_String(shIsFullPrecision, gamMLE_SD) }, 
+                    outputF.PrintLine(new string[] { "SD",                                                  SForm.get_String(shIsFullPrecision, ros_SD) }, 
                                                                     widths2,
                                                     new FontStyle[] { FontStyle.Regular, FontStyle.Regular }, 
                                                                     colors2, 
