@@ -125,8 +125,8 @@ namespace CyriRel
 
             //ROS gamma statistics
             double ros_Mean = double.NaN, median = double.NaN, ros_SD = double.NaN,
-                   kex_K_adjusted = double.NaN, kex_Theta_adjusted = double.NaN, kex_nu_Hat = double.NaN, kex_nu_Star = double.NaN,
-                   gamMLE_Mean = double.NaN, gamMLE_nu_Star = double.NaN, growthEstimateGammaMean = double.NaN, gamMLE_Bias_Corrected_SD = double.NaN,
+                   ros_k_Hat = double.NaN, ros_k_Star = double.NaN, ros_theta_Hat = double.NaN, ros_theta_Star = double.NaN,
+                   ros_nu_Hat = double.NaN, ros_nu_Star = double.NaN, growthEstimateGammaMean = double.NaN, gamMLE_Bias_Corrected_SD = double.NaN,
                    gamMLE_Percentile = double.NaN,
                    gamP_90_UPL = double.NaN, gamP_95_UPL = double.NaN, gamP_99_UPL = double.NaN, gamP_XX_UPL = double.NaN;
             // These six limits are assigned only inside the canCalc branch, and the else branch
@@ -235,40 +235,36 @@ namespace CyriRel
                     //test for eligibity
                     if (Test.can_Calc_K_Hat(total_DataCount, theArray))
                     {
-                        // The names in this block do not match their contents. kex_Theta_adjusted
-                        // holds k star, kex_nu_Hat and kex_nu_Star hold theta hat and theta star,
-                        // and gamMLE_Mean holds nu hat. The print block below labels each one by
-                        // its contents, so any renaming must be applied to both places together.
-                        kex_K_adjusted     = GAM.calc_K_Hat(total_DataCount, theArray);
-                        kex_Theta_adjusted = GAM.calc_K_Star(total_DataCount, kex_K_adjusted);
-                        kex_nu_Hat         = GAM.calc_Theta_Hat(ros_Mean, kex_K_adjusted);
-                        kex_nu_Star        = GAM.calc_Theta_Star(ros_Mean, kex_Theta_adjusted);
-                        gamMLE_Mean        = GAM.calc_NU_Hat(total_DataCount, kex_K_adjusted);
-                        gamMLE_nu_Star     = GAM.calc_NU_Star(total_DataCount, kex_Theta_adjusted);
+                        ros_k_Hat          = GAM.calc_K_Hat(total_DataCount, theArray);
+                        ros_k_Star         = GAM.calc_K_Star(total_DataCount, ros_k_Hat);
+                        ros_theta_Hat      = GAM.calc_Theta_Hat(ros_Mean, ros_k_Hat);
+                        ros_theta_Star     = GAM.calc_Theta_Star(ros_Mean, ros_k_Star);
+                        ros_nu_Hat         = GAM.calc_NU_Hat(total_DataCount, ros_k_Hat);
+                        ros_nu_Star        = GAM.calc_NU_Star(total_DataCount, ros_k_Star);
                         // This is k star times theta star, the bias-corrected gamma mean of the
                         // ROS data. The SD on the next line follows the same sqrt(mean·theta) rule
                         // as the detected-only estimate.
-                        growthEstimateGammaMean        = kex_Theta_adjusted * kex_nu_Star;
-                        gamMLE_Bias_Corrected_SD       = Math.Sqrt(growthEstimateGammaMean * kex_nu_Star);
+                        growthEstimateGammaMean        = ros_k_Star * ros_theta_Star;
+                        gamMLE_Bias_Corrected_SD       = Math.Sqrt(growthEstimateGammaMean * ros_theta_Star);
 
                         // The three fixed percentiles and the user-level percentile all use the
                         // bias-corrected shape and scale.
-                        gamP_90_UPL        = UBS.calc_Gamma_Percentile(kex_Theta_adjusted, kex_nu_Star, 0.90);
-                        gamP_95_UPL        = UBS.calc_Gamma_Percentile(kex_Theta_adjusted, kex_nu_Star, 0.95);
-                        gamP_99_UPL        = UBS.calc_Gamma_Percentile(kex_Theta_adjusted, kex_nu_Star, 0.99);
-                        gamP_XX_UPL        = UBS.calc_Gamma_Percentile(kex_Theta_adjusted, kex_nu_Star, shConfidenceCoefficient);
-                        gamMLE_Percentile  = GAM.calc_P_Chi_Square(shConfidenceCoefficient, (2.0 * kex_Theta_adjusted));
+                        gamP_90_UPL        = UBS.calc_Gamma_Percentile(ros_k_Star, ros_theta_Star, 0.90);
+                        gamP_95_UPL        = UBS.calc_Gamma_Percentile(ros_k_Star, ros_theta_Star, 0.95);
+                        gamP_99_UPL        = UBS.calc_Gamma_Percentile(ros_k_Star, ros_theta_Star, 0.99);
+                        gamP_XX_UPL        = UBS.calc_Gamma_Percentile(ros_k_Star, ros_theta_Star, shConfidenceCoefficient);
+                        gamMLE_Percentile  = GAM.calc_P_Chi_Square(shConfidenceCoefficient, (2.0 * ros_k_Star));
                     }
                     else
                     {
                         // The four gamma percentiles are not reset in this branch. They keep their
                         // initial NaN.
-                        kex_nu_Star = 
-                        kex_nu_Hat = 
-                        gamMLE_Mean = 
-                        gamMLE_nu_Star = 
-                        kex_Theta_adjusted = 
-                        kex_K_adjusted = 
+                        ros_theta_Star = 
+                        ros_theta_Hat = 
+                        ros_nu_Hat = 
+                        ros_nu_Star = 
+                        ros_k_Star = 
+                        ros_k_Hat = 
                         growthEstimateGammaMean = 
                         gamMLE_Percentile = double.NaN; 
                     }
@@ -296,12 +292,12 @@ namespace CyriRel
 
                     growthEstimateGammaMean =
                     gamMLE_Percentile =
-                    gamMLE_nu_Star =
-                    gamMLE_Mean =
-                    kex_nu_Star =
-                    kex_nu_Hat =
-                    kex_Theta_adjusted =
-                    kex_K_adjusted = double.NaN; 
+                    ros_nu_Star =
+                    ros_nu_Hat =
+                    ros_theta_Star =
+                    ros_theta_Hat =
+                    ros_k_Star =
+                    ros_k_Hat = double.NaN; 
                 }
 
          
@@ -665,38 +661,36 @@ namespace CyriRel
                                                           new char[] { 'r', 'r' });
 
                              
-                    // These labels follow the contents of the mismatched variables. "k star"
-                    // prints kex_Theta_adjusted, and "Theta Hat" prints kex_nu_Hat.
-                    outputF.PrintLine(new string[] { "k hat (MLE)",                                         SForm.get_String(shIsFullPrecision, kex_K_adjusted) }, 
+                    outputF.PrintLine(new string[] { "k hat (MLE)",                                         SForm.get_String(shIsFullPrecision, ros_k_Hat) }, 
                                                                     widths2,
                                                     new FontStyle[] { FontStyle.Regular, FontStyle.Regular }, 
                                                                     colors2, 
                                                           new char[] { 'r', 'r' });
 
-                    outputF.PrintLine(new string[] { "k star (bias corrected MLE)",                         SForm.get_String(shIsFullPrecision, kex_Theta_adjusted) }, 
+                    outputF.PrintLine(new string[] { "k star (bias corrected MLE)",                         SForm.get_String(shIsFullPrecision, ros_k_Star) }, 
                                                                     widths2,
                                                     new FontStyle[] { FontStyle.Regular, FontStyle.Regular }, 
                                                                     colors2, 
                                                           new char[] { 'r', 'r' });
 
-                    outputF.PrintLine(new string[] { "Theta Hat (MLE)",                                     SForm.get_String(shIsFullPrecision, kex_nu_Hat) }, 
+                    outputF.PrintLine(new string[] { "Theta Hat (MLE)",                                     SForm.get_String(shIsFullPrecision, ros_theta_Hat) }, 
                                                                     widths2,
                                                     new FontStyle[] { FontStyle.Regular, FontStyle.Regular }, 
                                                                     colors2, 
                                                           new char[] { 'r', 'r' });
 
-                    outputF.PrintLine(new string[] { "Theta star (bias corrected MLE)",                     SForm.get_String(shIsFullPrecision, kex_nu_Star) }, 
+                    outputF.PrintLine(new string[] { "Theta star (bias corrected MLE)",                     SForm.get_String(shIsFullPrecision, ros_theta_Star) }, 
                                                                     widths2,
                                                     new FontStyle[] { FontStyle.Regular, FontStyle.Regular }, 
                                                                     colors2, 
                                                           new char[] { 'r', 'r' });
 
-                    outputF.PrintLine(new string[] { "nu hat (MLE)",                                        SForm.get_String(shIsFullPrecision, gamMLE_Mean) }, 
+                    outputF.PrintLine(new string[] { "nu hat (MLE)",                                        SForm.get_String(shIsFullPrecision, ros_nu_Hat) }, 
                                                                     widths2,
                                                     new FontStyle[] { FontStyle.Regular, FontStyle.Regular }, 
                                                                     colors2, 
                                                           new char[] { 'r', 'r' });
-                    outputF.PrintLine(new string[] { "nu star (based upon bias corrected estimates)",       SForm.get_String(shIsFullPrecision, gamMLE_nu_Star) }, 
+                    outputF.PrintLine(new string[] { "nu star (based upon bias corrected estimates)",       SForm.get_String(shIsFullPrecision, ros_nu_Star) }, 
                                                                     widths2,
                                                     new FontStyle[] { FontStyle.Regular, FontStyle.Regular }, 
                                                                     colors2, 
