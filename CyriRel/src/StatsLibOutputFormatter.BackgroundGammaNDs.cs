@@ -126,9 +126,9 @@ namespace CyriRel
             //ROS gamma statistics
             double ros_Mean = double.NaN, median = double.NaN, ros_SD = double.NaN,
                    ros_k_Hat = double.NaN, ros_k_Star = double.NaN, ros_theta_Hat = double.NaN, ros_theta_Star = double.NaN,
-                   ros_nu_Hat = double.NaN, ros_nu_Star = double.NaN, growthEstimateGammaMean = double.NaN, gamMLE_Bias_Corrected_SD = double.NaN,
-                   gamMLE_Percentile = double.NaN,
-                   gamP_90_UPL = double.NaN, gamP_95_UPL = double.NaN, gamP_99_UPL = double.NaN, gamP_XX_UPL = double.NaN;
+                   ros_nu_Hat = double.NaN, ros_nu_Star = double.NaN, ros_gam_Mean_MLE = double.NaN, ros_gam_SD_MLE = double.NaN,
+                   ros_gam_chiPerc = double.NaN,
+                   ros_Perc_90 = double.NaN, ros_Perc_95 = double.NaN, ros_Perc_99 = double.NaN, ros_Perc_cc = double.NaN;
             // These six limits are assigned only inside the canCalc branch, and the else branch
             // does not reset them. They stay NaN when canCalc is false, but they are also printed
             // only when canCalc is true.
@@ -244,16 +244,16 @@ namespace CyriRel
                         // This is k star times theta star, the bias-corrected gamma mean of the
                         // ROS data. The SD on the next line follows the same sqrt(mean·theta) rule
                         // as the detected-only estimate.
-                        growthEstimateGammaMean        = ros_k_Star * ros_theta_Star;
-                        gamMLE_Bias_Corrected_SD       = Math.Sqrt(growthEstimateGammaMean * ros_theta_Star);
+                        ros_gam_Mean_MLE               = ros_k_Star * ros_theta_Star;
+                        ros_gam_SD_MLE                 = Math.Sqrt(ros_gam_Mean_MLE * ros_theta_Star);
 
                         // The three fixed percentiles and the user-level percentile all use the
                         // bias-corrected shape and scale.
-                        gamP_90_UPL        = UBS.calc_Gamma_Percentile(ros_k_Star, ros_theta_Star, 0.90);
-                        gamP_95_UPL        = UBS.calc_Gamma_Percentile(ros_k_Star, ros_theta_Star, 0.95);
-                        gamP_99_UPL        = UBS.calc_Gamma_Percentile(ros_k_Star, ros_theta_Star, 0.99);
-                        gamP_XX_UPL        = UBS.calc_Gamma_Percentile(ros_k_Star, ros_theta_Star, shConfidenceCoefficient);
-                        gamMLE_Percentile  = GAM.calc_P_Chi_Square(shConfidenceCoefficient, (2.0 * ros_k_Star));
+                        ros_Perc_90        = UBS.calc_Gamma_Percentile(ros_k_Star, ros_theta_Star, 0.90);
+                        ros_Perc_95        = UBS.calc_Gamma_Percentile(ros_k_Star, ros_theta_Star, 0.95);
+                        ros_Perc_99        = UBS.calc_Gamma_Percentile(ros_k_Star, ros_theta_Star, 0.99);
+                        ros_Perc_cc        = UBS.calc_Gamma_Percentile(ros_k_Star, ros_theta_Star, shConfidenceCoefficient);
+                        ros_gam_chiPerc    = GAM.calc_P_Chi_Square(shConfidenceCoefficient, (2.0 * ros_k_Star));
                     }
                     else
                     {
@@ -265,8 +265,8 @@ namespace CyriRel
                         ros_nu_Star = 
                         ros_k_Star = 
                         ros_k_Hat = 
-                        growthEstimateGammaMean = 
-                        gamMLE_Percentile = double.NaN; 
+                        ros_gam_Mean_MLE = 
+                        ros_gam_chiPerc = double.NaN; 
                     }
 
                     //approximate gamma prediction and tolerance limits
@@ -290,8 +290,8 @@ namespace CyriRel
                     median = double.NaN;
 
 
-                    growthEstimateGammaMean =
-                    gamMLE_Percentile =
+                    ros_gam_Mean_MLE =
+                    ros_gam_chiPerc =
                     ros_nu_Star =
                     ros_nu_Hat =
                     ros_theta_Star =
@@ -696,19 +696,19 @@ namespace CyriRel
                                                                     colors2, 
                                                           new char[] { 'r', 'r' });
                     
-                    outputF.PrintLine(new string[] { "MLE Mean (based upon bias corrected estimates)",      SForm.get_String(shIsFullPrecision, growthEstimateGammaMean) }, 
+                    outputF.PrintLine(new string[] { "MLE Mean (based upon bias corrected estimates)",      SForm.get_String(shIsFullPrecision, ros_gam_Mean_MLE) }, 
                                                                     widths2,
                                                     new FontStyle[] { FontStyle.Regular, FontStyle.Regular }, 
                                                                     colors2, 
                                                           new char[] { 'r', 'r' });
                     
-                    outputF.PrintLine(new string[] { "MLE Sd (based upon bias corrected estimates)",        SForm.get_String(shIsFullPrecision, gamMLE_Bias_Corrected_SD) }, 
+                    outputF.PrintLine(new string[] { "MLE Sd (based upon bias corrected estimates)",        SForm.get_String(shIsFullPrecision, ros_gam_SD_MLE) }, 
                                                                     widths2,
                                                     new FontStyle[] { FontStyle.Regular, FontStyle.Regular }, 
                                                                     colors2, 
                                                           new char[] { 'r', 'r' });
                     
-                    outputF.PrintLine(new string[] { shConfidenceCoefficient_String + "% Percentile of Chisquare (2k)",     SForm.get_String(shIsFullPrecision, gamMLE_Percentile) }, 
+                    outputF.PrintLine(new string[] { shConfidenceCoefficient_String + "% Percentile of Chisquare (2k)",     SForm.get_String(shIsFullPrecision, ros_gam_chiPerc) }, 
                                                                     widths2,
                                                     new FontStyle[] { FontStyle.Regular, FontStyle.Regular }, 
                                                                     colors2, 
@@ -719,14 +719,14 @@ namespace CyriRel
                     // condition, so that level is not printed twice.
                     if (shConfidenceCoefficient < 0.90)
                     {
-                        outputF.PrintLine(new string[] { shConfidenceCoefficient_String + "% Percentile",              SForm.get_String(shIsFullPrecision, gamP_XX_UPL) }, 
+                        outputF.PrintLine(new string[] { shConfidenceCoefficient_String + "% Percentile",              SForm.get_String(shIsFullPrecision, ros_Perc_cc) }, 
                                                                         widths2,
                                                         new FontStyle[] { FontStyle.Regular, FontStyle.Regular }, 
                                                                         colors2, 
                                                               new char[] { 'r', 'r' });
                     }
                     
-                    outputF.PrintLine(new string[] { "90% Percentile",                                      SForm.get_String(shIsFullPrecision, gamP_90_UPL) }, 
+                    outputF.PrintLine(new string[] { "90% Percentile",                                      SForm.get_String(shIsFullPrecision, ros_Perc_90) }, 
                                                                     widths2,
                                                     new FontStyle[] { FontStyle.Regular, FontStyle.Regular }, 
                                                                     colors2, 
@@ -736,14 +736,14 @@ namespace CyriRel
                     // placed here.
                     if ((shConfidenceCoefficient > 0.90) && (shConfidenceCoefficient < 0.95))
                     {
-                        outputF.PrintLine(new string[] { shConfidenceCoefficient_String + "% Percentile",              SForm.get_String(shIsFullPrecision, gamP_XX_UPL) }, 
+                        outputF.PrintLine(new string[] { shConfidenceCoefficient_String + "% Percentile",              SForm.get_String(shIsFullPrecision, ros_Perc_cc) }, 
                                                                         widths2,
                                                         new FontStyle[] { FontStyle.Regular, FontStyle.Regular }, 
                                                                         colors2, 
                                                               new char[] { 'r', 'r' });
                     }
                     
-                    outputF.PrintLine(new string[] { "95% Percentile",                                      SForm.get_String(shIsFullPrecision, gamP_95_UPL) }, 
+                    outputF.PrintLine(new string[] { "95% Percentile",                                      SForm.get_String(shIsFullPrecision, ros_Perc_95) }, 
                                                                     widths2,
                                                     new FontStyle[] { FontStyle.Regular, FontStyle.Regular }, 
                                                                     colors2, 
@@ -751,14 +751,14 @@ namespace CyriRel
                    
                     if ((shConfidenceCoefficient > 0.95) && (shConfidenceCoefficient < 0.99))
                     {
-                        outputF.PrintLine(new string[] { shConfidenceCoefficient_String + "% Percentile",              SForm.get_String(shIsFullPrecision, gamP_XX_UPL) }, 
+                        outputF.PrintLine(new string[] { shConfidenceCoefficient_String + "% Percentile",              SForm.get_String(shIsFullPrecision, ros_Perc_cc) }, 
                                                                         widths2,
                                                         new FontStyle[] { FontStyle.Regular, FontStyle.Regular }, 
                                                                         colors2, 
                                                               new char[] { 'r', 'r' });
                     }
                     
-                    outputF.PrintLine(new string[] { "99% Percentile",                                      SForm.get_String(shIsFullPrecision, gamP_99_UPL) }, 
+                    outputF.PrintLine(new string[] { "99% Percentile",                                      SForm.get_String(shIsFullPrecision, ros_Perc_99) }, 
                                                                     widths2,
                                                     new FontStyle[] { FontStyle.Regular, FontStyle.Regular }, 
                                                                     colors2, 
@@ -767,7 +767,7 @@ namespace CyriRel
                     // Levels above 99% print after the 99% row.
                     if (shConfidenceCoefficient > 0.99)
                     {
-                        outputF.PrintLine(new string[] { shConfidenceCoefficient_String + "% Percentile",          SForm.get_String(shIsFullPrecision, gamP_XX_UPL) }, 
+                        outputF.PrintLine(new string[] { shConfidenceCoefficient_String + "% Percentile",          SForm.get_String(shIsFullPrecision, ros_Perc_cc) }, 
                                                                         widths2,
                                                         new FontStyle[] { FontStyle.Regular, FontStyle.Regular }, 
                                                                         colors2, 
