@@ -136,7 +136,7 @@ namespace CyriRel
 
             //KM statistics
             double km_Mean = double.NaN, km_SE = double.NaN, km_SD = double.NaN, t_Obs = double.NaN,
-                   km_UTL95 = double.NaN, km_UPL95 = double.NaN, km_Perc_z = double.NaN,
+                   km_UTL = double.NaN, km_UPL = double.NaN, km_Perc_z = double.NaN,
                    km_Perc_90 = double.NaN, km_Perc_95 = double.NaN, km_Perc_99 = double.NaN, km_Chebyshev_UPL = double.NaN;
 
             //if this test is successful, calculate the daunting list of summary statistics
@@ -310,10 +310,8 @@ namespace CyriRel
 
                 // t_Obs receives the tolerance factor through the out parameter. It is the value
                 // printed later as "Tolerance Factor K".
-                km_UTL95 = UBS.calc_Normal_UTL(total_DataCount, km_Mean, km_SD, shEstimatedPopulationCover, shConfidenceCoefficient, out t_Obs);
-                // The variables are named 95, but the UTL, UPL and percentile all use the user's
-                // confidence coefficient.
-                km_UPL95 = UBS.calc_Normal_UPL( total_DataCount, km_Mean, km_SD, shConfidenceCoefficient);
+                km_UTL = UBS.calc_Normal_UTL(total_DataCount, km_Mean, km_SD, shEstimatedPopulationCover, shConfidenceCoefficient, out t_Obs);
+                km_UPL = UBS.calc_Normal_UPL( total_DataCount, km_Mean, km_SD, shConfidenceCoefficient);
                 km_Perc_z = UBS.calc_Normal_Percentile(total_DataCount, km_Mean, km_SD, shConfidenceCoefficient);
                 km_Perc_90   = UBS.calc_Normal_Percentile(total_DataCount, km_Mean, km_SD, 0.90);
                 km_Perc_95   = UBS.calc_Normal_Percentile(total_DataCount, km_Mean, km_SD, 0.95);
@@ -879,7 +877,7 @@ namespace CyriRel
                                               new char[] { 'r', 'r' });
 
                 // There is no space between "UTL" and the coverage string in this label.
-                outputF.PrintLine(new string[] { shConfidenceCoefficient_String + "% UTL" + shEstimatedPopulationCoverString + "% Coverage",    SForm.get_String(shIsFullPrecision, km_UTL95) }, 
+                outputF.PrintLine(new string[] { shConfidenceCoefficient_String + "% UTL" + shEstimatedPopulationCoverString + "% Coverage",    SForm.get_String(shIsFullPrecision, km_UTL) }, 
                                                         widths2,
                                         new FontStyle[] { FontStyle.Regular, FontStyle.Regular }, 
                                                         colors2, 
@@ -891,7 +889,7 @@ namespace CyriRel
                                                         colors2, 
                                               new char[] { 'r', 'r' });
 
-                outputF.PrintLine(new string[] { shConfidenceCoefficient_String + "% KM UPL (t)",       SForm.get_String(shIsFullPrecision, km_UPL95) }, 
+                outputF.PrintLine(new string[] { shConfidenceCoefficient_String + "% KM UPL (t)",       SForm.get_String(shIsFullPrecision, km_UPL) }, 
                                                         widths2,
                                         new FontStyle[] { FontStyle.Regular, FontStyle.Regular }, 
                                                         colors2, 
