@@ -111,7 +111,7 @@ namespace CyriRel
         public void menuSS_WND_Raw_Statistics_Body(double[] raw_dataArray, double[] raw_detectArray, string columnName, 
             IOutputFormatter outputF, VarValTable varValTable)
         {
-            int legit_Observations;
+            int valid_Observations;
             int detect_Count;
             int nondetect_Count;
             double pctND;
@@ -134,11 +134,11 @@ namespace CyriRel
             // this method.
             ScoutLib.PStat.calc_Number_Observations(raw_dataArray);
 
-            // ScoutFix yields the cleaned data and detect arrays plus legit_Observations. All
+            // ScoutFix yields the cleaned data and detect arrays plus valid_Observations. All
             // later counts and percentages come from these outputs, never from the arrays passed
             // in.
             ScoutLib.DC.ScoutFix(raw_dataArray, raw_detectArray,
-                out legit_Observations, out raw_dataArrayNew, out raw_detectArrayNew, out objArray);
+                out valid_Observations, out raw_dataArrayNew, out raw_detectArrayNew, out objArray);
 
             // When either cleaned array is null the column is logged and skipped, so no row is
             // printed for it and the table simply has one line fewer.
@@ -149,17 +149,17 @@ namespace CyriRel
                 return;
             }
 
-            detect_Count = NDStat.get_Detect_Count(legit_Observations, raw_detectArrayNew);
-            nondetect_Count = NDStat.get_Nondetect_Count(legit_Observations, raw_detectArrayNew);
+            detect_Count = NDStat.get_Detect_Count(valid_Observations, raw_detectArrayNew);
+            nondetect_Count = NDStat.get_Nondetect_Count(valid_Observations, raw_detectArrayNew);
             // Percent of non-detects among the observations that ScoutFix kept, not among all
-            // input rows. Example: 3 NDs out of 12 legit observations gives 25.00%. A
-            // legit_Observations of zero would give NaN or infinity here, since the division is
+            // input rows. Example: 3 NDs out of 12 valid observations gives 25.00%. A
+            // valid_Observations of zero would give NaN or infinity here, since the division is
             // done in double.
-            pctND = 100.0 * nondetect_Count / (legit_Observations);
+            pctND = 100.0 * nondetect_Count / (valid_Observations);
 
             // From here on every statistic uses only the detected values, so the counts passed to
-            // the GStat calls are detect_Count, not legit_Observations.
-            observed_dataArray = Transform.get_Observed_Data_Array(legit_Observations, raw_dataArrayNew, raw_detectArrayNew);
+            // the GStat calls are detect_Count, not valid_Observations.
+            observed_dataArray = Transform.get_Observed_Data_Array(valid_Observations, raw_dataArrayNew, raw_detectArrayNew);
 
             minimum = GStat.calc_Minimum(detect_Count, observed_dataArray);
             maximum = GStat.calc_Maximum(detect_Count, observed_dataArray);
@@ -307,7 +307,7 @@ namespace CyriRel
         public void menuSS_WND_Log_Transformed_Body(double[] raw_dataArray, double[] raw_detectArray, string columnName, 
             IOutputFormatter outputF, VarValTable varValTable)
         {
-            int legit_Observations;
+            int valid_Observations;
             double[] raw_dataArrayNew = null;
             double[] raw_detectArrayNew = null;
             double[] observed_dataArray;
@@ -332,7 +332,7 @@ namespace CyriRel
 
             ScoutLib.PStat.calc_Number_Observations(raw_dataArray);
             ScoutLib.DC.ScoutFix(raw_dataArray, raw_detectArray,
-                out legit_Observations, out raw_dataArrayNew, out raw_detectArrayNew, out objArray);
+                out valid_Observations, out raw_dataArrayNew, out raw_detectArrayNew, out objArray);
 
             if (raw_dataArrayNew == null || raw_detectArrayNew == null)
             {
@@ -341,16 +341,16 @@ namespace CyriRel
                 return;
             }
 
-            detect_Count = NDStat.get_Detect_Count(legit_Observations, raw_detectArrayNew);
-            nondetect_Count = NDStat.get_Nondetect_Count(legit_Observations, raw_detectArrayNew);
-            pctND = 100.0 * nondetect_Count / (legit_Observations);
+            detect_Count = NDStat.get_Detect_Count(valid_Observations, raw_detectArrayNew);
+            nondetect_Count = NDStat.get_Nondetect_Count(valid_Observations, raw_detectArrayNew);
+            pctND = 100.0 * nondetect_Count / (valid_Observations);
 
-            observed_dataArray = Transform.get_Observed_Data_Array(legit_Observations, raw_dataArrayNew, raw_detectArrayNew);
+            observed_dataArray = Transform.get_Observed_Data_Array(valid_Observations, raw_dataArrayNew, raw_detectArrayNew);
 
-            // The test runs on all legit observations in raw_dataArrayNew, non-detects included,
+            // The test runs on all valid observations in raw_dataArrayNew, non-detects included,
             // not just on the detected values. One value at or below zero anywhere in the column
             // blocks the whole log table row.
-            if ((is_Log_Transformable = Test.is_Log_Transformable(legit_Observations, raw_dataArrayNew)) == true)
+            if ((is_Log_Transformable = Test.is_Log_Transformable(valid_Observations, raw_dataArrayNew)) == true)
             {
 
                 // The log transform is applied to the detected values only, and its length is
@@ -382,7 +382,7 @@ namespace CyriRel
                 // the transform failed. The lowercase statistics are all set to NaN instead; they
                 // are assigned so the compiler sees them as definitely set, but this branch never
                 // prints them.
-                Minimum = GStat.calc_Minimum(legit_Observations, raw_dataArrayNew);
+                Minimum = GStat.calc_Minimum(valid_Observations, raw_dataArrayNew);
 
                 minimum = Double.NaN;
                 maximum = Double.NaN;
