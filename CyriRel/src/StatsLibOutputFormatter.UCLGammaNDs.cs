@@ -8,7 +8,6 @@ using System.Timers;
 using BlockA;       // LogMessage
 
 using ScoutLib;
-using SFOR = ScoutLib.SForm;     // alias to save on typing
 using CONSTANT = ScoutLib.CONSTANT;  // Collection of Program Constants here (always capitalized)
 using FARPOINT = FarPoint.Win.Spread;
 
@@ -97,7 +96,7 @@ namespace CyriRel
 
             // Built once and used as the prefix of every UCL label below, so the labels follow the
             // user's confidence coefficient.
-            ccString = SFOR.get_Confidence_Coefficient_String(cc);
+            ccString = SForm.get_Confidence_Coefficient_String(cc);
 
             minNonDetect = NDStat.calc_Minimum_Nondetect(all_count, raw_censoredArray, raw_censoredArray2);
             maxNonDetect = NDStat.calc_Maximum_Nondetect(all_count, raw_censoredArray, raw_censoredArray2);
@@ -322,30 +321,30 @@ namespace CyriRel
             }
 
             tbString[0] = "Total Number of Data";
-            tbString[1] = SFOR.get_String(use_full_precision, (double)all_count);
+            tbString[1] = SForm.get_String(use_full_precision, (double)all_count);
             outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
             // The missing-value row is printed only when there are missing values, so the number
             // of rows in this table can vary.
             if (num_Missing > 0)
             {
                 tbString[0] = "Number of Missing Values";
-                tbString[1] = SFOR.get_String(use_full_precision, (double)num_Missing);
+                tbString[1] = SForm.get_String(use_full_precision, (double)num_Missing);
                 outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
             }
             tbString[0] = "Number of Non-Detect Data";
-            tbString[1] = SFOR.get_String(use_full_precision, (double)num_NDs);
+            tbString[1] = SForm.get_String(use_full_precision, (double)num_NDs);
             outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
             tbString[0] = "Number of Detected Data";
-            tbString[1] = SFOR.get_String(use_full_precision, (double)num_observed_data);
+            tbString[1] = SForm.get_String(use_full_precision, (double)num_observed_data);
             outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
             tbString[0] = "Minimum Detected";
-            tbString[1] = SFOR.get_String(use_full_precision, rawMin);
+            tbString[1] = SForm.get_String(use_full_precision, rawMin);
             outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
             tbString[0] = "Maximum Detected";
-            tbString[1] = SFOR.get_String(use_full_precision, rawMax);
+            tbString[1] = SForm.get_String(use_full_precision, rawMax);
             outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
             tbString[0] = "Percent Non-Detects";
@@ -355,11 +354,11 @@ namespace CyriRel
             outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
             tbString[0] = "Minimum Non-detect";
-            tbString[1] = SFOR.get_String(use_full_precision, minNonDetect);
+            tbString[1] = SForm.get_String(use_full_precision, minNonDetect);
             outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
             tbString[0] = "Maximum Non-detect";
-            tbString[1] = SFOR.get_String(use_full_precision, maxNonDetect);
+            tbString[1] = SForm.get_String(use_full_precision, maxNonDetect);
             outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
             // When the censored data fail validation, that check writes its own output and the
@@ -373,47 +372,47 @@ namespace CyriRel
             outputF.PrintLine(titleString, titleLengthArray, titleStyleArray, titleColorArray, titleJustArray);
 
             tbString[0] = "Mean  of Detected Data";
-            tbString[1] = SFOR.get_String(use_full_precision, all_Min);
+            tbString[1] = SForm.get_String(use_full_precision, all_Min);
             outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
             tbString[0] = "Median of Detected Data";
-            tbString[1] = SFOR.get_String(use_full_precision, rawMedian);
+            tbString[1] = SForm.get_String(use_full_precision, rawMedian);
             outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
             tbString[0] = "SD of Detected Data";
-            tbString[1] = SFOR.get_String(use_full_precision, rawSD);
+            tbString[1] = SForm.get_String(use_full_precision, rawSD);
             outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
             tbString[0] = "k hat (MLE)";
-            tbString[1] = SFOR.get_String(use_full_precision, all_K_mle);
+            tbString[1] = SForm.get_String(use_full_precision, all_K_mle);
             outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
             tbString[0] = "k star (bias corrected MLE)";
-            tbString[1] = SFOR.get_String(use_full_precision, all_K_star);
+            tbString[1] = SForm.get_String(use_full_precision, all_K_star);
             outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
             tbString[0] = "Theta Hat (MLE)";
-            tbString[1] = SFOR.get_String(use_full_precision, all_Theta_mle);
+            tbString[1] = SForm.get_String(use_full_precision, all_Theta_mle);
             outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
             tbString[0] = "Theta star (bias corrected MLE)";
-            tbString[1] = SFOR.get_String(use_full_precision, all_Theta_star);
+            tbString[1] = SForm.get_String(use_full_precision, all_Theta_star);
             outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
             tbString[0] = "nu hat (MLE)";
-            tbString[1] = SFOR.get_String(use_full_precision, all_Nu_mle);
+            tbString[1] = SForm.get_String(use_full_precision, all_Nu_mle);
             outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
             tbString[0] = "nu star (based upon bias corrected estimates)";
-            tbString[1] = SFOR.get_String(use_full_precision, all_Nu_star);
+            tbString[1] = SForm.get_String(use_full_precision, all_Nu_star);
             outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
             tbString[0] = "MLE Mean (based upon bias corrected estimates)";
-            tbString[1] = SFOR.get_String(use_full_precision, all_k_label);
+            tbString[1] = SForm.get_String(use_full_precision, all_k_label);
             outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
             tbString[0] = "MLE Sd (based upon bias corrected estimates)";
-            tbString[1] = SFOR.get_String(use_full_precision, all_theta_label);
+            tbString[1] = SForm.get_String(use_full_precision, all_theta_label);
             outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
             // Lets the validation step add its notes between the detected-data statistics and the
@@ -427,19 +426,19 @@ namespace CyriRel
             outputF.PrintLine(titleString, titleLengthArray, titleStyleArray, titleColorArray, titleJustArray);
 
             tbString[0] = "A-D Test Statistic";
-            tbString[1] = SFOR.get_String(use_full_precision, all_A2);
+            tbString[1] = SForm.get_String(use_full_precision, all_A2);
             outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
             tbString[0] = "5% A-D Critical Value";
-            tbString[1] = SFOR.get_String(use_full_precision, all_AD_crit);
+            tbString[1] = SForm.get_String(use_full_precision, all_AD_crit);
             outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
             tbString[0] = "K-S Test Statistic";
-            tbString[1] = SFOR.get_String(use_full_precision, all_KS_D);
+            tbString[1] = SForm.get_String(use_full_precision, all_KS_D);
             outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
             tbString[0] = "5% K-S Critical Value";
-            tbString[1] = SFOR.get_String(use_full_precision, all_KS_crit);
+            tbString[1] = SForm.get_String(use_full_precision, all_KS_crit);
             outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
             titleStyleArray[0] = FontStyle.Regular;
@@ -476,74 +475,74 @@ namespace CyriRel
             if (is_Rxd)
             {
                 tbString[0] = "Minimum";
-                tbString[1] = SFOR.get_String(use_full_precision, cen_Min_b_l);
+                tbString[1] = SForm.get_String(use_full_precision, cen_Min_b_l);
                 outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
                 tbString[0] = "Maximum";
-                tbString[1] = SFOR.get_String(use_full_precision, cen_Max_b_l);
+                tbString[1] = SForm.get_String(use_full_precision, cen_Max_b_l);
                 outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
                 tbString[0] = "Mean";
-                tbString[1] = SFOR.get_String(use_full_precision, cen_Mean_b_l);
+                tbString[1] = SForm.get_String(use_full_precision, cen_Mean_b_l);
                 outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
                 tbString[0] = "Median";
-                tbString[1] = SFOR.get_String(use_full_precision, cen_Median_b_l);
+                tbString[1] = SForm.get_String(use_full_precision, cen_Median_b_l);
                 outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
                 tbString[0] = "SD";
-                tbString[1] = SFOR.get_String(use_full_precision, cen_SD_b_l);
+                tbString[1] = SForm.get_String(use_full_precision, cen_SD_b_l);
                 outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
                 tbString[0] = "k hat (MLE)";
-                tbString[1] = SFOR.get_String(use_full_precision, cen_K_mle);
+                tbString[1] = SForm.get_String(use_full_precision, cen_K_mle);
                 outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
                 tbString[0] = "k star (bias corrected MLE)";
-                tbString[1] = SFOR.get_String(use_full_precision, cen_K_star);
+                tbString[1] = SForm.get_String(use_full_precision, cen_K_star);
                 outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
                 tbString[0] = "Theta Hat (MLE)";
-                tbString[1] = SFOR.get_String(use_full_precision, cen_Theta_mle);
+                tbString[1] = SForm.get_String(use_full_precision, cen_Theta_mle);
                 outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
                 tbString[0] = "Theta star (bias corrected MLE)";
-                tbString[1] = SFOR.get_String(use_full_precision, cen_Theta_star);
+                tbString[1] = SForm.get_String(use_full_precision, cen_Theta_star);
                 outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
                 tbString[0] = "nu hat (MLE)";
-                tbString[1] = SFOR.get_String(use_full_precision, cen_Nu_mle);
+                tbString[1] = SForm.get_String(use_full_precision, cen_Nu_mle);
                 outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
                 tbString[0] = "nu star (based upon bias corrected estimates)";
-                tbString[1] = SFOR.get_String(use_full_precision, cen_Nu_star);
+                tbString[1] = SForm.get_String(use_full_precision, cen_Nu_star);
                 outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
                 tbString[0] = "MLE Mean (based upon bias corrected estimates)";
-                tbString[1] = SFOR.get_String(use_full_precision, cen_k_label);
+                tbString[1] = SForm.get_String(use_full_precision, cen_k_label);
                 outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
                 tbString[0] = "MLE Sd (based upon bias corrected estimates)";
-                tbString[1] = SFOR.get_String(use_full_precision, cen_theta_label);
+                tbString[1] = SForm.get_String(use_full_precision, cen_theta_label);
                 outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
                 outputF.PrintLine (tbString, lengthArray, styleArray, colorArray, justArray);
                 tbString[0] = ccString + "% Percentile of Chisquare (2k)";
-                tbString[1] = SFOR.get_String(use_full_precision, cen_chi_p);
+                tbString[1] = SForm.get_String(use_full_precision, cen_chi_p);
                 outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
                 tbString[0] = "AppChi2";
-                tbString[1] = SFOR.get_String(use_full_precision, cen_approx_chi);
+                tbString[1] = SForm.get_String(use_full_precision, cen_approx_chi);
                 outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
                 // The label tells the reader which of the two gamma UCLs fits the sample size.
                 // Both are always printed.
                 tbString[0] = ccString + "% Gamma Approximate UCL (Use when n >= 40)";
-                tbString[1] = SFOR.get_String(use_full_precision, cen_gammaUCL);
+                tbString[1] = SForm.get_String(use_full_precision, cen_gammaUCL);
                 outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
                 tbString[0] = ccString + "% Gamma Adjusted UCL (Use when n < 40)";
-                tbString[1] = SFOR.get_String(use_full_precision, cen_adjGammaUCL);
+                tbString[1] = SForm.get_String(use_full_precision, cen_adjGammaUCL);
                 outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
             }
             else
@@ -559,31 +558,31 @@ namespace CyriRel
             outputF.PrintLine(titleString, titleLengthArray, titleStyleArray, titleColorArray, titleJustArray);
 
             tbString[0] = "Mean";
-            tbString[1] = SFOR.get_String(use_full_precision, all_KM_mean);
+            tbString[1] = SForm.get_String(use_full_precision, all_KM_mean);
             outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
             tbString[0] = "SD";
-            tbString[1] = SFOR.get_String(use_full_precision, all_KM_SD);
+            tbString[1] = SForm.get_String(use_full_precision, all_KM_SD);
             outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
             tbString[0] = "Standard Error of Mean";
-            tbString[1] = SFOR.get_String(use_full_precision, all_KM_sem);
+            tbString[1] = SForm.get_String(use_full_precision, all_KM_sem);
             outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
             tbString[0] = ccString + "% KM (t) UCL";
-            tbString[1] = SFOR.get_String(use_full_precision, all_KM_UCL_T);
+            tbString[1] = SForm.get_String(use_full_precision, all_KM_UCL_T);
             outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
             tbString[0] = ccString + "% KM (BCA) UCL";
-            tbString[1] = SFOR.get_String(use_full_precision, all_KM_UCL_BCA);
+            tbString[1] = SForm.get_String(use_full_precision, all_KM_UCL_BCA);
             outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
             tbString[0] = ccString + "% KM (Percentile Bootstrap) UCL";
-            tbString[1] = SFOR.get_String(use_full_precision, all_KM_UCL_Percentile);
+            tbString[1] = SForm.get_String(use_full_precision, all_KM_UCL_Percentile);
             outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
 
             tbString[0] = ccString + "% KM (Chebyshev) UCL";
-            tbString[1] = SFOR.get_String(use_full_precision, all_KM_UCL_Chebyshev);
+            tbString[1] = SForm.get_String(use_full_precision, all_KM_UCL_Chebyshev);
             outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
             titleString[0] = "";
             outputF.PrintLine(titleString, titleLengthArray, titleStyleArray, titleColorArray, titleJustArray);
@@ -641,21 +640,21 @@ namespace CyriRel
                             if (all_KM_UCL_Chebyshev > rawMax)
                                 MaximumObsGreaterFlag = true;
                             tbString[0] = ccString + "% KM (Chebyshev) UCL";
-                            tbString[1] = SFOR.get_String(use_full_precision, all_KM_UCL_Chebyshev);
+                            tbString[1] = SForm.get_String(use_full_precision, all_KM_UCL_Chebyshev);
                         }
                         else if (pctCensored < 50.0)
                         {
                             if (all_KM_UCL_BCA > rawMax)
                                 MaximumObsGreaterFlag = true;
                             tbString[0] = ccString + "% KM (BCA) UCL";
-                            tbString[1] = SFOR.get_String(use_full_precision, all_KM_UCL_BCA);
+                            tbString[1] = SForm.get_String(use_full_precision, all_KM_UCL_BCA);
                         }
                         else
                         {
                             if (all_KM_UCL_T > rawMax)
                                 MaximumObsGreaterFlag = true;
                             tbString[0] = ccString + "% KM (t) UCL";
-                            tbString[1] = SFOR.get_String(use_full_precision, all_KM_UCL_T);
+                            tbString[1] = SForm.get_String(use_full_precision, all_KM_UCL_T);
                         }
                         outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
                     }
@@ -669,28 +668,28 @@ namespace CyriRel
                             if (all_KM_UCL_Chebyshev > rawMax)
                                 MaximumObsGreaterFlag = true;
                             tbString[0] = ccString + "% KM (Chebyshev) UCL";
-                            tbString[1] = SFOR.get_String(use_full_precision, all_KM_UCL_Chebyshev);
+                            tbString[1] = SForm.get_String(use_full_precision, all_KM_UCL_Chebyshev);
                         }
                         else if (pctCensored < 25.0)
                         {
                             if (all_KM_UCL_BCA > rawMax)
                                 MaximumObsGreaterFlag = true;
                             tbString[0] = ccString + "% KM (BCA) UCL";
-                            tbString[1] = SFOR.get_String(use_full_precision, all_KM_UCL_BCA);
+                            tbString[1] = SForm.get_String(use_full_precision, all_KM_UCL_BCA);
                         }
                         else if (pctCensored < 40.0)
                         {
                             if (all_KM_UCL_Percentile > rawMax)
                                 MaximumObsGreaterFlag = true;
                             tbString[0] = ccString + "% KM (Percentile Bootstrap) UCL";
-                            tbString[1] = SFOR.get_String(use_full_precision, all_KM_UCL_Percentile);
+                            tbString[1] = SForm.get_String(use_full_precision, all_KM_UCL_Percentile);
                         }
                         else
                         {
                             if (all_KM_UCL_T > rawMax)
                                 MaximumObsGreaterFlag = true;
                             tbString[0] = ccString + "% KM (t) UCL";
-                            tbString[1] = SFOR.get_String(use_full_precision, all_KM_UCL_T);
+                            tbString[1] = SForm.get_String(use_full_precision, all_KM_UCL_T);
                         }
                         outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
                     }
@@ -703,21 +702,21 @@ namespace CyriRel
                             if (all_KM_UCL_BCA > rawMax)
                                 MaximumObsGreaterFlag = true;
                             tbString[0] = ccString + "% KM (BCA) UCL";
-                            tbString[1] = SFOR.get_String(use_full_precision, all_KM_UCL_BCA);
+                            tbString[1] = SForm.get_String(use_full_precision, all_KM_UCL_BCA);
                         }
                         else if (pctCensored < 40.0)
                         {
                             if (all_KM_UCL_Percentile > rawMax)
                                 MaximumObsGreaterFlag = true;
                             tbString[0] = ccString + "% KM (Percentile Bootstrap) UCL";
-                            tbString[1] = SFOR.get_String(use_full_precision, all_KM_UCL_Percentile);
+                            tbString[1] = SForm.get_String(use_full_precision, all_KM_UCL_Percentile);
                         }
                         else
                         {
                             if (all_KM_UCL_T > rawMax)
                                 MaximumObsGreaterFlag = true;
                             tbString[0] = ccString + "% KM (t) UCL";
-                            tbString[1] = SFOR.get_String(use_full_precision, all_KM_UCL_T);
+                            tbString[1] = SForm.get_String(use_full_precision, all_KM_UCL_T);
                         }
                         outputF.PrintLine(tbString, lengthArray, styleArray, colorArray, justArray);
                     }
@@ -800,7 +799,7 @@ namespace CyriRel
             double cc = (double)varValTable [VAR.d_UCL_WND_LOG_CC];
             // The percent sign is appended here. The padded string is trimmed below so the value
             // is flush against its column.
-            string ccString = SFOR.get_Confidence_Coefficient_String(cc) + "%";
+            string ccString = SForm.get_Confidence_Coefficient_String(cc) + "%";
             char[] toTrim = {' '};
             tbString[0] = "Confidence Coefficient   ";
             // Only leading spaces are removed. Trailing characters, including the percent sign,
