@@ -6,7 +6,6 @@ using FarPoint.Win;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
 
-using POINT = System.Drawing.Point;
 using ScoutLib;
 using ChartFX.WinForms;
 using ChartFX.Statistical.WinForms;

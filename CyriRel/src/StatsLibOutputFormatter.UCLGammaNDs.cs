@@ -9,7 +9,6 @@ using BlockA;       // LogMessage
 
 using ScoutLib;
 using CONSTANT = ScoutLib.CONSTANT;  // Collection of Program Constants here (always capitalized)
-using FARPOINT = FarPoint.Win.Spread;
 
 namespace CyriRel
 {
