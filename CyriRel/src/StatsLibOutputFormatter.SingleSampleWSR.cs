@@ -17,11 +17,11 @@ namespace CyriRel
       IOutputFormatter outputF,
       VarValTable varValTable)
     {
-      bool fullPrecision = (bool) varValTable[(object) VAR.b_FULL_PRECISION];
-      double confidenceCoefficient = (double) varValTable[(object) VAR.d_HT_SS_FULL_WSR_CC];
-      double actionLevel = (double) varValTable[(object) VAR.d_HT_SS_FULL_WSR_COMPLIMIT];
-      double substantialDifference = (double) varValTable[(object) VAR.d_HT_SS_FULL_WSR_SUBDIFF];
-      int formCode = (int) varValTable[(object) VAR.i_HT_SS_FULL_WSR_FORM_CODE];
+      bool fullPrecision = (bool) varValTable[VAR.b_FULL_PRECISION];
+      double confidenceCoefficient = (double) varValTable[VAR.d_HT_SS_FULL_WSR_CC];
+      double actionLevel = (double) varValTable[VAR.d_HT_SS_FULL_WSR_COMPLIMIT];
+      double substantialDifference = (double) varValTable[VAR.d_HT_SS_FULL_WSR_SUBDIFF];
+      int formCode = (int) varValTable[VAR.i_HT_SS_FULL_WSR_FORM_CODE];
       // Alpha is the complement of the confidence coefficient. For example, 0.95 gives 0.05, which
       // labels the critical values and the conclusion.
       double alpha = 1.0 - confidenceCoefficient;
@@ -155,21 +155,21 @@ namespace CyriRel
       // This single-element colour array is reused. Each conclusion branch overwrites element 0
       // (blue or red) before printing, and the final P-value line does the same.
       Color[] lineColor = new Color[1]{ Color.Black };
-      outputF.PrintLine(new object[1]{ (object) "" }, new int[1]{ 6 }, new FontStyle[1]{ FontStyle.Bold }, new Color[1]
+      outputF.PrintLine(new object[1]{ "" }, new int[1]{ 6 }, new FontStyle[1]{ FontStyle.Bold }, new Color[1]
       {
         Color.Black
       }, new char[1]{ 'l' });
-      outputF.PrintLine(new object[1]{ (object) ColumnName }, new int[1]{ 6 }, new FontStyle[1]
+      outputF.PrintLine(new object[1]{ ColumnName }, new int[1]{ 6 }, new FontStyle[1]
       {
         FontStyle.Bold
       }, new Color[1]{ Color.Black }, new char[1]{ 'l' });
-      outputF.PrintLine(new object[1]{ (object) "" }, new int[1]{ 6 }, new FontStyle[1]
+      outputF.PrintLine(new object[1]{ "" }, new int[1]{ 6 }, new FontStyle[1]
       {
         FontStyle.Bold
       }, new Color[1]{ Color.Black }, new char[1]{ 'l' });
       outputF.PrintLine(new object[1]
       {
-        (object) "Single Sample Wilcoxon Signed Rank Test"
+        "Single Sample Wilcoxon Signed Rank Test"
       }, new int[1]{ 6 }, new FontStyle[1]
       {
         FontStyle.Bold
@@ -177,7 +177,7 @@ namespace CyriRel
       {
         'c'
       });
-      outputF.PrintLine(new object[1]{ (object) "" }, new int[1]{ 6 }, new FontStyle[1]
+      outputF.PrintLine(new object[1]{ "" }, new int[1]{ 6 }, new FontStyle[1]
       {
         FontStyle.Bold
       }, new Color[1]{ Color.Black }, new char[1]
@@ -186,7 +186,7 @@ namespace CyriRel
       });
       outputF.PrintLine(new object[1]
       {
-        (object) "Raw Statistics"
+        "Raw Statistics"
       }, new int[1]{ 6 }, new FontStyle[1]
       {
         FontStyle.Bold
@@ -197,8 +197,8 @@ namespace CyriRel
       // The two-cell row is rewritten in place for each statistic. Every PrintLine call receives
       // the same array object with new contents.
       object[] Vars_ = new object[2];
-      Vars_[0] = (object) "Number of Valid Observations";
-      Vars_[1] = (object) SForm.get_String(fullPrecision, (double) ValidCount);
+      Vars_[0] = "Number of Valid Observations";
+      Vars_[1] = SForm.get_String(fullPrecision, (double) ValidCount);
       outputF.PrintLine(Vars_, new int[2]{ 4, 1 }, new FontStyle[2], new Color[2]
       {
         Color.Black,
@@ -208,58 +208,58 @@ namespace CyriRel
       // missing, the row is omitted entirely.
       if (missingCount > 0)
       {
-        Vars_[0] = (object) "Number of Missing Values";
-        Vars_[1] = (object) SForm.get_String(fullPrecision, (double) missingCount);
+        Vars_[0] = "Number of Missing Values";
+        Vars_[1] = SForm.get_String(fullPrecision, (double) missingCount);
         outputF.PrintLine(Vars_, new int[2]{ 4, 1 }, new FontStyle[2], new Color[2]
         {
           Color.Black,
           Color.Black
         }, new char[2]{ 'r', 'l' });
       }
-      Vars_[0] = (object) "Number of Distinct Observations";
-      Vars_[1] = (object) SForm.get_String(fullPrecision, (double) distinctCount);
+      Vars_[0] = "Number of Distinct Observations";
+      Vars_[1] = SForm.get_String(fullPrecision, (double) distinctCount);
       outputF.PrintLine(Vars_, new int[2]{ 4, 1 }, new FontStyle[2], new Color[2]
       {
         Color.Black,
         Color.Black
       }, new char[2]{ 'r', 'l' });
-      Vars_[0] = (object) "Minimum";
-      Vars_[1] = (object) SForm.get_String(fullPrecision, Minimum_);
+      Vars_[0] = "Minimum";
+      Vars_[1] = SForm.get_String(fullPrecision, Minimum_);
       outputF.PrintLine(Vars_, new int[2]{ 4, 1 }, new FontStyle[2], new Color[2]
       {
         Color.Black,
         Color.Black
       }, new char[2]{ 'r', 'l' });
-      Vars_[0] = (object) "Maximum";
-      Vars_[1] = (object) SForm.get_String(fullPrecision, Maximum_);
+      Vars_[0] = "Maximum";
+      Vars_[1] = SForm.get_String(fullPrecision, Maximum_);
       outputF.PrintLine(Vars_, new int[2]{ 4, 1 }, new FontStyle[2], new Color[2]
       {
         Color.Black,
         Color.Black
       }, new char[2]{ 'r', 'l' });
-      Vars_[0] = (object) "Mean";
-      Vars_[1] = (object) SForm.get_String(fullPrecision, Mean_);
+      Vars_[0] = "Mean";
+      Vars_[1] = SForm.get_String(fullPrecision, Mean_);
       outputF.PrintLine(Vars_, new int[2]{ 4, 1 }, new FontStyle[2], new Color[2]
       {
         Color.Black,
         Color.Black
       }, new char[2]{ 'r', 'l' });
-      Vars_[0] = (object) "Median";
-      Vars_[1] = (object) SForm.get_String(fullPrecision, Median_);
+      Vars_[0] = "Median";
+      Vars_[1] = SForm.get_String(fullPrecision, Median_);
       outputF.PrintLine(Vars_, new int[2]{ 4, 1 }, new FontStyle[2], new Color[2]
       {
         Color.Black,
         Color.Black
       }, new char[2]{ 'r', 'l' });
-      Vars_[0] = (object) "SD";
-      Vars_[1] = (object) SForm.get_String(fullPrecision, StdDev);
+      Vars_[0] = "SD";
+      Vars_[1] = SForm.get_String(fullPrecision, StdDev);
       outputF.PrintLine(Vars_, new int[2]{ 4, 1 }, new FontStyle[2], new Color[2]
       {
         Color.Black,
         Color.Black
       }, new char[2]{ 'r', 'l' });
-      Vars_[0] = (object) "SE of Mean";
-      Vars_[1] = (object) SForm.get_String(fullPrecision, standardErrorOfTheMean);
+      Vars_[0] = "SE of Mean";
+      Vars_[1] = SForm.get_String(fullPrecision, standardErrorOfTheMean);
       outputF.PrintLine(Vars_, new int[2]{ 4, 1 }, new FontStyle[2], new Color[2]
       {
         Color.Black,
@@ -269,22 +269,22 @@ namespace CyriRel
       // shifted level the counts were computed against.
       if (formCode == 2)
       {
-        Vars_[0] = (object) "Number Above Limit + S";
-        Vars_[1] = (object) SForm.get_String(fullPrecision, (double) Count_AboveLimit);
+        Vars_[0] = "Number Above Limit + S";
+        Vars_[1] = SForm.get_String(fullPrecision, (double) Count_AboveLimit);
         outputF.PrintLine(Vars_, new int[2]{ 4, 1 }, new FontStyle[2], new Color[2]
         {
           Color.Black,
           Color.Black
         }, new char[2]{ 'r', 'l' });
-        Vars_[0] = (object) "Number Equal Limit + S";
-        Vars_[1] = (object) SForm.get_String(fullPrecision, (double) Count_EqualLimit);
+        Vars_[0] = "Number Equal Limit + S";
+        Vars_[1] = SForm.get_String(fullPrecision, (double) Count_EqualLimit);
         outputF.PrintLine(Vars_, new int[2]{ 4, 1 }, new FontStyle[2], new Color[2]
         {
           Color.Black,
           Color.Black
         }, new char[2]{ 'r', 'l' });
-        Vars_[0] = (object) "Number Below Limit + S";
-        Vars_[1] = (object) SForm.get_String(fullPrecision, (double) Count_BelowLimit);
+        Vars_[0] = "Number Below Limit + S";
+        Vars_[1] = SForm.get_String(fullPrecision, (double) Count_BelowLimit);
         outputF.PrintLine(Vars_, new int[2]{ 4, 1 }, new FontStyle[2], new Color[2]
         {
           Color.Black,
@@ -293,43 +293,43 @@ namespace CyriRel
       }
       else
       {
-        Vars_[0] = (object) "Number Above Limit";
-        Vars_[1] = (object) SForm.get_String(fullPrecision, (double) Count_AboveLimit);
+        Vars_[0] = "Number Above Limit";
+        Vars_[1] = SForm.get_String(fullPrecision, (double) Count_AboveLimit);
         outputF.PrintLine(Vars_, new int[2]{ 4, 1 }, new FontStyle[2], new Color[2]
         {
           Color.Black,
           Color.Black
         }, new char[2]{ 'r', 'l' });
-        Vars_[0] = (object) "Number Equal Limit";
-        Vars_[1] = (object) SForm.get_String(fullPrecision, (double) Count_EqualLimit);
+        Vars_[0] = "Number Equal Limit";
+        Vars_[1] = SForm.get_String(fullPrecision, (double) Count_EqualLimit);
         outputF.PrintLine(Vars_, new int[2]{ 4, 1 }, new FontStyle[2], new Color[2]
         {
           Color.Black,
           Color.Black
         }, new char[2]{ 'r', 'l' });
-        Vars_[0] = (object) "Number Below Limit";
-        Vars_[1] = (object) SForm.get_String(fullPrecision, (double) Count_BelowLimit);
+        Vars_[0] = "Number Below Limit";
+        Vars_[1] = SForm.get_String(fullPrecision, (double) Count_BelowLimit);
         outputF.PrintLine(Vars_, new int[2]{ 4, 1 }, new FontStyle[2], new Color[2]
         {
           Color.Black,
           Color.Black
         }, new char[2]{ 'r', 'l' });
       }
-      Vars_[0] = (object) "T-plus";
-      Vars_[1] = (object) SForm.get_String(fullPrecision, T_Plus);
+      Vars_[0] = "T-plus";
+      Vars_[1] = SForm.get_String(fullPrecision, T_Plus);
       outputF.PrintLine(Vars_, new int[2]{ 4, 1 }, new FontStyle[2], new Color[2]
       {
         Color.Black,
         Color.Black
       }, new char[2]{ 'r', 'l' });
-      Vars_[0] = (object) "T-minus";
-      Vars_[1] = (object) SForm.get_String(fullPrecision, T_Minus);
+      Vars_[0] = "T-minus";
+      Vars_[1] = SForm.get_String(fullPrecision, T_Minus);
       outputF.PrintLine(Vars_, new int[2]{ 4, 1 }, new FontStyle[2], new Color[2]
       {
         Color.Black,
         Color.Black
       }, new char[2]{ 'r', 'l' });
-      outputF.PrintLine(new object[1]{ (object) "" }, new int[1]{ 6 }, new FontStyle[1]
+      outputF.PrintLine(new object[1]{ "" }, new int[1]{ 6 }, new FontStyle[1]
       {
         FontStyle.Bold
       }, new Color[1]{ Color.Black }, new char[1]
@@ -342,7 +342,7 @@ namespace CyriRel
         // it reads inline.
         Vars_ = new object[1]
         {
-          (object) ("H0: Site Median <= " + SForm.get_String(fullPrecision, actionLevel).Trim() + "   (Form 1)")
+          "H0: Site Median <= " + SForm.get_String(fullPrecision, actionLevel).Trim() + "   (Form 1)"
         };
         outputF.PrintLine(Vars_, new int[1]{ 6 }, new FontStyle[1]
         {
@@ -351,7 +351,7 @@ namespace CyriRel
         {
           'l'
         });
-        Vars_ = new object[1]{ (object) "" };
+        Vars_ = new object[1]{ "" };
         outputF.PrintLine(Vars_, new int[1]{ 6 }, new FontStyle[1]
         {
           FontStyle.Bold
@@ -362,8 +362,8 @@ namespace CyriRel
         Vars_ = new object[2];
         // The label tells the reader whether the number is a z score (large sample) or T-plus
         // (small sample).
-        Vars_[0] = (object) (largeSample ? "Large Sample z-Test Value" : "Test Value");
-        Vars_[1] = (object) SForm.get_String(fullPrecision, TestStat);
+        Vars_[0] = largeSample ? "Large Sample z-Test Value" : "Test Value";
+        Vars_[1] = SForm.get_String(fullPrecision, TestStat);
         outputF.PrintLine(Vars_, new int[2]{ 4, 1 }, new FontStyle[2], new Color[2]
         {
           Color.Black,
@@ -371,21 +371,21 @@ namespace CyriRel
         }, new char[2]{ 'r', 'l' });
         // Alpha is formatted with full precision off, so the label stays short whatever the report
         // setting is.
-        Vars_[0] = (object) ("Critical Value (" + SForm.get_String(false, alpha).Trim() + ")");
-        Vars_[1] = (object) SForm.get_String(fullPrecision, CriticalValue);
+        Vars_[0] = "Critical Value (" + SForm.get_String(false, alpha).Trim() + ")";
+        Vars_[1] = SForm.get_String(fullPrecision, CriticalValue);
         outputF.PrintLine(Vars_, new int[2]{ 4, 1 }, new FontStyle[2], new Color[2]
         {
           Color.Black,
           Color.Black
         }, new char[2]{ 'r', 'l' });
-        Vars_[0] = (object) "P-Value";
-        Vars_[1] = (object) SForm.get_String(fullPrecision, P);
+        Vars_[0] = "P-Value";
+        Vars_[1] = SForm.get_String(fullPrecision, P);
         outputF.PrintLine(Vars_, new int[2]{ 4, 1 }, new FontStyle[2], new Color[2]
         {
           Color.Black,
           Color.Black
         }, new char[2]{ 'r', 'l' });
-        Vars_ = new object[1]{ (object) "" };
+        Vars_ = new object[1]{ "" };
         outputF.PrintLine(Vars_, new int[1]{ 6 }, new FontStyle[1]
         {
           FontStyle.Bold
@@ -393,7 +393,7 @@ namespace CyriRel
         {
           'l'
         });
-        Vars_ = new object[1]{ (object) ("Conclusion with Alpha = " + SForm.get_String(false, alpha).Trim()) };
+        Vars_ = new object[1]{ "Conclusion with Alpha = " + SForm.get_String(false, alpha).Trim() };
         outputF.PrintLine(Vars_, new int[1]{ 6 }, new FontStyle[1]
         {
           FontStyle.Bold
@@ -406,12 +406,12 @@ namespace CyriRel
         if (Reject)
         {
           lineColor[0] = Color.Blue;
-          Vars_ = new object[1]{ (object) ("   Do Not Reject H0, Conclude Mean/Median <= " + SForm.get_String(fullPrecision, actionLevel).Trim()) };
+          Vars_ = new object[1]{ "   Do Not Reject H0, Conclude Mean/Median <= " + SForm.get_String(fullPrecision, actionLevel).Trim() };
         }
         else
         {
           lineColor[0] = Color.Red;
-          Vars_ = new object[1]{ (object) ("   Reject H0, Conclude Mean/Median > " + SForm.get_String(fullPrecision, actionLevel).Trim()) };
+          Vars_ = new object[1]{ "   Reject H0, Conclude Mean/Median > " + SForm.get_String(fullPrecision, actionLevel).Trim() };
         }
         outputF.PrintLine(Vars_, new int[1]{ 6 }, new FontStyle[1]
         {
@@ -425,7 +425,7 @@ namespace CyriRel
       {
         Vars_ = new object[1]
         {
-          (object) ("H0: Site Median >= " + SForm.get_String(fullPrecision, actionLevel).Trim() + "   (Form 2)")
+          "H0: Site Median >= " + SForm.get_String(fullPrecision, actionLevel).Trim() + "   (Form 2)"
         };
         outputF.PrintLine(Vars_, new int[1]{ 6 }, new FontStyle[1]
         {
@@ -434,7 +434,7 @@ namespace CyriRel
         {
           'l'
         });
-        Vars_ = new object[1]{ (object) "" };
+        Vars_ = new object[1]{ "" };
         outputF.PrintLine(Vars_, new int[1]{ 6 }, new FontStyle[1]
         {
           FontStyle.Bold
@@ -443,28 +443,28 @@ namespace CyriRel
           'l'
         });
         Vars_ = new object[2];
-        Vars_[0] = (object) (largeSample ? "Large Sample z-Test Value" : "Test Value");
-        Vars_[1] = (object) SForm.get_String(fullPrecision, TestStat);
+        Vars_[0] = largeSample ? "Large Sample z-Test Value" : "Test Value";
+        Vars_[1] = SForm.get_String(fullPrecision, TestStat);
         outputF.PrintLine(Vars_, new int[2]{ 4, 1 }, new FontStyle[2], new Color[2]
         {
           Color.Black,
           Color.Black
         }, new char[2]{ 'r', 'l' });
-        Vars_[0] = (object) ("Critical Value (" + SForm.get_String(false, alpha).Trim() + ")");
-        Vars_[1] = (object) SForm.get_String(fullPrecision, CriticalValue);
+        Vars_[0] = "Critical Value (" + SForm.get_String(false, alpha).Trim() + ")";
+        Vars_[1] = SForm.get_String(fullPrecision, CriticalValue);
         outputF.PrintLine(Vars_, new int[2]{ 4, 1 }, new FontStyle[2], new Color[2]
         {
           Color.Black,
           Color.Black
         }, new char[2]{ 'r', 'l' });
-        Vars_[0] = (object) "P-Value";
-        Vars_[1] = (object) SForm.get_String(fullPrecision, P);
+        Vars_[0] = "P-Value";
+        Vars_[1] = SForm.get_String(fullPrecision, P);
         outputF.PrintLine(Vars_, new int[2]{ 4, 1 }, new FontStyle[2], new Color[2]
         {
           Color.Black,
           Color.Black
         }, new char[2]{ 'r', 'l' });
-        Vars_ = new object[1]{ (object) "" };
+        Vars_ = new object[1]{ "" };
         outputF.PrintLine(Vars_, new int[1]{ 6 }, new FontStyle[1]
         {
           FontStyle.Bold
@@ -472,7 +472,7 @@ namespace CyriRel
         {
           'l'
         });
-        Vars_ = new object[1]{ (object) ("Conclusion with Alpha = " + SForm.get_String(false, alpha).Trim()) };
+        Vars_ = new object[1]{ "Conclusion with Alpha = " + SForm.get_String(false, alpha).Trim() };
         outputF.PrintLine(Vars_, new int[1]{ 6 }, new FontStyle[1]
         {
           FontStyle.Bold
@@ -483,12 +483,12 @@ namespace CyriRel
         if (Reject)
         {
           lineColor[0] = Color.Blue;
-          Vars_ = new object[1]{ (object) ("   Do Not Reject H0, Conclude Mean/Median >= " + SForm.get_String(fullPrecision, actionLevel).Trim()) };
+          Vars_ = new object[1]{ "   Do Not Reject H0, Conclude Mean/Median >= " + SForm.get_String(fullPrecision, actionLevel).Trim() };
         }
         else
         {
           lineColor[0] = Color.Red;
-          Vars_ = new object[1]{ (object) ("   Reject H0, Conclude Mean/Median < " + SForm.get_String(fullPrecision, actionLevel).Trim()) };
+          Vars_ = new object[1]{ "   Reject H0, Conclude Mean/Median < " + SForm.get_String(fullPrecision, actionLevel).Trim() };
         }
         outputF.PrintLine(Vars_, new int[1]{ 6 }, new FontStyle[1]
         {
@@ -504,7 +504,7 @@ namespace CyriRel
         // their sum.
         Vars_ = new object[1]
         {
-          (object) ("H0: Site Median >= " + SForm.get_String(fullPrecision, actionLevel).Trim() + " + " + SForm.get_String(fullPrecision, substantialDifference).Trim() + " (Form 2)")
+          "H0: Site Median >= " + SForm.get_String(fullPrecision, actionLevel).Trim() + " + " + SForm.get_String(fullPrecision, substantialDifference).Trim() + " (Form 2)"
         };
         outputF.PrintLine(Vars_, new int[1]{ 6 }, new FontStyle[1]
         {
@@ -513,7 +513,7 @@ namespace CyriRel
         {
           'l'
         });
-        Vars_ = new object[1]{ (object) "" };
+        Vars_ = new object[1]{ "" };
         outputF.PrintLine(Vars_, new int[1]{ 6 }, new FontStyle[1]
         {
           FontStyle.Bold
@@ -522,28 +522,28 @@ namespace CyriRel
           'l'
         });
         Vars_ = new object[2];
-        Vars_[0] = (object) (largeSample ? "Large Sample z-Test Value" : "Test Value");
-        Vars_[1] = (object) SForm.get_String(fullPrecision, TestStat);
+        Vars_[0] = largeSample ? "Large Sample z-Test Value" : "Test Value";
+        Vars_[1] = SForm.get_String(fullPrecision, TestStat);
         outputF.PrintLine(Vars_, new int[2]{ 4, 1 }, new FontStyle[2], new Color[2]
         {
           Color.Black,
           Color.Black
         }, new char[2]{ 'r', 'l' });
-        Vars_[0] = (object) ("Critical Value (" + SForm.get_String(false, alpha).Trim() + ")");
-        Vars_[1] = (object) SForm.get_String(fullPrecision, CriticalValue);
+        Vars_[0] = "Critical Value (" + SForm.get_String(false, alpha).Trim() + ")";
+        Vars_[1] = SForm.get_String(fullPrecision, CriticalValue);
         outputF.PrintLine(Vars_, new int[2]{ 4, 1 }, new FontStyle[2], new Color[2]
         {
           Color.Black,
           Color.Black
         }, new char[2]{ 'r', 'l' });
-        Vars_[0] = (object) "P-Value";
-        Vars_[1] = (object) SForm.get_String(fullPrecision, P);
+        Vars_[0] = "P-Value";
+        Vars_[1] = SForm.get_String(fullPrecision, P);
         outputF.PrintLine(Vars_, new int[2]{ 4, 1 }, new FontStyle[2], new Color[2]
         {
           Color.Black,
           Color.Black
         }, new char[2]{ 'r', 'l' });
-        Vars_ = new object[1]{ (object) "" };
+        Vars_ = new object[1]{ "" };
         outputF.PrintLine(Vars_, new int[1]{ 6 }, new FontStyle[1]
         {
           FontStyle.Bold
@@ -551,7 +551,7 @@ namespace CyriRel
         {
           'l'
         });
-        Vars_ = new object[1]{ (object) ("Conclusion with Alpha = " + SForm.get_String(false, alpha).Trim()) };
+        Vars_ = new object[1]{ "Conclusion with Alpha = " + SForm.get_String(false, alpha).Trim() };
         outputF.PrintLine(Vars_, new int[1]{ 6 }, new FontStyle[1]
         {
           FontStyle.Bold
@@ -562,12 +562,12 @@ namespace CyriRel
         if (Reject)
         {
           lineColor[0] = Color.Blue;
-          Vars_ = new object[1]{ (object) ("  Do Not Reject H0, Conclude Mean/Median >= " + SForm.get_String(fullPrecision, actionLevel).Trim() + " + " + SForm.get_String(fullPrecision, substantialDifference).Trim()) };
+          Vars_ = new object[1]{ "  Do Not Reject H0, Conclude Mean/Median >= " + SForm.get_String(fullPrecision, actionLevel).Trim() + " + " + SForm.get_String(fullPrecision, substantialDifference).Trim() };
         }
         else
         {
           lineColor[0] = Color.Red;
-          Vars_ = new object[1]{ (object) ("  Reject H0, Conclude Mean/Median < " + SForm.get_String(fullPrecision, actionLevel).Trim() + " + " + SForm.get_String(fullPrecision, substantialDifference).Trim()) };
+          Vars_ = new object[1]{ "  Reject H0, Conclude Mean/Median < " + SForm.get_String(fullPrecision, actionLevel).Trim() + " + " + SForm.get_String(fullPrecision, substantialDifference).Trim() };
         }
         outputF.PrintLine(Vars_, new int[1]{ 6 }, new FontStyle[1]
         {
@@ -581,7 +581,7 @@ namespace CyriRel
       {
         Vars_ = new object[1]
         {
-          (object) ("H0: Site Median = " + SForm.get_String(fullPrecision, actionLevel).Trim())
+          "H0: Site Median = " + SForm.get_String(fullPrecision, actionLevel).Trim()
         };
         outputF.PrintLine(Vars_, new int[1]{ 6 }, new FontStyle[1]
         {
@@ -590,7 +590,7 @@ namespace CyriRel
         {
           'l'
         });
-        Vars_ = new object[1]{ (object) "" };
+        Vars_ = new object[1]{ "" };
         outputF.PrintLine(Vars_, new int[1]{ 6 }, new FontStyle[1]
         {
           FontStyle.Bold
@@ -599,8 +599,8 @@ namespace CyriRel
           'l'
         });
         Vars_ = new object[2];
-        Vars_[0] = (object) (largeSample ? "Large Sample z-Test Value" : "Test Value");
-        Vars_[1] = (object) SForm.get_String(fullPrecision, TestStat);
+        Vars_[0] = largeSample ? "Large Sample z-Test Value" : "Test Value";
+        Vars_[1] = SForm.get_String(fullPrecision, TestStat);
         outputF.PrintLine(Vars_, new int[2]{ 4, 1 }, new FontStyle[2], new Color[2]
         {
           Color.Black,
@@ -610,8 +610,8 @@ namespace CyriRel
         // lower and upper values filled in earlier.
         if (largeSample)
         {
-          Vars_[0] = (object) ("Two-Sided Critical Value (" + SForm.get_String(false, alpha).Trim() + ")");
-          Vars_[1] = (object) SForm.get_String(fullPrecision, CriticalValue);
+          Vars_[0] = "Two-Sided Critical Value (" + SForm.get_String(false, alpha).Trim() + ")";
+          Vars_[1] = SForm.get_String(fullPrecision, CriticalValue);
           outputF.PrintLine(Vars_, new int[2]{ 4, 1 }, new FontStyle[2], new Color[2]
           {
             Color.Black,
@@ -622,29 +622,29 @@ namespace CyriRel
         {
           // Each tail of the small two-sided test is labelled with half of alpha. For example, an
           // alpha of 0.05 shows 0.025.
-          Vars_[0] = (object) ("Lower Critical Value (" + SForm.get_String(false, alpha / 2.0).Trim() + ")");
-          Vars_[1] = (object) SForm.get_String(fullPrecision, LowerCriticalValue);
+          Vars_[0] = "Lower Critical Value (" + SForm.get_String(false, alpha / 2.0).Trim() + ")";
+          Vars_[1] = SForm.get_String(fullPrecision, LowerCriticalValue);
           outputF.PrintLine(Vars_, new int[2]{ 4, 1 }, new FontStyle[2], new Color[2]
           {
             Color.Black,
             Color.Black
           }, new char[2]{ 'r', 'l' });
-          Vars_[0] = (object) ("Upper Critical Value (" + SForm.get_String(false, alpha / 2.0).Trim() + ")");
-          Vars_[1] = (object) SForm.get_String(fullPrecision, UpperCriticalValue);
+          Vars_[0] = "Upper Critical Value (" + SForm.get_String(false, alpha / 2.0).Trim() + ")";
+          Vars_[1] = SForm.get_String(fullPrecision, UpperCriticalValue);
           outputF.PrintLine(Vars_, new int[2]{ 4, 1 }, new FontStyle[2], new Color[2]
           {
             Color.Black,
             Color.Black
           }, new char[2]{ 'r', 'l' });
         }
-        Vars_[0] = (object) "P-Value";
-        Vars_[1] = (object) SForm.get_String(fullPrecision, P);
+        Vars_[0] = "P-Value";
+        Vars_[1] = SForm.get_String(fullPrecision, P);
         outputF.PrintLine(Vars_, new int[2]{ 4, 1 }, new FontStyle[2], new Color[2]
         {
           Color.Black,
           Color.Black
         }, new char[2]{ 'r', 'l' });
-        Vars_ = new object[1]{ (object) "" };
+        Vars_ = new object[1]{ "" };
         outputF.PrintLine(Vars_, new int[1]{ 6 }, new FontStyle[1]
         {
           FontStyle.Bold
@@ -652,7 +652,7 @@ namespace CyriRel
         {
           'l'
         });
-        Vars_ = new object[1]{ (object) ("Conclusion with Alpha = " + SForm.get_String(false, alpha).Trim()) };
+        Vars_ = new object[1]{ "Conclusion with Alpha = " + SForm.get_String(false, alpha).Trim() };
         outputF.PrintLine(Vars_, new int[1]{ 6 }, new FontStyle[1]
         {
           FontStyle.Bold
@@ -663,12 +663,12 @@ namespace CyriRel
         if (Reject)
         {
           lineColor[0] = Color.Blue;
-          Vars_ = new object[1]{ (object) ("   Do Not Reject H0, Conclude Mean/Median = " + SForm.get_String(fullPrecision, actionLevel).Trim()) };
+          Vars_ = new object[1]{ "   Do Not Reject H0, Conclude Mean/Median = " + SForm.get_String(fullPrecision, actionLevel).Trim() };
         }
         else
         {
           lineColor[0] = Color.Red;
-          Vars_ = new object[1]{ (object) ("   Reject H0, Conclude Mean/Median <> " + SForm.get_String(fullPrecision, actionLevel).Trim()) };
+          Vars_ = new object[1]{ "   Reject H0, Conclude Mean/Median <> " + SForm.get_String(fullPrecision, actionLevel).Trim() };
         }
         outputF.PrintLine(Vars_, new int[1]{ 6 }, new FontStyle[1]
         {
@@ -684,19 +684,19 @@ namespace CyriRel
       if (P > alpha)
       {
         lineColor[0] = Color.Blue;
-        Vars_[0] = (object) ("   P-Value > Alpha (" + SForm.get_String(fullPrecision, alpha).Trim() + ")");
+        Vars_[0] = "   P-Value > Alpha (" + SForm.get_String(fullPrecision, alpha).Trim() + ")";
       }
       if (P < alpha)
       {
         lineColor[0] = Color.Red;
-        Vars_[0] = (object) ("   P-Value < Alpha (" + SForm.get_String(fullPrecision, alpha).Trim() + ")");
+        Vars_[0] = "   P-Value < Alpha (" + SForm.get_String(fullPrecision, alpha).Trim() + ")";
       }
       // Exact equality is tested separately so a P-value equal to alpha still gets a line, shown
       // in blue like the "greater than" case.
       if (P == alpha)
       {
         lineColor[0] = Color.Blue;
-        Vars_[0] = (object) ("   P-Value = Alpha (" + SForm.get_String(fullPrecision, alpha).Trim() + ")");
+        Vars_[0] = "   P-Value = Alpha (" + SForm.get_String(fullPrecision, alpha).Trim() + ")";
       }
       outputF.PrintLine(Vars_, new int[1]{ 6 }, new FontStyle[1]
       {
@@ -735,51 +735,51 @@ namespace CyriRel
         Color.Black
       };
       char[] JustifyArray = new char[2]{ 'r', 'l' };
-      Vars_[0] = (object) "";
-      Vars_[1] = (object) "Single Sample Percentile Hypothesis Test for Full Data Sets";
+      Vars_[0] = "";
+      Vars_[1] = "Single Sample Percentile Hypothesis Test for Full Data Sets";
       outputF.PrintLine(Vars_, WidthArray, fsa, cDV, JustifyArray);
-      Vars_[0] = (object) "User Selected Options";
-      Vars_[1] = (object) "";
+      Vars_[0] = "User Selected Options";
+      Vars_[1] = "";
       outputF.PrintLine(Vars_, WidthArray, fsa, cOV, JustifyArray);
-      Vars_[0] = (object) "From File   ";
-      Vars_[1] = (object) fileName;
+      Vars_[0] = "From File   ";
+      Vars_[1] = fileName;
       outputF.PrintLine(Vars_, WidthArray, fss, cOV, JustifyArray);
-      Vars_[0] = (object) "Full Precision   ";
+      Vars_[0] = "Full Precision   ";
       // The stored flag is shown as ON or OFF, not as a boolean.
-      Vars_[1] = !(bool) varValTable[(object) VAR.b_FULL_PRECISION] ? (object) "OFF" : (object) "ON";
+      Vars_[1] = !(bool) varValTable[VAR.b_FULL_PRECISION] ? "OFF" : "ON";
       outputF.PrintLine(Vars_, WidthArray, fss, cOV, JustifyArray);
       // The confidence string gets a percent sign appended, and its leading spaces are trimmed
       // before printing.
-      string confidenceString = SForm.get_Confidence_Coefficient_String((double) varValTable[(object) VAR.d_HT_SS_FULL_PERC_CC]) + "%";
-      Vars_[0] = (object) "Confidence Coefficient   ";
-      Vars_[1] = (object) confidenceString.TrimStart(' ');
+      string confidenceString = SForm.get_Confidence_Coefficient_String((double) varValTable[VAR.d_HT_SS_FULL_PERC_CC]) + "%";
+      Vars_[0] = "Confidence Coefficient   ";
+      Vars_[1] = confidenceString.TrimStart(' ');
       outputF.PrintLine(Vars_, WidthArray, fss, cOV, JustifyArray);
-      double percentile = (double) varValTable[(object) VAR.d_HT_SS_FULL_PERC_PERCENTILE];
-      Vars_[0] = (object) "Percentile   ";
+      double percentile = (double) varValTable[VAR.d_HT_SS_FULL_PERC_PERCENTILE];
+      Vars_[0] = "Percentile   ";
       // Numeric options here use fixed three-decimal formatting. For example, 0.95 prints as
       // 0.950, whatever the full-precision setting is.
-      Vars_[1] = (object) percentile.ToString("F3");
+      Vars_[1] = percentile.ToString("F3");
       outputF.PrintLine(Vars_, WidthArray, fss, cOV, JustifyArray);
-      double substantialDifference = (double) varValTable[(object) VAR.d_HT_SS_FULL_PERC_SUBDIFF];
-      Vars_[0] = (object) "Substantial Difference (S)   ";
-      Vars_[1] = (object) substantialDifference.ToString("F3");
+      double substantialDifference = (double) varValTable[VAR.d_HT_SS_FULL_PERC_SUBDIFF];
+      Vars_[0] = "Substantial Difference (S)   ";
+      Vars_[1] = substantialDifference.ToString("F3");
       outputF.PrintLine(Vars_, WidthArray, fss, cOV, JustifyArray);
-      double actionLevel = (double) varValTable[(object) VAR.d_HT_SS_FULL_PERC_COMPLIMIT];
-      Vars_[0] = (object) "Action Level   ";
-      Vars_[1] = (object) actionLevel.ToString("F3");
+      double actionLevel = (double) varValTable[VAR.d_HT_SS_FULL_PERC_COMPLIMIT];
+      Vars_[0] = "Action Level   ";
+      Vars_[1] = actionLevel.ToString("F3");
       outputF.PrintLine(Vars_, WidthArray, fss, cOV, JustifyArray);
-      int formCode = (int) varValTable[(object) VAR.i_HT_SS_FULL_PERC_FORM_CODE];
-      Vars_[0] = (object) "Selected test   ";
+      int formCode = (int) varValTable[VAR.i_HT_SS_FULL_PERC_FORM_CODE];
+      Vars_[0] = "Selected test   ";
       // When formCode is outside 0 to 3, Vars_[1] keeps the action level text from the previous
       // row, so that text is printed again.
       if (formCode == 0)
-        Vars_[1] = (object) "Selected Percentile <= Action Level (Form 1)";
+        Vars_[1] = "Selected Percentile <= Action Level (Form 1)";
       else if (formCode == 1)
-        Vars_[1] = (object) "Selected Percentile >= Action Level (Form 2)";
+        Vars_[1] = "Selected Percentile >= Action Level (Form 2)";
       else if (formCode == 2)
-        Vars_[1] = (object) "Selected Percentile >= Action Level + Substantial Difference (Form 2)";
+        Vars_[1] = "Selected Percentile >= Action Level + Substantial Difference (Form 2)";
       else if (formCode == 3)
-        Vars_[1] = (object) "Selected Percentile != Action Level (2 Sided)";
+        Vars_[1] = "Selected Percentile != Action Level (2 Sided)";
       outputF.PrintLine(Vars_, WidthArray, fss, cOV, JustifyArray);
     }
 
@@ -793,12 +793,12 @@ namespace CyriRel
       IOutputFormatter outputF,
       VarValTable varValTable)
     {
-      bool fullPrecision = (bool) varValTable[(object) VAR.b_FULL_PRECISION];
-      double confidenceCoefficient = (double) varValTable[(object) VAR.d_HT_SS_FULL_PERC_CC];
-      double actionLevel = (double) varValTable[(object) VAR.d_HT_SS_FULL_PERC_COMPLIMIT];
-      double substantialDifference = (double) varValTable[(object) VAR.d_HT_SS_FULL_PERC_SUBDIFF];
-      double test_Percentile = (double) varValTable[(object) VAR.d_HT_SS_FULL_PERC_PERCENTILE];
-      int formCode = (int) varValTable[(object) VAR.i_HT_SS_FULL_PERC_FORM_CODE];
+      bool fullPrecision = (bool) varValTable[VAR.b_FULL_PRECISION];
+      double confidenceCoefficient = (double) varValTable[VAR.d_HT_SS_FULL_PERC_CC];
+      double actionLevel = (double) varValTable[VAR.d_HT_SS_FULL_PERC_COMPLIMIT];
+      double substantialDifference = (double) varValTable[VAR.d_HT_SS_FULL_PERC_SUBDIFF];
+      double test_Percentile = (double) varValTable[VAR.d_HT_SS_FULL_PERC_PERCENTILE];
+      int formCode = (int) varValTable[VAR.i_HT_SS_FULL_PERC_FORM_CODE];
       int ObsCount = PStat.calc_Number_Observations(DataArray);
       int missingCount = PStat.get_No_Observation_Count(ObsCount, DataArray);
       double[] FixedData = PStat.get_Scout_Fix_Data_Array(ObsCount, DataArray);
@@ -840,51 +840,51 @@ namespace CyriRel
         Color.Black
       };
       char[] JustifyArray = new char[2]{ 'r', 'l' };
-      Vars_[0] = (object) "";
-      Vars_[1] = (object) "Single Sample Proportion Test for Data Sets with Non-Detects";
+      Vars_[0] = "";
+      Vars_[1] = "Single Sample Proportion Test for Data Sets with Non-Detects";
       outputF.PrintLine(Vars_, WidthArray, fsa, cDV, JustifyArray);
-      Vars_[0] = (object) "User Selected Options";
-      Vars_[1] = (object) "";
+      Vars_[0] = "User Selected Options";
+      Vars_[1] = "";
       outputF.PrintLine(Vars_, WidthArray, fsa, cOV, JustifyArray);
-      Vars_[0] = (object) "From File   ";
-      Vars_[1] = (object) fileName;
+      Vars_[0] = "From File   ";
+      Vars_[1] = fileName;
       outputF.PrintLine(Vars_, WidthArray, fss, cOV, JustifyArray);
-      Vars_[0] = (object) "Full Precision   ";
-      Vars_[1] = !(bool) varValTable[(object) VAR.b_FULL_PRECISION] ? (object) "OFF" : (object) "ON";
+      Vars_[0] = "Full Precision   ";
+      Vars_[1] = !(bool) varValTable[VAR.b_FULL_PRECISION] ? "OFF" : "ON";
       outputF.PrintLine(Vars_, WidthArray, fss, cOV, JustifyArray);
       // Uses the proportion test's own confidence key, not the percentile one.
-      string confidenceString = SForm.get_Confidence_Coefficient_String((double) varValTable[(object) VAR.d_HT_SS_WND_PROP_CC]) + "%";
-      Vars_[0] = (object) "Confidence Coefficient   ";
-      Vars_[1] = (object) confidenceString.TrimStart(' ');
+      string confidenceString = SForm.get_Confidence_Coefficient_String((double) varValTable[VAR.d_HT_SS_WND_PROP_CC]) + "%";
+      Vars_[0] = "Confidence Coefficient   ";
+      Vars_[1] = confidenceString.TrimStart(' ');
       outputF.PrintLine(Vars_, WidthArray, fss, cOV, JustifyArray);
-      double proportion = (double) varValTable[(object) VAR.d_HT_SS_WND_PROP_PROPORTION];
-      Vars_[0] = (object) "Proportion   ";
-      Vars_[1] = (object) proportion.ToString("F3");
+      double proportion = (double) varValTable[VAR.d_HT_SS_WND_PROP_PROPORTION];
+      Vars_[0] = "Proportion   ";
+      Vars_[1] = proportion.ToString("F3");
       outputF.PrintLine(Vars_, WidthArray, fss, cOV, JustifyArray);
-      double actionLevel = (double) varValTable[(object) VAR.d_HT_SS_WND_PROP_COMPLIMIT];
-      Vars_[0] = (object) "Action Level   ";
-      Vars_[1] = (object) actionLevel.ToString("F3");
+      double actionLevel = (double) varValTable[VAR.d_HT_SS_WND_PROP_COMPLIMIT];
+      Vars_[0] = "Action Level   ";
+      Vars_[1] = actionLevel.ToString("F3");
       outputF.PrintLine(Vars_, WidthArray, fss, cOV, JustifyArray);
-      int formCode = (int) varValTable[(object) VAR.i_HT_SS_WND_PROP_FORM_CODE];
-      Vars_[0] = (object) "Select Null Hypothesis   ";
+      int formCode = (int) varValTable[VAR.i_HT_SS_WND_PROP_FORM_CODE];
+      Vars_[0] = "Select Null Hypothesis   ";
       // When formCode is outside 0 to 2, neither hypothesis row sets Vars_[1], so the previous
       // row's value is printed again.
       if (formCode == 0)
-        Vars_[1] = (object) "Site Proportion (P) Less Than or Equal to User Specified Proportion (Form 1)";
+        Vars_[1] = "Site Proportion (P) Less Than or Equal to User Specified Proportion (Form 1)";
       else if (formCode == 1)
-        Vars_[1] = (object) "Site Proportion (P) Greater Than or Equal to User Specified Proportion (Form 2)";
+        Vars_[1] = "Site Proportion (P) Greater Than or Equal to User Specified Proportion (Form 2)";
       else if (formCode == 2)
-        Vars_[1] = (object) "Site Proportion (P) Equal to User Specified Proportion (2 Sided Alternative)";
+        Vars_[1] = "Site Proportion (P) Equal to User Specified Proportion (2 Sided Alternative)";
       outputF.PrintLine(Vars_, WidthArray, fss, cOV, JustifyArray);
       // The alternative hypothesis row mirrors the null hypothesis chosen above, using the same
       // form codes.
-      Vars_[0] = (object) "Alternative Hypothesis   ";
+      Vars_[0] = "Alternative Hypothesis   ";
       if (formCode == 0)
-        Vars_[1] = (object) "Site Proportion (P) Greater Than the User Specified Proportion";
+        Vars_[1] = "Site Proportion (P) Greater Than the User Specified Proportion";
       else if (formCode == 1)
-        Vars_[1] = (object) "Site Proportion (P) Less Than the User Specified Proportion";
+        Vars_[1] = "Site Proportion (P) Less Than the User Specified Proportion";
       else if (formCode == 2)
-        Vars_[1] = (object) "Site Proportion (P) Not Equal to User Specified Proportion";
+        Vars_[1] = "Site Proportion (P) Not Equal to User Specified Proportion";
       outputF.PrintLine(Vars_, WidthArray, fss, cOV, JustifyArray);
     }
   }
