@@ -59,8 +59,8 @@ namespace CyriRel
 			// Here the confidence coefficient is formatted by SForm and printed with a percent
 			// sign. The acceptance sampling header prints its value raw instead.
 			outF.PrintHeaderLine("Confidence Coefficient",   SForm.get_Confidence_Coefficient_String(ConfCoef) + "%");
-			outF.PrintHeaderLine("Allowable Error Margin",   "  " + ((double)Delta).ToString());
-			outF.PrintHeaderLine(label,                        "  " + ((double)Stdv).ToString());
+			outF.PrintHeaderLine("Allowable Error Margin",   "  " + Delta.ToString());
+			outF.PrintHeaderLine(label,                        "  " + Stdv.ToString());
 
 			// Separates the option block from the results table. Every report header ends the same
 			// way.
@@ -125,10 +125,10 @@ namespace CyriRel
 
 			outF.PrintHeaderLine(4, 8, "Date/Time of Computation", "  " + SForm.get_Date_Time_String());
 			outF.PrintHeaderLine(4, 8, "User Selected Options", "");
-			outF.PrintHeaderLine(4, 8, "False Rejection Rate [Alpha]", "  " + ((double)Alpha).ToString());
-			outF.PrintHeaderLine(4, 8, "False Acceptance Rate [Beta]", "  " + ((double)Beta).ToString());
-			outF.PrintHeaderLine(4, 8, "Width of Gray Region [Delta]", "  " + ((double)Delta).ToString());
-			outF.PrintHeaderLine(4, 8, label,                        "  " + ((double)Stdv).ToString());
+			outF.PrintHeaderLine(4, 8, "False Rejection Rate [Alpha]", "  " + Alpha.ToString());
+			outF.PrintHeaderLine(4, 8, "False Acceptance Rate [Beta]", "  " + Beta.ToString());
+			outF.PrintHeaderLine(4, 8, "Width of Gray Region [Delta]", "  " + Delta.ToString());
+			outF.PrintHeaderLine(4, 8, label,                        "  " + Stdv.ToString());
 			outF.PrintBlankLine(12);
 		}
 
@@ -149,10 +149,10 @@ namespace CyriRel
 
 			outF.PrintHeaderLine(4, 8, "Date/Time of Computation", "  " + SForm.get_Date_Time_String());
 			outF.PrintHeaderLine(4, 8, "User Selected Options", "");
-			outF.PrintHeaderLine(4, 8, "False Rejection Rate [Alpha]", "  " + ((double)Alpha).ToString());
-			outF.PrintHeaderLine(4, 8, "False Acceptance Rate [Beta]", "  " + ((double)Beta).ToString());
-			outF.PrintHeaderLine(4, 8, "Width of Gray Region [Delta]", "  " + ((double)Delta).ToString());
-			outF.PrintHeaderLine(4, 8, label,                        "  " + ((double)Stdv).ToString());
+			outF.PrintHeaderLine(4, 8, "False Rejection Rate [Alpha]", "  " + Alpha.ToString());
+			outF.PrintHeaderLine(4, 8, "False Acceptance Rate [Beta]", "  " + Beta.ToString());
+			outF.PrintHeaderLine(4, 8, "Width of Gray Region [Delta]", "  " + Delta.ToString());
+			outF.PrintHeaderLine(4, 8, label,                        "  " + Stdv.ToString());
 			outF.PrintBlankLine(12);
 		}
 
@@ -482,8 +482,8 @@ namespace CyriRel
 			outF.PrintHeaderLine(5, 7, "User Selected Options", "");
 			// Printed exactly as stored, with no percent formatting, unlike the estimate-of-mean
 			// report.
-			outF.PrintHeaderLine(5, 7, "Confidence Coefficient", "  " + ((double)ConfCoef).ToString());
-			outF.PrintHeaderLine(5, 7, "Pre-specified proportion of non-conforming items in the lot", "  " + ((double)Prop).ToString());
+			outF.PrintHeaderLine(5, 7, "Confidence Coefficient", "  " + ConfCoef.ToString());
+			outF.PrintHeaderLine(5, 7, "Pre-specified proportion of non-conforming items in the lot", "  " + Prop.ToString());
 			outF.PrintHeaderLine(5, 7, "Number of allowable non-conforming items in the lot", "  " + m.ToString());
 			outF.PrintBlankLine(12);
 		}
