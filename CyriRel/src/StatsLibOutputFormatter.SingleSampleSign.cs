@@ -85,11 +85,11 @@ namespace CyriRel
             d_Std_Sample = GStat.calc_Standard_Deviation(ii_N, d_Mean, Sample);
 
             // Specific Calculations for Single Sample Sign Test
-            ii_Count_Below = HT.calc_Single_Sample_Count_Below((int)ii_N, d_HT_SS_FULL_SIGN_COMPLIMIT, Sample);
+            ii_Count_Below = HT.calc_Single_Sample_Count_Below(ii_N, d_HT_SS_FULL_SIGN_COMPLIMIT, Sample);
             // These counts are against the plain action level. Form code 2 recomputes them against
             // the shifted level, so they must be computed here first and overwritten there.
-            ii_Count_Equal = HT.calc_Single_Sample_Count_Equal((int)ii_N, d_HT_SS_FULL_SIGN_COMPLIMIT, Sample);
-            ii_Count_Above = HT.calc_Single_Sample_Count_Above((int)ii_N, d_HT_SS_FULL_SIGN_COMPLIMIT, Sample);
+            ii_Count_Equal = HT.calc_Single_Sample_Count_Equal(ii_N, d_HT_SS_FULL_SIGN_COMPLIMIT, Sample);
+            ii_Count_Above = HT.calc_Single_Sample_Count_Above(ii_N, d_HT_SS_FULL_SIGN_COMPLIMIT, Sample);
             boo_Is_Null_Form_1 = true;
             if (i_HT_SS_FULL_SIGN_FORM_CODE == 0)
             {
@@ -153,11 +153,11 @@ namespace CyriRel
                 // of 10 with S = 2 compares each value against 12. The counts, test value,
                 // critical value and p-value must all use the same shifted level, so the printed
                 // "+ S" rows agree with the test.
-                ii_Count_Below = HT.calc_Single_Sample_Count_Below((int)ii_N, (d_HT_SS_FULL_SIGN_COMPLIMIT + d_HT_SS_FULL_SIGN_SUBDIFF),
+                ii_Count_Below = HT.calc_Single_Sample_Count_Below(ii_N, (d_HT_SS_FULL_SIGN_COMPLIMIT + d_HT_SS_FULL_SIGN_SUBDIFF),
                              Sample);
-                ii_Count_Equal = HT.calc_Single_Sample_Count_Equal((int)ii_N, (d_HT_SS_FULL_SIGN_COMPLIMIT + d_HT_SS_FULL_SIGN_SUBDIFF),
+                ii_Count_Equal = HT.calc_Single_Sample_Count_Equal(ii_N, (d_HT_SS_FULL_SIGN_COMPLIMIT + d_HT_SS_FULL_SIGN_SUBDIFF),
                              Sample);
-                ii_Count_Above = HT.calc_Single_Sample_Count_Above((int)ii_N, (d_HT_SS_FULL_SIGN_COMPLIMIT + d_HT_SS_FULL_SIGN_SUBDIFF),
+                ii_Count_Above = HT.calc_Single_Sample_Count_Above(ii_N, (d_HT_SS_FULL_SIGN_COMPLIMIT + d_HT_SS_FULL_SIGN_SUBDIFF),
                              Sample);
 
                 d_Test_Value = HT.calc_Sign_One_Sample_Test_Value(ii_N, (d_HT_SS_FULL_SIGN_COMPLIMIT + d_HT_SS_FULL_SIGN_SUBDIFF), Sample);
@@ -185,7 +185,7 @@ namespace CyriRel
                 d_Test_Value = HT.calc_Sign_One_Sample_Test_Value(ii_N, d_HT_SS_FULL_SIGN_COMPLIMIT,
                                                         Sample);
 
-                d_Test_Critical_Value_Lower = HT.calc_Sign_One_Sample_Critical_Value_2_Sided_Lower((int)ii_N, d_HT_SS_FULL_SIGN_COMPLIMIT,
+                d_Test_Critical_Value_Lower = HT.calc_Sign_One_Sample_Critical_Value_2_Sided_Lower(ii_N, d_HT_SS_FULL_SIGN_COMPLIMIT,
                                                      d_HT_SS_FULL_SIGN_CC, Sample, out int ii_Count_Min,
                                                      out int ii_Count_Max, out double d_Alpha_Actual,
                                                      out double d_CC_Actual);
@@ -193,13 +193,13 @@ namespace CyriRel
 
                 // This call reuses the out variables declared by the lower-bound call and
                 // overwrites them. After it, they hold the upper-bound results.
-                d_Test_Critical_Value_Upper = HT.calc_Sign_One_Sample_Critical_Value_2_Sided_Upper((int)ii_N, d_HT_SS_FULL_SIGN_COMPLIMIT,
+                d_Test_Critical_Value_Upper = HT.calc_Sign_One_Sample_Critical_Value_2_Sided_Upper(ii_N, d_HT_SS_FULL_SIGN_COMPLIMIT,
                                      d_HT_SS_FULL_SIGN_CC, Sample, out ii_Count_Min,
                                      out ii_Count_Max, out d_Alpha_Actual, out d_CC_Actual);
 
                 // The two-sided p-value uses the unshifted action level. S plays no part in form
                 // code 3.
-                d_Test_P_Value = HT.calc_Sign_One_Sample_P_Value_2_Sided((int)ii_N, d_HT_SS_FULL_SIGN_COMPLIMIT,
+                d_Test_P_Value = HT.calc_Sign_One_Sample_P_Value_2_Sided(ii_N, d_HT_SS_FULL_SIGN_COMPLIMIT,
                                  d_HT_SS_FULL_SIGN_CC, Sample);
 
 
