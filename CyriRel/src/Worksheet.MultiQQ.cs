@@ -279,7 +279,7 @@ namespace CyriRel
             {
                 double[] datat = (double[])XValues[i];
 
-                fullnames[i] = (string)names[i] + ( groupByCol == -1 ? "" : " (" ) + (string) allnames[i] + ( groupByCol == -1 ? "" : ")" );
+                fullnames[i] = names[i] + ( groupByCol == -1 ? "" : " (" ) + allnames[i] + ( groupByCol == -1 ? "" : ")" );
 
                 statsLibOutputF.menuMQQ_FULL(datat, varValTable,
                     out ScoutXValArr, out ScoutUVValArr,
@@ -467,7 +467,7 @@ namespace CyriRel
                 double[] datat = (double[])XValues[i];
                 double[] ddata = (double[])DXValues[i];
 
-                fullnames[i] = (string)names[i] + ( groupByCol == -1 ? "" : " (" ) + (string)allnames[i] + ( groupByCol == -1 ? "" : ")" );
+                fullnames[i] = names[i] + ( groupByCol == -1 ? "" : " (" ) + allnames[i] + ( groupByCol == -1 ? "" : ")" );
 
                 statsLibOutputF.menuMQQ_WND_NDL(datat, ddata, varValTable,
                     out ScoutXValArr, out ScoutUVValArr,
@@ -591,7 +591,7 @@ namespace CyriRel
                 double[] ddata = (double[])DXValues[i]; 
 
                 
-                fullnames[i] = (string)names[i] + ( groupByCol == -1 ? "" : " (" ) + (string)allnames[i] + ( groupByCol == -1 ? "" : ")" );
+                fullnames[i] = names[i] + ( groupByCol == -1 ? "" : " (" ) + allnames[i] + ( groupByCol == -1 ? "" : ")" );
 
                 statsLibOutputF.menuMQQ_WND_DL(datat, ddata, varValTable,
                     out ScoutXValArr, out ScoutUVValArr,
@@ -717,7 +717,7 @@ namespace CyriRel
                 double[] ddata = (double[])DXValues[i]; 
               
 
-                fullnames[i] = (string)names[i] + ( groupByCol == -1 ? "" : " (" ) + (string)allnames[i] + ( groupByCol == -1 ? "" : ")" );
+                fullnames[i] = names[i] + ( groupByCol == -1 ? "" : " (" ) + allnames[i] + ( groupByCol == -1 ? "" : ")" );
 
                 statsLibOutputF.menuMQQ_WND_DL2(datat, ddata, varValTable,
                     out ScoutXValArr, out ScoutUVValArr,
@@ -998,7 +998,7 @@ namespace CyriRel
                 double[] datat = (double[])XValues[i];
                 double[] ddata = (double[])DXValues[i];
 
-                fullnames[i] =  (string)names[i] + ( groupByCol == -1 ? "" : " (" ) + (string)allnames[i] + ( groupByCol == -1 ? "" : ")" );
+                fullnames[i] =  names[i] + ( groupByCol == -1 ? "" : " (" ) + allnames[i] + ( groupByCol == -1 ? "" : ")" );
 
                 statsLibOutputF.menuGOF_WND_GROS_Normal(datat, ddata, varValTable,
                     out ScoutXValArr, out ScoutUVValArr,
@@ -1127,7 +1127,7 @@ namespace CyriRel
                 double[] ddata = (double[])DXValues[i]; 
 
                 
-                fullnames[i] =  (string)names[i] + ( groupByCol == -1 ? "" : " (" ) + (string)allnames[i] + ( groupByCol == -1 ? "" : ")" );
+                fullnames[i] =  names[i] + ( groupByCol == -1 ? "" : " (" ) + allnames[i] + ( groupByCol == -1 ? "" : ")" );
 
                 statsLibOutputF.menuGOF_WND_GROS_Normal(datat, ddata, varValTable,
                     out ScoutXValArr, out ScoutUVValArr,
