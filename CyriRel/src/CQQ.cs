@@ -368,7 +368,7 @@ namespace CyriRel
                     // set missing or very large y-coordinates to 1e108
                     if (double.IsNaN(yValue[i]) || yValue[i] >= 1.0e+31)
                     {
-                        chart1.Value[0, i] = (double)1.0e+108;
+                        chart1.Value[0, i] = 1.0e+108;
                     }
                     else
                     {
@@ -377,7 +377,7 @@ namespace CyriRel
                     // set missing or very large x-coordinates to 1e108
                     if (double.IsNaN(xValue[i]) || xValue[i] >= 1.0e+31)
                     {
-                        chart1.XValue[0, i] = (double)1.0e+108;
+                        chart1.XValue[0, i] = 1.0e+108;
                     }
                     else
                     {
@@ -453,10 +453,10 @@ namespace CyriRel
 
                     // null out the points for the 2nd object since all points must be the same
                     // that is there cannot be two kinds of pointType_Name or COD.Points
-                    chart1.Value[1, i] = (double)1.0e+108;
-                    chart1.Value[2, i] = (double)1.0e+108;
-                    chart1.XValue[1, i] = (double)1.0e+108;
-                    chart1.XValue[2, i] = (double)1.0e+108;
+                    chart1.Value[1, i] = 1.0e+108;
+                    chart1.Value[2, i] = 1.0e+108;
+                    chart1.XValue[1, i] = 1.0e+108;
+                    chart1.XValue[2, i] = 1.0e+108;
                 }
             }
 
@@ -1664,7 +1664,7 @@ namespace CyriRel
                 chart1.XValue[series2, i] = X_Array_New[i];
                 // Bounds start from the current axis limits, so the axes only ever grow here.
                 // Padding values (NaN and 1e108) are left out.
-                if (!double.IsNaN(Y_Array_New[i]) && Y_Array_New[i] < (double)1.0e+31)
+                if (!double.IsNaN(Y_Array_New[i]) && Y_Array_New[i] < 1.0e+31)
                 {
                     if (!Double.IsNaN(Y_Array_New[i]) && Y_Array_New[i] < MinBoundY)
                     {
@@ -1675,7 +1675,7 @@ namespace CyriRel
                         MaxBoundY = Y_Array_New[i];
                     }
                 }
-                if (!double.IsNaN(X_Array_New[i]) && (X_Array_New[i] < (double)1.0e+31))
+                if (!double.IsNaN(X_Array_New[i]) && (X_Array_New[i] < 1.0e+31))
                 {
                     if (!Double.IsNaN(X_Array_New[i]) && X_Array_New[i] < MinBound)
                     {

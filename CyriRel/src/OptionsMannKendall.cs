@@ -292,13 +292,13 @@ namespace CyriRel
 				out cParsedDoubleValue))
 			{
 				// The range is open at both ends: 0.5 and 1 are rejected, 0.95 is accepted.
-				if( cParsedDoubleValue <= (double).5)
+				if( cParsedDoubleValue <= .5)
 				{
 					errorProvider1.SetError(this.textBoxConfLevel,
 						"Confidence level must be greater than 0.50");
 					inputERR = true;
 				}
-				else if( cParsedDoubleValue >= (double)1)
+				else if( cParsedDoubleValue >= 1)
 				{
 					errorProvider1.SetError(this.textBoxConfLevel,
 						"Confidence level must be less than 1.00");

@@ -985,9 +985,9 @@ namespace BlockC
                 int j = 0;
                 for (; j < originalArray.Length; j++)
                 {
-                    if (originalArray[j] != (double)1e+31)
+                    if (originalArray[j] != 1e+31)
                     {
-                        paddedArray[j] = (double)originalArray[j];
+                        paddedArray[j] = originalArray[j];
                     }
                     else
                     {
