@@ -201,7 +201,7 @@ namespace CyriRel
                     // Values that are NaN or at least 1e+31 are written as 1e+108 instead of the
                     // raw number, so the point is placed far off the scaled axes and is not shown.
                     // The same rule applies to the X values below.
-                    if (Double.IsNaN((double)dataValues[i]) || dataValues[i] >= 1e+31)
+                    if (Double.IsNaN(dataValues[i]) || dataValues[i] >= 1e+31)
                     {
                         chart1.Value[0, i] = 1e+108;
 
@@ -211,7 +211,7 @@ namespace CyriRel
                         chart1.Value[0, i] = dataValues[i];
                     }
 
-                    if (Double.IsNaN((double)dataEvents[i]) || dataEvents[i] >= 1e+31)
+                    if (Double.IsNaN(dataEvents[i]) || dataEvents[i] >= 1e+31)
                     {
                         chart1.XValue[0, i] = 1e+108;
                     }
@@ -1101,10 +1101,10 @@ namespace CyriRel
             double[] objArray = (double[])this.objEventData[0];
             int n = objArray.Length;
 
-            double minX = (double)GStat.calc_Minimum(n, objArray);
-            double maxX = (double)GStat.calc_Maximum(n, objArray);
-            double lowerY = (double)GraphLib.calc_Y_Coordinate(minX, Slope, Intercept);
-            double upperY = (double)GraphLib.calc_Y_Coordinate(maxX, Slope, Intercept);
+            double minX = GStat.calc_Minimum(n, objArray);
+            double maxX = GStat.calc_Maximum(n, objArray);
+            double lowerY = GraphLib.calc_Y_Coordinate(minX, Slope, Intercept);
+            double upperY = GraphLib.calc_Y_Coordinate(maxX, Slope, Intercept);
 
             if (lowerY < minimum)
             {
@@ -1174,11 +1174,11 @@ namespace CyriRel
             chart1.Series[idSeries].MarkerShape = MarkerShape.None;
             chart1.Series[idSeries].PointLabels = false;
 
-            chart1.Value[idSeries, 0] =  (double)y1;
-            chart1.Value[idSeries, 1] = (double)y2;
+            chart1.Value[idSeries, 0] =  y1;
+            chart1.Value[idSeries, 1] = y2;
 
-            chart1.XValue[idSeries, 0] = (double)x1;
-            chart1.XValue[idSeries, 1] = (double)x2;
+            chart1.XValue[idSeries, 0] = x1;
+            chart1.XValue[idSeries, 1] = x2;
 
             // Empty tags keep the %L label mask from showing text on the line ends.
             chart1.Point[idSeries, 0].Tag = "";

@@ -382,7 +382,7 @@ namespace CyriRel
 			}
 			else //Rest to default
 			{
-				varValTable[VAR.d_TREND_TESTS_TIME_SERIES_EVENT_DATA_CONFCOEF] = (double) .95;
+				varValTable[VAR.d_TREND_TESTS_TIME_SERIES_EVENT_DATA_CONFCOEF] = .95;
 			}
 		}
 	}
