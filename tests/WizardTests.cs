@@ -86,6 +86,17 @@ namespace CyriRel.Tests
                         Button(w, "&Next >").PerformClick();
                         Assert.Equal(Gallery.Line, Result(w).Gallery);
                     }
+
+                    Chart line3D = RainChart();
+                    line3D.Gallery = Gallery.Line;
+                    line3D.Chart3D = true;
+                    using (Wizard w = Open(line3D))
+                    {
+                        // Under 2D-only a 3D entry chart is not offered, so the first thumbnail is Bar.
+                        Find<CheckBox>(Find<ComboBox>(Page(w)).Parent).Checked = true;
+                        Button(w, "&Next >").PerformClick();
+                        Assert.Equal(Gallery.Bar, Result(w).Gallery);
+                    }
                     return 0;
                 });
             });

@@ -386,8 +386,8 @@ namespace SysaVo.ChartFX.Wizard
             
             // The page restores the entry chart instead of building a new one when "Current Chart"
             // is chosen. In graphical view that is index 0 of the "Any" gallery, which only exists
-            // when an entry chart exists. In detailed view it is matched by name.
-            if (m_cmbChartTypes.SelectedIndex == 0 && m_wizard.CurrentEntryChart != null && m_galleryState == ViewMode.Graphical && m_control.SelectedIndex == 0 ||
+            // when an entry chart exists and, under 2D-only, is 2D. In detailed view it is matched by name.
+            if (m_cmbChartTypes.SelectedIndex == 0 && m_wizard.CurrentEntryChart != null && (!m_check2DOnly.Checked || m_wizard.CurrentEntryChart2D) && m_galleryState == ViewMode.Graphical && m_control.SelectedIndex == 0 ||
                 m_galleryState == ViewMode.Detailed && image.ToolTip == noThubnail)
                 wizard.RestoreChart();
             else
