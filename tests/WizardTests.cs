@@ -103,6 +103,25 @@ namespace CyriRel.Tests
         }
 
         [Fact]
+        public void GalleryPagePaintsItsTypeListWhileNoTypeIsChosen()
+        {
+            ProgramTests.Ui(() =>
+            {
+                Exception failed = null;
+                System.Threading.ThreadExceptionEventHandler caught = (o, e) => failed = e.Exception;
+                Application.ThreadException += caught;
+                using (Form form = new Form())
+                {
+                    form.Controls.Add(new GalleryPage());
+                    form.Show();
+                    Find<ComboBox>(form).Refresh();   // the box is drawn with index -1
+                }
+                Application.ThreadException -= caught;
+                Assert.Null(failed);
+            });
+        }
+
+        [Fact]
         public void TitlePageWritesTheTitleAndDisablesItsOptionsWithoutText()
         {
             ProgramTests.Ui(() =>

@@ -706,7 +706,10 @@ namespace SysaVo.ChartFX.Wizard
 		private void m_cmbChartTypes_DrawItem(object sender, System.Windows.Forms.DrawItemEventArgs e)
 		{
 			// Combo index doubles as the image strip index, so strip images must follow the same
-			// order as the combo items, starting with "Any".
+			// order as the combo items, starting with "Any". With nothing selected the box is drawn
+			// with index -1, which has no item to draw.
+			if (e.Index < 0)
+				return;
 			XmlTypeItem gItem = (XmlTypeItem)m_cmbChartTypes.Items[e.Index];
 			e.DrawBackground();
 
