@@ -97,6 +97,19 @@ namespace CyriRel.Tests
         }
 
         [Fact]
+        public void R_chart_lower_limit_stays_at_zero_for_samples_below_seven()
+        {
+            ProgramTests.Ui(() =>
+            {
+                var rChart = new RChart();
+                rChart._statistics = StatisticsOf(ChartWith(new double[] { 1, 2, 3, 4 }, new double[] { 2, 4, 6, 8 }, new double[] { 3, 3, 3, 3 }));
+
+                // Average range 3, d3 / d2 = 0.880 / 2.059 for samples of 4: 3 less three sigma is below zero.
+                Assert.Equal(0, rChart.Lcl);
+            });
+        }
+
+        [Fact]
         public void Distributions_give_the_known_quantiles()
         {
             ProgramTests.Ui(() =>

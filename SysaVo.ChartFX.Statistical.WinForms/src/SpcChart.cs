@@ -355,7 +355,9 @@ namespace SysaVo.ChartFX.Statistical.WinForms
 		]
 		public double			Lcl
 		{
-			get {return Mean-Sigma*3;}
+			// Ranges and proportions are never negative, so only the means chart keeps a limit below
+			// zero.
+			get {return this is XChart ? Mean-Sigma*3 : Math.Max(0, Mean-Sigma*3);}
 		}
 
 		internal abstract double	_ConvertData( IData iData, int nIndex );
