@@ -197,6 +197,19 @@ namespace CyriRel.Tests
             Assert.InRange(double.Parse(legend[11].Substring("p-Value = ".Length)), 0.5, 1);
         }
 
+        // 1..6 with the 1 a nondetect: Normal ROS puts the ND at -0.142 (see below), so the gamma
+        // fit of the estimates is refused, with no legend of gamma statistics.
+        [Fact]
+        public void Gamma_QQ_of_Normal_ROS_estimates_refuses_a_negative_estimate()
+        {
+            double[] x, y, dxy;
+            string[] legend;
+            new StatsLibOutputFormatter().menuGOF_WND_NROS_Gamma(new double[] { 1, 2, 3, 4, 5, 6 }, new double[] { 0, 1, 1, 1, 1, 1 },
+                VarValTable.CreateInstance(), out x, out y, out dxy, out legend);
+            Assert.Null(legend);
+            Assert.Empty(y);
+        }
+
         static string[] RowOf(Output o, string label)
         {
             for (int r = 0; r < 200; r++)

@@ -250,8 +250,8 @@ namespace CyriRel
         /*---------------------------------------------------------------*/
 		{
             // Builds Gamma Q-Q data and legend from the same regression-filled values. A message
-            // box appears whenever the log-transformable check fails. The check can be false when
-            // the input is invalid, because result is also set false in that branch.
+            // box appears whenever the fixed data fail the log-transformable check. The check can
+            // be false when the input is invalid, because result is also set false in that branch.
             bool b_AD_Value;
             double d_CC_Value;
             int i_Data_Size, i_Non_Detect_Size;
@@ -293,9 +293,9 @@ namespace CyriRel
                 }
             }
 
-            // Repeats the log-transformable check on the fixed data, the same check that decided
-            // result. The plot is made only when both it and a non-null estimate hold.
-            if( yTestArray != null && Test.is_Log_Transformable ( i_Non_Detect_Size , xFixArray ) )
+            // Normal ROS can fill nondetects with zero or negative estimates even when the fixed
+            // data are positive, so the estimates themselves must pass the check for a gamma plot.
+            if( yTestArray != null && Test.is_Log_Transformable ( i_Non_Detect_Size , yTestArray ) )
             {
                 Sort.dualsort ( 0 , i_Non_Detect_Size - 1 , yTestArray , dxyArray );
 
