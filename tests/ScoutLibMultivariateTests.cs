@@ -145,6 +145,25 @@ namespace CyriRel.Tests
         }
 
         [Fact]
+        public void Causal_Splits_Keep_Each_Row_With_Its_Observation_Number()
+        {
+            // Rows 1 and 2 are far outliers; the other nine form a 3 x 3 grid. Row i of md holds i - 1.
+            double[,] data = { { -30, 40 }, { 30, 30 }, { 0, 0 }, { 2, 0 }, { 0, 2 }, { 2, 2 }, { 1, 1 },
+                               { 1, 0 }, { 0, 1 }, { 2, 1 }, { 1, 2 } };
+            double[,] md = new double[11, 2];
+            for (int i = 0; i < 11; i++) md[i, 0] = md[i, 1] = i;
+            int nRM, nNM;
+            string[] sRM, sNM;
+            double[] mdv;
+            double[,] RM, NM, NMD;
+            bool singular;
+            Causal.Split_Data_Using_Distances(11, 2, 0.05, md, data, out nRM, out nNM, out sRM, out sNM, out mdv,
+                out RM, out NM, out NMD, out singular);
+            Assert.Equal(2, nNM);
+            Assert.Equal(new[] { "3", "4", "5", "6", "7", "8", "9", "10", "11" }, sRM);
+        }
+
+        [Fact]
         public void Nansa_Nodes_At_One_Location_Merge_Into_Their_Mean()
         {
             // Nodes 1 and 3 share (1, 1): they leave as one last node with dat (2 + 6) / 2 = 4.

@@ -156,7 +156,7 @@ namespace ScoutLib
             string[] s1 = new string[n];
             for (int i = 0; i < n; i++)
             {
-                s1[i] = 2.ToString();
+                s1[i] = (i + 1).ToString();
             }
             for (int i = 0; i < sNM.Length; i++)
             {
