@@ -161,6 +161,12 @@ namespace CyriRel.Tests
                 out RM, out NM, out NMD, out singular);
             Assert.Equal(2, nNM);
             Assert.Equal(new[] { "3", "4", "5", "6", "7", "8", "9", "10", "11" }, sRM);
+            // The kurtosis split peels off the same two rows; each keeps its own md row.
+            double[] kurt;
+            Causal.Split_Data_Using_Kurtosis(11, 2, 0.95, 4.0, null, md, data, out nRM, out nNM, out sRM, out sNM,
+                out RM, out NM, out NMD, out kurt, out singular);
+            Assert.Equal(2, nNM);
+            for (int k = 0; k < nNM; k++) Assert.Equal(Convert.ToInt32(sNM[k]) - 1, NMD[k, 0]);
         }
 
         [Fact]

@@ -225,7 +225,8 @@ namespace ScoutLib
                 }
 
                 newData = MatVec.get_Row_Vector_From_Matrix(nRM, p, counter, RM);
-                newDistance = MatVec.get_Row_Vector_From_Matrix(nRM, p, counter, MD_Matrix);
+                // MD_Matrix keeps the original rows, so its row is found by the label's number.
+                newDistance = MatVec.get_Row_Vector_From_Matrix(nRM, p, Convert.ToInt32(sRM[counter]) - 1, MD_Matrix);
                 // Kurtosis is measured on the current distances before removal. Rows are peeled
                 // off while it stays above CritKurtosis, and the kurtosis at each removal is
                 // recorded in NKurt.
