@@ -170,6 +170,16 @@ namespace CyriRel.Tests
         }
 
         [Fact]
+        public void Causal_Expected_Vector_Replaces_Only_The_Regressed_Column()
+        {
+            // Column 1 is exactly 1 + 2 * column 0, so the row (10, 0) is expected at (10, 21).
+            double[,] RM = { { 0, 1 }, { 1, 3 }, { 2, 5 }, { 3, 7 } };
+            double[] V = Causal.get_Causal_Expected_Vector(4, 2, 1, new double[] { 10, 0 }, RM);
+            Assert.Equal(10.0, V[0], 10);
+            Assert.Equal(21.0, V[1], 10);
+        }
+
+        [Fact]
         public void Nansa_Nodes_At_One_Location_Merge_Into_Their_Mean()
         {
             // Nodes 1 and 3 share (1, 1): they leave as one last node with dat (2 + 6) / 2 = 4.

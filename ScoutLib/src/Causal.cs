@@ -307,7 +307,8 @@ namespace ScoutLib
                     }
                 }
                 sum += beta[0];
-                V[i] = sum;
+                // Only col takes the prediction; the other variables keep the row's values.
+                V[i] = i == col ? sum : RowVec[i];
             }
             return V;
         }
