@@ -137,6 +137,16 @@ namespace CyriRel.Tests
         }
 
         [Fact]
+        public void REG_Leverage_Huber_Weight_Shrinks_A_High_Leverage_Point()
+        {
+            // Every residual is 0; only the last point lies beyond the leverage cutoff.
+            double[] LDist = { 1, 1, 1, 1, 1, 1, 1, 1, 1, 10000 };
+            double[,] w = REG.get_Leverage_Huber_Weights_Matrix(10, 2, 0.05, 0.05, LDist, new double[10]);
+            Assert.Equal(1.0, w[0, 0]);
+            Assert.Equal(Math.Sqrt(REG.calc_Leverage_D0cutMax(10, 2, 0.05) / 100.0), w[9, 9], 12);
+        }
+
+        [Fact]
         public void Causal_Distance_P_Value_Is_n_Times_The_Beta_Upper_Tail()
         {
             // n = 7, p = 2: Beta(1, 2) at x = 7 * 4 / 36 = 7/9, upper tail (1 - x)^2 = 4/81;

@@ -1541,10 +1541,9 @@ namespace ScoutLib  {
 	}
 
 	/// <summary>
-	/// Huber weights computed from the residual distances. The second test covers every RDist below
-	/// the cutoff, so leverage only decides points exactly at the cutoff. Those points get weight 1
-	/// when their leverage is within its cutoff and sqrt(1) = 1 otherwise, so leverage never
-	/// changes the outcome.
+	/// Combined Huber weights. A point within both the residual cutoff and the leverage cutoff gets
+	/// weight 1. A point beyond the residual cutoff gets sqrt(d0cut / RDist), and that case takes
+	/// priority over leverage. Otherwise the weight is sqrt(d0cutMax / sqrt(LDist)).
 	/// </summary>
 	public static double[,] get_Leverage_Huber_Weights_Matrix(int n, int p, 
 			double RegAlpha, double DistAlpha, double[] LDist, double[] RDist) {
@@ -1561,8 +1560,8 @@ namespace ScoutLib  {
 
 		if (RDist[i] <= d0cut && sld[i] <= d0cutMax)
 		    wts[i, i] = 1.0;
-		else if (d0cut > RDist[i])
-		    wts[i, i] = 1.0;
+		else if (d0cut >= RDist[i])
+		    wts[i, i] = Math.Sqrt(d0cutMax / sld[i]);
 		else
 		    wts[i, i] = Math.Sqrt(d0cut / RDist[i]);
 	    }
