@@ -942,7 +942,7 @@ namespace ScoutLib
 
             NansaTools.Node[] Node_Vector = new Node[Num];
 
-            for (i = 0; i < 4; i++)
+            for (i = 0; i < Num; i++)
             {
                 Node_Vector[i] = Nodes[i];
             }

@@ -1,0 +1,35 @@
+using System;
+using ScoutLib;
+using Xunit;
+
+namespace CyriRel.Tests
+{
+    /// <summary>
+    /// ScoutLib's sampling simulations (NansaTools): background points and lookups of sampled
+    /// locations, through their public entry points.
+    /// </summary>
+    public class ScoutLibSamplingTests
+    {
+        static NansaTools.Node[] Nodes(params double[] xyd)
+        {
+            var nodes = new NansaTools.Node[xyd.Length / 3];
+            for (int i = 0; i < nodes.Length; i++)
+            {
+                nodes[i].x = xyd[3 * i]; nodes[i].y = xyd[3 * i + 1]; nodes[i].dat = xyd[3 * i + 2];
+            }
+            return nodes;
+        }
+
+        [Fact]
+        public void Nansa_Background_Points_Keep_Away_From_Targets()
+        {
+            // Three targets, in quadrants 1, 3 and 4: the only free 20-unit cell is quadrant 2.
+            double[] x, y;
+            NansaTools.Potential_Background_Points(false, 2, new[] { 1, 0, 1, 1 },
+                Nodes(30, 30, 1, 10, 10, 1, 30, 10, 1), out x, out y);
+            NansaTools.Point p;
+            p.x = x[0]; p.y = y[0];
+            Assert.True(NansaTools.is_In_Quadrant_2(p));
+        }
+    }
+}
