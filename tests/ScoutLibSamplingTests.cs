@@ -21,7 +21,7 @@ namespace CyriRel.Tests
         }
 
         [Fact]
-        public void Nansa_Background_Points_Keep_Away_From_Targets()
+        public void Nansa_Background_Points_Keep_Away_From_Targets_And_Excluded_Quadrant()
         {
             // Three targets, in quadrants 1, 3 and 4: the only free 20-unit cell is quadrant 2.
             double[] x, y;
@@ -30,6 +30,8 @@ namespace CyriRel.Tests
             NansaTools.Point p;
             p.x = x[0]; p.y = y[0];
             Assert.True(NansaTools.is_In_Quadrant_2(p));
+            // With quadrant 2 excluded no multivariate node lands there.
+            Assert.DoesNotContain(NansaTools.get_Multivariate_Nodes(200, true), nd => nd.x < 20 && nd.y >= 20);
         }
     }
 }

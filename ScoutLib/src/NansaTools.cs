@@ -242,7 +242,7 @@ namespace ScoutLib
             do
             {
                 p = NewRandomPoint(0, 0, 40, 40);
-            } while (is_Valid_Point(p) == false && is_In_Quadrant_2(p) == false);
+            } while (is_Valid_Point(Exclude_Flag, p.x, p.y) == false);
             x = p.x;
             y = p.y;
         }
