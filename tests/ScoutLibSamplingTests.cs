@@ -33,5 +33,15 @@ namespace CyriRel.Tests
             // With quadrant 2 excluded no multivariate node lands there.
             Assert.DoesNotContain(NansaTools.get_Multivariate_Nodes(200, true), nd => nd.x < 20 && nd.y >= 20);
         }
+
+        [Fact]
+        public void Nansa_Lookups_Skip_NaN_Points()
+        {
+            // A grid point past the unit edge has NaN coordinates: it gets no data, not node 0's.
+            NansaTools.Point[] pts = new NansaTools.Point[1];
+            pts[0].x = 5; pts[0].y = double.NaN;
+            Assert.Equal(-999, NansaTools.get_Data_Index(false, pts, new double[] { 1, 2 }, new double[] { 1, 2 })[0]);
+            Assert.True(double.IsNaN(NansaTools.get_Data_From_Nodes(false, pts, Nodes(1, 1, 7, 2, 2, 8))[0]));
+        }
     }
 }

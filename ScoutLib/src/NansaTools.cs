@@ -759,7 +759,9 @@ namespace ScoutLib
         public static bool is_Valid_Point(bool Exclude, double x, double y)
         {
             // With Exclude set, Quadrant 2 counts as outside. Without it, this gives the same
-            // answer as the plain bounds check.
+            // answer as the plain bounds check, except for a NaN coordinate (Get_Fixed_Points
+            // gives one past the unit edge): every quadrant test would pass it, so it is refused.
+            if (Double.IsNaN(x) || Double.IsNaN(y)) return false;
             Point p;
             p.x = x;
             p.y = y;
