@@ -43,5 +43,12 @@ namespace CyriRel.Tests
             Assert.Equal(-999, NansaTools.get_Data_Index(false, pts, new double[] { 1, 2 }, new double[] { 1, 2 })[0]);
             Assert.True(double.IsNaN(NansaTools.get_Data_From_Nodes(false, pts, Nodes(1, 1, 7, 2, 2, 8))[0]));
         }
+
+        [Fact]
+        public void Nansa_Close_Node_Search_Finds_The_Last_Node()
+        {
+            // Only the last node lies within 0.25 of (2.1, 2).
+            Assert.Equal(8.0, NansaTools.get_Data_From_Very_Close_Node(2.1, 2, Nodes(1, 1, 7, 2, 2, 8)));
+        }
     }
 }

@@ -2080,14 +2080,14 @@ namespace ScoutLib
 
             double r = Math.Sqrt(Math.Pow((rx - Nodes[0].x), 2) + Math.Pow((ry - Nodes[0].y), 2));
 
-            // First scan: stops at the first node within 0.25. Afterwards i is one past that node,
-            // or num_Nodes if none was found.
+            // First scan: stops at the first node within 0.25. Afterwards i is one past that node
+            // (num_Nodes when it is the last one), and r stays above 0.25 only if none was found.
             for (; r > 0.25 && i < num_Nodes; i++)
             {
                 r = Math.Sqrt(Math.Pow((rx - Nodes[i].x), 2) + Math.Pow((ry - Nodes[i].y), 2));
             }
 
-            if (i == num_Nodes || r > 0.25) return double.NaN;
+            if (r > 0.25) return double.NaN;
 
             // The first node found is the starting best guess. The full scan below replaces it
             // with any node at least as close.
