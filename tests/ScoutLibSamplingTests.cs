@@ -49,6 +49,9 @@ namespace CyriRel.Tests
         {
             // Only the last node lies within 0.25 of (2.1, 2).
             Assert.Equal(8.0, NansaTools.get_Data_From_Very_Close_Node(2.1, 2, Nodes(1, 1, 7, 2, 2, 8)));
+            NansaTools.Point[] pts = new NansaTools.Point[2];
+            pts[0].x = 1; pts[0].y = 1; pts[1].x = 2; pts[1].y = 2;
+            Assert.Equal(1, NansaTools.get_Data_From_Very_Close_Node(2.1, 2, pts));
         }
     }
 }

@@ -5601,7 +5601,7 @@ namespace ScoutLib
                 r = Math.Sqrt(Math.Pow((rx - Points[i].x), 2) + Math.Pow((ry - Points[i].y), 2));
             }
 
-            if (i == num_Points || r > 0.25) return -999;
+            if (r > 0.25) return -999;
 
             // i is one past the first point within 0.25, so i - 1 is that point.
             pos = i - 1;
