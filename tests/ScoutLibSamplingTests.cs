@@ -53,5 +53,14 @@ namespace CyriRel.Tests
             pts[0].x = 1; pts[0].y = 1; pts[1].x = 2; pts[1].y = 2;
             Assert.Equal(1, NansaTools.get_Data_From_Very_Close_Node(2.1, 2, pts));
         }
+
+        [Fact]
+        public void Nansa_Shovel_Within_Grids_Index_Version_Returns_Null_With_Counts()
+        {
+            double[] nVec;
+            double[] xy = { 10, 30 };
+            Assert.Null(NansaTools._Full_Shovel_Random_Within_Grids(false, 4, 1, 1.0, xy, xy, new double[2, 1], out nVec));
+            Assert.Equal(new double[10], nVec);
+        }
     }
 }

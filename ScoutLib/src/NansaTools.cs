@@ -2796,7 +2796,7 @@ namespace ScoutLib
         public static double[,] _Full_Shovel_Random_Within_Grids(bool Exclude, int MaxNum, int pp, double Radius, double[] X_Data, double[] Y_Data,
                                                             double[,] Data_Matrix, out double[] nVec)
         {
-            // Always returns null. nVec holds ten entries from that work.
+            // Always returns null. No sample is drawn, so nVec holds ten zero counts.
             int count = 10;
             int num;
             double MinX = 0;
@@ -2812,7 +2812,7 @@ namespace ScoutLib
 
             for (int ii = 0; ii < count; ii++)
             {
-                Data_Vector = null;
+                Data_Vector = new double[0];
                 Data_Vector = Update_Data_Vector(Data_Vector);
                 num = Data_Vector.Length;
                 nVec[ii] = num;
