@@ -92,6 +92,12 @@ namespace CyriRel.Tests
             Assert.Equal(0.850, GOF.calc_Shapiro_Wilk_Critical(11, 0.95));
             Assert.InRange(GOF.calc_Shapiro_Wilk_Test(11, w11), 0.775, 0.792);
             Assert.False(Test.is_Normal_Distribution(11, 0.95, w11));
+            // Royston's large-sample form: 0, 1, ..., 99 are evenly spread, not normal; the p-value is
+            // the upper normal tail of the transformed W.
+            double[] even = new double[100];
+            for (int i = 0; i < 100; i++) even[i] = i;
+            PLAYed._Shapiro_Wilk_Large_N_Values(100, even, out W, out p);
+            Assert.True(p < 0.01);
 
             Assert.True(double.IsNaN(GOF.calc_Shapiro_Wilk_Critical(11, 0.93)));
             Assert.True(double.IsNaN(GOF.calc_Shapiro_Wilk_Critical(51, 0.95)));

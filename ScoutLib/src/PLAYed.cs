@@ -600,7 +600,7 @@ namespace ScoutLib
 
             // return the outgoing parameters:
             test = Text;
-            P_Value = 1.0 - Calc.Normal_PDF( gage );
+            P_Value = 1.0 - Calc.Normal_CDF( gage );
         }
 
 
