@@ -117,6 +117,13 @@ namespace CyriRel.Tests
         }
 
         [Fact]
+        public void Lower_tolerance_factors_are_noncentral_t_quantiles_over_root_n()
+        {
+            // n = 10, coverage 0.80, lower tail 0.05: t'(0.05; 9, z(0.80) sqrt(10)) / sqrt(10) = 0.316.
+            Assert.Equal(0.316, Tol.calc_Tolerance_K_Factor_Lower(10, 0.80, 0.05));
+        }
+
+        [Fact]
         public void Nonparametric_lower_limit_interpolates_at_the_1_based_rank()
         {
             // Sorted: 1.9, 2.1, 2.5, 2.8, ... ConfCoef 0.6: rank 0.2 * 13 = 2.6, 2.1 + 0.6 * 0.4 = 2.34.
