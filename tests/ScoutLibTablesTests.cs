@@ -121,6 +121,10 @@ namespace CyriRel.Tests
         {
             // n = 10, coverage 0.80, lower tail 0.05: t'(0.05; 9, z(0.80) sqrt(10)) / sqrt(10) = 0.316.
             Assert.Equal(0.316, Tol.calc_Tolerance_K_Factor_Lower(10, 0.80, 0.05));
+            // Lower tails 0.025 and 0.20 (the columns reached by 0.10 and 0.01).
+            Assert.Equal(0.847, Tol.calc_Tolerance_K_Factor_Lower(8, 0.95, 0.10));
+            Assert.Equal(0.958, Tol.calc_Tolerance_K_Factor_Lower(3, 0.99, 0.10));
+            Assert.Equal(1.760, Tol.calc_Tolerance_K_Factor_Lower(4, 0.99, 0.01));
         }
 
         [Fact]
