@@ -411,8 +411,8 @@ namespace ScoutLib
     
          /// <summary>
          /// Uses a normal z quantile instead of t, so the cutoff does not depend on n. zp is the
-         /// quantile at the lower tail (1-UpTail), which is negative for usual coefficients, so lpl
-         /// is the larger of the two outputs.
+         /// upper-tail quantile for 1-UpTail, which is positive for usual coefficients, so lpl
+         /// is the smaller of the two outputs.
          /// </summary>
          public static void KM_Z_Prediction_Limits(int n,double ConfCoef,  double[] data,double[] detects,
                   out double lpl, out double upl)
